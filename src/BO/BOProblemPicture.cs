@@ -1,7 +1,6 @@
 using bravaNia;
 
 using System.Data.SqlClient;
-using bravaNia.Win;
 using bravaNia.DTO;
 using bravaNia.DB;
 

@@ -1,7 +1,6 @@
 using System;
 using bravaNia;
 
-using bravaNia.Win;
 using System.Data.SqlClient;
 
 namespace bravaNia.BO

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
 using bravaNia.SqlCommon;
-using bravaNia.General;
 using bravaNia.Utils;
 namespace bravaNia.DB
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using bravaNia.Utils;
-using bravaNia.Compression;
 using bravaNia.SqlCommon;
 namespace bravaNia.DB
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using bravaNia.Utils;
-using bravaNia.DB.Snap;
 using bravaNia.SqlCommon;
 namespace bravaNia.DB {
     //***************************************************************

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using bravaNia.Utils;
-using bravaNia.Log;
 using System.Diagnostics;
 using System.Windows.Forms;
 using bravaNia.SqlCommon;

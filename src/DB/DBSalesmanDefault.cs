@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using bravaNia.Utils;
-using bravaNia.Log;
 using System.Data.SqlClient;
 using bravaNia.SqlCommon;
 

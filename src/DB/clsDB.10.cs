@@ -8,9 +8,7 @@ using Crytography;
 using System.Xml;
 using bravaNia.Utils;
 
-using bravaNia.Gpsmobil;
 using bravaNia.DTO;
-using bravaNia.DTO.Helper;
 
 namespace bravaNia.DB
 {

@@ -8,19 +8,6 @@ namespace bravaNia.DB
 {
 	public partial class clsDB
 	{
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a quoted SQL literal, e.g. O'Neil
-        /// becomes O''Neil. Null yields an empty string, so the literal becomes ''.
-        /// </summary>
-        private static string escapeSqlText(string value)
-        {
-            if (value == null)
-            {
-                return "";
-            }
-            return value.Replace("'", "''");
-        }
-
 		public SqlCommonDataReader getFromMessageReader()
 		{
 			SqlCommonCommand tempCommand = sqlConnection.CreateCommand();

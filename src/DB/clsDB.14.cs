@@ -2,7 +2,6 @@ using System;
 using bravaNia.SqlCommon;
 using System.Data;
 using bravaNia.DTO;
-using bravaNia.Forms;
 using bravaNia.Utils;
 
 namespace bravaNia.DB

@@ -4,21 +4,13 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using bravaNia.SqlCommon;
-using bravaNia.SqlCommon.SqlServerCe;
-using bravaNia.Focus.Util;
 using bravaNia.DTO;
-using bravaNia.Focus;
-using bravaNia.Util;
-using bravaNia.Focus.DTO;
-using bravaNia.Focus.Webservice.OverRetroType2;
 namespace bravaNia.DB
 {
 	public partial class clsDB
 	{
 		// field
 		
-		public SqlCommonConnection sqlConnection;
-
         /// <summary>
         /// Loads every active item-level rule of the selected campaigns that applies to this
         /// customer. The product, amount and quantity tests are left to getCampaignOveritemRows,

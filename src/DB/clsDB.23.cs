@@ -274,17 +274,6 @@ namespace bravaNia.DB
         }
 
         /// <summary>
-        /// Doubles single quotes so the value can sit inside a quoted SQL literal; null is returned
-        /// as null.
-        /// </summary>
-        private static string EscapeSqlText(string value)
-        {
-            if (value == null)
-                return null;
-            return value.Replace("'", "''");
-        }
-
-        /// <summary>
         /// A new day may be opened when no day exists yet, or when the last day was opened at least
         /// one calendar day ago and its end date, if any, is not in the future; e.g. opened
         /// yesterday and ended today allows a new day today.

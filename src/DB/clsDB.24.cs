@@ -8,9 +8,7 @@ using System.Diagnostics;
 using bravaNia.SqlCommon;
 using System.Xml.Serialization;
 
-using Excep = bravaNia.DB.Exceptions;
 using DTO = bravaNia.DTO;
-using RFC = bravaNia.RFC;
 using Util = bravaNia.Utils;
 
 namespace bravaNia.DB

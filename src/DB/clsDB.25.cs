@@ -18,11 +18,6 @@ namespace bravaNia.DB
 {
     public partial class clsDB
     {
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         private static string ToIntegerList(string values)
         {
             if (string.IsNullOrEmpty(values))

@@ -8,7 +8,6 @@ using System.Security.Cryptography;
 using System.Security;
 using System.Runtime.InteropServices;
 using bravaNia.SqlCommon;
-using bravaNia.Objects;
 using bravaNia.GUI;
 using bravaNia.Utils;
 
@@ -25,7 +24,6 @@ namespace bravaNia.DB
     {
 
         #region Save functions
-		public SqlCommonConnection sqlConnection;
 		/// <summary>
 		/// Saves only the first row of dtOrderList as one tblOrderList header, then its line items.
 		/// Returns the new header ID, or -1 on a failure that is neither inside a transaction nor a

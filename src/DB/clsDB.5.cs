@@ -3,7 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using System.Xml;
-using bravaNia.Utils.Common;
+using static bravaNia.Utils.Common;
 using bravaNia.SqlCommon;
 using bravaNia.GUI;
 
@@ -11,8 +11,6 @@ namespace bravaNia.DB
 {
     public partial class clsDB
     {
-        public SqlCommonConnection sqlConnection;
-
         /// <summary>
         /// Saves the delivery note header and its cart lines. It returns the new header ID, or -1
         /// when a header step fails and there is no transaction. A command passed in stays owned by

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System;
 using bravaNia.SqlCommon;
 using bravaNia.src.GUI;
-using bravaNia.Utils.Common;
+using static bravaNia.Utils.Common;
 using bravaNia.Utils;
 
 namespace bravaNia.DB

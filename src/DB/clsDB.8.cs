@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
-using bravaNia.Center;
 using System.Data.SqlTypes;
 using System.Data;
 using bravaNia.SqlCommon;
@@ -19,14 +18,14 @@ namespace bravaNia.DB
 		/// Returns true when a value counts as not entered: an empty DateTime or string, a Double
 		/// of zero or below, or a negative Int32. Other types always count as empty.
 		/// </summary>
-		private bool checkHeadingEmptyOrNull(Type type, object obj) {
-			if (type == Type.GetType("System.DateTime")) {
+		private bool checkHeadingEmptyOrNull(System.Type type, object obj) {
+			if (type == System.Type.GetType("System.DateTime")) {
 				if (!obj.ToString().Equals("")) return false;
-			} else if (type == Type.GetType("System.String")) {
+			} else if (type == System.Type.GetType("System.String")) {
 				if (!obj.ToString().Equals("")) return false;
-			} else if (type == Type.GetType("System.Double")) {
+			} else if (type == System.Type.GetType("System.Double")) {
 				if (Convert.ToDecimal(obj) > 0) return false;
-			} else if (type == Type.GetType("System.Int32")) {
+			} else if (type == System.Type.GetType("System.Int32")) {
 				if (Convert.ToInt32(obj) >= 0) return false;
 			}
 			return true;

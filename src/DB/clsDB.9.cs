@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
-using bravaNia.Core;
 using bravaNia.DTO;
 using System.Globalization;
 using System.Data;
 using System.IO;
 using System.Text;
-using bravaNia.Client;
 using bravaNia.Utils;
 using System.Windows.Forms;
 using System.Collections.Generic;

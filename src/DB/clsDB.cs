@@ -6,11 +6,7 @@ using System.IO;
 
 using bravaNia.GUI;
 using bravaNia.Utils;
-using bravaNia.Motorguard;
 using bravaNia.SqlCommon;
-using bravaNia.Classes;
-using bravaNia.Log;
-using bravaNia.Internals;
 
 
 namespace bravaNia.DB

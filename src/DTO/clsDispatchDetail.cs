@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using bravaNia.Controller;
 
 namespace bravaNia.DTO
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using bravaNia;
 
 using System.Data.SqlClient;
-using bravaNia.Win;
 
 
 namespace bravaNia.DTO

@@ -5,10 +5,7 @@ using System.Data;
 using System.Threading;
 using System.Windows.Forms;
 
-using bravaNia.DAL;
 using bravaNia.DTO;
-using bravaNia.BLL;
-using bravaNia.BLL.PriceManager;
 using bravaNia.DB;
 using bravaNia.Utils;
 
@@ -209,8 +206,6 @@ namespace bravaNia.src.GUI
         }
 
         #region AutoSize
-        private delegate void doautosize(DataGrid whichgridtoautosize);
-
         private void autosize(DataGrid whichgridtoautosize)
         {
 

@@ -10,9 +10,6 @@ using bravaNia.DTO;
 using bravaNia.Utils;
 using bravaNia.DB;
 using bravaNia;
-using bravaNia.DTO.Mobile;
-using bravaNia.DTO.Services;
-using bravaNia.DTO.Dto;
 
 namespace bravaNia.src.GUI
 {

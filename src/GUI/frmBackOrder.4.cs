@@ -7,7 +7,6 @@ using bravaNia.Utils;
 using bravaNia.DB;
 using bravaNia.DTO;
 using bravaNia.GUI;
-using bravaNia.GUI.CustomComponents;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using bravaNia.SqlCommon;

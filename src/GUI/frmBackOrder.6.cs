@@ -11,16 +11,6 @@ namespace bravaNia.src.GUI
         /// </summary>
         private static CultureInfo culture = CultureInfo.CurrentCulture;
 
-        /// <summary>
-        /// Marks whether the form is still loading. Handlers can use it to skip work that loading
-        /// sets off.
-        /// </summary>
-        private enum FormIsOnLoadOrNot
-        {
-            OnLoad = 0,
-            NotOnLoad = 1
-        }
-
         public enum OrderTypeId
         {
             /// <summary>

@@ -9,8 +9,6 @@ using bravaNia.Utils;
 using bravaNia.DB;
 using bravaNia.DTO;
 using System.Threading;
-using bravaNia.src.GUI.notused;
-using bravaNia.src.Management;
 using System.Web;
 
 namespace bravaNia.src.GUI

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using bravaNia.DB;
 using bravaNia.SqlCommon;
-using bravaNia.src.GUI.Highway;
 using bravaNia.Utils;
 
 namespace bravaNia.GUI

@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using bravaNia.DB;
 using bravaNia.DTO;
 using bravaNia.GUI;
-using bravaNia.Log;
 using bravaNia.Utils;
 using System.Globalization;
-using bravaNia.Upload;
 
 namespace bravaNia.GUI
 {

@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using bravaNia.DB;
 using bravaNia.DTO;
-using bravaNia.GUI.Common;
 using bravaNia.Utils;
-using bravaNia.Controller;
 
 namespace bravaNia.GUI
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data;
 using Intermec.DataCollection;
 using System.Threading;
-using bravaNia.src.utils;
 
 namespace bravaNia.GUI
 {

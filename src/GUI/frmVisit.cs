@@ -11,7 +11,6 @@ using bravaNia.Utils;
 
 using bravaNia.src.GUI;
 using bravaNia.src.DTO;
-using bravaNia.GUI.Controls;
 
 namespace bravaNia.GUI
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Data;
 using System.Data.SqlTypes;
-using e_brileRen.Utils;
-using e_brileRen.SqlCommon;
+using bravaNia.Utils;
+using bravaNia.SqlCommon;
 
-namespace e_brileRen.DB
+namespace bravaNia.DB
 {
 	/// <summary>
 	/// Static holder for one customer payment-term record; all state is shared, so records are
