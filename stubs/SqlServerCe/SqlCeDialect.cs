@@ -1,0 +1,403 @@
+// Part of the stand-in for SQL Server Compact (see SqlServerCe.cs): the T-SQL of the program's
+// queries made to run on SQLite. GETDATE, PATINDEX, DATALENGTH, NCHAR, DATEADD and DATEDIFF are
+// SQLite functions written here; LIKE and the NOCASE collation are replaced so that they ignore
+// case beyond ASCII and know T-SQL's [..] and [^..]; the rest is rewritten in the command text.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace System.Data.SqlServerCe
+{
+	internal static class SqlCeDialect
+	{
+		private static bool registered;
+
+		internal static void Register()
+		{
+			if (registered)
+				return;
+			registered = true;
+			foreach (Type t in new Type[] { typeof(GetDate), typeof(PatIndex), typeof(Like), typeof(DataLength),
+				typeof(NChar), typeof(DateAdd), typeof(DateDiff), typeof(NoCase) })
+				SqliteFunction.RegisterFunction(t);
+		}
+
+		// ---- dates ----
+
+		internal static string FormatDate(DateTime d)
+		{
+			return d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+		}
+
+		private static readonly Regex dateText = new Regex(@"^\d{4}-\d{2}-\d{2}[ T]\d{2}:\d{2}(:\d{2}(\.\d{1,7})?)?$");
+
+		internal static bool IsDateText(string s)
+		{
+			return dateText.IsMatch(s);
+		}
+
+		internal static DateTime ParseDate(string s)
+		{
+			return DateTime.Parse(s, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>A T-SQL date argument: a date, its text, or a number of days since 1900-01-01.</summary>
+		private static DateTime ToDate(object v)
+		{
+			if (v is DateTime)
+				return (DateTime)v;
+			if (v is string)
+				return ParseDate((string)v);
+			return new DateTime(1900, 1, 1).AddDays(Convert.ToDouble(v, CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>
+		/// Text with case taken away, for comparing. The Turkish i letters (i, ı, I, İ) are all one
+		/// letter here, so a search finds a name whichever way it was typed.
+		/// </summary>
+		internal static string Fold(string s)
+		{
+			char[] c = s.ToCharArray();
+			for (int i = 0; i < c.Length; i++)
+				c[i] = c[i] == 'ı' || c[i] == 'İ' || c[i] == 'i' ? 'I' : char.ToUpperInvariant(c[i]);
+			return new string(c);
+		}
+
+		// ---- T-SQL patterns (% _ [..] [^..]) ----
+
+		private static Dictionary<string, Regex> patterns = new Dictionary<string, Regex>();
+
+		/// <summary>The pattern as a regex; unanchored at an end where the pattern has %.</summary>
+		private static Regex Pattern(string pattern, bool whole)
+		{
+			string key = (whole ? "L" : "P") + pattern;
+			Regex r;
+			if (patterns.TryGetValue(key, out r))
+				return r;
+			StringBuilder sb = new StringBuilder();
+			string p = pattern;
+			if (!whole)
+			{
+				// PATINDEX finds the pattern anywhere only when it starts with %; the position is
+				// where the part after the leading % begins.
+				bool anyStart = p.StartsWith("%");
+				bool anyEnd = p.EndsWith("%");
+				p = p.Trim('%');
+				sb.Append(anyStart ? "" : "^");
+				AppendPattern(sb, p);
+				sb.Append(anyEnd ? "" : "$");
+			}
+			else
+			{
+				sb.Append("^");
+				AppendPattern(sb, p);
+				sb.Append("$");
+			}
+			r = new Regex(sb.ToString(), RegexOptions.Singleline | RegexOptions.CultureInvariant);
+			patterns[key] = r;
+			return r;
+		}
+
+		private static void AppendPattern(StringBuilder sb, string p)
+		{
+			for (int i = 0; i < p.Length; i++)
+			{
+				char c = p[i];
+				int close = c == '[' ? p.IndexOf(']', i + 1) : -1;
+				if (c == '%')
+					sb.Append(".*");
+				else if (c == '_')
+					sb.Append('.');
+				else if (close > i + 1)
+				{
+					string set = p.Substring(i + 1, close - i - 1);
+					bool not = set.StartsWith("^");
+					if (not)
+						set = set.Substring(1);
+					sb.Append(not ? "[^" : "[");
+					foreach (char s in set)
+						sb.Append(s == '-' ? "-" : Regex.Escape(s.ToString()).Replace("]", "\\]"));
+					sb.Append(']');
+					i = close;
+				}
+				else
+					sb.Append(Regex.Escape(c.ToString()));
+			}
+		}
+
+		[SqliteFunction(Name = "GETDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
+		private class GetDate : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				return FormatDate(DateTime.Now);
+			}
+		}
+
+		[SqliteFunction(Name = "PATINDEX", Arguments = 2, FuncType = FunctionType.Scalar)]
+		private class PatIndex : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				if (args[0] is DBNull || args[1] is DBNull)
+					return DBNull.Value;
+				Match m = Pattern(Fold(Convert.ToString(args[0], CultureInfo.InvariantCulture)), false)
+					.Match(Fold(Convert.ToString(args[1], CultureInfo.InvariantCulture)));
+				return m.Success ? m.Index + 1 : 0;
+			}
+		}
+
+		/// <summary>x LIKE p calls like(p, x).</summary>
+		[SqliteFunction(Name = "like", Arguments = 2, FuncType = FunctionType.Scalar)]
+		private class Like : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				if (args[0] is DBNull || args[1] is DBNull)
+					return DBNull.Value;
+				return Pattern(Fold(Convert.ToString(args[0], CultureInfo.InvariantCulture)), true)
+					.IsMatch(Fold(Convert.ToString(args[1], CultureInfo.InvariantCulture))) ? 1 : 0;
+			}
+		}
+
+		/// <summary>Bytes of an nvarchar value: two a character.</summary>
+		[SqliteFunction(Name = "DATALENGTH", Arguments = 1, FuncType = FunctionType.Scalar)]
+		private class DataLength : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				if (args[0] is DBNull)
+					return DBNull.Value;
+				if (args[0] is byte[])
+					return ((byte[])args[0]).Length;
+				return Convert.ToString(args[0], CultureInfo.InvariantCulture).Length * 2;
+			}
+		}
+
+		[SqliteFunction(Name = "NCHAR", Arguments = 1, FuncType = FunctionType.Scalar)]
+		private class NChar : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				if (args[0] is DBNull)
+					return DBNull.Value;
+				return ((char)Convert.ToInt32(args[0], CultureInfo.InvariantCulture)).ToString();
+			}
+		}
+
+		/// <summary>DATEADD(part, n, date); Translate puts the datepart in quotes.</summary>
+		[SqliteFunction(Name = "DATEADD", Arguments = 3, FuncType = FunctionType.Scalar)]
+		private class DateAdd : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				if (args[1] is DBNull || args[2] is DBNull)
+					return DBNull.Value;
+				DateTime d = ToDate(args[2]);
+				int n = Convert.ToInt32(args[1], CultureInfo.InvariantCulture);
+				switch (Part(args[0]))
+				{
+					case "year": return FormatDate(d.AddYears(n));
+					case "month": return FormatDate(d.AddMonths(n));
+					case "day": return FormatDate(d.AddDays(n));
+					case "hour": return FormatDate(d.AddHours(n));
+					case "minute": return FormatDate(d.AddMinutes(n));
+					case "second": return FormatDate(d.AddSeconds(n));
+					default: return FormatDate(d.AddMilliseconds(n));
+				}
+			}
+		}
+
+		/// <summary>DATEDIFF(part, start, end): the number of part boundaries crossed.</summary>
+		[SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
+		private class DateDiff : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				if (args[1] is DBNull || args[2] is DBNull)
+					return DBNull.Value;
+				DateTime a = ToDate(args[1]);
+				DateTime b = ToDate(args[2]);
+				switch (Part(args[0]))
+				{
+					case "year": return (long)(b.Year - a.Year);
+					case "month": return (long)((b.Year - a.Year) * 12 + b.Month - a.Month);
+					case "day": return (long)(b.Date - a.Date).TotalDays;
+					case "hour": return (long)(Trunc(b, TimeSpan.TicksPerHour) - Trunc(a, TimeSpan.TicksPerHour)) / TimeSpan.TicksPerHour;
+					case "minute": return (long)(Trunc(b, TimeSpan.TicksPerMinute) - Trunc(a, TimeSpan.TicksPerMinute)) / TimeSpan.TicksPerMinute;
+					case "second": return (long)(Trunc(b, TimeSpan.TicksPerSecond) - Trunc(a, TimeSpan.TicksPerSecond)) / TimeSpan.TicksPerSecond;
+					default: return (long)(b - a).TotalMilliseconds;
+				}
+			}
+
+			private static long Trunc(DateTime d, long unit)
+			{
+				return d.Ticks - d.Ticks % unit;
+			}
+		}
+
+		private static string Part(object part)
+		{
+			switch (Convert.ToString(part, CultureInfo.InvariantCulture).ToLowerInvariant())
+			{
+				case "yy": case "yyyy": case "year": return "year";
+				case "mm": case "m": case "month": return "month";
+				case "dd": case "d": case "day": case "dy": case "y": case "dayofyear": return "day";
+				case "hh": case "hour": return "hour";
+				case "mi": case "n": case "minute": return "minute";
+				case "ss": case "s": case "second": return "second";
+				default: return "millisecond";
+			}
+		}
+
+		/// <summary>SQL CE compares text without case; NOCASE is made to do so beyond ASCII too.</summary>
+		[SqliteFunction(Name = "NOCASE", FuncType = FunctionType.Collation)]
+		private class NoCase : SqliteFunction
+		{
+			public override int Compare(string x, string y)
+			{
+				return string.CompareOrdinal(Fold(x), Fold(y));
+			}
+		}
+
+		// ---- text rewriting ----
+
+		private static readonly Regex literal = new Regex(@"'(?:[^']|'')*'");
+		private static readonly Regex spacedCompare = new Regex(@"([<>!])\s+=");
+		private static readonly Regex identity = new Regex(@"@@IDENTITY\b", RegexOptions.IgnoreCase);
+		private static readonly Regex plusBefore = new Regex(@"\s*\+\s*(?=\u0001)");
+		private static readonly Regex plusAfter = new Regex(@"(?<=\u0001\d+\u0002)\s*\+\s*");
+		private static readonly Regex call = new Regex(@"\b(CONVERT|DATEADD|DATEDIFF)\s*\(", RegexOptions.IgnoreCase);
+		private static readonly Regex table = new Regex(@"^\s*(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase);
+		private static readonly Regex textType = new Regex(@"\b(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
+		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
+
+		/// <summary>
+		/// The command text in SQLite's dialect. String literals are set aside first so that only
+		/// the SQL around them is rewritten; date literals written MM/dd/yyyy become ISO text.
+		/// </summary>
+		internal static string Translate(string sql, out bool positional)
+		{
+			List<string> literals = new List<string>();
+			string s = literal.Replace(sql, m =>
+			{
+				literals.Add(DateLiteral(m.Value));
+				return "\u0001" + (literals.Count - 1) + "\u0002";
+			});
+
+			positional = s.IndexOf('?') >= 0;
+			s = spacedCompare.Replace(s, "$1=");
+			s = identity.Replace(s, "last_insert_rowid()");
+			// "+" next to a string literal joins text: NAME + ' ' + SURNAME.
+			s = plusBefore.Replace(s, " || ");
+			s = plusAfter.Replace(s, " || ");
+			s = Calls(s);
+			if (table.IsMatch(s))
+			{
+				s = identityKey.Replace(s, "INTEGER PRIMARY KEY AUTOINCREMENT");
+				s = textType.Replace(s, "$0 COLLATE NOCASE");
+			}
+
+			return Regex.Replace(s, "\u0001(\\d+)\u0002", m => literals[int.Parse(m.Groups[1].Value)]);
+		}
+
+		private static string DateLiteral(string quoted)
+		{
+			string text = quoted.Substring(1, quoted.Length - 2);
+			Match m = usDate.Match(text);
+			bool us = m.Success;
+			if (!us)
+				m = dottedDate.Match(text);
+			if (!m.Success)
+				return quoted;
+			int month = int.Parse(m.Groups[us ? 1 : 2].Value);
+			int day = int.Parse(m.Groups[us ? 2 : 1].Value);
+			DateTime d;
+			try
+			{
+				d = new DateTime(int.Parse(m.Groups[3].Value), month, day);
+				if (m.Groups[4].Success)
+					d = d + DateTime.Parse(m.Groups[4].Value.Trim(), CultureInfo.InvariantCulture).TimeOfDay;
+			}
+			catch (FormatException)
+			{
+				return quoted;
+			}
+			catch (ArgumentOutOfRangeException)
+			{
+				return quoted;
+			}
+			return "'" + (m.Groups[4].Success ? FormatDate(d) : d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)) + "'";
+		}
+
+		/// <summary>CONVERT(type, x[, style]) becomes a CAST; the datepart of DATEADD/DATEDIFF is quoted.</summary>
+		private static string Calls(string s)
+		{
+			Match m = call.Match(s);
+			while (m.Success)
+			{
+				int open = m.Index + m.Length;
+				List<string> args = new List<string>();
+				int depth = 0, start = open, i = open;
+				for (; i < s.Length; i++)
+				{
+					char c = s[i];
+					if (c == '(')
+						depth++;
+					else if (c == ')' && depth-- == 0)
+						break;
+					else if (c == ',' && depth == 0)
+					{
+						args.Add(s.Substring(start, i - start));
+						start = i + 1;
+					}
+				}
+				if (i >= s.Length)
+					break;
+				args.Add(s.Substring(start, i - start));
+				string replacement = null;
+				string name = m.Groups[1].Value.ToUpperInvariant();
+				if (name == "CONVERT" && args.Count >= 2)
+					replacement = Cast(args[0].Trim(), Calls(args[1]));
+				else if (name != "CONVERT" && args.Count == 3)
+					replacement = name + "('" + args[0].Trim() + "'," + Calls(args[1]) + "," + Calls(args[2]) + ")";
+				if (replacement == null)
+				{
+					m = call.Match(s, open);
+					continue;
+				}
+				s = s.Substring(0, m.Index) + replacement + s.Substring(i + 1);
+				m = call.Match(s, m.Index + replacement.Length);
+			}
+			return s;
+		}
+
+		private static readonly Regex sizedType = new Regex(@"^(\w+)\s*(\(\s*(\d+)\s*(,\s*\d+\s*)?\))?$");
+
+		private static string Cast(string type, string value)
+		{
+			Match t = sizedType.Match(type);
+			string name = t.Success ? t.Groups[1].Value.ToUpperInvariant() : type.ToUpperInvariant();
+			switch (name)
+			{
+				case "INT": case "INTEGER": case "BIGINT": case "SMALLINT": case "TINYINT": case "BIT":
+					return "CAST(" + value + " AS INTEGER)";
+				case "FLOAT": case "REAL": case "NUMERIC": case "DECIMAL": case "MONEY":
+					return "CAST(" + value + " AS REAL)";
+				case "DATETIME":
+					return "(" + value + ")";
+				default:
+					// A character type of length n keeps the first n characters, so style 20 of a
+					// date in nvarchar(10) is its yyyy-MM-dd.
+					if (t.Success && t.Groups[3].Success)
+						return "substr(CAST(" + value + " AS TEXT),1," + t.Groups[3].Value + ")";
+					return "CAST(" + value + " AS TEXT)";
+			}
+		}
+	}
+}
