@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using bravaNia.SqlCommon;
 using Xunit;
 
@@ -66,6 +67,70 @@ namespace bravaNia.Tests
             Assert.Equal(1, (int)r[7]);
             Assert.Equal(1, (int)r[8]);
             r.Close();
+        }
+
+        [Fact]
+        public void RollbackUndoesOnlyTheTransactionsCommands()
+        {
+            SqlCommonCommand tx = con.CreateCommand(true);
+            tx.CommandText = "INSERT INTO tblCity (Name) VALUES ('Ankara')";
+            tx.ExecuteNonQuery();
+            Exec("INSERT INTO tblCity (Name) VALUES (?)", "Bursa");
+            tx._base.Transaction.Rollback();
+
+            tx = con.CreateCommand(true);
+            tx.CommandText = "INSERT INTO tblCity (Name) VALUES ('Konya')";
+            tx.ExecuteNonQuery();
+            tx._base.Transaction.Commit();
+
+            // An open transaction that is never ended is rolled back by Close; autocommitted work stays.
+            tx = con.CreateCommand(true);
+            Exec("INSERT INTO tblCity (Name) VALUES ('Adana')");
+            tx.CommandText = "INSERT INTO tblCity (Name) VALUES ('Sivas')";
+            tx.ExecuteNonQuery();
+            con.Close();
+            con.Open();
+
+            DataSet ds = new DataSet();
+            new SqlCommonDataAdapter("SELECT Name FROM tblCity ORDER BY Name", con).Fill(ds, "City");
+            Assert.Equal(new[] { "Adana", "Bursa", "Konya" },
+                ds.Tables["City"].Rows.Cast<DataRow>().Select(row => (string)row["Name"]).ToArray());
+        }
+
+        [Fact]
+        public void DateConstructsRun()
+        {
+            Exec("INSERT INTO tblCity (Name, Created) VALUES ('a', ?)", new DateTime(2026, 1, 5, 9, 0, 0));
+            Exec("INSERT INTO tblCity (Name, Created) VALUES ('b', GETDATE())");
+            Exec("INSERT INTO tblCity (Name, Created) VALUES ('c', '2026-01-05 17:00:00')");
+
+            Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created < DATEADD (D,-3,GETDATE())"));
+            Assert.Equal(3, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created > = '" + new DateTime(2026, 1, 5).ToString("MM/dd/yyyy") + "'"));
+            Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE CONVERT(nvarchar(10),Created, 20 ) = '2026-01-05'"));
+
+            // As clsDB.Clear reads it: visit days with the time cut off, as dates.
+            DataSet ds = new DataSet();
+            new SqlCommonDataAdapter("SELECT DATEADD(dd, 0, DATEDIFF(dd, 0, Created)) AS FTime, MAX(ID) AS MAXID from tblCity group by DATEADD(dd, 0, DATEDIFF(dd, 0, Created)) ORDER BY MAXID DESC;", con)
+                .Fill(ds, 0, 30, "tblDistinctVisit");
+            DataTable t = ds.Tables["tblDistinctVisit"];
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal(new DateTime(2026, 1, 5), (DateTime)t.Rows[0]["FTime"]);
+            Assert.Equal(3, (int)t.Rows[0]["MAXID"]);
+        }
+
+        [Fact]
+        public void TextConstructsRun()
+        {
+            Exec("INSERT INTO tblCity (Name, Code, Lat) VALUES (?, 7, 2.5)", "Ab\tC-12");
+            Assert.Equal(1, (int)Exec("SELECT @@IDENTITY"));
+            Assert.Equal("Ab\tC-12 x", (string)Exec("SELECT Name + ' ' + 'x' FROM tblCity"));
+            Assert.Equal("AbC-12", (string)Exec("SELECT REPLACE(Name,NCHAR(9),'') FROM tblCity"));
+            Assert.Equal(14, (int)Exec("SELECT DATALENGTH(Name) FROM tblCity"));
+            Assert.Equal(2, (int)Exec("SELECT CONVERT(int, Lat) % CONVERT(int, Code) FROM tblCity"));
+            Assert.Equal(2.5, (double)Exec("SELECT CONVERT(FLOAT, SUM(Lat)) FROM tblCity"));
+            Assert.Equal(1, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE name LIKE 'ab%[0-9]' AND Name NOT LIKE '[^a]%'"));
+            Assert.Equal(5, (int)Exec("SELECT patindex('%[-]1_', Name) FROM tblCity"));
+            Assert.Equal(0, (int)Exec("SELECT patindex('b%', Name) FROM tblCity"));
         }
     }
 }
