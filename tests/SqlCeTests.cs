@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using bravaNia.SqlCommon;
@@ -102,10 +103,12 @@ namespace bravaNia.Tests
         {
             Exec("INSERT INTO tblCity (Name, Created) VALUES ('a', ?)", new DateTime(2026, 1, 5, 9, 0, 0));
             Exec("INSERT INTO tblCity (Name, Created) VALUES ('b', GETDATE())");
-            Exec("INSERT INTO tblCity (Name, Created) VALUES ('c', '2026-01-05 17:00:00')");
+            Exec("INSERT INTO tblCity (Name, Created) VALUES ('c', '2026-01-05')");
 
             Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created < DATEADD (D,-3,GETDATE())"));
             Assert.Equal(3, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created > = '" + new DateTime(2026, 1, 5).ToString("MM/dd/yyyy") + "'"));
+            // The date text as DateTime.ToString() gives it, against a date written as yyyy-MM-dd.
+            Assert.Equal(1, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created = '" + new DateTime(2026, 1, 5).ToString(CultureInfo.InvariantCulture) + "'"));
             Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE CONVERT(nvarchar(10),Created, 20 ) = '2026-01-05'"));
 
             // As clsDB.Clear reads it: visit days with the time cut off, as dates.

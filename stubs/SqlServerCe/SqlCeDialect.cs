@@ -21,7 +21,7 @@ namespace System.Data.SqlServerCe
 				return;
 			registered = true;
 			foreach (Type t in new Type[] { typeof(GetDate), typeof(PatIndex), typeof(Like), typeof(DataLength),
-				typeof(NChar), typeof(DateAdd), typeof(DateDiff), typeof(NoCase) })
+				typeof(NChar), typeof(DateAdd), typeof(DateDiff), typeof(NoCase), typeof(DateOrder) })
 				SqliteFunction.RegisterFunction(t);
 		}
 
@@ -263,6 +263,30 @@ namespace System.Data.SqlServerCe
 			}
 		}
 
+		/// <summary>
+		/// Dates are kept as text, written as '2026-12-13' by some statements and as
+		/// '2026-12-13 00:00:00.000' by others. Datetime columns compare by the date the text
+		/// names, as SQL CE compares datetime values.
+		/// </summary>
+		[SqliteFunction(Name = "SQLCEDATE", FuncType = FunctionType.Collation)]
+		private class DateOrder : SqliteFunction
+		{
+			public override int Compare(string x, string y)
+			{
+				DateTime a, b;
+				if (IsDate(x, out a) && IsDate(y, out b))
+					return a.CompareTo(b);
+				return string.CompareOrdinal(x, y);
+			}
+
+			private static bool IsDate(string s, out DateTime d)
+			{
+				d = DateTime.MinValue;
+				return s.Length >= 10 && s[4] == '-' && char.IsDigit(s[0])
+					&& DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d);
+			}
+		}
+
 		// ---- text rewriting ----
 
 		private static readonly Regex literal = new Regex(@"'(?:[^']|'')*'");
@@ -273,6 +297,7 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex call = new Regex(@"\b(CONVERT|DATEADD|DATEDIFF)\s*\(", RegexOptions.IgnoreCase);
 		private static readonly Regex table = new Regex(@"^\s*(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase);
 		private static readonly Regex textType = new Regex(@"\b(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		private static readonly Regex dateType = new Regex(@"\bDATETIME\b(?!\s*COLLATE)", RegexOptions.IgnoreCase);
 		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
 		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
 		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
@@ -301,6 +326,7 @@ namespace System.Data.SqlServerCe
 			{
 				s = identityKey.Replace(s, "INTEGER PRIMARY KEY AUTOINCREMENT");
 				s = textType.Replace(s, "$0 COLLATE NOCASE");
+				s = dateType.Replace(s, "$0 COLLATE SQLCEDATE");
 			}
 
 			return Regex.Replace(s, "\u0001(\\d+)\u0002", m => literals[int.Parse(m.Groups[1].Value)]);

@@ -130,6 +130,10 @@ namespace System.Data.SqlServerCe
 			SqlCeDialect.Register();
 			inner = new SqliteConnection(SqlCeEngine.SqliteConnectionString(connectionString));
 			SqlCeEngine.Run(() => { inner.Open(); return 0; });
+			// SQL CE writes committed work to disk only every "flush interval" seconds; SQLite's
+			// nearest is to leave the writing to the system instead of waiting for it each commit.
+			if (new DbConnectionStringBuilder { ConnectionString = connectionString }.ContainsKey("flush interval"))
+				Exec("PRAGMA synchronous=OFF");
 		}
 
 		/// <summary>A transaction still open is rolled back; work done outside it stays.</summary>
