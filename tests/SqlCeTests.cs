@@ -68,6 +68,36 @@ namespace bravaNia.Tests
             Assert.Equal(1, (int)r[7]);
             Assert.Equal(1, (int)r[8]);
             r.Close();
+
+            // Named placeholders bind by name, as in clsDB.3.cs.
+            cmd.Parameters.Clear();
+            cmd.CommandText = "SELECT COUNT(*) FROM tblCity WHERE Passive = @Passive AND Name LIKE @Name";
+            cmd.Parameters.Add(new SqlCommonParameter("@Name", SqlDbType.NVarChar)).Value = "izm%";
+            cmd.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = -1;
+            Assert.Equal(1, (int)cmd.ExecuteScalar());
+        }
+
+        [Fact]
+        public void FailingSqlThrowsSqlCeException()
+        {
+            // clsDB.CreateDbStructure catches SqlCeException to report the script line and go on.
+            Assert.Throws<System.Data.SqlServerCe.SqlCeException>(() => Exec("INSERT INTO tblNone (ID) VALUES (1)"));
+        }
+
+        [Fact]
+        public void CompactWritesACopyOfTheDatabase()
+        {
+            Exec("INSERT INTO tblCity (Name) VALUES ('Ankara')");
+            string copy = Path.Combine(dir, "tempdb.tmp");
+            SqlCommonEngine engine = new SqlCommonEngine("Data Source = " + Path.Combine(dir, "test.sdf"));
+            engine.Compact("Data Source = " + copy);
+            engine.Dispose();
+
+            SqlCommonConnection other = new SqlCommonConnection("Data Source=" + copy);
+            SqlCommonCommand cmd = other.CreateCommand();
+            cmd.CommandText = "SELECT COUNT(*) FROM tblCity";
+            Assert.Equal(1, (int)cmd.ExecuteScalar());
+            other.Close();
         }
 
         [Fact]
