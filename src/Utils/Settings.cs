@@ -211,18 +211,18 @@ namespace bravaNia.Utils
                 }
 
                 // "tr" and "0" are the fallbacks used when permissions 20 (Language) and 21
-                // (DisableExit) are blank, so central settings still yield a language and an exit
-                // flag.
+                // (DisableExit) are blank or missing, so central settings still yield a language
+                // and an exit flag.
                 string lang = "tr";
                 string exit = "0";
-                if (PermissionsTable[20].Equals(""))
+                if (GetPermission(20) == null)
                 {
                     // Remove followed by Add replaces the blank value. Add alone would throw,
                     // because the key is already present.
                     PermissionsTable.Remove(20);
                     PermissionsTable.Add(20, lang);
                 }
-                if (PermissionsTable[21].Equals(""))
+                if (GetPermission(21) == null)
                 {
                     PermissionsTable.Remove(21);
                     PermissionsTable.Add(21, exit);
@@ -650,7 +650,7 @@ namespace bravaNia.Utils
 
         /// <summary>
         /// This can return null when the chosen source lacks the entry. Under central settings the
-        /// constructor has already replaced a blank permission 20 with "tr".
+        /// constructor has already replaced a blank or missing permission 20 with "tr".
         /// </summary>
         public static string Language
         {
