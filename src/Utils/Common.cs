@@ -74,14 +74,17 @@ namespace bravaNia.Utils
 #endif
         }
 
+        /// <summary>
+        /// Shows a form modally, as the active form, laid out for the screen.
+        /// </summary>
         public static DialogResult ShowDialog(Form f)
         {
-            return ShowDialog(f, false);
+            return ShowDialog(f, true);
         }
 
         /// <summary>
-        /// Shows a form modally, as the active form. A form cached by the caller is laid out for
-        /// the screen only the first time it is shown.
+        /// A form the caller keeps for the next time (firstTime false on the later calls) is laid
+        /// out for the screen only the first time it is shown.
         /// </summary>
         public static DialogResult ShowDialog(Form f, bool firstTime)
         {
@@ -212,21 +215,26 @@ namespace bravaNia.Utils
         }
 
         /// <summary>
-        /// Gives a form the window style of a device screen: a full-screen window on the device,
-        /// a fixed window of the design size elsewhere.
+        /// Off the device, a form keeps the fixed size it is designed at for the device screen.
         /// </summary>
         public static void MakeCECompatible(Form f)
+        {
+            if (Platform != Platform.WindowsCE)
+            {
+                f.FormBorderStyle = FormBorderStyle.FixedSingle;
+                f.MaximizeBox = false;
+            }
+        }
+
+        /// <summary>
+        /// A form fills the device screen; elsewhere it opens in the middle of the screen.
+        /// </summary>
+        public static void SetupForm(Form f)
         {
             if (Platform == Platform.WindowsCE)
                 f.WindowState = FormWindowState.Maximized;
             else
-                f.FormBorderStyle = FormBorderStyle.FixedSingle;
-        }
-
-        public static void SetupForm(Form f)
-        {
-            f.StartPosition = FormStartPosition.CenterScreen;
-            f.KeyPreview = true;
+                f.StartPosition = FormStartPosition.CenterScreen;
         }
 
         /// <summary>
