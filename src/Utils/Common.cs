@@ -59,7 +59,7 @@ namespace bravaNia.Utils
         {
             get
             {
-                if (progressForm == null || progressForm.IsDisposed)
+                if (progressForm == null)
                     progressForm = new frmProgress();
                 return progressForm;
             }
@@ -180,10 +180,7 @@ namespace bravaNia.Utils
         {
             try
             {
-                lock (cursors)
-                {
-                    File.AppendAllText(Path.Combine(ProgramPath, "log.txt"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + t + " " + msg + Environment.NewLine);
-                }
+                File.AppendAllText(Path.Combine(ProgramPath, "log.txt"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + t + " " + msg + Environment.NewLine);
             }
             catch
             {
