@@ -117,12 +117,4 @@ namespace bravaNia.Utils
     {
         OrderDetail = 1
     }
-
-    /// <summary>
-    /// The last digit of a server command number: 2 deletes the row.
-    /// </summary>
-    public enum EAlfaCommands
-    {
-        DELETE_CODE = 2
-    }
 }
