@@ -2,6 +2,7 @@ using bravaNia;
 
 using System.Data.SqlClient;
 using bravaNia.SqlCommon;
+using bravaNia.DB;
 
 namespace bravaNia.BO
 {

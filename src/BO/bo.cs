@@ -1,5 +1,6 @@
 using System;
 using bravaNia;
+using bravaNia.DTO;
 
 using System.Data.SqlClient;
 

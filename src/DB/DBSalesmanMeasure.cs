@@ -53,7 +53,7 @@ namespace bravaNia.DB
 
 			// Add keeps only the survey ID and appends an empty begin date and empty end date with
 			// state -1, so update sets only Passive = -1.
-			str2 = str1.getNext() + "^-1";
+			str2 = str1.getNext() + "^^^-1";
 
 			return this.update(str2);
 		}

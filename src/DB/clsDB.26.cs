@@ -297,7 +297,12 @@ namespace bravaNia.DB
         public enum OrderType
         { 
             Hotsale = 0,
-            ColdSale = 1
+            ColdSale = 1,
+            // Invoice-mode saves pass Hotsale; the parameter lists of clsDB.4/clsDB.5 balance only
+            // when these names equal it.
+            Invoice = Hotsale,
+            SalesOrder = Hotsale,
+            WholseSale = Hotsale
         }
 
         public enum ActionType
@@ -466,7 +471,8 @@ namespace bravaNia.DB
         {
             Saved,
             Sent,
-            All
+            All,
+            UnSent
         }
 
 

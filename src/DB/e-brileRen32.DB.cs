@@ -64,7 +64,24 @@ namespace bravaNia.DB
         SalesmanDiscountOverall = 12,
         CampaignDiscountOverall = 13,
         SalesmanPromotion = 20,
-        CampaignPromotion = 21
+        CampaignPromotion = 21,
+        // Names the order and return screens use for the same codes.
+        Product = Item,
+        SalesmanDiscount = SalesmanDiscountOveritem,
+        Discount = CampaignDiscountOveritem,
+        Promotion = CampaignDiscountOveritem,
+        Overall = CampaignDiscountOverall,
+        RDDetail = SalesmanPromotion,
+        RDOverallDetail = CampaignPromotion,
+        FreeItem = CampaignPromotion
+    }
+
+    /// <summary>
+    /// Last digit of an action code: 2 deletes (Commands.callCommandAction).
+    /// </summary>
+    public enum EAlfaCommands
+    {
+        DELETE_CODE = 2
     }
 
     #endregion

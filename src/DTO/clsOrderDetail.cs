@@ -217,6 +217,13 @@ namespace bravaNia.DTO {
         }
 
         /// <summary>
+        /// Stored in tblOrderDetails.OrderDetailType; a main order line is a DB.DetailType.Item line.
+        /// </summary>
+        public enum OrderDetailTypes {
+            MainOrder = 1
+        }
+
+        /// <summary>
         /// The campaign and promotion IDs start at -1, so a line that no campaign has touched keeps
         /// -1 in each of them.
         /// </summary>

@@ -10,6 +10,15 @@ namespace bravaNia.DTO
 	/// </summary>
 	public class clsOrderList
 	{
+		/// <summary>
+		/// ReturnSentWait values: 0 sent, 1 open for sending, 2 read only. InvoiceState is the
+		/// Settings.OrderState of invoice mode.
+		/// </summary>
+		public const int Sent = 0;
+		public const int OpenForSend = 1;
+		public const int ReadOnly = 2;
+		public const int InvoiceState = -1;
+
 		public ArrayList order;
 		/// <summary>
 		/// -1 means no campaign has been chosen.

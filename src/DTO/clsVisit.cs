@@ -9,6 +9,18 @@ namespace bravaNia.DTO
 	public class clsVisit
 	{
 		/// <summary>
+		/// Warning bits of an order, stored together in tblOrderList.OrderType.
+		/// </summary>
+		public const int NEWCUSTOMER_WARNING = 1;
+		public const int OUTOFROUTE_WARNING = 2;
+		public const int RISKLIMIT_WARNING = 4;
+		public const int STOKWARNING_WARNING = 8;
+		public const int FREE_WARNING = 16;
+		public const int DISCOUNT_WARNING = 32;
+		public const int CAMPAIGN_WARNING = 64;
+		public const int ALLOCATION_WARNING = 128;
+
+		/// <summary>
 		/// Every field keeps its declared default until a caller sets it, so the ids below start at
 		/// -1 and the flags start false.
 		/// </summary>

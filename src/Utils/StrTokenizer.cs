@@ -14,7 +14,7 @@ namespace bravaNia.Utils
         /// </summary>
         private int position = -1;
 		
-        public StrTokenizer(string source, char[] delimiters)
+        public StrTokenizer(string source, params char[] delimiters)
         {
             // Split keeps empty fields. For example, "a;;b" split on ';' gives three elements, the
             // middle one being "".

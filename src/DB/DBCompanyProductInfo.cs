@@ -1,0 +1,243 @@
+using System;
+using System.Data;
+using System.Text;
+using bravaNia.Utils;
+using bravaNia.SqlCommon;
+
+namespace bravaNia.DB
+{
+	///<summary>
+	///This class represents tblCompanyProductInfo Database Table.
+	///Action line: 1910;ID^ProductId^IsFavorited
+	///</summary>
+	class DBCompanyProductInfo
+	{
+		public static DBEventHandler BeforeParse = null;
+		public static DBEventHandler AfterParse = null;
+		public static DBEventHandler BeforeUpdate = null;
+		public static DBEventHandler AfterUpdate = null;
+		public static DBEventHandler BeforeInsert = null;
+		public static DBEventHandler AfterInsert = null;
+
+		public static WhereClauseHandler WhereClauseOverride = null;
+
+		/// <summary>
+		/// MinValue (null for strings) leaves the column out; MaxValue (the text "null") writes NULL.
+		/// </summary>
+		public static int ID;
+		public static int ProductId;
+		public static int IsFavorited;
+		private static string TableName = "tblCompanyProductInfo";
+
+		///<summary>
+		///Registers the 1910 family at runtime.
+		///</summary>
+		static DBCompanyProductInfo()
+		{
+			Commands.Table.Add(1910, 
+				new DBProcessEventHandler(Process));
+		}
+
+		public static void Process(int CommandNo, string parseString)
+		{
+			Parse(parseString);
+			if (CommandNo%10 == 2)
+			{
+				Delete();
+				return;
+			}
+			Update(); 
+		}
+
+		public static void Parse(string parseString)
+		{
+			if (BeforeParse != null)
+				BeforeParse();
+			StringTokenizer st = new StringTokenizer(parseString);
+			ID = st.NextInt();
+			ProductId = st.NextInt();
+			IsFavorited = st.NextInt();
+
+			if (AfterParse != null)
+				AfterParse();
+		}
+
+		public static void Delete()
+		{
+			SqlCommonCommand Cmd = null;
+			try
+			{
+				Cmd = clsDB.self.sqlConnection.CreateCommand();
+				Cmd.CommandType = CommandType.Text;
+				Cmd.CommandText = "DELETE FROM " + TableName + WhereClause();
+				Cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				if (Cmd != null)
+					Cmd.Dispose();
+			}
+		}
+
+		public static void Update()
+		{
+			SqlCommonCommand Cmd = null;
+			try
+			{
+				Cmd = clsDB.self.sqlConnection.CreateCommand();
+				Cmd.CommandType = CommandType.Text;
+				Cmd.CommandText = "SELECT COUNT(*) FROM " + TableName + WhereClause();
+
+				object rowCount = Cmd.ExecuteScalar();
+				Cmd.Dispose(); Cmd = null;
+
+				if (rowCount != null && int.Parse(rowCount.ToString()) > 0)
+					_Update();
+				else
+					_Insert();
+			}
+			finally
+			{
+				if (Cmd != null)
+					Cmd.Dispose();
+			}
+		}
+
+		private static void _Update()
+		{
+			if (BeforeUpdate != null)
+				BeforeUpdate();
+
+			StringBuilder commandText = new StringBuilder(1000);
+			SqlCommonCommand Cmd = null;
+			try
+			{
+				Cmd = clsDB.self.sqlConnection.CreateCommand();
+				Cmd.CommandType = CommandType.Text;
+
+				commandText.Append("UPDATE "); 
+				commandText.Append(TableName); 
+				commandText.Append(" SET ");
+				int FieldsSet = 0;
+
+				if(ID != int.MinValue)
+				{
+					commandText.Append(" ID = ?,");
+					if(ID == int.MaxValue)
+						Cmd.Parameters.Add(new SqlCommonParameter("@ID",System.Data.SqlDbType.Int)).Value = System.DBNull.Value;
+					else
+						Cmd.Parameters.Add(new SqlCommonParameter("@ID",System.Data.SqlDbType.Int)).Value = ID;
+					FieldsSet++;
+				}
+				if(ProductId != int.MinValue)
+				{
+					commandText.Append(" ProductId = ?,");
+					if(ProductId == int.MaxValue)
+						Cmd.Parameters.Add(new SqlCommonParameter("@ProductId",System.Data.SqlDbType.Int)).Value = System.DBNull.Value;
+					else
+						Cmd.Parameters.Add(new SqlCommonParameter("@ProductId",System.Data.SqlDbType.Int)).Value = ProductId;
+					FieldsSet++;
+				}
+				if(IsFavorited != int.MinValue)
+				{
+					commandText.Append(" IsFavorited = ?,");
+					if(IsFavorited == int.MaxValue)
+						Cmd.Parameters.Add(new SqlCommonParameter("@IsFavorited",System.Data.SqlDbType.Int)).Value = System.DBNull.Value;
+					else
+						Cmd.Parameters.Add(new SqlCommonParameter("@IsFavorited",System.Data.SqlDbType.Int)).Value = IsFavorited;
+					FieldsSet++;
+				}
+
+				commandText.Remove(commandText.Length -1,1);
+				commandText.Append(WhereClause());
+
+				Cmd.CommandText = commandText.ToString();
+
+				if(FieldsSet > 0)
+					Cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				if (Cmd != null)
+					Cmd.Dispose();
+			}
+
+			if (AfterUpdate != null)
+				AfterUpdate();
+		}
+
+		private static void _Insert()
+		{
+			if (BeforeInsert != null)
+				BeforeInsert();
+
+			StringBuilder commandText = new StringBuilder(1000);
+			SqlCommonCommand Cmd = null;
+			try
+			{
+				Cmd = clsDB.self.sqlConnection.CreateCommand();
+				Cmd.CommandType = CommandType.Text;
+
+				commandText.Append("INSERT INTO ");
+				commandText.Append(TableName);
+				commandText.Append(" (");
+				int FieldsSet = 0;
+
+				if(ID != int.MinValue)
+				{
+					commandText.Append(" ID,");
+					if(ID == int.MaxValue)
+						Cmd.Parameters.Add(new SqlCommonParameter("@ID",System.Data.SqlDbType.Int)).Value = System.DBNull.Value;
+					else
+						Cmd.Parameters.Add(new SqlCommonParameter("@ID",System.Data.SqlDbType.Int)).Value = ID;
+					FieldsSet++;
+				}
+				if(ProductId != int.MinValue)
+				{
+					commandText.Append(" ProductId,");
+					if(ProductId == int.MaxValue)
+						Cmd.Parameters.Add(new SqlCommonParameter("@ProductId",System.Data.SqlDbType.Int)).Value = System.DBNull.Value;
+					else
+						Cmd.Parameters.Add(new SqlCommonParameter("@ProductId",System.Data.SqlDbType.Int)).Value = ProductId;
+					FieldsSet++;
+				}
+				if(IsFavorited != int.MinValue)
+				{
+					commandText.Append(" IsFavorited,");
+					if(IsFavorited == int.MaxValue)
+						Cmd.Parameters.Add(new SqlCommonParameter("@IsFavorited",System.Data.SqlDbType.Int)).Value = System.DBNull.Value;
+					else
+						Cmd.Parameters.Add(new SqlCommonParameter("@IsFavorited",System.Data.SqlDbType.Int)).Value = IsFavorited;
+					FieldsSet++;
+				}
+
+				commandText.Remove(commandText.Length -1,1);
+				commandText.Append(") VALUES (");
+				for (int i = 0; i < FieldsSet; i++)
+					commandText.Append("?,");
+				commandText.Remove(commandText.Length -1,1);
+				commandText.Append(")");
+
+				Cmd.CommandText = commandText.ToString();
+
+				if (FieldsSet > 0)
+					Cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				if (Cmd != null)
+					Cmd.Dispose();
+			}
+
+			if (AfterInsert != null)
+				AfterInsert();
+		}
+
+		private static string WhereClause()
+		{
+			if (WhereClauseOverride != null)
+				return WhereClauseOverride();
+			return " WHERE  Id = " + ID;
+		}
+	}
+}
