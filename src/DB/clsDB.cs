@@ -128,6 +128,10 @@ namespace bravaNia.DB
 			new bravaNia.DB.DBCompanyProductInfo();
 			new bravaNia.DB.DBInstorePhotoCategory();
 			new bravaNia.DB.DBCampaignRuleDetailCalculationType();
+			new bravaNia.DB.DBOrderList();
+			new bravaNia.DB.DBOrderDetail();
+			new bravaNia.DB.DBVisit();
+			new bravaNia.DB.DBOrderPaymentDetail();
 			
 			//SET EVENTS
 
