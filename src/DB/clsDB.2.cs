@@ -20,11 +20,11 @@ namespace bravaNia.DB
         {
             string BasePath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
             dbTxt = BasePath + @"\" + Settings.dbTxt;
-            // The code base is a URI, so the directory can keep a "file:" prefix; the six
-            // characters removed are that prefix and the separator after it.
+            // The code base is a URI, so the directory can keep a "file:" prefix; the five
+            // characters removed are that prefix, as in Settings.getPath.
             if (dbTxt.ToLower().StartsWith("file:"))
             {
-                dbTxt = dbTxt.Remove(0, 6);
+                dbTxt = dbTxt.Remove(0, 5);
             }
 
             // The script is written out only when the database file does not exist yet.

@@ -199,7 +199,7 @@ namespace bravaNia.GUI
                 }
                 if (codePath.ToLower().StartsWith("file:"))
                 {
-                    codePath = codePath.Remove(0, 8);
+                    codePath = codePath.Remove(0, 7);
                 }
             }
             catch

@@ -83,15 +83,16 @@ namespace bravaNia.Utils
             try
             {
                 // CodeBase is a URI-style path. GetDirectoryName keeps it in a form that begins
-                // with "file:\", and that prefix is stripped below.
+                // with "file:", and that prefix is stripped below.
                 m_settingsPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                 m_settingsPath += "\\Settings.xml";
 
-                if (m_settingsPath.ToLower().StartsWith(@"file:\"))
+                if (m_settingsPath.ToLower().StartsWith("file:"))
                 {
-                    // Removes the six characters of "file:\", so for example "file:\Program
-                    // Files\App\Settings.xml" becomes "\Program Files\App\Settings.xml".
-                    m_settingsPath = m_settingsPath.Remove(0, 6);
+                    // Removes the five characters of "file:", so for example "file:\Program
+                    // Files\App\Settings.xml" becomes "\Program Files\App\Settings.xml" and
+                    // "file:/opt/app\Settings.xml" becomes "/opt/app\Settings.xml".
+                    m_settingsPath = m_settingsPath.Remove(0, 5);
                 }
 
                 if (File.Exists(m_settingsPath))
@@ -283,15 +284,15 @@ namespace bravaNia.Utils
         }
 
         /// <summary>
-        /// Returns the executable's directory with the same "file:\" stripping as the constructor,
+        /// Returns the executable's directory with the same "file:" stripping as the constructor,
         /// but without the file name.
         /// </summary>
         public static string getPath()
         {
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 
-            if (path.ToLower().StartsWith(@"file:\"))
-                path = path.Remove(0, 6);
+            if (path.ToLower().StartsWith("file:"))
+                path = path.Remove(0, 5);
 
             return path;
         }
