@@ -29,6 +29,7 @@ namespace bravaNia.Utils
 	/// Field order and types must match the native structure layout, because the fields are filled
 	/// in place by the native call.
 	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
 	public class SYSTEM_POWER_STATUS_EX 
 	{ 
 		public byte ACLineStatus; 
