@@ -15,7 +15,6 @@ using Microsoft.WindowsCE.Forms;
 
 using bravaNia; 
 
-using VTS.Objects;
 #endregion
 
 namespace bravaNia.DB 
@@ -74,7 +73,7 @@ namespace bravaNia.DB
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
 				}
-				else if(whichordertype==OrderType.Invoice)
+				else if(whichordertype==OrderType.Hotsale)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();
@@ -277,7 +276,7 @@ namespace bravaNia.DB
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
 				}
-				else if(whichordertype==OrderType.Invoice)
+				else if(whichordertype==OrderType.Hotsale)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();

@@ -378,7 +378,7 @@ namespace bravaNia.GUI
 		{
 			txtBarcode.Text = "";
 			txtBarcode.Focus();
-			string deviceName = this.GetDeviceName();
+			string deviceName = GetDeviceName();
 
 			//initialize scanning/scanner module
 			if(deviceName.StartsWith("CS40"))
@@ -676,7 +676,7 @@ namespace bravaNia.GUI
 					txtBarcode.Text = "";
 					pnAddCart.Visible = false;
 					txtBarcode.Focus();
-					string deviceName = this.GetDeviceName();
+					string deviceName = GetDeviceName();
 					if(deviceName.StartsWith("CS40"))
 					{
 						TextBox_InitScanner();
