@@ -531,7 +531,7 @@ namespace bravaNia.src.GUI
                 return;
 
             // The item count limit applies only when OrderLimitCount is non-zero.
-            if (Settings.OrderLimitCount != 0 && dtLoaded.Select("TYPE='" + Convert.ToInt32(DetailType.Item) + "'").Length != 0 && dtLoaded.Select("TYPE='" + Convert.ToInt32(DetailType.Item) + "'").Length > Settings.OrderLimitCount)
+            if (Settings.OrderLimitCount != 0 && dtLoaded.Select("TYPE='" + Convert.ToInt32(DetailType.Item) + "'").Length != 0 && dtLoaded.Select("TYPE='" + Convert.ToInt32(DetailType.Item) + "'").Length >= Settings.OrderLimitCount)
             {
                 MessageBox.Show(Resource.Get("OrderLimitExceed"), "", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 return;

@@ -1147,7 +1147,7 @@ namespace bravaNia.GUI
                                 dataGrid[rowNumber, columnNumber] = 1.0;
                                 try
                                 {
-                                    clsInstoreHeading curHeading = (clsInstoreHeading)headings[columnNumber - 1];
+                                    clsInstoreHeading curHeading = (clsInstoreHeading)headings[columnNumber - 2];
                                     if (curHeading.ActivityTypeId > 0)
                                     {
                                         // The activity form is created lazily on the visit form
@@ -2975,10 +2975,11 @@ namespace bravaNia.GUI
             {
                 num10_Click(btnBelow, e);
                 dataGrid.Focus();
-                // Moves left; from the last column it jumps to column 1 of the previous row.
-                if ((dataGrid.TableStyles[0].GridColumnStyles.Count - 1) == (dataGrid.CurrentCell.ColumnNumber))
+                // Moves left; from the first heading column (2) it jumps to the last column of
+                // the previous row.
+                if (dataGrid.CurrentCell.ColumnNumber <= 2)
                 {
-                    dataGrid.CurrentCell = new DataGridCell(dataGrid.CurrentCell.RowNumber - 1, 1);
+                    dataGrid.CurrentCell = new DataGridCell(dataGrid.CurrentCell.RowNumber - 1, dataGrid.TableStyles[0].GridColumnStyles.Count - 1);
                 }
                 else
                 {

@@ -875,7 +875,7 @@ namespace bravaNia.GUI
                     return false;
 
                 // if its not free return false
-                if ((product["COST"] != null) && (product["COST"] == DBNull.Value) && ((double)product["COST"] > 0))
+                if ((product["COST"] != null) && (product["COST"] != DBNull.Value) && ((double)product["COST"] > 0))
                 {
                     return false;
                 }

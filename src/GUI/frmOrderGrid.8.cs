@@ -166,10 +166,11 @@ namespace bravaNia.GUI
                                 }
 
                                 // A row fails if the van stock is below its own quantity, or below
-                                // the quantity already claimed for that product by earlier rows.
+                                // the quantity already claimed for that product by earlier rows
+                                // plus its own.
                                 if (double.Parse(num1.ToString()) < (double)row["MULTIPLIED_QUANTITY"] ||
                                     double.Parse(num1.ToString()) <
-                                    double.Parse(dictionary[int.Parse((row["ID"]).ToString())]))
+                                    double.Parse(dictionary[int.Parse((row["ID"]).ToString())]) + (double)row["MULTIPLIED_QUANTITY"])
                                 {
                                     MessageBox.Show(((row["NAME"]).ToString()) + Resource.Get("frmOrderGrid.stockinefficient"));
                                     flag2 = true;
