@@ -199,7 +199,7 @@ namespace bravaNia.GUI
                 }
                 if (codePath.ToLower().StartsWith("file:"))
                 {
-                    codePath = codePath.Remove(0, 8);
+                    codePath = new Uri(codePath).LocalPath;
                 }
             }
             catch
@@ -765,6 +765,7 @@ namespace bravaNia.GUI
             }
 
             DB.CreateDbStructure();
+            aboutForm.Invoke(new MethodInvoker(aboutForm.Close));
         }
 
         private bool SelfUpdate()
@@ -1915,6 +1916,7 @@ namespace bravaNia.GUI
                                     System.IO.File.Delete(System.IO.Path.Combine(codePath, System.IO.Path.GetFileName(str)));
                                 }
                                 System.IO.File.Move(System.IO.Path.Combine(codePath, OutFileName), System.IO.Path.Combine(codePath, System.IO.Path.GetFileName(str)));
+                                filename = System.IO.Path.Combine(codePath, System.IO.Path.GetFileName(str));
                             }
                             catch
                             {
@@ -2180,7 +2182,7 @@ namespace bravaNia.GUI
                 DB.CreateDbStructure();
                 try
                 {
-                    if (filename.ToLower() == "db.txt")
+                    if (System.IO.Path.GetFileName(filename).ToLower() == "db.txt")
                     {
                         System.IO.File.Delete(filename);
                     }
@@ -3553,7 +3555,7 @@ namespace bravaNia.GUI
         };
         private void ChangeDocumentNumber(DocumentTypes whichdocumenttype)
         {
-            frmDocumentNo dlg = new frmDocumentNo(Resource.Get("frmMain.daywasclosedbefore"), DB, (int)whichdocumenttype);
+            frmDocumentNo dlg = new frmDocumentNo(Resource.Get("frmMain.docno"), DB, (int)whichdocumenttype);
             if (Common.ShowDialog(dlg) == DialogResult.OK)
             {
                 dlg.getDocNo();

@@ -170,8 +170,8 @@ namespace bravaNia.GUI
 		{
             // true is passed for the incoming list and false for the outgoing one.
             messageBox = new frmMessageBox(DB, true);
-			// Yes means a message was chosen, and a reply to its sender is opened.
-			if(Common.ShowDialog(messageBox) == DialogResult.Yes)
+			// Retry means a message was chosen, and a reply to its sender is opened.
+			if(Common.ShowDialog(messageBox) == DialogResult.Retry)
 			{
 				messageSend = new frmMessageSend(DB, messageBox.getSender());
 				Common.ShowDialog(messageSend);				
@@ -190,7 +190,7 @@ namespace bravaNia.GUI
 		private void btnOutcoming_Click(object sender, EventArgs e)
 		{
             messageBox = new frmMessageBox(DB, false);
-            if (Common.ShowDialog(messageBox) == DialogResult.Yes)
+            if (Common.ShowDialog(messageBox) == DialogResult.Retry)
 			{
 				messageSend = new frmMessageSend(DB, messageBox.getSender());
 				Common.ShowDialog(messageSend);
