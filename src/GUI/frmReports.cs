@@ -160,20 +160,19 @@ namespace bravaNia.GUI
 			f.Dispose();
 		}
 
-		// Source 0 is the orders; BackOrdersSource.BackOrders the returns (getReportsDetail).
 		private void btnProductGroupDetail_Click(object sender, System.EventArgs e)
 		{
-			ShowDetail(0, Constants.ReportType.ProductReportDetail);
+			ShowDetail((int)Constants.BackOrdersSource.Orders, Constants.ReportType.ProductReportDetail);
 		}
 
 		private void btnProductDetail_Click(object sender, System.EventArgs e)
 		{
-			ShowDetail(0, Constants.ReportType.ProductReportDetail2);
+			ShowDetail((int)Constants.BackOrdersSource.Orders, Constants.ReportType.ProductReportDetail2);
 		}
 
 		private void btnCustomerDetail_Click(object sender, System.EventArgs e)
 		{
-			ShowDetail(0, Constants.ReportType.CustomerReportDetail);
+			ShowDetail((int)Constants.BackOrdersSource.Orders, Constants.ReportType.CustomerReportDetail);
 		}
 
 		private void btnBackOrderDetail_Click(object sender, System.EventArgs e)
