@@ -199,7 +199,7 @@ namespace bravaNia.GUI
                 }
                 if (codePath.ToLower().StartsWith("file:"))
                 {
-                    codePath = new Uri(codePath).LocalPath;
+                    codePath = codePath.Remove(0, 8);
                 }
             }
             catch
