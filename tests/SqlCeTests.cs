@@ -22,7 +22,8 @@ namespace bravaNia.Tests
             new SqlCommonEngine(connectionString).CreateDatabase();
             con = new SqlCommonConnection(connectionString);
             con.Open();
-            Exec("CREATE TABLE tblCity (ID INT IDENTITY(1,1) PRIMARY KEY, Name NVARCHAR(50), Code BIGINT, Lat FLOAT, Price MONEY, Created DATETIME, Passive INT)");
+            // As the creation script writes tables; tblRoute counts its IDs from 1000.
+            Exec("CREATE TABLE tblCity (ID INT IDENTITY(1000,1) NOT NULL PRIMARY KEY, Name NVARCHAR(50), Code BIGINT, Lat FLOAT, Price MONEY, Created DATETIME, Passive INT)");
         }
 
         public void Dispose()
@@ -58,7 +59,7 @@ namespace bravaNia.Tests
             cmd.Parameters.Add(new SqlCommonParameter("Name", SqlDbType.NVarChar)).Value = "İZMİR";
             SqlCommonDataReader r = cmd.ExecuteReader();
             Assert.True(r.Read());
-            Assert.Equal(1, (int)r[0]);
+            Assert.Equal(1000, (int)r[0]);
             Assert.Equal("İzmir", r.GetString(1));
             Assert.Equal(35L, (long)r["Code"]);
             Assert.Equal(38.4, (double)r[3]);
@@ -66,7 +67,7 @@ namespace bravaNia.Tests
             Assert.Equal(new DateTime(2026, 12, 13, 10, 30, 0), r.GetDateTime(5));
             Assert.Equal(-1, (int)r[6]);
             Assert.Equal(1, (int)r[7]);
-            Assert.Equal(1, (int)r[8]);
+            Assert.Equal(1000, (int)r[8]);
             r.Close();
 
             // Named placeholders bind by name, as in clsDB.3.cs.
@@ -148,14 +149,14 @@ namespace bravaNia.Tests
             DataTable t = ds.Tables["tblDistinctVisit"];
             Assert.Equal(2, t.Rows.Count);
             Assert.Equal(new DateTime(2026, 1, 5), (DateTime)t.Rows[0]["FTime"]);
-            Assert.Equal(3, (int)t.Rows[0]["MAXID"]);
+            Assert.Equal(1002, (int)t.Rows[0]["MAXID"]);
         }
 
         [Fact]
         public void TextConstructsRun()
         {
             Exec("INSERT INTO tblCity (Name, Code, Lat) VALUES (?, 7, 2.5)", "Ab\tC-12");
-            Assert.Equal(1, (int)Exec("SELECT @@IDENTITY"));
+            Assert.Equal(1000, (int)Exec("SELECT @@IDENTITY"));
             Assert.Equal("Ab\tC-12 x", (string)Exec("SELECT Name + ' ' + 'x' FROM tblCity"));
             Assert.Equal("AbC-12", (string)Exec("SELECT REPLACE(Name,NCHAR(9),'') FROM tblCity"));
             Assert.Equal(14, (int)Exec("SELECT DATALENGTH(Name) FROM tblCity"));

@@ -296,9 +296,12 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex plusAfter = new Regex(@"(?<=\u0001\d+\u0002)\s*\+\s*");
 		private static readonly Regex call = new Regex(@"\b(CONVERT|DATEADD|DATEDIFF)\s*\(", RegexOptions.IgnoreCase);
 		private static readonly Regex table = new Regex(@"^\s*(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase);
-		private static readonly Regex textType = new Regex(@"\b(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
-		private static readonly Regex dateType = new Regex(@"\bDATETIME\b(?!\s*COLLATE)", RegexOptions.IgnoreCase);
-		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		// A type name where a column definition has it: after "(" or "," (or ADD) and the column's name.
+		private const string columnType = @"(?<=(?:[(,]|\bADD(?:\s+COLUMN)?)\s*\w+\s+)";
+		private static readonly Regex textType = new Regex(columnType + @"(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		private static readonly Regex dateType = new Regex(columnType + @"DATETIME\b(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*(\d+)\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		private static readonly Regex tableName = new Regex(@"^\s*CREATE\s+TABLE\s+(\w+)", RegexOptions.IgnoreCase);
 		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
 		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
 
@@ -324,7 +327,13 @@ namespace System.Data.SqlServerCe
 			s = Calls(s);
 			if (table.IsMatch(s))
 			{
+				// An identity column becomes SQLite's own; a seed above 1 is set in sqlite_sequence.
+				Match id = identityKey.Match(s);
+				Match name = tableName.Match(s);
 				s = identityKey.Replace(s, "INTEGER PRIMARY KEY AUTOINCREMENT");
+				long seed = id.Success ? long.Parse(id.Groups[2].Value) : 1;
+				if (seed > 1 && name.Success)
+					s = s.TrimEnd().TrimEnd(';') + "; INSERT INTO sqlite_sequence (name, seq) VALUES ('" + name.Groups[1].Value + "', " + (seed - 1) + ")";
 				s = textType.Replace(s, "$0 COLLATE NOCASE");
 				s = dateType.Replace(s, "$0 COLLATE SQLCEDATE");
 			}
