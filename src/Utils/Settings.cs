@@ -83,15 +83,16 @@ namespace bravaNia.Utils
             try
             {
                 // CodeBase is a URI-style path. GetDirectoryName keeps it in a form that begins
-                // with "file:\", and that prefix is stripped below.
+                // with "file:", and that prefix is stripped below.
                 m_settingsPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                 m_settingsPath += "\\Settings.xml";
 
-                if (m_settingsPath.ToLower().StartsWith(@"file:\"))
+                if (m_settingsPath.ToLower().StartsWith("file:"))
                 {
-                    // Removes the six characters of "file:\", so for example "file:\Program
-                    // Files\App\Settings.xml" becomes "\Program Files\App\Settings.xml".
-                    m_settingsPath = m_settingsPath.Remove(0, 6);
+                    // Removes the five characters of "file:", so for example "file:\Program
+                    // Files\App\Settings.xml" becomes "\Program Files\App\Settings.xml" and
+                    // "file:/opt/app\Settings.xml" becomes "/opt/app\Settings.xml".
+                    m_settingsPath = m_settingsPath.Remove(0, 5);
                 }
 
                 if (File.Exists(m_settingsPath))
@@ -211,18 +212,18 @@ namespace bravaNia.Utils
                 }
 
                 // "tr" and "0" are the fallbacks used when permissions 20 (Language) and 21
-                // (DisableExit) are blank, so central settings still yield a language and an exit
-                // flag.
+                // (DisableExit) are blank or missing, so central settings still yield a language
+                // and an exit flag.
                 string lang = "tr";
                 string exit = "0";
-                if (PermissionsTable[20].Equals(""))
+                if (GetPermission(20) == null)
                 {
                     // Remove followed by Add replaces the blank value. Add alone would throw,
                     // because the key is already present.
                     PermissionsTable.Remove(20);
                     PermissionsTable.Add(20, lang);
                 }
-                if (PermissionsTable[21].Equals(""))
+                if (GetPermission(21) == null)
                 {
                     PermissionsTable.Remove(21);
                     PermissionsTable.Add(21, exit);
@@ -283,15 +284,15 @@ namespace bravaNia.Utils
         }
 
         /// <summary>
-        /// Returns the executable's directory with the same "file:\" stripping as the constructor,
+        /// Returns the executable's directory with the same "file:" stripping as the constructor,
         /// but without the file name.
         /// </summary>
         public static string getPath()
         {
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 
-            if (path.ToLower().StartsWith(@"file:\"))
-                path = path.Remove(0, 6);
+            if (path.ToLower().StartsWith("file:"))
+                path = path.Remove(0, 5);
 
             return path;
         }
@@ -650,7 +651,7 @@ namespace bravaNia.Utils
 
         /// <summary>
         /// This can return null when the chosen source lacks the entry. Under central settings the
-        /// constructor has already replaced a blank permission 20 with "tr".
+        /// constructor has already replaced a blank or missing permission 20 with "tr".
         /// </summary>
         public static string Language
         {
