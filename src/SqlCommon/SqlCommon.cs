@@ -11,12 +11,17 @@ namespace bravaNia.SqlCommon
 	/// Class names should be given "SqlCommon" prefixes to their original names.
 	/// And also functionAliasEqualTo..! 
 	/// </summary>
-	public partial class SqlCommon
+	public class SqlCommon
 	{
 		public SqlCommon()
 		{
 		}
 
+		/// <summary>
+		/// Reader tracing is on only in debug builds. While it is on, every open reader is listed
+		/// in readerTraceTable with its command text until it is closed.
+		/// </summary>
+		public static bool traceReaders = Common.isDebugBuild();
 		public static Hashtable readerTraceTable = new Hashtable();
 
 		/// <summary>
