@@ -79,9 +79,14 @@ namespace System.Data.SqlServerCe
 			return ((string)path).Trim().Replace('\\', Path.DirectorySeparatorChar);
 		}
 
+		/// <summary>
+		/// SQL CE lets a connection write while a reader on another connection is still open; SQLite
+		/// does so in WAL mode, which every connection must ask for (Mono.Data.Sqlite sets the
+		/// journal mode on each open).
+		/// </summary>
 		internal static string SqliteConnectionString(string connectionString)
 		{
-			return "Data Source=" + DataSource(connectionString);
+			return "Data Source=" + DataSource(connectionString) + ";Journal Mode=Wal";
 		}
 
 		/// <summary>Runs an SQLite call and reports its failure as a SqlCeException, as SQL CE does.</summary>
