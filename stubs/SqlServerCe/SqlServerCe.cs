@@ -196,12 +196,15 @@ namespace System.Data.SqlServerCe
 			{
 				foreach (SqlCeCommand.Statement s in redo)
 				{
-					try
+					using (SqliteCommand c = s.Execute(this))
 					{
-						s.Execute(this).ExecuteNonQuery();
-					}
-					catch (SqliteException)
-					{
+						try
+						{
+							c.ExecuteNonQuery();
+						}
+						catch (SqliteException)
+						{
+						}
 					}
 				}
 			}
@@ -327,7 +330,7 @@ namespace System.Data.SqlServerCe
 			{
 				sql = SqlCeDialect.Translate(command.CommandText, out positional);
 				foreach (SqlCeParameter p in command.Parameters.list)
-					values.Add(new KeyValuePair<string, object>(p.ParameterName, SqlCeParameter.Bindable(p.Value)));
+					values.Add(new KeyValuePair<string, object>(p.ParameterName, p.Bindable()));
 			}
 
 			internal bool IsQuery
@@ -399,11 +402,18 @@ namespace System.Data.SqlServerCe
 			set { this.value = value; }
 		}
 
-		/// <summary>Dates are stored as ISO text in the format GETDATE() gives, so they compare as text.</summary>
-		internal static object Bindable(object v)
+		/// <summary>
+		/// Dates are stored as ISO text in the format GETDATE() gives, so they compare as text. Text
+		/// given to a DateTime parameter is read as a date first, as SQL CE does.
+		/// </summary>
+		internal object Bindable()
 		{
+			object v = value;
+			DateTime d;
 			if (v == null)
 				return DBNull.Value;
+			if (v is string && sqlDbType == SqlDbType.DateTime && DateTime.TryParse((string)v, out d))
+				v = d;
 			if (v is DateTime)
 				return SqlCeDialect.FormatDate((DateTime)v);
 			if (v is Enum)
