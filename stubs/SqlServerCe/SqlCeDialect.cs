@@ -2,6 +2,8 @@
 // queries made to run on SQLite. GETDATE, PATINDEX, DATALENGTH, NCHAR, DATEADD and DATEDIFF are
 // SQLite functions written here; LIKE and the NOCASE collation are replaced so that they ignore
 // case beyond ASCII and know T-SQL's [..] and [^..]; the rest is rewritten in the command text.
+// CREATE/ALTER TABLE gives text columns NOCASE, datetime columns a collation that compares dates,
+// and an IDENTITY primary key SQLite's AUTOINCREMENT with the same seed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,8 +77,9 @@ namespace System.Data.SqlServerCe
 		{
 			string key = (whole ? "L" : "P") + pattern;
 			Regex r;
-			if (patterns.TryGetValue(key, out r))
-				return r;
+			lock (patterns)
+				if (patterns.TryGetValue(key, out r))
+					return r;
 			StringBuilder sb = new StringBuilder();
 			string p = pattern;
 			if (!whole)
@@ -97,7 +100,8 @@ namespace System.Data.SqlServerCe
 				sb.Append("$");
 			}
 			r = new Regex(sb.ToString(), RegexOptions.Singleline | RegexOptions.CultureInvariant);
-			patterns[key] = r;
+			lock (patterns)
+				patterns[key] = r;
 			return r;
 		}
 

@@ -185,13 +185,14 @@ namespace System.Data.SqlServerCe
 
 		internal void EndTransaction(SqlCeTransaction transaction, bool commit)
 		{
+			if (active == transaction)
+				Exec(commit ? "COMMIT" : "ROLLBACK");
 			transaction.completed = true;
 			if (active != transaction)
 				return;
 			active = null;
 			List<SqlCeCommand.Statement> redo = autocommitted;
 			autocommitted = new List<SqlCeCommand.Statement>();
-			Exec(commit ? "COMMIT" : "ROLLBACK");
 			if (!commit)
 			{
 				foreach (SqlCeCommand.Statement s in redo)
