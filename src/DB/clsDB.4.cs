@@ -15,7 +15,6 @@ using Microsoft.WindowsCE.Forms;
 
 using bravaNia; 
 
-using VTS.Objects;
 #endregion
 
 namespace bravaNia.DB 
@@ -74,7 +73,7 @@ namespace bravaNia.DB
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
 				}
-				else if(whichordertype==OrderType.Invoice)
+				else if(whichordertype==OrderType.Hotsale)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();
@@ -277,7 +276,7 @@ namespace bravaNia.DB
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
 				}
-				else if(whichordertype==OrderType.Invoice)
+				else if(whichordertype==OrderType.Hotsale)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();
@@ -347,130 +346,6 @@ namespace bravaNia.DB
             finally
             {
                 // A command supplied by the caller belongs to the caller and is not disposed here.
-                if (sqlCommonCommand == null)
-                    cmd.Dispose();
-            }
-		}
-        /// <summary>
-        /// Saves a return dispatch note. Like saveOrder, an edit deletes the old note and inserts a
-        /// new one, and the form receives the new DispatchListId.
-        /// </summary>
-        public int saveBackDispatch(frmDispatch form, SqlCommonCommand sqlCommonCommand)
-		{
-            SqlCommonCommand cmd;
-            if (sqlCommonCommand == null)
-                cmd = sqlConnection.CreateCommand();
-            else
-            {
-                cmd = sqlCommonCommand;
-                // Clears the caller's positional parameters before this method's own are bound in
-                // column order.
-                cmd.Parameters.Clear();
-            }
-
-            try
-            {
-                string progressMsgFirst = "İade İrsaiiye";
-                string progressMsgSecond = "saklanıyor";
-
-                if (form.IsSent())
-                    progressMsgSecond = "kaydediliyor";
-                Common.ProgressForm.SetValues(progressMsgFirst + " " + progressMsgSecond, "...", 15);
-                cmd.CommandType = CommandType.Text;
-                int tmpid = form.DispatchListId;
-
-                if (tmpid > 0) // Modify an existing order
-                {
-                    // Delete OrderDetails
-                    cmd.CommandText = "DELETE FROM tblDispatchDetail WHERE DispatchListId = " + tmpid.ToString();
-                    cmd.ExecuteNonQuery();
-
-                    // Delete OrderList row
-                    cmd.CommandText = "DELETE FROM tblDispatchList WHERE ID = " + tmpid.ToString();
-                    cmd.ExecuteNonQuery();
-                }
-
-				Common.ProgressForm.SetValues(progressMsgFirst + " " + progressMsgSecond, "...", 20);
-                cmd.CommandText = "INSERT INTO tblDispatchList(UniqueId,CustomerId,DispatchTypeId,DocumentPrefix,DocumentPostfix,WarehouseType,DispatchDetailCount,DispatchNote,ReturnSentWait,Cancel,DispatchDate,TotalCost,TotalVat,NetCost,CurrencyID,Printed,PrintCount";
-                
-                // The DocumentBeginNo column, placeholder and parameter are all conditional on
-                // ReturnSentWait == 0 and must stay in step.
-                if (form.ReturnSentWait == 0) 
-                    cmd.CommandText += ",DocumentBeginNo";
-                
-                cmd.CommandText += ") ";
-
-                // There are 17 positional placeholders, matching the 17 columns before the
-                // optional DocumentBeginNo.
-                cmd.CommandText += "VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?";
-
-                if (form.ReturnSentWait == 0) 
-                    cmd.CommandText += ",?";
-
-                cmd.CommandText += ");";
-				cmd.Parameters.Add( new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = Guid.NewGuid().ToString();
-                cmd.Parameters.Add(new SqlCommonParameter("CustomerID", SqlDbType.Int)).Value = form.customer.ID;
-				cmd.Parameters.Add( new SqlCommonParameter("DispatchTypeId", SqlDbType.Int)).Value = form.DispatchTypeId;
-                cmd.Parameters.Add(new SqlCommonParameter("DocumentPrefix", SqlDbType.NVarChar)).Value = form.dispatchBeginDocumentPrefix;
-                cmd.Parameters.Add(new SqlCommonParameter("DocumentPostfix", SqlDbType.NVarChar)).Value = form.dispatchBeginDocumentPostfix;
-				cmd.Parameters.Add( new SqlCommonParameter("WarehouseType", SqlDbType.Int)).Value = form.warehouseType;
-				cmd.Parameters.Add( new SqlCommonParameter("DispatchDetailCount", SqlDbType.Int)).Value = form.dtCart.Rows.Count;
-				cmd.Parameters.Add( new SqlCommonParameter("DispatchNote", SqlDbType.NVarChar)).Value = form.GetNote();
-				cmd.Parameters.Add( new SqlCommonParameter("ReturnSentWait", SqlDbType.Int)).Value = form.ReturnSentWait;
-                // A new dispatch note is always stored with Cancel = -1.
-                cmd.Parameters.Add(new SqlCommonParameter("Cancel", SqlDbType.Int)).Value = -1;
-				cmd.Parameters.Add( new SqlCommonParameter("DispatchDate", SqlDbType.DateTime)).Value = form.GetDispatchDate();
-				// Unlike orders, dispatch totals are stored as unscaled floats, with no factor of
-				// 1,000,000.
-				cmd.Parameters.Add( new SqlCommonParameter("TotalCost", SqlDbType.Float)).Value = form.totalCost;
-				cmd.Parameters.Add( new SqlCommonParameter("TotalVaT", SqlDbType.Float)).Value = form.totalVat;
-				cmd.Parameters.Add( new SqlCommonParameter("NetCost", SqlDbType.Float)).Value = form.totalNet;
-                cmd.Parameters.Add(new SqlCommonParameter("CurrencyID", SqlDbType.Int)).Value = form.currencyID;
-
-                cmd.Parameters.Add(new SqlCommonParameter("Printed", SqlDbType.Int)).Value = form.printed ? 1 : 0;
-                cmd.Parameters.Add(new SqlCommonParameter("PrintCount", SqlDbType.Int)).Value = form.printCount;
-
-                if (form.ReturnSentWait == 0) 
-                    cmd.Parameters.Add( new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = ((object)form.docNo).ToString();
-
-                cmd.ExecuteNonQuery();
-                Common.ProgressForm.SetValues(progressMsgFirst + " " + progressMsgSecond, "...", 25);
-
-                // The new ID is read back as MAX(ID) and must be set on the form before
-                // saveDispatchDetails runs.
-                cmd.CommandText = "SELECT MAX(ID) FROM tblDispatchList";
-                object result = cmd.ExecuteScalar();
-
-                if (result != null)
-                {
-                    form.DispatchListId = Int32.Parse(result.ToString());
-                    Application.DoEvents();
-                    saveDispatchDetails(form, cmd);
-                }
-                Common.ProgressForm.SetValues(progressMsgFirst + " " + progressMsgSecond, "...", 95);
-                Application.DoEvents();
-
-                return form.DispatchListId;
-            }
-            catch (Exception ex)
-            {
-                // Inside a transaction, the note rolls back, warns the user and rethrows.
-                // Otherwise only SaveDispatchDetailsException propagates, and other errors return
-                // -1.
-                if (cmd._base.Transaction != null)
-                {
-                    cmd._base.Transaction.Rollback();
-                    MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
-
-                    throw;
-                }
-                if (ex is SaveDispatchDetailsException)
-                    throw;
-                else
-                    return -1;
-            }
-            finally
-            {
                 if (sqlCommonCommand == null)
                     cmd.Dispose();
             }
