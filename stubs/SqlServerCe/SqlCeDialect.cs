@@ -263,7 +263,11 @@ namespace System.Data.SqlServerCe
 		{
 			public override int Compare(string x, string y)
 			{
-				return string.CompareOrdinal(Fold(x), Fold(y));
+				// Letters with marks (Ç, Ş, Ö ...) sort beside their plain letters; only the same
+				// text is equal.
+				string a = Fold(x), b = Fold(y);
+				int c = string.Compare(a, b, StringComparison.InvariantCulture);
+				return c != 0 ? c : string.CompareOrdinal(a, b);
 			}
 		}
 
