@@ -132,15 +132,16 @@ namespace bravaNia.Tests
         [Fact]
         public void DateConstructsRun()
         {
-            Exec("INSERT INTO tblCity (Name, Created) VALUES ('a', ?)", new DateTime(2026, 1, 5, 9, 0, 0));
+            DateTime day = DateTime.Today.AddDays(-10);
+            Exec("INSERT INTO tblCity (Name, Created) VALUES ('a', ?)", day.AddHours(9));
             Exec("INSERT INTO tblCity (Name, Created) VALUES ('b', GETDATE())");
-            Exec("INSERT INTO tblCity (Name, Created) VALUES ('c', '2026-01-05')");
+            Exec("INSERT INTO tblCity (Name, Created) VALUES ('c', '" + day.ToString("yyyy-MM-dd") + "')");
 
             Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created < DATEADD (D,-3,GETDATE())"));
-            Assert.Equal(3, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created > = '" + new DateTime(2026, 1, 5).ToString("MM/dd/yyyy") + "'"));
+            Assert.Equal(3, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created > = '" + day.ToString("MM/dd/yyyy") + "'"));
             // The date text as DateTime.ToString() gives it, against a date written as yyyy-MM-dd.
-            Assert.Equal(1, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created = '" + new DateTime(2026, 1, 5).ToString(CultureInfo.InvariantCulture) + "'"));
-            Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE CONVERT(nvarchar(10),Created, 20 ) = '2026-01-05'"));
+            Assert.Equal(1, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Created = '" + day.ToString(CultureInfo.InvariantCulture) + "'"));
+            Assert.Equal(2, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE CONVERT(nvarchar(10),Created, 20 ) = '" + day.ToString("yyyy-MM-dd") + "'"));
 
             // As clsDB.Clear reads it: visit days with the time cut off, as dates.
             DataSet ds = new DataSet();
@@ -148,7 +149,7 @@ namespace bravaNia.Tests
                 .Fill(ds, 0, 30, "tblDistinctVisit");
             DataTable t = ds.Tables["tblDistinctVisit"];
             Assert.Equal(2, t.Rows.Count);
-            Assert.Equal(new DateTime(2026, 1, 5), (DateTime)t.Rows[0]["FTime"]);
+            Assert.Equal(day, (DateTime)t.Rows[0]["FTime"]);
             Assert.Equal(1002, (int)t.Rows[0]["MAXID"]);
         }
 
