@@ -52,6 +52,8 @@ namespace System.Data.SqlServerCe
 		public void Compact(string destConnect)
 		{
 			string dest = DataSource(destConnect);
+			// The copy rebuilds the indexes, which must sort by the same collations.
+			SqlCeDialect.Register();
 			using (SqliteConnection c = new SqliteConnection(SqliteConnectionString(connectionString)))
 			{
 				c.Open();
