@@ -2,6 +2,8 @@
 // queries made to run on SQLite. GETDATE, PATINDEX, DATALENGTH, NCHAR, DATEADD and DATEDIFF are
 // SQLite functions written here; LIKE and the NOCASE collation are replaced so that they ignore
 // case beyond ASCII and know T-SQL's [..] and [^..]; the rest is rewritten in the command text.
+// CREATE/ALTER TABLE gives text columns NOCASE, datetime columns a collation that compares dates,
+// and an IDENTITY primary key SQLite's AUTOINCREMENT with the same seed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,8 +77,9 @@ namespace System.Data.SqlServerCe
 		{
 			string key = (whole ? "L" : "P") + pattern;
 			Regex r;
-			if (patterns.TryGetValue(key, out r))
-				return r;
+			lock (patterns)
+				if (patterns.TryGetValue(key, out r))
+					return r;
 			StringBuilder sb = new StringBuilder();
 			string p = pattern;
 			if (!whole)
@@ -97,7 +100,8 @@ namespace System.Data.SqlServerCe
 				sb.Append("$");
 			}
 			r = new Regex(sb.ToString(), RegexOptions.Singleline | RegexOptions.CultureInvariant);
-			patterns[key] = r;
+			lock (patterns)
+				patterns[key] = r;
 			return r;
 		}
 
@@ -259,7 +263,11 @@ namespace System.Data.SqlServerCe
 		{
 			public override int Compare(string x, string y)
 			{
-				return string.CompareOrdinal(Fold(x), Fold(y));
+				// Letters with marks (Ç, Ş, Ö ...) sort beside their plain letters; only the same
+				// text is equal.
+				string a = Fold(x), b = Fold(y);
+				int c = string.Compare(a, b, StringComparison.InvariantCulture);
+				return c != 0 ? c : string.CompareOrdinal(a, b);
 			}
 		}
 
@@ -296,9 +304,12 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex plusAfter = new Regex(@"(?<=\u0001\d+\u0002)\s*\+\s*");
 		private static readonly Regex call = new Regex(@"\b(CONVERT|DATEADD|DATEDIFF)\s*\(", RegexOptions.IgnoreCase);
 		private static readonly Regex table = new Regex(@"^\s*(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase);
-		private static readonly Regex textType = new Regex(@"\b(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
-		private static readonly Regex dateType = new Regex(@"\bDATETIME\b(?!\s*COLLATE)", RegexOptions.IgnoreCase);
-		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		// A type name where a column definition has it: after "(" or "," (or ADD) and the column's name.
+		private const string columnType = @"(?<=(?:[(,]|\bADD(?:\s+COLUMN)?)\s*\w+\s+)";
+		private static readonly Regex textType = new Regex(columnType + @"(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		private static readonly Regex dateType = new Regex(columnType + @"DATETIME\b(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*(\d+)\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		private static readonly Regex tableName = new Regex(@"^\s*CREATE\s+TABLE\s+(\w+)", RegexOptions.IgnoreCase);
 		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
 		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
 
@@ -324,7 +335,13 @@ namespace System.Data.SqlServerCe
 			s = Calls(s);
 			if (table.IsMatch(s))
 			{
+				// An identity column becomes SQLite's own; a seed above 1 is set in sqlite_sequence.
+				Match id = identityKey.Match(s);
+				Match name = tableName.Match(s);
 				s = identityKey.Replace(s, "INTEGER PRIMARY KEY AUTOINCREMENT");
+				long seed = id.Success ? long.Parse(id.Groups[2].Value) : 1;
+				if (seed > 1 && name.Success)
+					s = s.TrimEnd().TrimEnd(';') + "; INSERT INTO sqlite_sequence (name, seq) VALUES ('" + name.Groups[1].Value + "', " + (seed - 1) + ")";
 				s = textType.Replace(s, "$0 COLLATE NOCASE");
 				s = dateType.Replace(s, "$0 COLLATE SQLCEDATE");
 			}
