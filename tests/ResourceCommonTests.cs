@@ -18,14 +18,28 @@ namespace bravaNia.Tests
             {
                 return new string[] { Settings.serverName, Settings.serverPort, Settings.Language, Settings.DisableExit.ToString() };
             }
+
+            public string[] EndOrderTexts()
+            {
+                Resource.LoadTexts("bravaNia", "text.resources.txt", Settings.Language);
+                using (bravaNia.GUI.frmEndOrder endOrder = new bravaNia.GUI.frmEndOrder())
+                {
+                    return new string[] { endOrder.label1.Text, endOrder.rdSend.Text };
+                }
+            }
+        }
+
+        private static string[] ReadSettings(string serverName, params object[][] permissions)
+        {
+            return RunProgram("<add key=\"ServerName\" value=\"" + serverName + "\"/>", permissions, probe => probe.Read());
         }
 
         /// <summary>
         /// Copies the program into a temp folder with a Settings.xml naming a database there,
         /// whose tblSalesManPermissions holds the given rows (ID, Value, Passive), and reads
-        /// Settings from it.
+        /// what it needs through a probe in that program's domain.
         /// </summary>
-        private static string[] ReadSettings(string serverName, params object[][] permissions)
+        private static string[] RunProgram(string settings, object[][] permissions, Func<SettingsProbe, string[]> read)
         {
             string dir = Path.Combine(Path.GetTempPath(), "settings" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -41,7 +55,7 @@ namespace bravaNia.Tests
                     "<configuration><appSettings>" +
                     "<add key=\"DatabasePath\" value=\"" + db + "\"/>" +
                     "<add key=\"ConnectionString\" value=\"" + connectionString + "\"/>" +
-                    "<add key=\"ServerName\" value=\"" + serverName + "\"/>" +
+                    settings +
                     "<add key=\"ServerPort\" value=\"3333\"/>" +
                     "<add key=\"Language\" value=\"tr\"/>" +
                     "</appSettings></configuration>");
@@ -66,7 +80,7 @@ namespace bravaNia.Tests
 
                 domain = AppDomain.CreateDomain("settings", null, new AppDomainSetup { ApplicationBase = dir });
                 SettingsProbe probe = (SettingsProbe)domain.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName);
-                return probe.Read();
+                return read(probe);
             }
             finally
             {
@@ -74,6 +88,15 @@ namespace bravaNia.Tests
                     AppDomain.Unload(domain);
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void EndOrderInInvoiceModeShowsTheInvoiceTexts()
+        {
+            string[] texts = RunProgram("<add key=\"OrderState\" value=\"-1\"/>", new object[0][], probe => probe.EndOrderTexts());
+
+            Assert.Equal("Fatura Sonu", texts[0]);
+            Assert.Equal("Faturayı Gönder", texts[1]);
         }
 
         [Fact]
