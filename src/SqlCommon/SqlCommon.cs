@@ -169,7 +169,7 @@ namespace bravaNia.SqlCommon
 		}
 	}
 
-	public class SqlCommonCommand
+	public class SqlCommonCommand : IDisposable
 	{
 		public System.Data.SqlServerCe.SqlCeCommand _base;
 		public SqlCommonParameterCollection Parameters;
