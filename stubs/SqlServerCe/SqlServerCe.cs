@@ -52,6 +52,8 @@ namespace System.Data.SqlServerCe
 		public void Compact(string destConnect)
 		{
 			string dest = DataSource(destConnect);
+			// The copy rebuilds the indexes, which must sort by the same collations.
+			SqlCeDialect.Register();
 			using (SqliteConnection c = new SqliteConnection(SqliteConnectionString(connectionString)))
 			{
 				c.Open();
@@ -79,9 +81,14 @@ namespace System.Data.SqlServerCe
 			return ((string)path).Trim().Replace('\\', Path.DirectorySeparatorChar);
 		}
 
+		/// <summary>
+		/// SQL CE lets a connection write while a reader on another connection is still open; SQLite
+		/// does so in WAL mode, which every connection must ask for (Mono.Data.Sqlite sets the
+		/// journal mode on each open).
+		/// </summary>
 		internal static string SqliteConnectionString(string connectionString)
 		{
-			return "Data Source=" + DataSource(connectionString);
+			return "Data Source=" + DataSource(connectionString) + ";Journal Mode=Wal";
 		}
 
 		/// <summary>Runs an SQLite call and reports its failure as a SqlCeException, as SQL CE does.</summary>
@@ -180,23 +187,27 @@ namespace System.Data.SqlServerCe
 
 		internal void EndTransaction(SqlCeTransaction transaction, bool commit)
 		{
+			if (active == transaction)
+				Exec(commit ? "COMMIT" : "ROLLBACK");
 			transaction.completed = true;
 			if (active != transaction)
 				return;
 			active = null;
 			List<SqlCeCommand.Statement> redo = autocommitted;
 			autocommitted = new List<SqlCeCommand.Statement>();
-			Exec(commit ? "COMMIT" : "ROLLBACK");
 			if (!commit)
 			{
 				foreach (SqlCeCommand.Statement s in redo)
 				{
-					try
+					using (SqliteCommand c = s.Execute(this))
 					{
-						s.Execute(this).ExecuteNonQuery();
-					}
-					catch (SqliteException)
-					{
+						try
+						{
+							c.ExecuteNonQuery();
+						}
+						catch (SqliteException)
+						{
+						}
 					}
 				}
 			}
@@ -322,7 +333,7 @@ namespace System.Data.SqlServerCe
 			{
 				sql = SqlCeDialect.Translate(command.CommandText, out positional);
 				foreach (SqlCeParameter p in command.Parameters.list)
-					values.Add(new KeyValuePair<string, object>(p.ParameterName, SqlCeParameter.Bindable(p.Value)));
+					values.Add(new KeyValuePair<string, object>(p.ParameterName, p.Bindable()));
 			}
 
 			internal bool IsQuery
@@ -394,11 +405,18 @@ namespace System.Data.SqlServerCe
 			set { this.value = value; }
 		}
 
-		/// <summary>Dates are stored as ISO text in the format GETDATE() gives, so they compare as text.</summary>
-		internal static object Bindable(object v)
+		/// <summary>
+		/// Dates are stored as ISO text in the format GETDATE() gives, so they compare as text. Text
+		/// given to a DateTime parameter is read as a date first, as SQL CE does.
+		/// </summary>
+		internal object Bindable()
 		{
+			object v = value;
+			DateTime d;
 			if (v == null)
 				return DBNull.Value;
+			if (v is string && sqlDbType == SqlDbType.DateTime && DateTime.TryParse((string)v, out d))
+				v = d;
 			if (v is DateTime)
 				return SqlCeDialect.FormatDate((DateTime)v);
 			if (v is Enum)
