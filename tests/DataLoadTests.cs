@@ -13,6 +13,8 @@ namespace bravaNia.Tests
     // the way its constructor does it (self, then SetDBEventHandlers) around that connection,
     // because Prepare would open the database Settings names. Only the tables the lines touch are
     // created, with the columns of db_Creation.txt.
+    // clsDB.self and the DB classes' fields are static: tests that set them share one collection.
+    [Collection("clsDB")]
     public class DataLoadTests : IDisposable
     {
         private readonly string dir;
