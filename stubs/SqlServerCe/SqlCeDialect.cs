@@ -296,9 +296,11 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex plusAfter = new Regex(@"(?<=\u0001\d+\u0002)\s*\+\s*");
 		private static readonly Regex call = new Regex(@"\b(CONVERT|DATEADD|DATEDIFF)\s*\(", RegexOptions.IgnoreCase);
 		private static readonly Regex table = new Regex(@"^\s*(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase);
-		private static readonly Regex textType = new Regex(@"\b(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
+		// A type follows its column's name, so a column named Text is not taken for the type.
+		private static readonly Regex textType = new Regex(@"(?<=\w\s+)\b(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", RegexOptions.IgnoreCase);
 		private static readonly Regex dateType = new Regex(@"\bDATETIME\b(?!\s*COLLATE)", RegexOptions.IgnoreCase);
-		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		private static readonly Regex identityKey = new Regex(@"\bINT(EGER)?\s+IDENTITY\s*\(\s*(?<seed>\d+)\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+		private static readonly Regex createdTable = new Regex(@"^\s*CREATE\s+TABLE\s+(\w+)", RegexOptions.IgnoreCase);
 		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
 		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
 
@@ -324,7 +326,11 @@ namespace System.Data.SqlServerCe
 			s = Calls(s);
 			if (table.IsMatch(s))
 			{
+				Match key = identityKey.Match(s);
 				s = identityKey.Replace(s, "INTEGER PRIMARY KEY AUTOINCREMENT");
+				// An identity that starts above 1, IDENTITY(1000,1), has its start put in sqlite_sequence.
+				if (key.Success && long.Parse(key.Groups["seed"].Value) > 1)
+					s += "; INSERT INTO sqlite_sequence (name, seq) VALUES ('" + createdTable.Match(s).Groups[1].Value + "', " + (long.Parse(key.Groups["seed"].Value) - 1) + ")";
 				s = textType.Replace(s, "$0 COLLATE NOCASE");
 				s = dateType.Replace(s, "$0 COLLATE SQLCEDATE");
 			}
