@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using bravaNia.GUI;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// The start of the program and the main screen's dialogs. Each test works in its own
+    /// temporary folder: Settings.xml names the database relative to the current folder.
+    /// </summary>
+    [Collection("StartTests")]
+    public class StartTests
+    {
+        // ---- helpers --------------------------------------------------------------------
+
+        /// <summary>Runs the body on an STA thread and rethrows what it throws.</summary>
+        private static void Ui(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        /// <summary>A fresh folder as the current folder.</summary>
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "starttests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
+            return dir;
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        private static void SetField(object o, string name, object value)
+        {
+            o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+        }
+
+        /// <summary>Calls a control_Event handler.</summary>
+        private static void Click(object o, string handler)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Drives the modal dialogs the code opens: each step runs once on the first shown form
+        /// of its type; message boxes are recorded and answered with their first button (OK,
+        /// Yes).
+        /// </summary>
+        private class Driver : IDisposable
+        {
+            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
+            private readonly HashSet<Form> handled = new HashSet<Form>();
+            public readonly List<string> Messages = new List<string>();
+            public readonly List<Form> Seen = new List<Form>();
+
+            public Driver()
+            {
+                timer.Interval = 100;
+                timer.Tick += Tick;
+                timer.Start();
+            }
+
+            public Driver On<T>(Action<T> step) where T : Form
+            {
+                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
+                return this;
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!f.Visible || handled.Contains(f))
+                        continue;
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        handled.Add(f);
+                        Messages.Add((string)Field(f, "msgbox_text"));
+                        Button[] buttons = (Button[])Field(f, "buttons");
+                        f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
+                        return;
+                    }
+                    int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
+                    if (i < 0)
+                        continue;
+                    Action<Form> step = steps[i].Value;
+                    steps.RemoveAt(i);
+                    handled.Add(f);
+                    Seen.Add(f);
+                    f.BeginInvoke(new MethodInvoker(() => step(f)));
+                    return;
+                }
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        // ---- main screen ----------------------------------------------------------------
+
+        [Fact]
+        public void UnlockCodeRefusesEveryCode()
+        {
+            Driver driver = null;
+            DialogResult result = DialogResult.None;
+            Ui(() =>
+            {
+                using (driver = new Driver().On<frmUnlockCode>(f =>
+                {
+                    foreach (string code in new[] { "0000", "1234", "" })
+                    {
+                        ((TextBox)Field(f, "txtCode")).Text = code;
+                        Click(f, "miOK_Click");
+                    }
+                    Assert.True(f.Visible);
+                    Click(f, "miCancel_Click");
+                }))
+                {
+                    frmUnlockCode ufc = new frmUnlockCode(1);
+                    result = Common.ShowDialog(ufc);
+                }
+            });
+            Assert.Equal(DialogResult.Cancel, result);
+            Assert.Equal(3, driver.Messages.Count(m => m == Resource.Get("frmUnlockCode.wrongcode")));
+        }
+    }
+}
