@@ -14,10 +14,11 @@ using Xunit;
 namespace bravaNia.Tests
 {
     /// <summary>
-    /// The start of the program and the main screen's dialogs. Each test works in its own
-    /// temporary folder: Settings.xml names the database relative to the current folder.
+    /// The start of the program and the main screen's dialogs. Each test has its database in its
+    /// own temporary folder (Settings' DatabasePath and ConnectionString point there). Settings and
+    /// clsDB are static: these tests share the clsDB collection.
     /// </summary>
-    [Collection("StartTests")]
+    [Collection("clsDB")]
     public class StartTests
     {
         // ---- helpers --------------------------------------------------------------------
@@ -36,15 +37,6 @@ namespace bravaNia.Tests
             Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
             if (error != null)
                 throw new Exception("UI thread failed", error);
-        }
-
-        /// <summary>A fresh folder as the current folder.</summary>
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "starttests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Directory.SetCurrentDirectory(dir);
-            return dir;
         }
 
         private static object Field(object o, string name)
