@@ -12,7 +12,7 @@ namespace bravaNia.GUI
 	/// DailyOperations.CanTakeInvoice checks what this form records in tblDailyOperations.
 	/// VanStockId is the tblVanStock row of the stock slip, numbered by ReportPrinting.
 	/// </summary>
-	public class frmDailyOperations : System.Windows.Forms.Form
+	public partial class frmDailyOperations : System.Windows.Forms.Form
 	{
 		public int VanStockId = 0;
 
@@ -40,9 +40,17 @@ namespace bravaNia.GUI
 			btnCloseDay.Text = Resource.Get("frmDailyOperations.closeday");
 			miBack.Text = Resource.Get("general.menu.back");
 
+			InitializeVehicleMeter();
+			InitializeSlips();
 			DB.GetDailyOperation();
 			ShowState();
 		}
+
+		/// <summary>Wires the km entry (frmDailyOperations.Vehicle.cs).</summary>
+		partial void InitializeVehicleMeter();
+
+		/// <summary>Wires the stock slips and the day's close (frmDailyOperations.Printing.cs).</summary>
+		partial void InitializeSlips();
 
 		protected override void Dispose(bool disposing)
 		{
@@ -97,7 +105,6 @@ namespace bravaNia.GUI
 			this.btnVehicleMeter.Size = new System.Drawing.Size(216, 26);
 			this.btnVehicleMeter.TabIndex = 1;
 			this.btnVehicleMeter.Text = "Kilometre Girişi";
-			this.btnVehicleMeter.Click += new System.EventHandler(this.btnVehicleMeter_Click);
 			// 
 			// btnStockSlip
 			// 
@@ -107,7 +114,6 @@ namespace bravaNia.GUI
 			this.btnStockSlip.Size = new System.Drawing.Size(216, 26);
 			this.btnStockSlip.TabIndex = 2;
 			this.btnStockSlip.Text = "Stok İrsaliyesi";
-			this.btnStockSlip.Click += new System.EventHandler(this.btnStockSlip_Click);
 			// 
 			// btnTransferSlip
 			// 
@@ -117,7 +123,6 @@ namespace bravaNia.GUI
 			this.btnTransferSlip.Size = new System.Drawing.Size(216, 26);
 			this.btnTransferSlip.TabIndex = 3;
 			this.btnTransferSlip.Text = "Devir Stok";
-			this.btnTransferSlip.Click += new System.EventHandler(this.btnTransferSlip_Click);
 			// 
 			// btnCloseDay
 			// 
@@ -127,7 +132,6 @@ namespace bravaNia.GUI
 			this.btnCloseDay.Size = new System.Drawing.Size(216, 26);
 			this.btnCloseDay.TabIndex = 4;
 			this.btnCloseDay.Text = "Gün Kapat";
-			this.btnCloseDay.Click += new System.EventHandler(this.btnCloseDay_Click);
 			// 
 			// pnlOperations
 			// 
@@ -194,52 +198,6 @@ namespace bravaNia.GUI
 			{
 				MessageBox.Show(Resource.Get("frmMain.daywasopenbefore"));
 			}
-			ShowState();
-		}
-
-		private void btnVehicleMeter_Click(object sender, System.EventArgs e)
-		{
-			src.GUI.frmVehicle vehicleForm = new src.GUI.frmVehicle(DB);
-			if (Common.ShowDialog(vehicleForm) == DialogResult.OK)
-			{
-				DailyOperations.VehicleMeterEntered = true;
-				DB.SaveDailyOperation();
-			}
-			vehicleForm.Dispose();
-			ShowState();
-		}
-
-		private void btnStockSlip_Click(object sender, System.EventArgs e)
-		{
-			// The slip gets its own tblVanStock row; ReportPrinting writes its end number.
-			string prefix = DB.GetDocumentPrePostFix(3, "Prefix");
-			string postfix = DB.GetDocumentPrePostFix(3, "Postfix");
-			VanStockId = DB.InsertTransferVanStock(prefix + DB.GetDocumentCurrentNo(3).ToString() + postfix, "DocumentBeginNo", prefix, postfix);
-			new ReportPrinting(DB, 2, false, ReportPrinting.OutputType.PrintOut, this);
-			DailyOperations.DailyStockPrinted = true;
-			DB.SaveDailyOperation();
-			ShowState();
-		}
-
-		private void btnTransferSlip_Click(object sender, System.EventArgs e)
-		{
-			new ReportPrinting(DB, 3, false, ReportPrinting.OutputType.PrintOut, this);
-			DailyOperations.TransferredStockPrinted = true;
-			DB.SaveDailyOperation();
-			ShowState();
-		}
-
-		private void btnCloseDay_Click(object sender, System.EventArgs e)
-		{
-			if (MessageBox.Show(Resource.Get("frmMain.endday") + " " + DateTime.Today.ToShortDateString(), Resource.Get("attention"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
-			{
-				return;
-			}
-			// End-of-day payment and sales reports.
-			new ReportPrinting(DB, 0, true, ReportPrinting.OutputType.PrintOut, this);
-			new ReportPrinting(DB, 1, true, ReportPrinting.OutputType.PrintOut, this);
-			DailyOperations.IsDayOpened = false;
-			DB.SaveDailyOperation();
 			ShowState();
 		}
 

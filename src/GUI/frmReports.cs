@@ -11,7 +11,7 @@ namespace bravaNia.GUI
 	/// returns) and the printed reports (payments, sales, balances, visits, orders), shown as a
 	/// preview or printed on the payment port.
 	/// </summary>
-	public class frmReports : System.Windows.Forms.Form
+	public partial class frmReports : System.Windows.Forms.Form
 	{
 		private clsDB DB;
 
@@ -47,7 +47,15 @@ namespace bravaNia.GUI
 			btnOrderReport.Text = Resource.Get("frmReports.orderreport");
 			chkPrint.Text = Resource.Get("frmReports.print");
 			miBack.Text = Resource.Get("general.menu.back");
+			InitializeReportLists();
+			InitializeReportPrinting();
 		}
+
+		/// <summary>Wires the customer list and detail report buttons (frmReports.Lists.cs).</summary>
+		partial void InitializeReportLists();
+
+		/// <summary>Wires the printed report buttons (frmReports.Printing.cs).</summary>
+		partial void InitializeReportPrinting();
 
 		protected override void Dispose(bool disposing)
 		{
@@ -62,14 +70,13 @@ namespace bravaNia.GUI
 			Common.Log("frmReports disposed");
 		}
 
-		private System.Windows.Forms.Button NewButton(string name, int top, EventHandler click)
+		private System.Windows.Forms.Button NewButton(string name, int top)
 		{
 			System.Windows.Forms.Button button = new System.Windows.Forms.Button();
 			button.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Bold);
 			button.Location = new System.Drawing.Point(4, top);
 			button.Name = name;
 			button.Size = new System.Drawing.Size(216, 22);
-			button.Click += click;
 			return button;
 		}
 
@@ -77,16 +84,16 @@ namespace bravaNia.GUI
 		private void InitializeComponent()
 		{
 			this.pnlReports = new System.Windows.Forms.Panel();
-			this.btnCustomers = NewButton("btnCustomers", 4, new System.EventHandler(this.btnCustomers_Click));
-			this.btnProductGroupDetail = NewButton("btnProductGroupDetail", 28, new System.EventHandler(this.btnProductGroupDetail_Click));
-			this.btnProductDetail = NewButton("btnProductDetail", 52, new System.EventHandler(this.btnProductDetail_Click));
-			this.btnCustomerDetail = NewButton("btnCustomerDetail", 76, new System.EventHandler(this.btnCustomerDetail_Click));
-			this.btnBackOrderDetail = NewButton("btnBackOrderDetail", 100, new System.EventHandler(this.btnBackOrderDetail_Click));
-			this.btnPaymentReport = NewButton("btnPaymentReport", 128, new System.EventHandler(this.btnPaymentReport_Click));
-			this.btnSalesReport = NewButton("btnSalesReport", 152, new System.EventHandler(this.btnSalesReport_Click));
-			this.btnBalanceReport = NewButton("btnBalanceReport", 176, new System.EventHandler(this.btnBalanceReport_Click));
-			this.btnVisitReport = NewButton("btnVisitReport", 200, new System.EventHandler(this.btnVisitReport_Click));
-			this.btnOrderReport = NewButton("btnOrderReport", 224, new System.EventHandler(this.btnOrderReport_Click));
+			this.btnCustomers = NewButton("btnCustomers", 4);
+			this.btnProductGroupDetail = NewButton("btnProductGroupDetail", 28);
+			this.btnProductDetail = NewButton("btnProductDetail", 52);
+			this.btnCustomerDetail = NewButton("btnCustomerDetail", 76);
+			this.btnBackOrderDetail = NewButton("btnBackOrderDetail", 100);
+			this.btnPaymentReport = NewButton("btnPaymentReport", 128);
+			this.btnSalesReport = NewButton("btnSalesReport", 152);
+			this.btnBalanceReport = NewButton("btnBalanceReport", 176);
+			this.btnVisitReport = NewButton("btnVisitReport", 200);
+			this.btnOrderReport = NewButton("btnOrderReport", 224);
 			this.chkPrint = new System.Windows.Forms.CheckBox();
 			this.mainMenu = new System.Windows.Forms.MainMenu();
 			this.miBack = new System.Windows.Forms.MenuItem();
@@ -145,83 +152,6 @@ namespace bravaNia.GUI
 			this.ResumeLayout(false);
 		}
 		#endregion
-
-		private void btnCustomers_Click(object sender, System.EventArgs e)
-		{
-			frmReportsCustList f = new frmReportsCustList(DB);
-			Common.ShowDialog(f);
-			f.Dispose();
-		}
-
-		private void ShowDetail(int source, Constants.ReportType reportType)
-		{
-			frmReportsDetail f = new frmReportsDetail(DB, source, (int)reportType);
-			Common.ShowDialog(f);
-			f.Dispose();
-		}
-
-		private void btnProductGroupDetail_Click(object sender, System.EventArgs e)
-		{
-			ShowDetail((int)Constants.BackOrdersSource.Orders, Constants.ReportType.ProductReportDetail);
-		}
-
-		private void btnProductDetail_Click(object sender, System.EventArgs e)
-		{
-			ShowDetail((int)Constants.BackOrdersSource.Orders, Constants.ReportType.ProductReportDetail2);
-		}
-
-		private void btnCustomerDetail_Click(object sender, System.EventArgs e)
-		{
-			ShowDetail((int)Constants.BackOrdersSource.Orders, Constants.ReportType.CustomerReportDetail);
-		}
-
-		private void btnBackOrderDetail_Click(object sender, System.EventArgs e)
-		{
-			ShowDetail((int)Constants.BackOrdersSource.BackOrders, Constants.ReportType.ProductReportDetail2);
-		}
-
-		private void PrintReport(int type)
-		{
-			new ReportPrinting(DB, type, false, chkPrint.Checked ? ReportPrinting.OutputType.PrintOut : ReportPrinting.OutputType.Preview, null);
-		}
-
-		private void btnPaymentReport_Click(object sender, System.EventArgs e)
-		{
-			PrintReport(0);
-		}
-
-		private void btnSalesReport_Click(object sender, System.EventArgs e)
-		{
-			PrintReport(1);
-		}
-
-		private void btnBalanceReport_Click(object sender, System.EventArgs e)
-		{
-			PrintReport(4);
-		}
-
-		private void PrintVisitReport(int type)
-		{
-			Common.PushCursor(Cursors.WaitCursor);
-			try
-			{
-				new VisitReportPrinting(DB, type, chkPrint.Checked ? VisitReportPrinting.oOutputType.PrintOut : VisitReportPrinting.oOutputType.Preview, DateTime.Today, DateTime.Today.AddDays(1).AddTicks(-1L));
-			}
-			finally
-			{
-				Common.PopCursor();
-			}
-		}
-
-		private void btnVisitReport_Click(object sender, System.EventArgs e)
-		{
-			PrintVisitReport(1);
-		}
-
-		private void btnOrderReport_Click(object sender, System.EventArgs e)
-		{
-			PrintVisitReport(3);
-		}
 
 		private void miBack_Click(object sender, System.EventArgs e)
 		{
