@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Text;
 using System.Collections;
 using bravaNia.SqlCommon;
-using Crytography;
 using System.Xml;
 using bravaNia.Utils;
 
