@@ -572,7 +572,7 @@ namespace bravaNia.DB
             com.CommandType = CommandType.Text;
             if (dispatchListId > 0)
             {
-                com.CommandText = "DELETE FROM tblDispatchDetail WHERE OrderListID = " + dispatchListId;
+                com.CommandText = "DELETE FROM tblDispatchDetail WHERE DispatchListId = " + dispatchListId;
                 com.ExecuteNonQuery();
 
                 com.CommandText = "DELETE FROM tblDispatchList WHERE ID = " + dispatchListId;

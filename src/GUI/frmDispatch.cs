@@ -758,9 +758,13 @@ namespace bravaNia.GUI
 					printer.SetPrinterToDispatch(DB, Common.GetInvoiceDesignFile(), DispatchListId);
 					printer.Prepare_ForPocketPc(false);
 					printer.Print_ForPocketPc(Settings.DispatchPort, true);
-					printed = true;
-					printCount++;
-					DB.UpdateDocumentNumbers(printer.PageCount, DispatchListId, numberType);
+					// A print that produced no pages still uses one document number.
+					if (printer.PageCount > 0)
+					{
+						printed = true;
+						printCount++;
+					}
+					DB.UpdateDocumentNumbers(printer.PageCount == 0 ? 1 : printer.PageCount, DispatchListId, numberType);
 				}
 				catch
 				{

@@ -566,12 +566,6 @@ namespace bravaNia.GUI
 				editForm.pnlSubType.Visible = subTypes.Rows.Count > 0;
 				editForm.pnlInstallments.Visible = subTypes.Rows.Count > 0;
 
-				// An open type (cheque, bond) is paid at a later date: it has a due date, a
-				// number, an owner and a bank.
-				editForm.pnlDueDate.Visible = isOpen == 1;
-				editForm.pnlNo.Visible = isOpen == 1;
-				editForm.pnlOwner.Visible = isOpen == 1;
-				editForm.pnlBank.Visible = isOpen == 1;
 				editForm.btnDelete.Visible = row != null;
 
 				if (row == null)
@@ -623,7 +617,7 @@ namespace bravaNia.GUI
 					row["PaymentTypeName"] = type["Name"].ToString();
 					row["WasOpen"] = isOpen;
 					row["EffectBalance"] = type["EffectBalance"] == DBNull.Value ? 0 : Convert.ToInt32(type["EffectBalance"]);
-					row["PaymentDate"] = isOpen == 1 ? editForm.dateTimePicker.Value : DateTime.Now;
+					row["PaymentDate"] = editForm.dateTimePicker.Value;
 					row["PaymentSubTypeId"] = (subTypes.Rows.Count > 0 && editForm.cbSubType.SelectedValue != null) ? editForm.cbSubType.SelectedValue : DBNull.Value;
 					row["NumberOfInstallments"] = (int)editForm.nudNumberInstallments.Value;
 					row["DocumentSerialNo"] = editForm.txtNo.Text;

@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using bravaNia.DB;
+using bravaNia.DTO;
+using bravaNia.GUI;
+using bravaNia.SqlCommon;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// Payments and dispatches taken in a visit, through frmVisit's own menu handlers, each test
+    /// with its database in its own temp folder.
+    /// </summary>
+    [Collection("clsDB")]
+    public class PaymentTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly clsDB db;
+        private readonly int oldOrderState;
+        private readonly object oldPermission73;
+
+        public PaymentTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "payment" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "eTarget.sdf");
+            Settings.SetXmlSettings("DatabasePath", path);
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            db = new clsDB();
+            db.CreateDbStructure();
+            // as frmMain_Load opens the document number ranges
+            Exec("UPDATE tblDocumentSettings SET DocumentEndNo = CurrentDocumentNo + 100");
+            Exec("INSERT INTO tblCustomerRisk (MainID, RiskLimit, Risk, CheckX) VALUES (1, 1000, 0, 0)");
+            Exec("INSERT INTO tblCustomerTax (MainID, OfficeName, OfficeNo, TaxNo, Passive) VALUES (1, 'Merkez', '1', '123', -1)");
+            Exec("INSERT INTO tblCustomer (MainID, ExtCode, Name, TaxID, RiskID, Passive, Balance, DefaultPaytermId) VALUES (1, 'C1', 'Bakkal', 1, 1, -1, 500, 0)");
+            Exec("INSERT INTO tblPaymentTypes (ID, Name, IsOpen, EffectBalance, Passive, IsVisible) VALUES (1, 'Nakit', 0, 1, -1, 1)");
+            Exec("INSERT INTO tblPaymentTypes (ID, Name, IsOpen, EffectBalance, Passive, IsVisible) VALUES (2, 'Çek', 0, 1, -1, 1)");
+            Exec("INSERT INTO tblUnit (ID, Unit1, Passive) VALUES (1, 'Adet', -1)");
+            Exec("INSERT INTO tblVat (ID, Value, Passive) VALUES (1, 1800, -1)");
+            Exec("INSERT INTO tblProduct (ID, ExtCode, Name, VatID, UnitID, Passive, ProductTypeId, DisplayOrder, VanStock) VALUES (11, 'P11', 'Su', 1, 1, -1, 1, 1, 20)");
+            Exec("INSERT INTO tblProduct (ID, ExtCode, Name, VatID, UnitID, Passive, ProductTypeId, DisplayOrder, VanStock) VALUES (12, 'P12', 'Çay', 1, 1, -1, 1, 2, 30)");
+            oldOrderState = Settings.OrderState;
+            Settings.OrderState = -1;
+            // the salesman's permissions as the server sends them: sales not forbidden in instore visits
+            oldPermission73 = Settings.PermissionsTable[73];
+            Settings.PermissionsTable[73] = "1";
+            // the salesman frmMain logs in
+            clsDB.SalesmanLogged = new clsSalesMan();
+        }
+
+        public void Dispose()
+        {
+            Settings.OrderState = oldOrderState;
+            Settings.PermissionsTable[73] = oldPermission73;
+            db.sqlConnection.Close();
+            Directory.Delete(dir, true);
+        }
+
+        private void Exec(string sql)
+        {
+            SqlCommonCommand cmd = db.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
+            cmd.Dispose();
+        }
+
+        private object Scalar(string sql)
+        {
+            SqlCommonCommand cmd = db.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            object value = cmd.ExecuteScalar();
+            cmd.Dispose();
+            return value;
+        }
+
+        /// <summary>Runs the body on an STA thread and rethrows what it throws.</summary>
+        private static void Ui(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+                // The shared progress window belongs to this thread: the next test makes its own.
+                FieldInfo progress = typeof(Common).GetField("progressForm", BindingFlags.Static | BindingFlags.NonPublic);
+                Form form = (Form)progress.GetValue(null);
+                if (form != null)
+                    form.Dispose();
+                progress.SetValue(null, null);
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>Calls a control_Event handler.</summary>
+        private static void Click(object o, string handler)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Drives the modal dialogs the code opens: each step runs once, in order, on the first
+        /// shown form of its type; message boxes are recorded and answered with their first
+        /// button.
+        /// </summary>
+        private class Driver : IDisposable
+        {
+            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
+            private readonly HashSet<Form> handled = new HashSet<Form>();
+            public readonly List<string> Messages = new List<string>();
+
+            public Driver()
+            {
+                timer.Interval = 100;
+                timer.Tick += Tick;
+                timer.Start();
+            }
+
+            public Driver On<T>(Action<T> step) where T : Form
+            {
+                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
+                return this;
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!f.Visible || handled.Contains(f))
+                        continue;
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        handled.Add(f);
+                        Messages.Add((string)Field(f, "msgbox_text"));
+                        Button[] buttons = (Button[])Field(f, "buttons");
+                        f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
+                        return;
+                    }
+                    int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
+                    if (i < 0)
+                        continue;
+                    Action<Form> step = steps[i].Value;
+                    steps.RemoveAt(i);
+                    handled.Add(f);
+                    f.BeginInvoke(new MethodInvoker(() => step(f)));
+                    return;
+                }
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>The visit screen of customer 1, as frmCustList opens it.</summary>
+        private frmVisit Visit(out clsVisit visit)
+        {
+            visit = new clsVisit();
+            visit.CustomerID = 1;
+            visit.SalesmanId = 1;
+            visit.StartTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            visit.BoolHasPermissionPayment = true;
+            visit.BoolHasPermissionDispatch = true;
+            clsVisit back = null;
+            return new frmVisit(db, "Bakkal", visit, 1, ref back, false);
+        }
+
+        /// <summary>A payment line of the given type, entered on frmPaymentEdit.</summary>
+        private static void AddLine(Driver driver, frmPaymentGrid grid, int paymentTypeId, string amount)
+        {
+            driver.On<frmPaymentEdit>(edit =>
+            {
+                edit.txtAmount.Text = amount;
+                edit.txtNo.Text = "778";
+                Click(edit, "menuItem2_Click");
+            });
+            ((ComboBox)Field(grid, "cbPaymentType")).SelectedValue = paymentTypeId;
+            Click(grid, "miAdd_Click");
+        }
+
+        [Fact]
+        public void CashAndChequeSavedWithTheVisitLowerTheBalanceByTheirSum()
+        {
+            Ui(() =>
+            {
+                clsVisit visit;
+                frmVisit visitForm = Visit(out visit);
+                using (Driver driver = new Driver())
+                {
+                    driver.On<frmPaymentGrid>(grid =>
+                    {
+                        AddLine(driver, grid, 1, "100");
+                        AddLine(driver, grid, 2, "50.5");
+                        Click(grid, "miSaveExit_Click");
+                    });
+                    Click(visitForm, "miPayment_Click");
+                }
+                visitForm.Dispose();
+            });
+
+            Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblPaymentDetail"));
+            Assert.Equal(15050L, Convert.ToInt64(Scalar("SELECT SUM(Amount) FROM tblPaymentDetail")));
+            Assert.Equal("778", Scalar("SELECT DocumentSerialNo FROM tblPaymentDetail WHERE PaymentTypeID = 2"));
+            Assert.Equal(150.5, Convert.ToDouble(Scalar("SELECT Amount FROM tblPaymentTransaction")));
+            Assert.Equal(349.5, Convert.ToDouble(Scalar("SELECT NewBalance FROM tblPaymentTransaction")));
+            Assert.Equal(349.5, Convert.ToDouble(Scalar("SELECT Balance FROM tblCustomer WHERE ID = 1")));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 2")));
+        }
+
+        /// <summary>A dispatch or a return dispatch of 3 Su and 4 Çay, sent from the visit.</summary>
+        private void Dispatch(string handler)
+        {
+            Ui(() =>
+            {
+                clsVisit visit;
+                frmVisit visitForm = Visit(out visit);
+                using (Driver driver = new Driver())
+                {
+                    driver.On<frmDispatch>(f =>
+                    {
+                        foreach (KeyValuePair<int, int> line in new Dictionary<int, int> { { 11, 3 }, { 12, 4 } })
+                        {
+                            ((ComboBox)Field(f, "cbProduct")).SelectedValue = line.Key;
+                            ((NumericUpDown)Field(f, "nudQuantity")).Value = line.Value;
+                            Click(f, "btnAdd_Click");
+                        }
+                        driver.On<frmEndOrder>(end =>
+                        {
+                            end.rdSend.Checked = true;
+                            Click(end, "miOK_Click");
+                        });
+                        Click(f, "miFinish_Click");
+                    });
+                    Click(visitForm, handler);
+                }
+                Assert.True(visit.DispatchListID > 0);
+                visitForm.Dispose();
+            });
+        }
+
+        [Fact]
+        public void DispatchOfTwoProductsIsSavedWithItsLinesAndTakesItsNumber()
+        {
+            Dispatch("miDispatch_Click");
+
+            Assert.Equal(7, Scalar("SELECT DispatchTypeId FROM tblDispatchList"));
+            Assert.Equal("1", Scalar("SELECT DocumentBeginNo FROM tblDispatchList"));
+            Assert.Equal(2, Scalar("SELECT DispatchDetailCount FROM tblDispatchList"));
+            Assert.Equal(7.0, Convert.ToDouble(Scalar("SELECT SUM(Quantity) FROM tblDispatchDetail")));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 3")));
+            Assert.Equal(17, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 11"));
+            Assert.Equal(26, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 12"));
+        }
+
+        [Fact]
+        public void ReturnDispatchBringsTheStockBackIntoTheVan()
+        {
+            Dispatch("miBackDispatch_Click");
+
+            Assert.Equal(15, Scalar("SELECT DispatchTypeId FROM tblDispatchList"));
+            Assert.Equal(23, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 11"));
+            Assert.Equal(34, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 12"));
+            Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblVanStockTransaction WHERE Factor = 1 AND Type = 8 AND WarehouseTypeId = 1"));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 15")));
+        }
+    }
+}
