@@ -1,0 +1,84 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using bravaNia.DB;
+using bravaNia.SqlCommon;
+using bravaNia.src.Utils;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// The utilities that work on the database, each test with its database in its own temp folder.
+    /// </summary>
+    [Collection("clsDB")]
+    public class UtilsDbTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly clsDB db;
+
+        public UtilsDbTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "utilsdb" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "eTarget.sdf");
+            Settings.SetXmlSettings("DatabasePath", path);
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            db = new clsDB();
+            db.CreateDbStructure();
+        }
+
+        public void Dispose()
+        {
+            db.sqlConnection.Close();
+            Directory.Delete(dir, true);
+        }
+
+        private object Scalar(string sql, params object[] values)
+        {
+            SqlCommonCommand cmd = db.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            foreach (object v in values)
+                cmd.Parameters.Add(new SqlCommonParameter("", v));
+            object value = cmd.ExecuteScalar();
+            cmd.Dispose();
+            return value;
+        }
+
+        [Fact]
+        public void DayOpenDateStoredAsOpendayStoresItIsReadBack()
+        {
+            // as frmMain stores the date of "openday <date>"
+            string pk1Value = Guid.NewGuid().ToString().Replace("-", "");
+            string iv1Valiie = Guid.NewGuid().ToString();
+            string pk2Value = Guid.NewGuid().ToString().Replace("-", "");
+            string iv2Value = Guid.NewGuid().ToString();
+            Encoding AE = Encoding.Default;
+            string date = DateTime.Today.ToString("yyyy-MM-dd");
+            Assert.True(db.SavetblDailyOperationsLog(1, DataProtection.EncryptIt(date, AE.GetBytes(pk1Value), AE.GetBytes(iv1Valiie)), DataProtection.EncryptIt(date, AE.GetBytes(pk2Value), AE.GetBytes(iv2Value)), pk1Value, iv1Valiie, pk2Value, iv2Value, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+
+            Assert.Equal(DateTime.Today, db.ConvertCryptDateToDateTime(db.GetTheLatestDayOpenDateValue()));
+        }
+
+        [Fact]
+        public void UnsentVisitIsWrittenWithItsOrderAndMarkedSent()
+        {
+            string orderUniqueId = Guid.NewGuid().ToString();
+            string visitUniqueId = Guid.NewGuid().ToString();
+            Scalar("INSERT INTO tblOrderList (CustomerID, OrderDate, UniqueId) VALUES (?, ?, ?)", 1, DateTime.Now, orderUniqueId);
+            object orderId = Scalar("SELECT MAX(ID) FROM tblOrderList");
+            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (?, ?, ?, ?)", orderId, 1, 1, visitUniqueId);
+
+            new clsXmlGenerator(dir, db, 7).CreateXmlDocuments();
+
+            string[] files = Directory.GetFiles(Path.Combine(dir, "toBeSend"), "*.xml*");
+            Assert.Single(files);
+            // the sync re-queues an empty file's visit by the fourth part of its name
+            Assert.Equal(visitUniqueId, Path.GetFileName(files[0]).Split('_')[3]);
+            Assert.Contains(orderUniqueId, File.ReadAllText(files[0]));
+            Assert.Equal(-1, Convert.ToInt32(Scalar("SELECT isSent FROM tblVisit WHERE UniqueId = ?", visitUniqueId)));
+        }
+    }
+}
