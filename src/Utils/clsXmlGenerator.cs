@@ -84,10 +84,11 @@ namespace bravaNia.Utils
 
             DataSet gps = new DataSet("GPS");
             DataTable points = gps.Tables.Add("tblGPS");
-            foreach (string column in new string[] { "Latitude", "Longitude", "Altitude", "Speed", "Bearing", "AtTime" })
+            foreach (string column in new string[] { "Latitude", "Longitude", "Altitude", "Speed", "Bearing" })
             {
-                points.Columns.Add(column, typeof(object));
+                points.Columns.Add(column, typeof(double));
             }
+            points.Columns.Add("AtTime", typeof(DateTime));
             SqlCommonDataReader reader = db.getGPSDataReader();
             while (reader.Read())
             {
@@ -119,7 +120,7 @@ namespace bravaNia.Utils
             DataSet set = new DataSet("StockLoadingDemand");
             DataTable demand = Select("tblStockLoadingDemand", "SELECT * FROM tblStockLoadingDemand WHERE ID = ?", dispatchListId);
             set.Tables.Add(demand);
-            DataTable details = db.GetStockLoadingDemandDetailsFromId(dispatchListId);
+            DataTable details = db.GetStockLoadingDemandDetailsFromId(dispatchListId).Copy();
             details.TableName = "tblStockLoadingDemandDetail";
             set.Tables.Add(details);
             string uniqueCode = demand.Rows.Count > 0 ? demand.Rows[0]["UniqueCode"].ToString() : "";
