@@ -119,6 +119,9 @@ namespace bravaNia.GUI
             // The configuration above is parsed before the designer controls exist. It only fills
             // fields, which the table style builders after InitializeComponent then read.
             InitializeComponent();
+            // Windows CE makes a form's window when the form is made; the loader threads Invoke
+            // on it before the form is first shown.
+            CreateHandle();
             createProductsDataTableStyle();
             createCartDataTableStyle();
 

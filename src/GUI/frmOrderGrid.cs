@@ -8,9 +8,8 @@ namespace bravaNia.GUI
 {
     public partial class frmOrderGrid : Form
     {
-        public frmOrderGrid()
+        public frmOrderGrid() : this(false)
         {
-            InitializeComponent();
             GetFormText();
             BarcodeReader_InitReader();
             if (inputPanel == null)
