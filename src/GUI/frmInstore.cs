@@ -122,24 +122,26 @@ namespace bravaNia.GUI
             
             miCheckList.Text = string.IsNullOrEmpty(Settings.ChecklistCaption) ? Resource.Get("frmVisit.checklist") : Settings.ChecklistCaption;
             cbProductType.SelectedIndex = 0;
+            // Mono's Remove throws for an item that is not in the menu (miCheckList is removed
+            // twice), so each removal checks first.
             if (!Settings.HasCheckList)
             {
-                miJobs.MenuItems.Remove(miCheckList);
+                if (miJobs.MenuItems.Contains(miCheckList)) miJobs.MenuItems.Remove(miCheckList);
             }
             if (!Settings.IsDirector)
             {
-                miJobs.MenuItems.Remove(miLoadFromCenter);
+                if (miJobs.MenuItems.Contains(miLoadFromCenter)) miJobs.MenuItems.Remove(miLoadFromCenter);
             }
 
             // These menu items are always removed here, whatever the settings above decided.
-            miJobs.MenuItems.Remove(miActivity);
-            miJobs.MenuItems.Remove(miProblem);
-            miJobs.MenuItems.Remove(miTask);
-            miJobs.MenuItems.Remove(miCheckList);
-            miJobs.MenuItems.Remove(menuItem7);
+            if (miJobs.MenuItems.Contains(miActivity)) miJobs.MenuItems.Remove(miActivity);
+            if (miJobs.MenuItems.Contains(miProblem)) miJobs.MenuItems.Remove(miProblem);
+            if (miJobs.MenuItems.Contains(miTask)) miJobs.MenuItems.Remove(miTask);
+            if (miJobs.MenuItems.Contains(miCheckList)) miJobs.MenuItems.Remove(miCheckList);
+            if (miJobs.MenuItems.Contains(menuItem7)) miJobs.MenuItems.Remove(menuItem7);
             // When past data loads automatically on open, the manual load item is removed.
             if (Settings.LoadLastInstoreData)
-            miJobs.MenuItems.Remove(miLoadPastData);
+            if (miJobs.MenuItems.Contains(miLoadPastData)) miJobs.MenuItems.Remove(miLoadPastData);
 
             // Without the brand filter, the group combo takes over the brand combo's space.
             if(Settings.ShowBrandFilter.Equals("0"))

@@ -226,10 +226,12 @@ namespace bravaNia.GUI
                 miRemoveAll.Enabled = canChange;
                 miChangeAmount.Enabled = canChange;
             }
+            // The form is reused for the next visit, and Mono's Remove throws for an item that is
+            // no longer in the menu, so each removal checks first.
             if (!Settings.ApplyingPromotion)
             {
-                miOptions.MenuItems.Remove(miCampaign);
-                miOptions.MenuItems.Remove(miRemoveCampaign);
+                if (miOptions.MenuItems.Contains(miCampaign)) miOptions.MenuItems.Remove(miCampaign);
+                if (miOptions.MenuItems.Contains(miRemoveCampaign)) miOptions.MenuItems.Remove(miRemoveCampaign);
             }
             else
             {
@@ -240,12 +242,12 @@ namespace bravaNia.GUI
             }
             if (Settings.AllowInvoiceDateChangingDayCount == 0)
             {
-                miOptions.MenuItems.Remove(miChangeOrderDate);
+                if (miOptions.MenuItems.Contains(miChangeOrderDate)) miOptions.MenuItems.Remove(miChangeOrderDate);
             }
             if (!Settings.applyingExtraDiscount)
             {
-                mnCart.MenuItems.Remove(miSalesmanDiscount);
-                mnCart.MenuItems.Remove(miOverallDiscount);
+                if (mnCart.MenuItems.Contains(miSalesmanDiscount)) mnCart.MenuItems.Remove(miSalesmanDiscount);
+                if (mnCart.MenuItems.Contains(miOverallDiscount)) mnCart.MenuItems.Remove(miOverallDiscount);
             }
             else
             {
@@ -284,16 +286,16 @@ namespace bravaNia.GUI
             { miPrinting.Enabled = false; miPrintInvoice.Enabled = false; }
             if (!Settings.HotSell)
             {
-                miOptions.MenuItems.Remove(miDocNo);
-                miOptions.MenuItems.Remove(miPrinting);
-                miOptions.MenuItems.Remove(miPrintInvoice);
+                if (miOptions.MenuItems.Contains(miDocNo)) miOptions.MenuItems.Remove(miDocNo);
+                if (miOptions.MenuItems.Contains(miPrinting)) miOptions.MenuItems.Remove(miPrinting);
+                if (miOptions.MenuItems.Contains(miPrintInvoice)) miOptions.MenuItems.Remove(miPrintInvoice);
 
             }
             if (Settings.InstoreOnly)
             {
-                miOptions.MenuItems.Remove(miPriced);
-                miOptions.MenuItems.Remove(miStocked);
-                miOptions.MenuItems.Remove(menuItem6);
+                if (miOptions.MenuItems.Contains(miPriced)) miOptions.MenuItems.Remove(miPriced);
+                if (miOptions.MenuItems.Contains(miStocked)) miOptions.MenuItems.Remove(miStocked);
+                if (miOptions.MenuItems.Contains(menuItem6)) miOptions.MenuItems.Remove(menuItem6);
             }
             if (Settings.AutomaticInstoreInOrder)
             {
