@@ -142,5 +142,35 @@ namespace bravaNia.Tests
             Assert.Equal(DialogResult.Cancel, result);
             Assert.Equal(3, driver.Messages.Count(m => m == Resource.Get("frmUnlockCode.wrongcode")));
         }
+
+        [Fact]
+        public void TestConnectionReportsTheServer()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(Settings.serverPort));
+            listener.Start();
+            string result = null;
+            try
+            {
+                Ui(() =>
+                {
+                    using (new Driver().On<frmTestConn>(f =>
+                    {
+                        Click(f, "miTest_Click");
+                        result = ((TextBox)Field(f, "txtResult")).Text;
+                        Click(f, "miBack_Click");
+                    }))
+                    {
+                        frmTestConn tc = new frmTestConn();
+                        Common.ShowDialog(tc);
+                        tc.Dispose();
+                    }
+                });
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            Assert.Contains(Settings.serverName + ":" + Settings.serverPort + "\r\n" + Resource.Get("frmTestConn.connected"), result);
+        }
     }
 }
