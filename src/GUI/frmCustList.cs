@@ -1965,6 +1965,28 @@ namespace bravaNia.GUI {
 					g.DrawImage(this.columnImage, bounds.X, bounds.Y);
 				}
 			}
+
+			// Desktop Windows Forms declares these abstract; the column is read-only and paints
+			// through the overload above.
+			protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum) {
+				Paint(g, bounds, source, rowNum, false);
+			}
+
+			protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, bool alignToRight) {
+				Paint(g, bounds, source, rowNum, SystemBrushes.Window, SystemBrushes.WindowText, alignToRight);
+			}
+
+			protected override void Abort(int rowNum) { }
+
+			protected override bool Commit(CurrencyManager dataSource, int rowNum) { return true; }
+
+			protected override void Edit(CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string displayText, bool cellIsVisible) { }
+
+			protected override int GetMinimumHeight() { return 16; }
+
+			protected override int GetPreferredHeight(Graphics g, object value) { return 16; }
+
+			protected override Size GetPreferredSize(Graphics g, object value) { return new Size(16, 16); }
 		}
 		#endregion
 	}

@@ -167,7 +167,7 @@ namespace bravaNia.GUI {
         #endregion
 
         private void btnExit_Click(object sender, EventArgs e) {
-            this.DialogResult = DialogResult.OK;
+            this.DialogResult = DialogResult.Cancel;
         }
 
         private void btnGoSurvey_Click(object sender, EventArgs e) {

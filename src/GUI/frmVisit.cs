@@ -880,7 +880,7 @@ namespace bravaNia.GUI
                 }
                 else
                 {
-                    visit.Boolhasorderinstore = true;
+                    visit.Boolhasorderinstore = false;
                 }
 
 
@@ -946,7 +946,7 @@ namespace bravaNia.GUI
                 }
                 else
                 {
-                    visit.Boolhasorderinstore = true;
+                    visit.Boolhasorderinstore = false;
                 }
             }
             visit.Reason = orderForm.GetNote();
@@ -1002,7 +1002,7 @@ namespace bravaNia.GUI
                 }
                 else
                 {
-                    visitbackorder.boolHasOrder = false;
+                    visitbackorder.boolHasBorder = false;
                     DB.deleteOrder(frmBackOrder.OrderListId, true);
                 }
                 visitbackorder.Reason = frmBackOrder.GetNote();
@@ -2151,9 +2151,6 @@ namespace bravaNia.GUI
                             else
                             {
                                 CheckDateValue = System.DateTime.Now.AddMonths((int)ruleRow["CheckDateDuration"]);
-                                // This overwrites the previous line. Any non-zero month duration
-                                // ends up at the 1st of the current month, the same as duration 0.
-                                CheckDateValue = System.DateTime.Now.Date.AddDays(-(System.DateTime.Now.Date.Day - 1));
                             }
                         }
 
