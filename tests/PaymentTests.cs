@@ -226,6 +226,34 @@ namespace bravaNia.Tests
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 2")));
         }
 
+        [Fact]
+        public void PaymentLeftWithBackWaitsForTheEndOfTheVisit()
+        {
+            frmPaymentGrid grid = null;
+            Ui(() =>
+            {
+                clsVisit visit;
+                frmVisit visitForm = Visit(out visit);
+                using (Driver driver = new Driver())
+                {
+                    driver.On<frmPaymentGrid>(g =>
+                    {
+                        AddLine(driver, g, 1, "40");
+                        Click(g, "miBack_Click");
+                    });
+                    Click(visitForm, "miPayment_Click");
+                }
+                grid = visitForm.paymentGridForm;
+                visitForm.Dispose();
+            });
+
+            // frmCustList saves a grid left with Retry when the visit ends
+            Assert.Equal(DialogResult.Retry, grid.DialogResult);
+            Assert.Equal(1, grid.dtPaymentDetails.Rows.Count);
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM tblPaymentDetail"));
+            Assert.Equal(500.0, Convert.ToDouble(Scalar("SELECT Balance FROM tblCustomer WHERE ID = 1")));
+        }
+
         /// <summary>A dispatch or a return dispatch of 3 Su and 4 Çay, sent from the visit.</summary>
         private void Dispatch(string handler)
         {
@@ -269,6 +297,48 @@ namespace bravaNia.Tests
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 3")));
             Assert.Equal(17, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 11"));
             Assert.Equal(26, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 12"));
+        }
+
+        [Fact]
+        public void DispatchBeyondTheVanStockIsRefusedAndCanBeDiscarded()
+        {
+            List<string> messages = null;
+            clsVisit visit = null;
+            Ui(() =>
+            {
+                frmVisit visitForm = Visit(out visit);
+                using (Driver driver = new Driver())
+                {
+                    driver.On<frmDispatch>(f =>
+                    {
+                        ((ComboBox)Field(f, "cbProduct")).SelectedValue = 11;
+                        ((NumericUpDown)Field(f, "nudQuantity")).Value = 25;
+                        Click(f, "btnAdd_Click");
+                        driver.On<frmEndOrder>(end =>
+                        {
+                            end.rdSend.Checked = true;
+                            Click(end, "miOK_Click");
+                            driver.On<frmEndOrder>(again =>
+                            {
+                                again.rdDiscard.Checked = true;
+                                Click(again, "miOK_Click");
+                            });
+                            // the refused send keeps the form open; the next close discards it
+                            f.BeginInvoke(new MethodInvoker(() => Click(f, "miFinish_Click")));
+                        });
+                        Click(f, "miFinish_Click");
+                    });
+                    Click(visitForm, "miDispatch_Click");
+                    messages = driver.Messages;
+                }
+                visitForm.Dispose();
+            });
+
+            Assert.Contains(messages, m => m.EndsWith(Resource.Get("frmOrderGrid.stockinefficient")));
+            Assert.False(visit.BoolHasDispatch);
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM tblDispatchList"));
+            Assert.Equal(20, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 11"));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 3")));
         }
 
         [Fact]

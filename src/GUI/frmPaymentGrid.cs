@@ -405,6 +405,8 @@ namespace bravaNia.GUI
 			this.Menu = this.mainMenu1;
 			this.Name = "frmPaymentGrid";
 			this.Text = "Tahsilat";
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.frmPaymentGrid_Closing);
+			this.VisibleChanged += new System.EventHandler(this.frmPaymentGrid_VisibleChanged);
 			this.pnlInfo.ResumeLayout(false);
 			this.pnlType.ResumeLayout(false);
 			this.ResumeLayout(false);
@@ -489,6 +491,19 @@ namespace bravaNia.GUI
 			DocumentNo = BeginDocumentPrefix + DB.GetDocumentCurrentNo(2).ToString() + BeginDocumentPostfix;
 
 			refreshValues();
+		}
+
+		/// <summary>
+		/// Lines the caller has saved (it sets CurrentDialogResult to Cancel then) are not shown
+		/// or counted again when the grid is opened anew.
+		/// </summary>
+		private void frmPaymentGrid_VisibleChanged(object sender, EventArgs e)
+		{
+			if (Visible && CurrentDialogResult == DialogResult.Cancel && dtPaymentDetails.Rows.Count > 0)
+			{
+				dtPaymentDetails.Rows.Clear();
+				refreshValues();
+			}
 		}
 
 		/// <summary>
@@ -696,16 +711,22 @@ namespace bravaNia.GUI
 			DialogResult = DialogResult.Yes;
 		}
 
-		/// <summary>
-		/// Lines not saved yet (or taken into the balance but not saved) stay for the end of the
-		/// visit (Retry); otherwise nothing is left to save (Cancel).
-		/// </summary>
 		private void miBack_Click(object sender, EventArgs e)
 		{
+			DialogResult = DialogResult.Cancel;
+		}
+
+		/// <summary>
+		/// Leaving the grid (Geri or the close box): lines not saved yet (or taken into the
+		/// balance but not saved) stay for the end of the visit (Retry); otherwise nothing is
+		/// left to save (Cancel).
+		/// </summary>
+		private void frmPaymentGrid_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			if (DialogResult != DialogResult.Cancel)
+				return;
 			if (dtPaymentDetails.Rows.Count > 0 && (CurrentDialogResult == DialogResult.Retry || CurrentDialogResult == DialogResult.Abort))
 				DialogResult = DialogResult.Retry;
-			else
-				DialogResult = DialogResult.Cancel;
 		}
 	}
 }
