@@ -591,7 +591,7 @@ namespace bravaNia.GUI
 				}
 				else
 				{
-					editForm.txtAmount.Text = ((double)row["Amount"]).ToString();
+					editForm.txtAmount.Text = ((double)row["Amount"]).ToString(System.Globalization.CultureInfo.InvariantCulture);
 					editForm.txtNo.Text = row["DocumentSerialNo"].ToString();
 					editForm.txtOwner.Text = row["OwnerName"].ToString();
 					editForm.txtBank.Text = row["BankName"].ToString();
