@@ -1834,7 +1834,7 @@ namespace bravaNia.src.Utils
 
                     // Dispatches the server has already cancelled are marked as sent and dropped
                     // from this run.
-                    DB.ExecuteScalar("UPDATE tblDispatctList SET LocalServerTransferState = 1 WHERE UniqueId IN(" + QueryStringAlreadyCancelled + ")");
+                    DB.ExecuteScalar("UPDATE tblDispatchList SET LocalServerTransferState = 1 WHERE UniqueId IN(" + QueryStringAlreadyCancelled + ")");
 
                     drUnsyncDocuments = dtUnsyncDocuments.Select("(LocalServerTransferState = 2 OR LocalServerTransferState = 3) AND UniqueId NOT IN (" + QueryStringAlreadyCancelled + ")");
                 }
