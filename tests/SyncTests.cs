@@ -1,0 +1,156 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using bravaNia.DB;
+using bravaNia.DTO;
+using bravaNia.GUI;
+using bravaNia.SqlCommon;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// frmMain's sync against the server replacement (stubs/SyncServer), started in-process on a
+    /// free loopback port with the data of stubs/SyncServer and a store in the test's temp folder.
+    /// </summary>
+    [Collection("clsDB")]
+    public class SyncTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string store;
+        private readonly bravaNia.Stubs.SyncServer.SyncServer server;
+        private readonly clsDB db;
+        private readonly frmMain main;
+
+        public SyncTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "sync" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "toBeSend"));
+            store = Path.Combine(dir, "store");
+            server = new bravaNia.Stubs.SyncServer.SyncServer(DataFolder(), store);
+            server.Start(0, -1);
+
+            string path = Path.Combine(dir, "eTarget.sdf");
+            Settings.SetXmlSettings("DatabasePath", path);
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            Settings.SetXmlSettings("ServerName", "127.0.0.1");
+            Settings.SetXmlSettings("ServerPort", server.Port.ToString());
+            db = new clsDB();
+            db.CreateDbStructure();
+
+            main = new frmMain();
+            frmMain.codePath = dir;
+            typeof(frmMain).GetField("DB", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, db);
+            main.salesMan = new clsSalesMan();
+            main.salesMan.ID = 1;
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            main.Dispose();
+            db.sqlConnection.Close();
+            try { Directory.Delete(dir, true); } catch { }
+        }
+
+        private static string DataFolder()
+        {
+            string d = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(d, "stubs/SyncServer/company.txt")))
+            {
+                d = Path.GetDirectoryName(d.TrimEnd('/'));
+            }
+            return Path.Combine(d, "stubs/SyncServer");
+        }
+
+        // btnSynch_Click as the sync button runs it, until the server has closed the session.
+        private void Sync()
+        {
+            FieldInfo complete = typeof(frmMain).GetField("TransferComplete", BindingFlags.Instance | BindingFlags.NonPublic);
+            complete.SetValue(main, false);
+            typeof(frmMain).GetMethod("btnSynch_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!(bool)complete.GetValue(main) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.True((bool)complete.GetValue(main), "sync did not finish");
+        }
+
+        private object Scalar(string sql)
+        {
+            SqlCommonCommand cmd = db.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            object value = cmd.ExecuteScalar();
+            cmd.Dispose();
+            return value;
+        }
+
+        private string Uploads()
+        {
+            return Path.Combine(Path.Combine(store, "uploads"), "1");
+        }
+
+        [Fact]
+        public void FirstSyncFillsAnEmptyDatabaseWithTheCompanysData()
+        {
+            Assert.Equal(0, db.getSalesmanCount());
+
+            Sync();
+
+            Assert.Equal("AHMET", Scalar("SELECT UserName FROM tblSalesMan WHERE ID = 1"));
+            Assert.Equal("Market Ayşe", Scalar("SELECT Name FROM tblCustomer WHERE MainID = 2"));
+            Assert.Equal(3, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblProduct")));
+            Assert.Equal(120, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+            Assert.False(File.Exists(Path.Combine(Uploads(), "sqlerrors.txt")));
+        }
+
+        [Fact]
+        public void OrderSavedBeforeASyncArrivesAtTheServerAndIsMarkedSent()
+        {
+            Sync();
+            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, Passive, Cancel) VALUES (1, 'S-1', '2026-01-05 10:00:00', -1, -1)");
+            int orderId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblOrderList"));
+            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (" + orderId + ", 1, 1, 'v1')");
+
+            Sync();
+
+            string[] files = Directory.GetFiles(Uploads(), "*_" + orderId + "_1_v1*");
+            Assert.Single(files);
+            Assert.Contains("S-1", File.ReadAllText(files[0]));
+            Assert.Equal(-1, Convert.ToInt32(Scalar("SELECT isSent FROM tblVisit WHERE UniqueId = 'v1'")));
+            Assert.Empty(Directory.GetFiles(Path.Combine(dir, "toBeSend")));
+        }
+
+        [Fact]
+        public void CancelInvoiceLineReversesTheInvoicesStockAndBalance()
+        {
+            Sync();
+            int customerId = Convert.ToInt32(Scalar("SELECT ID FROM tblCustomer WHERE MainID = 1"));
+            // a sales invoice of 10 pieces of product 1 for 125.00, as the visit saved it
+            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, Passive, Cancel, LocalServerTransferState, Warehousetype) VALUES (" + customerId + ", 'F-7', '2026-01-05 10:00:00', -1, -1, 1, 1)");
+            int orderId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblOrderList"));
+            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID, Amount, SelectedUnitX, OrderDetailType) VALUES (" + orderId + ", 1, 1000, 100, 1)");
+            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (" + orderId + ", " + customerId + ", -1, 'v7')");
+            int visitId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblVisit"));
+            db.decrementStock(1, 10, "-", null);
+            db.insertStockTransactionTable(1, 10, -1, orderId, 3, "F-7", DateTime.Now, 1, visitId, null);
+            db.insertPaymentTransactionTable(customerId, 0, 125, 1, 125, orderId, 1, "F-7", visitId, null, clsDB.DocumentTypesForPaymentTransaction.InvoiceSellGoods);
+            File.WriteAllText(Path.Combine(store, "commands.txt"), "CancelInvoice^" + visitId + "^F-7^1\n");
+
+            Sync();
+
+            Assert.Equal(120, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT Cancel FROM tblOrderList WHERE ID = " + orderId)));
+            // the invoice's amount goes back out of the customer's balance
+            string last = " FROM tblPaymentTransaction WHERE CustomerId = " + customerId + " ORDER BY ID DESC";
+            Assert.Equal(-1, Convert.ToInt32(Scalar("SELECT Factor" + last)));
+            Assert.Equal(125.0, Convert.ToDouble(Scalar("SELECT Amount" + last)));
+            Assert.Equal(Convert.ToDouble(Scalar("SELECT CurrentBalance" + last)) - 125, Convert.ToDouble(Scalar("SELECT NewBalance" + last)));
+        }
+    }
+}
