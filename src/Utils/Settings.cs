@@ -321,6 +321,47 @@ namespace bravaNia.Utils
         }
 
         /// <summary>
+        /// The product and unit the return screen's discount panel starts on; 0 (the default)
+        /// is the invoice discount. The panel sets both before a discount is written.
+        /// </summary>
+        public static int DiscountProductId
+        {
+            get
+            {
+                int r = 0;
+                try { r = int.Parse(m_settings.Get("DiscountProductId")); }
+                catch
+                {
+                    // ignored
+                }
+                return r;
+            }
+        }
+
+        public static int DiscountUnitIndex
+        {
+            get
+            {
+                int r = 0;
+                try { r = int.Parse(m_settings.Get("DiscountUnitIndex")); }
+                catch
+                {
+                    // ignored
+                }
+                return r;
+            }
+        }
+
+        /// <summary>
+        /// Document series (tblDocumentSettings ID) of the returns saved but not sent yet: they
+        /// show the return series' next number.
+        /// </summary>
+        public enum DocumentWithWaiting
+        {
+            RETURNWITHOUTPRICESENTTYPEID = 6
+        }
+
+        /// <summary>
         /// Returns -1 when the value is missing or not an integer.
         /// </summary>
         public static int SavedInstoreCount
