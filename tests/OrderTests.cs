@@ -1,0 +1,381 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using bravaNia.DB;
+using bravaNia.DTO;
+using bravaNia.GUI;
+using bravaNia.SqlCommon;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// Answers the message boxes and the end-of-order dialog the screens open while a test drives
+    /// them: a message box gets Yes/OK, frmEndOrder gets the choice given. The texts are kept.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+        public string EndChoice = "rdSend";
+        private readonly Timer timer = new Timer();
+        private readonly System.Collections.Generic.List<Form> answered = new System.Collections.Generic.List<Form>();
+
+        public Dialogs()
+        {
+            timer.Interval = 50;
+            timer.Tick += Tick;
+            timer.Start();
+        }
+
+        private void Tick(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    if (answered.Contains(f))
+                        return;
+                    answered.Add(f);
+                    Messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    // The first button is OK or Yes.
+                    Button[] buttons = (Button[])f.GetType().GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                    buttons[0].PerformClick();
+                    return;
+                }
+                else if (f is frmSelection)
+                {
+                    // The first choice.
+                    f.DialogResult = DialogResult.OK;
+                    return;
+                }
+                else if (f is frmEndOrder)
+                {
+                    ((RadioButton)f.GetType().GetField(EndChoice).GetValue(f)).Checked = true;
+                    f.DialogResult = DialogResult.OK;
+                    return;
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+
+    // The order and return screens driven as a visit opens them, each test on a database of its
+    // own made as the program makes it (new clsDB, CreateDbStructure). Private handlers are
+    // invoked as the taps and keys would; the dialogs they open are answered by Dialogs.
+    // clsDB.self, Settings and Common.orderGridForm are static: the tests share one collection.
+    [Collection("clsDB")]
+    public class OrderTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly clsDB DB;
+
+        public OrderTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "orders" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string db = Path.Combine(dir, "test.sdf");
+            Settings.SetXmlSettings("DatabasePath", db);
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + db);
+            DB = new clsDB();
+            DB.CreateDbStructure();
+        }
+
+        public void Dispose()
+        {
+            try { DB.sqlConnection.Close(); } catch { }
+            try { Directory.Delete(dir, true); } catch { }
+        }
+
+        private object Scalar(string sql)
+        {
+            SqlCommonCommand cmd = DB.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            object o = cmd.ExecuteScalar();
+            cmd.Dispose();
+            return o;
+        }
+
+        private void Exec(params string[] sqls)
+        {
+            foreach (string sql in sqls)
+            {
+                SqlCommonCommand cmd = DB.sqlConnection.CreateCommand();
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+                cmd.Dispose();
+            }
+        }
+
+        private static object Call(object o, string name, params object[] args)
+        {
+            foreach (MethodInfo m in o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                if (m.Name == name && m.GetParameters().Length == args.Length)
+                {
+                    try { return m.Invoke(o, args); }
+                    catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+                }
+            }
+            throw new MissingMethodException(name);
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        // A salesman, a customer in group 10 with one pay term, and two products (10.00 and
+        // 4.00, VAT 18 %) that the group may order; van stock 10 each.
+        private clsCustomer Seed()
+        {
+            Exec("INSERT INTO tblSalesMan (ID, UserName, Name, Passive, Active, CompanyId) VALUES (7, 'rep', 'Rep', -1, 1, 0)",
+                 "INSERT INTO tblCustomerRisk (MainID, RiskLimit, Risk, CheckX) VALUES (100, 1000000000000, 0, 0)",
+                 "INSERT INTO tblCustomerTax (MainID, OfficeName) VALUES (100, 'V')",
+                 "INSERT INTO tblCustomer (MainID, ExtCode, Name, TaxID, RiskID, Passive, Balance, DefaultPaytermId, ExemptVat) VALUES (100, 'C100', 'Bakkal', 1, 1, -1, 0, -1, 0)",
+                 "INSERT INTO tblCustomerGroups (CustomerID, CustomerGroupID, Passive) VALUES (1, 10, -1)",
+                 "INSERT INTO tblPayTerms (ID, Name, TermEffectPer, Passive, PaytermGroupID, DueDay) VALUES (3, 'Pesin', 0, -1, 1, 0)",
+                 "INSERT INTO tblPayTermCustomerGroup (ID, CustomerGroupID, PaytermID, Passive) VALUES (1, 10, 3, -1)",
+                 "INSERT INTO tblVat (ID, Value, Passive) VALUES (1, 1800, -1)",
+                 "INSERT INTO tblUnit (ID, Unit1, Unit2, Unit3, Passive) VALUES (1, 'AD', 'KL', 'PK', -1)",
+                 "INSERT INTO tblProductGroup (ID, Name, Passive) VALUES (5, 'Gida', -1)",
+                 "UPDATE tblDocumentSettings SET CurrentDocumentNo = 100, DocumentEndNo = 999, Prefix = 'A', Postfix = ''");
+            for (int id = 1; id <= 2; id++)
+            {
+                Exec("INSERT INTO tblProduct (ID, ExtCode, Name, GroupID, VatID, UnitID, Unit2X, Unit3X, Passive, ProductTypeId, VanStock, FirmStock, DisplayOrder, IsOrder, IsForeign, CompanyId, IsHighlight, StockAlert, Quota) VALUES (" + id + ", 'P" + id + "', 'Urun " + id + "', 5, 1, 1, 1200, 500, -1, 1, 10, 10, " + id + ", 1, 0, 0, 0, 0, -1)",
+                     "INSERT INTO tblCustomerGroupProduct (ID, CustomerGroupID, ProductID, Passive, IsOrder, Status, ProductGroupID, ProductName, DisplayOrder, IsForeign, IsHighlight, StockAlert) VALUES (" + id + ", 10, " + id + ", -1, 1, 1, 5, 'Urun " + id + "', " + id + ", 0, 0, 0)",
+                     "INSERT INTO tblPriceList (ID, ProductID, Price, Passive, CurrencyId, VatIncluded, BeginDate, EndDate) VALUES (" + id + ", " + id + ", '" + (id == 1 ? 10000000 : 4000000) + "', -1, 1, 0, '2020-01-01', '2099-01-01')");
+            }
+            clsDB.SalesmanLogged = DB.getActiveSalesMan();
+            return DB.getCustomer(1);
+        }
+
+        // Opens the order screen the way frmVisit.miOrder_Click does.
+        private frmOrderGrid OpenOrder(clsCustomer customer, clsVisit visit)
+        {
+            frmOrderGrid form = Common.orderGridForm;
+            form.UnloadData();
+            form.LoadData(DB, customer, false, false, visit, false, 0);
+            form.Size = new System.Drawing.Size(1000, 700);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        // Taps the product's row, keys the quantity on the pad and presses Add.
+        private void AddToCart(frmOrderGrid form, int productId, int quantity, int unit = 1, bool free = false)
+        {
+            DataTable products = form.dtProducts;
+            DataGrid grid = Field<DataGrid>(form, "dgProducts");
+            int row = products.DefaultView.Find(productId);
+            for (int i = 0; i < products.DefaultView.Count; i++)
+                if ((int)products.DefaultView[i]["ID"] == productId) row = i;
+            // A tap on the product's quantity cell opens the add panel.
+            int column = (int)Call(form, "findProductGridColumnIndex", "AMOUNT");
+            System.Drawing.Rectangle cell = grid.GetCellBounds(row, column);
+            MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            Call(form, "dgProducts_MouseDown", grid, tap);
+            Call(form, "dgProducts_MouseUp", grid, tap);
+            Assert.True(Field<Panel>(form, "pnAddCart").Visible);
+            Field<RadioButton>(form, "radioButton" + unit).Checked = true;
+            Field<CheckBox>(form, "chkFree").Checked = free;
+            foreach (char ch in quantity.ToString())
+                Call(form, "txtAmount_KeyPress", null, new KeyPressEventArgs(ch));
+            Call(form, "btnAddCart_Click", null, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void OrderWithTwoProductsAndALineDiscountIsSaved()
+        {
+            clsCustomer customer = Seed();
+            clsVisit visit = new clsVisit();
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, visit);
+            AddToCart(form, 1, 3);
+            AddToCart(form, 2, 5);
+            Assert.True(2 == form.dtCart.Rows.Count, string.Join(" | ", dialogs.Messages));
+
+            // 10 % off the first line.
+            Call(form, "selectCartRow", 0);
+            Call(form, "miSalesmanDiscount_Click", null, EventArgs.Empty);
+            Field<NumericUpDown>(form, "nudDiscount").Value = 10;
+            Call(form, "btnDiscount_Click", null, EventArgs.Empty);
+
+            Assert.True((bool)Call(form, "saveOrder", true), string.Join(" | ", dialogs.Messages));
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList")));
+            Assert.Equal(47000000L, Convert.ToInt64(Scalar("SELECT TotalCost FROM tblOrderList")));
+            Assert.Equal(3, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderDetails")));
+            form.Hide();
+        }
+
+        // A reason "Son kullanma" (4) of the undamaged return type (2), into warehouse 11.
+        private void SeedReturnReason()
+        {
+            Exec("INSERT INTO tblBackOrderType (ID, WarehouseTypeId, IsDamaged, InvoiceTypeId, OrderTypeId, EffectBalance, vanStockMultiply) VALUES (2, 11, 0, 2, 2, -1, 1)",
+                 "INSERT INTO tblBackOrderReason (ID, Name, BackOrderTypeId, Passive) VALUES (4, 'Son kullanma', 2, -1)");
+        }
+
+        // Opens the return screen the way frmVisit.miBackOrder_Click does.
+        private bravaNia.src.GUI.frmBackOrder OpenReturn(clsCustomer customer)
+        {
+            bravaNia.src.GUI.frmBackOrder form = new bravaNia.src.GUI.frmBackOrder(customer, new clsVisit());
+            Assert.True(form.HasBackOrderReason);
+            form.Size = new System.Drawing.Size(1000, 700);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        // Taps the product's total cell, keys the quantity and presses Add.
+        private void AddToReturn(bravaNia.src.GUI.frmBackOrder form, int productId, int quantity)
+        {
+            DataTable products = form.dtProducts;
+            int row = 0;
+            for (int i = 0; i < products.DefaultView.Count; i++)
+                if ((int)products.DefaultView[i]["ID"] == productId) row = i;
+            int column = (int)Call(form, "findProductGridColumnIndex", "TOTAL");
+            System.Drawing.Rectangle cell = form.dgProducts.GetCellBounds(row, column);
+            MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            Call(form, "dgProducts_MouseDown", form.dgProducts, tap);
+            Call(form, "dgProducts_MouseUp", form.dgProducts, tap);
+            if (!Field<Panel>(form, "pnAddCart").Visible)
+                return;
+            foreach (char ch in quantity.ToString())
+                Call(form, "txtAmount_KeyPress", null, new KeyPressEventArgs(ch));
+            Call(form, "btnAddCart_Click", null, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void ReturnWritesItsReasonAndWarehouse()
+        {
+            clsCustomer customer = Seed();
+            SeedReturnReason();
+            using Dialogs dialogs = new Dialogs();
+            bravaNia.src.GUI.frmBackOrder form = OpenReturn(customer);
+            AddToReturn(form, 2, 3);
+            Assert.True(1 == form.dtLoaded.Rows.Count, string.Join(" | ", dialogs.Messages));
+            // Saved for later (not sent).
+            Assert.True((bool)Call(form, "saveOrder", false), string.Join(" | ", dialogs.Messages));
+            Assert.Equal(4, Convert.ToInt32(Scalar("SELECT BackOrderReasonTypeID FROM tblOrderList")));
+            Assert.Equal(11, Convert.ToInt32(Scalar("SELECT WarehouseType FROM tblOrderList")));
+            Assert.Equal(300, Convert.ToInt32(Scalar("SELECT Amount FROM tblOrderDetails WHERE ProductID = 2")));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ReturnHoldsNoMoreItemLinesThanTheLimit()
+        {
+            clsCustomer customer = Seed();
+            SeedReturnReason();
+            Settings.PermissionsTable[132] = "1";
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                bravaNia.src.GUI.frmBackOrder form = OpenReturn(customer);
+                AddToReturn(form, 1, 1);
+                AddToReturn(form, 2, 1);
+                Assert.Equal(1, form.dtLoaded.Rows.Count);
+                Assert.Contains("OrderLimitExceed", dialogs.Messages);
+                form.Dispose();
+            }
+            finally
+            {
+                Settings.PermissionsTable.Remove(132);
+            }
+        }
+
+        [Fact]
+        public void InvoiceTakesVanStockAndWritesThePaymentTransaction()
+        {
+            clsCustomer customer = Seed();
+            Settings.OrderState = -1;
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmOrderGrid form = OpenOrder(customer, new clsVisit());
+                AddToCart(form, 1, 4);
+                Assert.True((bool)Call(form, "saveOrder", true), string.Join(" | ", dialogs.Messages));
+                Assert.Equal(6, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblVanStockTransaction")));
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblPaymentTransaction")));
+                // The header names the wholesale invoice type (the OrderTypeId parameter).
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT OrderTypeId FROM tblOrderList")));
+                form.Hide();
+            }
+            finally
+            {
+                Settings.OrderState = 1;
+            }
+        }
+
+        [Fact]
+        public void ACampaignThatAppliesAddsItsDiscountRow()
+        {
+            clsCustomer customer = Seed();
+            // 5 % off product 1.
+            Exec("INSERT INTO tblCampaign (ID, Name, Passive, Active, Type, Priority) VALUES (1, 'Kampanya', -1, -1, 1, 1)",
+                 "INSERT INTO tblCampaignOveritem (ID, CampaignID, ProductIn, DiscountPer, Passive) VALUES (1, 1, '|1|', 5, -1)");
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 2);
+            AddToCart(form, 2, 1);
+            Call(form, "miCampaign_Click", null, EventArgs.Empty);
+
+            DataRow[] rows = form.dtCart.Select("TYPE = 11");
+            Assert.True(1 == rows.Length, string.Join(" | ", dialogs.Messages));
+            Assert.Equal(1, (int)rows[0]["ID"]);
+            Assert.Equal(1.0, (double)rows[0]["COST"], 6);
+            Assert.Equal(23.0, form.totalCost, 6);
+            Assert.True(form.CampaignApplied);
+            form.Hide();
+        }
+
+        [Fact]
+        public void RemovingOneOfAProductsLinesKeepsTheFreeGoodsGivenForIt()
+        {
+            clsCustomer customer = Seed();
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 2);
+            AddToCart(form, 1, 1, 3);
+            AddToCart(form, 2, 1, 1, true); // free, for product 1
+            Assert.Equal(1, form.dtCart.Select("TYPE = 20 AND PROMOTION_FROM_PRODUCT_ID = 1").Length);
+
+            Call(form, "selectCartRow", 1);
+            Call(form, "miRemoveLine_Click", null, EventArgs.Empty);
+
+            Assert.Equal(1, form.dtCart.Select("TYPE = 1").Length);
+            Assert.Equal(1, form.dtCart.Select("TYPE = 20").Length);
+            form.Hide();
+        }
+
+        [Fact]
+        public void InvoiceRefusesTwoLinesOfAProductThatTogetherExceedTheVanStock()
+        {
+            clsCustomer customer = Seed();
+            Settings.OrderState = -1;
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmOrderGrid form = OpenOrder(customer, new clsVisit());
+                AddToCart(form, 1, 6);
+                AddToCart(form, 1, 1, 3); // one pack of 5: 11 of the 10 in the van
+                Assert.Equal(2, form.dtCart.Rows.Count);
+                Assert.False((bool)Call(form, "saveOrder", true));
+                Assert.Contains("frmOrderGrid.stockinefficient", string.Join(" | ", dialogs.Messages));
+                Assert.Equal(10, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+                form.Hide();
+            }
+            finally
+            {
+                Settings.OrderState = 1;
+            }
+        }
+    }
+}
