@@ -51,6 +51,11 @@ namespace bravaNia.Tests
                     f.DialogResult = DialogResult.OK;
                     return;
                 }
+                else if (f is frmInstoreActivity)
+                {
+                    f.DialogResult = DialogResult.OK;
+                    return;
+                }
                 else if (f is frmEndOrder)
                 {
                     ((RadioButton)f.GetType().GetField(EndChoice).GetValue(f)).Checked = true;
@@ -288,6 +293,55 @@ namespace bravaNia.Tests
             {
                 Settings.PermissionsTable.Remove(132);
             }
+        }
+
+        // The shelf audit of products 1 and 2 with three headings: a count (grid column 2) and
+        // two yes/no headings tied to activity types 9 (column 3) and 8 (column 4).
+        private frmInstore OpenInstore(clsCustomer customer, frmVisit visitForm)
+        {
+            Exec("UPDATE tblProduct SET IsInstore = 1",
+                 "UPDATE tblCustomerGroupProduct SET IsInstore = 1",
+                 "INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (1, 'Stok', 0, -1, 0, 0, 0, 0)",
+                 "INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (2, 'Stand', 3, -1, 9, 0, 0, 0)",
+                 "INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (3, 'Afis', 3, -1, 8, 0, 0, 0)",
+                 "INSERT INTO tblInstoreActivityType (ID, Name, Passive) VALUES (8, 'Afis', -1)",
+                 "INSERT INTO tblInstoreActivityType (ID, Name, Passive) VALUES (9, 'Stand', -1)",
+                 "INSERT INTO tblInstoreProductGroupForm (ID, InstoreFormID, ProductGroupID, Passive) VALUES (1, 1, 5, -1)");
+            frmInstore form = new frmInstore(DB, customer, visitForm);
+            form.Size = new System.Drawing.Size(1000, 700);
+            form.Show();
+            Application.DoEvents();
+
+            return form;
+        }
+
+        [Fact]
+        public void TappingAYesNoHeadingOpensItsOwnActivity()
+        {
+            clsCustomer customer = Seed();
+            frmVisit visitForm = (frmVisit)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(frmVisit));
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, visitForm);
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            grid.Width = 900; // the whole row in view
+            System.Drawing.Rectangle cell = grid.GetCellBounds(0, 3);
+            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+            Assert.NotNull(visitForm.activityForm);
+            Assert.Equal(9, visitForm.activityForm.cbType.SelectedValue);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void LeftFromTheFirstHeadingGoesToTheLastColumnOfTheRowAbove()
+        {
+            clsCustomer customer = Seed();
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, null);
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            grid.CurrentCell = new DataGridCell(1, 2);
+            Call(form, "button2_Click", null, EventArgs.Empty);
+            Assert.Equal(new DataGridCell(0, 4), grid.CurrentCell);
+            form.Dispose();
         }
 
         [Fact]
