@@ -152,5 +152,42 @@ namespace bravaNia.Tests
             Assert.Equal(125.0, Convert.ToDouble(Scalar("SELECT Amount" + last)));
             Assert.Equal(Convert.ToDouble(Scalar("SELECT CurrentBalance" + last)) - 125, Convert.ToDouble(Scalar("SELECT NewBalance" + last)));
         }
+
+        [Fact]
+        public void StockTransferTakesTheOperatorsVanMovementsOnce()
+        {
+            Sync();
+            // as frmMain's first run does once the salesman's data has come
+            db.updateSalesmanActive(1, 1);
+            object oldServer = Settings.PermissionsTable[103];
+            Settings.PermissionsTable[103] = "127.0.0.1";
+            try
+            {
+                Assert.Equal(StockTransferResult.SuccessfullyFinished, Transfer());
+                Assert.Equal(144, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+                Assert.Equal(60, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 3")));
+
+                Assert.Equal(StockTransferResult.SuccessfullyFinished, Transfer());
+                Assert.Equal(144, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+            }
+            finally
+            {
+                Settings.PermissionsTable[103] = oldServer;
+            }
+        }
+
+        // miSendStock's transfer, logged as frmMain logs it.
+        private StockTransferResult Transfer()
+        {
+            StockTransfer transfer = new StockTransfer(db);
+            transfer.ConnectionTime = DateTime.Now;
+            transfer.ConnectionId = db.SaveOperatorStockTransferConnection(transfer.ConnectionVersion.ToString(), transfer.ConnectionTime);
+            System.Threading.ManualResetEvent finished = new System.Threading.ManualResetEvent(false);
+            transfer.ConnectionIsFinished += delegate { finished.Set(); };
+            transfer.Synch();
+            Assert.True(finished.WaitOne(30000), "stock transfer did not finish");
+            transfer.Packer.Disconnect();
+            return transfer.ConnectionResult;
+        }
     }
 }
