@@ -189,5 +189,25 @@ namespace bravaNia.Tests
             transfer.Packer.Disconnect();
             return transfer.ConnectionResult;
         }
+
+        [Fact]
+        public void WaitingUpdateFileIsAppliedAtTheSync()
+        {
+            Sync();
+            // the update file lands in codePath, which CreateDbStructure reads beside the program
+            typeof(clsDB).GetField("dbTxt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(db, Path.Combine(dir, "db.txt"));
+            Directory.CreateDirectory(Path.Combine(store, "update"));
+            File.WriteAllText(Path.Combine(Path.Combine(store, "update"), "db.txt"), "UPDATE tblSalesMan SET Name = 'Ahmet Bey' WHERE ID = 1\n");
+
+            Sync();
+
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (File.Exists(Path.Combine(dir, "db.txt")) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.Equal("Ahmet Bey", Scalar("SELECT Name FROM tblSalesMan WHERE ID = 1"));
+        }
     }
 }
