@@ -198,7 +198,8 @@ namespace bravaNia.Utils
         /// </summary>
         public static string GetInvoiceDesignFile()
         {
-            return Path.Combine(ProgramPath, "InvoiceDesign.xml");
+            // In order mode (OrderState other than -1) the document is printed as an order.
+            return Path.Combine(ProgramPath, Settings.OrderState == -1 ? "InvoiceDesign.xml" : "OrderDesign.xml");
         }
 
         public static string GetPaymentDesignFile()

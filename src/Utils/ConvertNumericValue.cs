@@ -9,7 +9,7 @@ namespace bravaNia.Utils
 
         private static string[] Sayilar = new string[] { "", "Bir", "İki", "Üç", "Dört", "Beş", "Altı", "Yedi", "Sekiz", "Dokuz", "On" };
         private static string[] Onlular = new string[] { "Yüz", "On", "Yirmi", "Otuz", "Kırk", "Elli", "Altmış", "Yetmiş", "Seksen", "Doksan" };
-        private static string[] Basamaklar = new string[] { "", "", "Bin", "Milyon", "Trilyon", "Katrilyon", "Kentilyon", "Sekstilyon", "Septilyon", "Oktilyon", "Nonilyon", "Desilyon", "Andesilyon", "Dudesilyon", "Tredesilyon", "Katrdesilyon" };
+        private static string[] Basamaklar = new string[] { "", "", "Bin", "Milyon", "Milyar", "Trilyon", "Katrilyon", "Kentilyon", "Sekstilyon", "Septilyon", "Oktilyon", "Nonilyon", "Desilyon", "Andesilyon", "Dudesilyon", "Tredesilyon", "Katrdesilyon" };
 
         #endregion
 
@@ -68,19 +68,20 @@ namespace bravaNia.Utils
                 //Ýþlenecek karakter farký buluyor.
                 int karakterFarki = rakamUzunlugu - (dokuzuncBasamakKontrol - 1) * 3;
 
-                //Binler basamaðý tek baþýna 1 ise "Bir" yazýlmýyor
-                if (dokuzuncBasamakKontrol == 2 & islenenKisim.Substring(0, karakterFarki) == "1")
-                {
-                    okunacak = okunacak + BasamakOku(islenenKisim.Substring(1, karakterFarki - 1));
-                }
-                //Aksi halde sýrasýyla tüm deðerleri yaz
-                else
-                {
-                    okunacak = okunacak + BasamakOku(islenenKisim.Substring(0, karakterFarki));
-                }
+                string grup = islenenKisim.Substring(0, karakterFarki);
 
-                //3 basamak okunduktan sonra anlamý seçilerek oxunacak deðiþkene aktariyor.
-                okunacak = okunacak + Basamaklar[dokuzuncBasamakKontrol];
+                //Binler basamağı tek başına 1 ise ("1" ya da "001") "Bir" yazılmıyor.
+                //Tümü sıfır olan grup basamak adını da almıyor: 1000500 "BirMilyonBeşYüz".
+                if (Convert.ToInt32(grup) != 0)
+                {
+                    if (!(dokuzuncBasamakKontrol == 2 & Convert.ToInt32(grup) == 1))
+                    {
+                        okunacak = okunacak + BasamakOku(grup);
+                    }
+
+                    //3 basamak okunduktan sonra anlamý seçilerek oxunacak deðiþkene aktariyor.
+                    okunacak = okunacak + Basamaklar[dokuzuncBasamakKontrol];
+                }
                 // Drop the group just read so the next one is at the front.
                 islenenKisim = islenenKisim.Substring(karakterFarki, islenenKisim.Length - karakterFarki);
 
