@@ -405,6 +405,8 @@ namespace bravaNia.GUI
 			this.Menu = this.mainMenu1;
 			this.Name = "frmPaymentGrid";
 			this.Text = "Tahsilat";
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.frmPaymentGrid_Closing);
+			this.VisibleChanged += new System.EventHandler(this.frmPaymentGrid_VisibleChanged);
 			this.pnlInfo.ResumeLayout(false);
 			this.pnlType.ResumeLayout(false);
 			this.ResumeLayout(false);
@@ -492,6 +494,19 @@ namespace bravaNia.GUI
 		}
 
 		/// <summary>
+		/// Lines the caller has saved (it sets CurrentDialogResult to Cancel then) are not shown
+		/// or counted again when the grid is opened anew.
+		/// </summary>
+		private void frmPaymentGrid_VisibleChanged(object sender, EventArgs e)
+		{
+			if (Visible && CurrentDialogResult == DialogResult.Cancel && dtPaymentDetails.Rows.Count > 0)
+			{
+				dtPaymentDetails.Rows.Clear();
+				refreshValues();
+			}
+		}
+
+		/// <summary>
 		/// The payment offered after an invoice (frmPaymentAfterInvoice) becomes a line.
 		/// </summary>
 		public void DoPaymentAfterInvoice(clsPaymentAfterInvoice payment)
@@ -566,12 +581,6 @@ namespace bravaNia.GUI
 				editForm.pnlSubType.Visible = subTypes.Rows.Count > 0;
 				editForm.pnlInstallments.Visible = subTypes.Rows.Count > 0;
 
-				// An open type (cheque, bond) is paid at a later date: it has a due date, a
-				// number, an owner and a bank.
-				editForm.pnlDueDate.Visible = isOpen == 1;
-				editForm.pnlNo.Visible = isOpen == 1;
-				editForm.pnlOwner.Visible = isOpen == 1;
-				editForm.pnlBank.Visible = isOpen == 1;
 				editForm.btnDelete.Visible = row != null;
 
 				if (row == null)
@@ -582,7 +591,7 @@ namespace bravaNia.GUI
 				}
 				else
 				{
-					editForm.txtAmount.Text = ((double)row["Amount"]).ToString();
+					editForm.txtAmount.Text = ((double)row["Amount"]).ToString(System.Globalization.CultureInfo.InvariantCulture);
 					editForm.txtNo.Text = row["DocumentSerialNo"].ToString();
 					editForm.txtOwner.Text = row["OwnerName"].ToString();
 					editForm.txtBank.Text = row["BankName"].ToString();
@@ -623,7 +632,7 @@ namespace bravaNia.GUI
 					row["PaymentTypeName"] = type["Name"].ToString();
 					row["WasOpen"] = isOpen;
 					row["EffectBalance"] = type["EffectBalance"] == DBNull.Value ? 0 : Convert.ToInt32(type["EffectBalance"]);
-					row["PaymentDate"] = isOpen == 1 ? editForm.dateTimePicker.Value : DateTime.Now;
+					row["PaymentDate"] = editForm.dateTimePicker.Value;
 					row["PaymentSubTypeId"] = (subTypes.Rows.Count > 0 && editForm.cbSubType.SelectedValue != null) ? editForm.cbSubType.SelectedValue : DBNull.Value;
 					row["NumberOfInstallments"] = (int)editForm.nudNumberInstallments.Value;
 					row["DocumentSerialNo"] = editForm.txtNo.Text;
@@ -702,16 +711,22 @@ namespace bravaNia.GUI
 			DialogResult = DialogResult.Yes;
 		}
 
-		/// <summary>
-		/// Lines not saved yet (or taken into the balance but not saved) stay for the end of the
-		/// visit (Retry); otherwise nothing is left to save (Cancel).
-		/// </summary>
 		private void miBack_Click(object sender, EventArgs e)
 		{
+			DialogResult = DialogResult.Cancel;
+		}
+
+		/// <summary>
+		/// Leaving the grid (Geri or the close box): lines not saved yet (or taken into the
+		/// balance but not saved) stay for the end of the visit (Retry); otherwise nothing is
+		/// left to save (Cancel).
+		/// </summary>
+		private void frmPaymentGrid_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			if (DialogResult != DialogResult.Cancel)
+				return;
 			if (dtPaymentDetails.Rows.Count > 0 && (CurrentDialogResult == DialogResult.Retry || CurrentDialogResult == DialogResult.Abort))
 				DialogResult = DialogResult.Retry;
-			else
-				DialogResult = DialogResult.Cancel;
 		}
 	}
 }
