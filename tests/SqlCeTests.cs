@@ -167,5 +167,28 @@ namespace bravaNia.Tests
             Assert.Equal(5, (int)Exec("SELECT patindex('%[-]1_', Name) FROM tblCity"));
             Assert.Equal(0, (int)Exec("SELECT patindex('b%', Name) FROM tblCity"));
         }
+
+        [Fact]
+        public void RoundedPriceComesBackAsDecimal()
+        {
+            // As clsDB.getPriceTable reads it and frmOrderGrid unboxes it: (decimal)row[1].
+            Exec("INSERT INTO tblCity (Name, Price, Lat) VALUES ('a', '12345678', 38.42)");
+            DataSet ds = new DataSet();
+            new SqlCommonDataAdapter("SELECT ID, Round(Price*0.000001, 2)*1000000, Round(Lat, 1) FROM tblCity", con).Fill(ds, "tblPrice");
+            Assert.Equal(12350000m, (decimal)ds.Tables["tblPrice"].Rows[0][1]);
+            // A float rounded stays a float (clsDB.getTotalCustomerBalance).
+            Assert.Equal(38.4, (double)ds.Tables["tblPrice"].Rows[0][2]);
+        }
+
+        [Fact]
+        public void ParenthesizedUnionMembersRun()
+        {
+            // As clsDB.getActiveCampaignRuleDetailIDs and getCampaignRuleRatios write it.
+            Exec("INSERT INTO tblCity (Name, Passive) VALUES ('a', -1)");
+            Exec("INSERT INTO tblCity (Name, Passive) VALUES ('b', 0)");
+            DataSet ds = new DataSet();
+            new SqlCommonDataAdapter("( select ID from tblCity where Passive IN (SELECT -1) GROUP BY ID ) UNION ( select ID from tblCity where Passive = 0 GROUP BY ID ) ORDER BY ID; ", con).Fill(ds, "t");
+            Assert.Equal(new[] { 1000, 1001 }, ds.Tables["t"].Rows.Cast<DataRow>().Select(row => (int)row["ID"]).ToArray());
+        }
     }
 }

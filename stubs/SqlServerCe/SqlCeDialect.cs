@@ -333,6 +333,7 @@ namespace System.Data.SqlServerCe
 			s = plusBefore.Replace(s, " || ");
 			s = plusAfter.Replace(s, " || ");
 			s = Calls(s);
+			s = CompoundMembers(s);
 			if (table.IsMatch(s))
 			{
 				// An identity column becomes SQLite's own; a seed above 1 is set in sqlite_sequence.
@@ -347,6 +348,75 @@ namespace System.Data.SqlServerCe
 			}
 
 			return Regex.Replace(s, "\u0001(\\d+)\u0002", m => literals[int.Parse(m.Groups[1].Value)]);
+		}
+
+		private static readonly Regex openSelect = new Regex(@"\(\s*SELECT\b", RegexOptions.IgnoreCase);
+		private static readonly Regex beforeMember = new Regex(@"(^|\b(UNION(\s+ALL)?|EXCEPT|INTERSECT))\s*$", RegexOptions.IgnoreCase);
+		private static readonly Regex afterMember = new Regex(@"^\s*($|;|ORDER\b|UNION\b|EXCEPT\b|INTERSECT\b)", RegexOptions.IgnoreCase);
+
+		/// <summary>
+		/// T-SQL lets the selects of a UNION stand in parentheses, "(SELECT ..) UNION (SELECT ..)";
+		/// SQLite does not, so each such member becomes "SELECT * FROM (SELECT ..)".
+		/// </summary>
+		private static string CompoundMembers(string s)
+		{
+			Match m;
+			for (int at = 0; (m = openSelect.Match(s, at)).Success; )
+			{
+				at = m.Index + 1;
+				int depth = 0, close = m.Index;
+				for (; close < s.Length; close++)
+					if (s[close] == '(')
+						depth++;
+					else if (s[close] == ')' && --depth == 0)
+						break;
+				string before = s.Substring(0, m.Index), after = close < s.Length ? s.Substring(close + 1) : "";
+				if (close < s.Length && beforeMember.IsMatch(before) && afterMember.IsMatch(after) && (before.Trim() != "" || after.Trim().Length > 1))
+				{
+					s = before + "SELECT * FROM " + s.Substring(m.Index);
+					at += 14;
+				}
+			}
+			return s;
+		}
+
+		private static readonly Regex selectList = new Regex(@"^\s*SELECT\s+(DISTINCT\s+)?", RegexOptions.IgnoreCase);
+		private static readonly Regex from = new Regex(@"\G\sFROM\b", RegexOptions.IgnoreCase);
+		private static readonly Regex roundOfNumeric = new Regex(@"^ROUND\s*\(.*[^\w.]\d*\.\d+(?![\d.eE])", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+		/// <summary>
+		/// The positions of the select list's columns that SQL CE gives as numeric (decimal):
+		/// ROUND keeps the type of its argument, and a decimal constant such as 0.000001 makes the
+		/// argument numeric, as in "Round(Price*0.000001, 2)*1000000". SQLite gives them REAL.
+		/// Columns after a "*" are not counted.
+		/// </summary>
+		internal static bool[] NumericColumns(string sql)
+		{
+			List<bool> numeric = new List<bool>();
+			sql = literal.Replace(sql, "''");
+			Match m = selectList.Match(sql);
+			if (!m.Success)
+				return numeric.ToArray();
+			int depth = 0, start = m.Length;
+			for (int i = start; i <= sql.Length; i++)
+			{
+				char c = i < sql.Length ? sql[i] : ',';
+				if (c == '(')
+					depth++;
+				else if (c == ')')
+					depth--;
+				bool end = depth == 0 && (c == ',' || from.IsMatch(sql, i));
+				if (!end)
+					continue;
+				string item = sql.Substring(start, i - start).Trim();
+				if (item.EndsWith("*"))
+					break;
+				numeric.Add(roundOfNumeric.IsMatch(item));
+				if (c != ',')
+					break;
+				start = i + 1;
+			}
+			return numeric.ToArray();
 		}
 
 		private static string DateLiteral(string quoted)

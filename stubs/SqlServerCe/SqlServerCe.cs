@@ -295,7 +295,7 @@ namespace System.Data.SqlServerCe
 			SqliteCommand c = Prepare();
 			try
 			{
-				return new SqlCeDataReader(c, SqlCeEngine.Run(() => c.ExecuteReader()));
+				return new SqlCeDataReader(c, SqlCeEngine.Run(() => c.ExecuteReader()), SqlCeDialect.NumericColumns(c.CommandText));
 			}
 			catch
 			{
@@ -445,11 +445,13 @@ namespace System.Data.SqlServerCe
 	{
 		private SqliteCommand command;
 		private SqliteDataReader reader;
+		private bool[] numeric;
 
-		internal SqlCeDataReader(SqliteCommand command, SqliteDataReader reader)
+		internal SqlCeDataReader(SqliteCommand command, SqliteDataReader reader, bool[] numeric)
 		{
 			this.command = command;
 			this.reader = reader;
+			this.numeric = numeric;
 		}
 
 		internal int FieldCount
@@ -466,6 +468,8 @@ namespace System.Data.SqlServerCe
 		internal Type GetFieldType(int i)
 		{
 			Type t = reader.GetFieldType(i);
+			if (IsNumeric(i))
+				return typeof(decimal);
 			if (t == typeof(long) && !IsBigInt(i))
 				return typeof(int);
 			return t;
@@ -500,11 +504,14 @@ namespace System.Data.SqlServerCe
 		/// <summary>
 		/// SQLite gives Int64 for every integer that is not read from a column declared INT; SQL CE
 		/// gives Int32 for int columns, counts and int aggregates, and Int64 only for bigint.
-		/// Date text made by the dialect functions comes back as a DateTime.
+		/// Date text made by the dialect functions comes back as a DateTime, and a numeric
+		/// expression (SqlCeDialect.NumericColumns) as a decimal.
 		/// </summary>
 		public object GetValue(int i)
 		{
 			object v = reader.GetValue(i);
+			if (IsNumeric(i) && (v is double || v is long))
+				return Convert.ToDecimal(v, CultureInfo.InvariantCulture);
 			if (v is long)
 			{
 				long l = (long)v;
@@ -516,6 +523,11 @@ namespace System.Data.SqlServerCe
 				return SqlCeDialect.ParseDate((string)v);
 			}
 			return v;
+		}
+
+		private bool IsNumeric(int i)
+		{
+			return i < numeric.Length && numeric[i] && reader.GetDataTypeName(i) == "";
 		}
 
 		private bool IsBigInt(int i)
