@@ -88,9 +88,9 @@ namespace bravaNia.Utils
         #endregion
         #region +HookGrid+ 
         /// <summary>
-        /// The field and method names read here must exist on the running DataGrid and renderer. If
-        /// one is absent, GetField returns null and the next GetValue throws, so the constructor
-        /// fails.
+        /// The field and method names read here are those of the Compact Framework's DataGrid and
+        /// renderer. A DataGrid without that renderer (Mono's) is left unhooked and keeps its own
+        /// row colours.
         /// </summary>
         private void HookGrid()
         {
@@ -98,6 +98,8 @@ namespace bravaNia.Utils
 
             // Get the DataGridRenderer from the grid
             fi = typeof(DataGrid).GetField("m_renderer", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (fi == null)
+                return;
             m_r = fi.GetValue(m_grid);
             // Get fields from the DataGrid, DataGridRenderer, and DataGridTableStyle classes that we need
             // so we can mess with them using reflection
@@ -188,7 +190,7 @@ namespace bravaNia.Utils
         #region +UnhookGrid+
         private void UnhookGrid()
         {
-            if (m_grid == null)
+            if (m_grid == null || m_r == null)
                 return;
             VScrollBar m_sbVert = (VScrollBar)typeof(DataGrid).GetField("m_sbVert", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_grid);
             HScrollBar m_sbHorz = (HScrollBar)typeof(DataGrid).GetField("m_sbHorz", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_grid);
