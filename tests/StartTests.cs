@@ -14,12 +14,13 @@ using Xunit;
 namespace bravaNia.Tests
 {
     /// <summary>
-    /// The start of the program and the main screen's dialogs. Each test has its database in its
+    /// The start of the program and the main screen's dialogs (the tests that need frmMain and
+    /// clsDB are in StartTests.Main.cs). Each test has its database in its
     /// own temporary folder (Settings' DatabasePath and ConnectionString point there). Settings and
     /// clsDB are static: these tests share the clsDB collection.
     /// </summary>
     [Collection("clsDB")]
-    public class StartTests
+    public partial class StartTests
     {
         // ---- helpers --------------------------------------------------------------------
 
@@ -37,6 +38,18 @@ namespace bravaNia.Tests
             Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
             if (error != null)
                 throw new Exception("UI thread failed", error);
+        }
+
+        /// <summary>A fresh folder for the database that Settings names.</summary>
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "starttests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var settings = (System.Collections.Specialized.NameValueCollection)typeof(Settings)
+                .GetField("m_settings", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            settings.Set("DatabasePath", Path.Combine(dir, "eTarget.sdf"));
+            settings.Set("ConnectionString", "Data Source=" + Path.Combine(dir, "eTarget.sdf"));
+            return dir;
         }
 
         private static object Field(object o, string name)
@@ -115,7 +128,7 @@ namespace bravaNia.Tests
             }
         }
 
-        // ---- main screen ----------------------------------------------------------------
+        // ---- dialogs --------------------------------------------------------------------
 
         [Fact]
         public void UnlockCodeRefusesEveryCode()

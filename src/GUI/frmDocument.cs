@@ -253,7 +253,7 @@ namespace bravaNia.src.GUI
 			string type = documentTypes[idx];
 			bool unsentOnly = (state == 0);
 			int cancel = (state == 2 ? 1 : -1);
-			clsDB.Type whichtype = (state == 0 ? clsDB.Type.Saved : clsDB.Type.Sent);
+			clsDB.Type whichtype = (state == 0 ? clsDB.Type.UnSent : clsDB.Type.Sent);
 			miSend.Enabled = (state == 0 && type == "Order");
 
 			Common.PushCursor(Cursors.WaitCursor);

@@ -980,7 +980,9 @@ namespace bravaNia.GUI
                         else
                         {
                             Utils.Windows.EnableStartMenu();
-                            Application.Exit();
+                            // Exit once Load has returned: closing the form inside its own Load
+                            // makes Mono's form creation fail, and Main then starts it again.
+                            this.BeginInvoke(new MethodInvoker(Application.Exit));
                             return;
                         }
                     }
@@ -1005,7 +1007,7 @@ namespace bravaNia.GUI
             
             if (Common.ShowDialog(loginForm) != DialogResult.OK)
             {
-                btnExit_Click(sender, null);
+                this.BeginInvoke(new EventHandler(btnExit_Click), new object[] { sender, null });
                 return;
             }
            
