@@ -311,5 +311,28 @@ namespace bravaNia.Tests
             });
             Assert.Contains(Settings.Version, driver.Messages.Single());
         }
+
+        [Fact]
+        public void InvoiceNumberDialogNamesTheDocumentNumberAndStoresIt()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            string title = null;
+            Ui(() =>
+            {
+                frmMain main = NewMain(db);
+                using (new Driver().On<frmDocumentNo>(f =>
+                {
+                    title = ((Label)Field(f, "lblTitle")).Text;
+                    ((TextBox)Field(f, "txtNo")).Text = "500";
+                    Click(f, "miOK_Click");
+                }))
+                {
+                    Click(main, "miInvoiceNo_Click");
+                }
+            });
+            Assert.Equal(Resource.Get("frmMain.docno"), title);
+            Assert.Equal(500, db.GetDocumentCurrentNo(1));
+        }
     }
 }
