@@ -42,6 +42,8 @@ namespace bravaNia.GUI
 			{
 				e.Graphics.Clear(this.BackColor);
 			}
+			// The button's edge, raised or pressed in.
+			ControlPaint.DrawBorder3D(e.Graphics, this.ClientRectangle, pressed ? Border3DStyle.Sunken : Border3DStyle.Raised);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
