@@ -45,10 +45,8 @@ namespace bravaNia.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "starttests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            var settings = (System.Collections.Specialized.NameValueCollection)typeof(Settings)
-                .GetField("m_settings", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            settings.Set("DatabasePath", Path.Combine(dir, "eTarget.sdf"));
-            settings.Set("ConnectionString", "Data Source=" + Path.Combine(dir, "eTarget.sdf"));
+            Settings.SetXmlSettings("DatabasePath", Path.Combine(dir, "eTarget.sdf"));
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + Path.Combine(dir, "eTarget.sdf"));
             return dir;
         }
 
@@ -159,8 +157,11 @@ namespace bravaNia.Tests
         [Fact]
         public void TestConnectionReportsTheServer()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(Settings.serverPort));
+            // A server on a free loopback port, named in Settings as Settings.xml would.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            string port = Settings.serverPort;
+            Settings.SetXmlSettings("ServerPort", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
             string result = null;
             try
             {
@@ -183,7 +184,9 @@ namespace bravaNia.Tests
             {
                 listener.Stop();
             }
-            Assert.Contains(Settings.serverName + ":" + Settings.serverPort + "\r\n" + Resource.Get("frmTestConn.connected"), result);
+            string expected = Settings.serverName + ":" + Settings.serverPort + "\r\n" + Resource.Get("frmTestConn.connected");
+            Settings.SetXmlSettings("ServerPort", port);
+            Assert.Contains(expected, result);
         }
     }
 }

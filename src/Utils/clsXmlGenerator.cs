@@ -40,6 +40,8 @@ namespace bravaNia.Utils
         /// </summary>
         public void CreateXmlDocuments()
         {
+            // The sync lists this folder even when there is nothing to write.
+            Directory.CreateDirectory(Path.Combine(codePath, "toBeSend"));
             DataTable visits = db.getDataTable("SELECT * FROM tblVisit WHERE isSent = 1");
             foreach (DataRow visit in visits.Rows)
             {
