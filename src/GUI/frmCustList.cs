@@ -328,7 +328,7 @@ namespace bravaNia.GUI {
 				this.miOptions.MenuItems.Remove(this.miNotes);
 				this.miOptions.MenuItems.Remove(this.menuItem3);
 				this.miOptions.MenuItems.Remove(this.miPreInfo);
-				this.miOptions.MenuItems.Remove(this.miCustomerStatement);
+				if (this.miOptions.MenuItems.Contains(this.miCustomerStatement)) this.miOptions.MenuItems.Remove(this.miCustomerStatement);
 				this.label29.Visible = false;
 				this.txtVisitedCust.Visible = false;
 			}

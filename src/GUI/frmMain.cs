@@ -891,7 +891,7 @@ namespace bravaNia.GUI
             if (!Utils.Common.isDebugBuild())
             {
                 miDevice.MenuItems.Remove(miDebug);
-                miDevice.MenuItems.Remove(miDateTime);
+                if (miDevice.MenuItems.Contains(miDateTime)) miDevice.MenuItems.Remove(miDateTime);
             }
 
             if (Utils.Settings.DeleteShortcuts)
@@ -1026,7 +1026,7 @@ namespace bravaNia.GUI
 
             if (!Settings.HasInstore)
             {
-                miDevice.MenuItems.Remove(miGetData);
+                if (miDevice.MenuItems.Contains(miGetData)) miDevice.MenuItems.Remove(miGetData);
             }
 
             try

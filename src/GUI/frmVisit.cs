@@ -145,7 +145,7 @@ namespace bravaNia.GUI
 
             if (!bravaNia.Utils.Settings.CanBackOrder)
             {
-                miOptions.MenuItems.Remove(miBackOrder);
+                if (miOptions.MenuItems.Contains(miBackOrder)) miOptions.MenuItems.Remove(miBackOrder);
             }
 
             if (!bravaNia.Utils.Settings.CanBackDispatch)
@@ -266,7 +266,7 @@ namespace bravaNia.GUI
                 // items.
                 if (Settings.InstoreOnly)
                 {
-                    miOptions.MenuItems.Remove(miCustomerStatement);
+                    if (miOptions.MenuItems.Contains(miCustomerStatement)) miOptions.MenuItems.Remove(miCustomerStatement);
                     miOptions.MenuItems.Remove(miSmsConfirm);
                 }
             }
@@ -281,26 +281,26 @@ namespace bravaNia.GUI
                 if (Settings.GetPermission(72).Equals("0"))
                     miOptions.MenuItems.Remove(miProblem);
                 if (Settings.GetPermission(74).Equals("0"))
-                    miOptions.MenuItems.Remove(miCheckList);
+                    if (miOptions.MenuItems.Contains(miCheckList)) miOptions.MenuItems.Remove(miCheckList);
 
                 if (SalesForbiddenInInstore())
                 {
                     miOptions.MenuItems.Remove(miOrder);
-                    miOptions.MenuItems.Remove(miBackOrder);
-                    miOptions.MenuItems.Remove(miPayment);
-                    miOptions.MenuItems.Remove(miPayments);
-                    miOptions.MenuItems.Remove(miDispatch);
+                    if (miOptions.MenuItems.Contains(miBackOrder)) miOptions.MenuItems.Remove(miBackOrder);
+                    if (miOptions.MenuItems.Contains(miPayment)) miOptions.MenuItems.Remove(miPayment);
+                    if (miOptions.MenuItems.Contains(miPayments)) miOptions.MenuItems.Remove(miPayments);
+                    if (miOptions.MenuItems.Contains(miDispatch)) miOptions.MenuItems.Remove(miDispatch);
                 }
 
                 if (Settings.InstoreOnly)
                 {
-                    miOptions.MenuItems.Remove(miOrder);
-                    miOptions.MenuItems.Remove(miBackOrder);
-                    miOptions.MenuItems.Remove(miPayment);
-                    miOptions.MenuItems.Remove(miPayments);
-                    miOptions.MenuItems.Remove(miCustomerStatement);
+                    if (miOptions.MenuItems.Contains(miOrder)) miOptions.MenuItems.Remove(miOrder);
+                    if (miOptions.MenuItems.Contains(miBackOrder)) miOptions.MenuItems.Remove(miBackOrder);
+                    if (miOptions.MenuItems.Contains(miPayment)) miOptions.MenuItems.Remove(miPayment);
+                    if (miOptions.MenuItems.Contains(miPayments)) miOptions.MenuItems.Remove(miPayments);
+                    if (miOptions.MenuItems.Contains(miCustomerStatement)) miOptions.MenuItems.Remove(miCustomerStatement);
                     miOptions.MenuItems.Remove(miSmsConfirm);
-                    miOptions.MenuItems.Remove(miDispatch);
+                    if (miOptions.MenuItems.Contains(miDispatch)) miOptions.MenuItems.Remove(miDispatch);
 
                     this.label8.Visible = false;
                     this.lblCustomerBalance.Visible = false;
