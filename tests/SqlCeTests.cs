@@ -166,6 +166,8 @@ namespace bravaNia.Tests
             Assert.Equal(1, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE name LIKE 'ab%[0-9]' AND Name NOT LIKE '[^a]%'"));
             Assert.Equal(5, (int)Exec("SELECT patindex('%[-]1_', Name) FROM tblCity"));
             Assert.Equal(0, (int)Exec("SELECT patindex('b%', Name) FROM tblCity"));
+            // clsDB.getToMessageReader: "ToID <> " + id + "AND isSent = 1".
+            Assert.Equal(1, (int)Exec("SELECT COUNT(*) FROM tblCity WHERE Code <> 0AND Code = 7"));
         }
 
         [Fact]

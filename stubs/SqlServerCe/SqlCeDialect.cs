@@ -299,6 +299,8 @@ namespace System.Data.SqlServerCe
 
 		private static readonly Regex literal = new Regex(@"'(?:[^']|'')*'");
 		private static readonly Regex spacedCompare = new Regex(@"([<>!])\s+=");
+		// T-SQL ends a number where a letter follows it ("ToID <> 0AND isSent = 1"); SQLite needs a space.
+		private static readonly Regex numberThenWord = new Regex(@"(?<![\w.@#$])(\d+(?:\.\d+)?)(?=[A-Za-z_])(?![eE][-+]?\d|x[0-9A-Fa-f])");
 		private static readonly Regex identity = new Regex(@"@@IDENTITY\b", RegexOptions.IgnoreCase);
 		private static readonly Regex plusBefore = new Regex(@"\s*\+\s*(?=\u0001)");
 		private static readonly Regex plusAfter = new Regex(@"(?<=\u0001\d+\u0002)\s*\+\s*");
@@ -328,6 +330,7 @@ namespace System.Data.SqlServerCe
 
 			positional = s.IndexOf('?') >= 0;
 			s = spacedCompare.Replace(s, "$1=");
+			s = numberThenWord.Replace(s, "$1 ");
 			s = identity.Replace(s, "last_insert_rowid()");
 			// "+" next to a string literal joins text: NAME + ' ' + SURNAME.
 			s = plusBefore.Replace(s, " || ");
