@@ -46,8 +46,9 @@ namespace bravaNia.Tests
             AppDomain domain = null;
             try
             {
-                foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
-                    File.Copy(dll, Path.Combine(dir, Path.GetFileName(dll)));
+                foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.*"))
+                    if (dll.EndsWith(".dll") || dll.EndsWith(".exe"))
+                        File.Copy(dll, Path.Combine(dir, Path.GetFileName(dll)));
 
                 string db = Path.Combine(dir, "test.sdf");
                 string connectionString = "Data Source=" + db;
