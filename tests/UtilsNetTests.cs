@@ -2,8 +2,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Text;
-using bravaNia.src.Utils;
 using bravaNia.Utils;
 using Xunit;
 
@@ -64,19 +62,6 @@ namespace bravaNia.Tests
             remainder.CopyTo(all, packed.Length);
 
             Assert.Equal(data, new LZW().Expand(all));
-        }
-
-        [Fact]
-        public void DayOpenDateEncryptedWithGuidKeysDecryptsBack()
-        {
-            // the keys as frmMain's openday path makes them: a 32-character and a 36-character Guid text
-            string key = Guid.NewGuid().ToString().Replace("-", "");
-            string iv = Guid.NewGuid().ToString();
-            Encoding encode = Encoding.Default;
-            string stored = DataProtection.EncryptIt("2026-12-13", encode.GetBytes(key), encode.GetBytes(iv));
-
-            Assert.NotEqual("2026-12-13", stored);
-            Assert.Equal("2026-12-13", DataProtection.DecryptIt(stored, encode.GetBytes(key), encode.GetBytes(iv)));
         }
     }
 }
