@@ -40,6 +40,8 @@ namespace bravaNia.Utils
         /// </summary>
         public void CreateXmlDocuments()
         {
+            // The sync lists toBeSend before anything is written to it.
+            Directory.CreateDirectory(Path.Combine(codePath, "toBeSend"));
             DataTable visits = db.getDataTable("SELECT * FROM tblVisit WHERE isSent = 1");
             foreach (DataRow visit in visits.Rows)
             {
