@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using bravaNia.DB;
+using bravaNia.DTO;
+using bravaNia.GUI;
+using bravaNia.SqlCommon;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// The customer list and the visit, run as frmMain opens them: frmCustList on a database with
+    /// one route customer for today, each test in its own temp folder. Settings and clsDB are
+    /// static: these tests share the clsDB collection.
+    /// </summary>
+    [Collection("clsDB")]
+    public class VisitTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly clsDB db;
+
+        public VisitTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "visit" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "eTarget.sdf");
+            Settings.SetXmlSettings("DatabasePath", path);
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            db = new clsDB();
+            db.CreateDbStructure();
+            // A salesman, and a customer on today's route (route 1, type 1 = order).
+            Sql("INSERT INTO tblSalesMan (ID, UserName, Password, Name, Surname, Passive, Active) VALUES (7, 'ali', '', 'Ali', 'Veli', -1, 1)");
+            Sql("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (1, 1, 'Pazartesi', -1)");
+            Sql("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 1, 1, -1)");
+            Sql("DELETE FROM tblRouteCalendar WHERE routeDay = ?", DateTime.Today);
+            Sql("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (1, ?)", DateTime.Today);
+            Sql("INSERT INTO tblAddress (ID, MainID, Address1, Phone1, Passive) VALUES (1, 11, 'Cumhuriyet Cd. 5', '02125550000', -1)");
+            Sql("INSERT INTO tblCustomerRisk (ID, MainID, RiskLimit, Risk, CheckX) VALUES (1, 11, 0, 0, 0)");
+            Sql("INSERT INTO tblCustomerTax (ID, MainID, OfficeName, TaxNo, Passive) VALUES (1, 11, 'Kadıköy', '1234567890', -1)");
+            Sql("INSERT INTO tblCustomer (ID, MainID, Name, ExtCode, BillAddressID, ShipAddressID, RiskID, TaxID, Passive, Balance) VALUES (1, 11, 'Bakkal Ahmet', 'C001', 1, 1, 1, 1, -1, 0)");
+            Sql("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (1, 1, 1, 1, -1)");
+            Sql("INSERT INTO tblOrderReasons (ID, Name, Passive) VALUES (1, 'Dükkan kapalı', -1)");
+            Settings.PermissionsTable.Clear();
+            Settings.PermissionsTable[73] = "1";
+            new frmMain().salesMan = db.getActiveSalesMan();
+        }
+
+        public void Dispose()
+        {
+            frmMain.self.Dispose();
+            db.sqlConnection.Close();
+            Directory.Delete(dir, true);
+        }
+
+        private object Sql(string sql, params object[] values)
+        {
+            SqlCommonCommand cmd = db.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            foreach (object v in values)
+                cmd.Parameters.Add(new SqlCommonParameter("", v));
+            object value = cmd.ExecuteScalar();
+            cmd.Dispose();
+            return value;
+        }
+
+        // ---- helpers --------------------------------------------------------------------
+
+        /// <summary>Runs the body on an STA thread and rethrows what it throws.</summary>
+        private static void Ui(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>Calls a control_Event handler.</summary>
+        private static void Click(object o, string handler)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Drives the modal dialogs the code opens: the topmost form runs the first step left for
+        /// its type, once; message boxes are recorded and answered with their
+        /// first button (OK, Yes).
+        /// </summary>
+        private class Driver : IDisposable
+        {
+            private System.Windows.Forms.Timer timer;
+            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
+            private readonly HashSet<Form> busy = new HashSet<Form>();
+            public readonly List<string> Messages = new List<string>();
+            public Exception Error;
+
+            /// <summary>Starts the timer; called on the UI thread.</summary>
+            public void Start()
+            {
+                timer = new System.Windows.Forms.Timer();
+                timer.Interval = 100;
+                timer.Tick += Tick;
+                timer.Start();
+            }
+
+            public Driver On<T>(Action<T> step) where T : Form
+            {
+                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
+                return this;
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
+                if (f == null || busy.Contains(f))
+                    return;
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    busy.Add(f);
+                    Messages.Add((string)Field(f, "msgbox_text"));
+                    Button[] buttons = (Button[])Field(f, "buttons");
+                    f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
+                    return;
+                }
+                int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
+                if (i < 0)
+                    return;
+                Action<Form> step = steps[i].Value;
+                steps.RemoveAt(i);
+                busy.Add(f);
+                f.BeginInvoke(new MethodInvoker(() =>
+                {
+                    busy.Remove(f);
+                    try { step(f); }
+                    catch (Exception ex)
+                    {
+                        // A failed step ends the run: the error is rethrown once the dialogs are closed.
+                        Error = ex;
+                        foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                            open.DialogResult = DialogResult.Abort;
+                    }
+                }));
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>Chooses a row of the customer list and starts the visit.</summary>
+        private static void StartVisit(frmCustList list, int row)
+        {
+            list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { row });
+            Click(list, "miStartVisit_Click");
+        }
+
+        /// <summary>Opens the customer list as frmMain's Customers button does, runs the steps.</summary>
+        private Driver OpenCustomerList(Driver driver)
+        {
+            Ui(() =>
+            {
+                using (driver)
+                {
+                    driver.Start();
+                    frmCustList list = new frmCustList(db);
+                    Common.ShowDialog(list);
+                    list.Dispose();
+                }
+                if (driver.Error != null)
+                    throw driver.Error;
+            });
+            return driver;
+        }
+
+        // ---- jobs -----------------------------------------------------------------------
+
+        [Fact]
+        public void VisitOnRouteCustomerWithNoteAndProblemIsSaved()
+        {
+            Sql("INSERT INTO tblProblemType (ID, Name, Passive) VALUES (3, 'Raf eksik', -1)");
+            OpenCustomerList(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => Click(f, "miNewNote_Click"))
+                .On<frmNewNote>(f => { ((TextBox)Field(f, "txtNote")).Text = "Kapalıydı"; Click(f, "miOK_Click"); })
+                .On<frmVisit>(f => Click(f, "miProblem_Click"))
+                .On<frmProblem>(f =>
+                {
+                    f.cbProblemType.SelectedValue = 3;
+                    f.txtNote.Text = "Ürün yok";
+                    Click(f, "miSave_Click");
+                })
+                .On<frmVisit>(f => Click(f, "miFinish_Click"))
+                .On<frmReason>(f => { f.cbReason.SelectedIndex = 0; Click(f, "miOK_Click"); })
+                .On<frmCustList>(f => Click(f, "miBack_Click")));
+
+            Assert.Equal("Kapalıydı", Sql("SELECT Reason FROM tblVisit WHERE CustomerID = 1"));
+            Assert.Equal(1, Sql("SELECT RouteID FROM tblVisit WHERE CustomerID = 1"));
+            Assert.Equal(3, Sql("SELECT ProblemTypeId FROM tblProblem WHERE VisitID = (SELECT ID FROM tblVisit WHERE CustomerID = 1)"));
+            Assert.Equal("Ürün yok", Sql("SELECT Note FROM tblProblem"));
+        }
+
+        /// <summary>The visit ended as a non-sale visit (frmReason).</summary>
+        private Driver FinishNonSale(Driver driver)
+        {
+            return driver
+                .On<frmVisit>(f => Click(f, "miFinish_Click"))
+                .On<frmReason>(f => { f.cbReason.SelectedIndex = 0; Click(f, "miOK_Click"); })
+                .On<frmCustList>(f => Click(f, "miBack_Click"));
+        }
+
+        [Fact]
+        public void NewCustomerIsSavedWithAddressOnTodaysRoute()
+        {
+            OpenCustomerList(new Driver()
+                .On<frmCustList>(f => Click(f, "miNewCustomer_Click"))
+                .On<frmCustomerInfo>(f =>
+                {
+                    ((TextBox)Field(f, "txtName")).Text = "Market Ayşe";
+                    ((TextBox)Field(f, "txtAddress1")).Text = "Atatürk Cd. 12";
+                    ((TextBox)Field(f, "txtPhone1")).Text = "02165551111";
+                    Click(f, "miOK_Click");
+                })
+                .On<frmCustList>(f => Click(f, "miBack_Click")));
+
+            object id = Sql("SELECT ID FROM tblCustomer WHERE Name = 'Market Ayşe'");
+            Assert.Equal(-1, Sql("SELECT MainID FROM tblCustomer WHERE ID = ?", id));
+            Assert.Equal("Atatürk Cd. 12", Sql("SELECT A.Address1 FROM tblAddress A INNER JOIN tblCustomer C ON C.ShipAddressID = A.ID WHERE C.ID = ?", id));
+            Assert.Equal("02165551111", Sql("SELECT A.Phone1 FROM tblAddress A INNER JOIN tblCustomer C ON C.BillAddressID = A.ID WHERE C.ID = ?", id));
+            Assert.Equal(1, Sql("SELECT RouteID FROM tblCustomerOnRoute WHERE CustomerID = ?", id));
+        }
+
+        [Fact]
+        public void TaskResultIsSaved()
+        {
+            Sql("INSERT INTO tblInstoreTask (ID, Task, Passive) VALUES (5, 'Standı düzenle', -1)");
+            Sql("INSERT INTO tblInstoreTaskAssignment (ID, InstoreTaskId, CustomerId, Deadline, Passive) VALUES (9, 5, '|11|', ?, -1)", DateTime.Today.AddDays(3));
+            OpenCustomerList(FinishNonSale(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => Click(f, "miTask_Click"))
+                .On<frmTask>(f =>
+                {
+                    ListView tasks = (ListView)Field(f, "lvTasks");
+                    tasks.Items[0].Selected = true;
+                    ((ComboBox)Field(f, "cbState")).SelectedValue = 1;
+                    ((TextBox)Field(f, "txtNote")).Text = "Düzenlendi";
+                    Click(f, "miOK_Click");
+                })));
+
+            Assert.Equal(9, Sql("SELECT InstoreTaskAssignmentId FROM tblInstoreTaskResult WHERE VisitID = (SELECT ID FROM tblVisit WHERE CustomerID = 1)"));
+            Assert.Equal(51, Sql("SELECT StateId FROM tblInstoreTaskResult"));
+            Assert.Equal("Düzenlendi", Sql("SELECT Note FROM tblInstoreTaskResult"));
+        }
+
+        // ---- slips ----------------------------------------------------------------------
+
+        [Fact]
+        public void LeavingTheSurveyListIsNoSurvey()
+        {
+            OpenCustomerList(FinishNonSale(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => Click(f, "miSurvey_Click"))
+                .On<frmSurveyList>(f => Click(f, "btnExit_Click"))));
+
+            Assert.Equal(0, Sql("SELECT boolHasSurvey FROM tblVisit WHERE CustomerID = 1"));
+        }
+
+        [Fact]
+        public void CancelledOrderWithoutShelfDataIsNoShelfOrder()
+        {
+            bool instore = true;
+            Sql("INSERT INTO tblPayTerms (ID, Name, TermEffectPer, PaytermGroupID, Passive) VALUES (1, 'Peşin', 0, 1, -1)");
+            OpenCustomerList(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => Click(f, "miOrder_Click"))
+                .On<frmOrderGrid>(f => f.DialogResult = DialogResult.Cancel)
+                .On<frmVisit>(f => { instore = ((clsVisit)Field(f, "visit")).Boolhasorderinstore; Click(f, "miFinish_Click"); })
+                .On<frmReason>(f => { f.cbReason.SelectedIndex = 0; Click(f, "miOK_Click"); })
+                .On<frmCustList>(f => Click(f, "miBack_Click")));
+
+            Assert.False(instore);
+        }
+
+        [Fact]
+        public void CancelledReturnIsNotSavedAsAReturn()
+        {
+            Sql("INSERT INTO tblBackOrderReason (ID, Name, BackOrderTypeId, Passive) VALUES (1, 'Hasarlı', 1, -1)");
+            OpenCustomerList(FinishNonSale(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f =>
+                {
+                    // A return taken earlier in this visit (OK in the return form) ...
+                    ((clsVisit)Field(f, "visitbackorder")).boolHasBorder = true;
+                    Click(f, "miBackOrder_Click");
+                })
+                // ... and the return form opened again and left with Cancel.
+                .On<bravaNia.src.GUI.frmBackOrder>(f => f.DialogResult = DialogResult.Cancel)));
+
+            Assert.Equal(1, Sql("SELECT COUNT(*) FROM tblVisit"));
+        }
+
+        [Fact]
+        public void MonthlyChecklistRuleAsksForTheChecklistOfTheLastMonth()
+        {
+            // A checklist to be filled every month (check date one month back), asked for from
+            // one month after the check date on; the customer has none yet.
+            Settings.SetXmlSettings("InstoreOnly", "true");
+            Settings.PermissionsTable[176] = "1";
+            try
+            {
+                Sql("INSERT INTO tblSurvey (ID, Name, Passive, IsCheckList) VALUES (4, 'Raf kontrol', -1, 1)");
+                Sql("INSERT INTO tblSurveyDetails (ID, SurveyID, Type, Text, Passive) VALUES (1, 4, 1, 'Raf dolu mu?', -1)");
+                Sql("INSERT INTO tblInstoreRule (ID, MeasureID, CheckDateType, CheckDateDuration, NotificationDateType, NotificationDateDurationOmit, Passive) VALUES (1, 4, 3, -1, 3, 1, -1)");
+                bool asked = false;
+                OpenCustomerList(new Driver()
+                    .On<frmCustList>(f => StartVisit(f, 0))
+                    .On<frmVisit>(f => Click(f, "miFinish_Click"))
+                    .On<frmCheckList>(f => { asked = true; f.DialogResult = DialogResult.Cancel; })
+                    .On<frmVisit>(f => f.DialogResult = DialogResult.Cancel)
+                    .On<frmCustList>(f => Click(f, "miBack_Click")));
+
+                Assert.True(asked);
+            }
+            finally
+            {
+                Settings.SetXmlSettings("InstoreOnly", "false");
+            }
+        }
+    }
+}
