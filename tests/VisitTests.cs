@@ -25,6 +25,7 @@ namespace bravaNia.Tests
     {
         private readonly string dir;
         private readonly clsDB db;
+        private readonly System.Collections.Hashtable saved;
 
         public VisitTests()
         {
@@ -47,13 +48,19 @@ namespace bravaNia.Tests
             Sql("INSERT INTO tblCustomer (ID, MainID, Name, ExtCode, BillAddressID, ShipAddressID, RiskID, TaxID, Passive, Balance) VALUES (1, 11, 'Bakkal Ahmet', 'C001', 1, 1, 1, 1, -1, 0)");
             Sql("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (1, 1, 1, 1, -1)");
             Sql("INSERT INTO tblOrderReasons (ID, Name, Passive) VALUES (1, 'Dükkan kapalı', -1)");
-            Settings.PermissionsTable.Clear();
+            saved = (System.Collections.Hashtable)Settings.PermissionsTable.Clone();
             Settings.PermissionsTable[73] = "1";
             new frmMain().salesMan = db.getActiveSalesMan();
         }
 
         public void Dispose()
         {
+            // The permissions the tests set are taken back.
+            foreach (object key in new System.Collections.ArrayList(Settings.PermissionsTable.Keys))
+                if (!saved.ContainsKey(key))
+                    Settings.PermissionsTable.Remove(key);
+            foreach (System.Collections.DictionaryEntry entry in saved)
+                Settings.PermissionsTable[entry.Key] = entry.Value;
             frmMain.self.Dispose();
             db.sqlConnection.Close();
             Directory.Delete(dir, true);

@@ -99,6 +99,13 @@ namespace bravaNia.GUI
 
 		private void frmGPS_Load(object sender, System.EventArgs e)
 		{
+			// Without a receiver port there is nothing to read (as frmMain.StartGPS).
+			if (Settings.GPSPortName == null || Settings.GPSPortName == "")
+			{
+				MessageBox.Show(Resource.Get("frmGPS.notfound"));
+				DialogResult = DialogResult.Cancel;
+				return;
+			}
 			startTime = DateTime.Now;
 			gps = new GPSReading();
 			tmrGPS.Enabled = true;
