@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using bravaNia.DTO;
+using bravaNia.GUI;
 using bravaNia.DB;
 using bravaNia.SqlCommon;
 using bravaNia.Utils;
@@ -8,18 +11,67 @@ using Xunit;
 namespace bravaNia.Tests
 {
     /// <summary>
+    /// An invoice saved from the order screen (frmOrderGrid.saveOrder in invoice mode), driven as
+    /// OrderTests drives it, prints to the invoice port's file print/&lt;port&gt;.txt beside the exe.
+    /// </summary>
+    [Collection("clsDB")]
+    public class InvoicePrintTests
+    {
+        private static object Call(object o, string name, params object[] args)
+        {
+            try { return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+        }
+
+        [Fact]
+        public void InvoicePrintsCustomerLinesTotalsAndAmountInWords()
+        {
+            string file = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print"), Settings.InvoicePort + ".txt");
+            if (File.Exists(file)) File.Delete(file);
+            using (OrderTests orders = new OrderTests())
+            {
+                clsCustomer customer = (clsCustomer)Call(orders, "Seed");
+                Settings.OrderState = -1;
+                try
+                {
+                    using Dialogs dialogs = new Dialogs();
+                    frmOrderGrid form = (frmOrderGrid)Call(orders, "OpenOrder", customer, new clsVisit());
+                    Call(orders, "AddToCart", form, 1, 4, 1, false);
+                    Call(orders, "AddToCart", form, 2, 3, 1, false);
+                    Assert.True((bool)Call(form, "saveOrder", true), string.Join(" | ", dialogs.Messages));
+                    form.Hide();
+                }
+                finally
+                {
+                    Settings.OrderState = 1;
+                }
+            }
+
+            string text = File.ReadAllText(file);
+            Assert.Contains("FATURA", text);
+            Assert.Matches(@"C100 +Bakkal", text);
+            Assert.Matches(@"P1 +Urun 1 +4 AD +10[.,]00 +40[.,]00", text);
+            Assert.Matches(@"P2 +Urun 2 +3 AD +4[.,]00 +12[.,]00", text);
+            Assert.Matches(@"KDV +9[.,]36", text);
+            Assert.Matches(@"Genel Toplam +61[.,]36", text);
+            // the printer has no Turkish letters: MPE writes them as their plain forms
+            Assert.Contains("Yalniz: AltmisBir TL, OtuzAlti Kr.", text);
+        }
+    }
+
+    /// <summary>
     /// Documents printed the way the screens print them (Printer, internal: called by reflection):
     /// SetPrinterTo..., Prepare_ForPocketPc(false), Print_ForPocketPc(port, true), each to its
     /// port's file print/&lt;port&gt;.txt beside the exe. Each test has its database in its own
     /// temp folder.
     /// </summary>
     [Collection("clsDB")]
-    public class PrintTests : IDisposable
+    public class DocumentPrintTests : IDisposable
     {
         private readonly string dir;
         private readonly clsDB db;
 
-        public PrintTests()
+        public DocumentPrintTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "print" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -68,7 +120,7 @@ namespace bravaNia.Tests
         }
 
         [Fact]
-        public void InvoicePrintsCustomerLinesTotalsAndAmountInWords()
+        public void InvoicePrintsThroughItsTemplate()
         {
             Settings.SetXmlSettings("OrderState", "-1");
             Settings.SetXmlSettings("InvoicePort", "PRTINV:");
