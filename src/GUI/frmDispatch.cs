@@ -755,7 +755,7 @@ namespace bravaNia.GUI
 				Printer printer = new Printer();
 				try
 				{
-					printer.SetPrinterToDispatch(DB, Common.GetInvoiceDesignFile(), DispatchListId);
+					printer.SetPrinterToDispatch(DB, Common.GetDispatchDesignFile(), DispatchListId);
 					printer.Prepare_ForPocketPc(false);
 					printer.Print_ForPocketPc(Settings.DispatchPort, true);
 					// A print that produced no pages still uses one document number.

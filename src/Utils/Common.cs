@@ -212,6 +212,11 @@ namespace bravaNia.Utils
             return Path.Combine(ProgramPath, "CustomerStatementDesign.xml");
         }
 
+        public static string GetDispatchDesignFile()
+        {
+            return Path.Combine(ProgramPath, "DispatchDesign.xml");
+        }
+
         /// <summary>
         /// Off the device, a form keeps the fixed size it is designed at for the device screen.
         /// </summary>
