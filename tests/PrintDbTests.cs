@@ -122,17 +122,23 @@ namespace bravaNia.Tests
         [Fact]
         public void InvoicePrintsThroughItsTemplate()
         {
-            Settings.SetXmlSettings("OrderState", "-1");
-            Settings.SetXmlSettings("InvoicePort", "PRTINV:");
-            string file = PortFile("PRTINV");
+            string file = PortFile(Settings.InvoicePort);
             Exec("INSERT INTO tblProduct (ID, ExtCode, Name, ProductTypeId) VALUES (?, ?, ?, ?)", 7, "P007", "Cay 1 kg", 1);
             Exec("INSERT INTO tblProduct (ID, ExtCode, Name, ProductTypeId) VALUES (?, ?, ?, ?)", 8, "P008", "Seker 5 kg", 1);
-            Exec("INSERT INTO tblOrderList (CustomerID, OrderDate, OrderState, DocumentBeginNo, RCostBeforeDiscounts, RCostAfterOverallDiscounts, RVatAfterOverallDiscounts, GrandTotal, Cancel, Passive) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                1, new DateTime(2026, 12, 13), -1, "A000123", 1000.0, 1000.0, 180.0, 1180.0, -1, -1);
+            Exec("INSERT INTO tblOrderList (CustomerID, OrderDate, OrderState, DocumentBeginNo, RCostBeforeDiscounts, RCostAfterOverallDiscounts, RVatAfterOverallDiscounts, Cancel, Passive) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                1, new DateTime(2026, 12, 13), -1, "A000123", 1000.0, 1000.0, 180.0, -1, -1);
             Exec("INSERT INTO tblOrderDetails (OrderListID, ProductID, SelectedUnitName, SelectedUnitX, Amount, TotalCost, OrderDetailType, RPrice, RQuantity, RCostBeforeDiscount) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", 1, 7, "Ad", 1, 1000.0, 40000L, 1, 40.0, 10.0, 400.0);
             Exec("INSERT INTO tblOrderDetails (OrderListID, ProductID, SelectedUnitName, SelectedUnitX, Amount, TotalCost, OrderDetailType, RPrice, RQuantity, RCostBeforeDiscount) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", 1, 8, "Ad", 1, 500.0, 60000L, 1, 120.0, 5.0, 600.0);
 
-            Assert.True(Print("SetPrinterToInvoice", Settings.InvoicePort, db, Common.GetInvoiceDesignFile(), 1));
+            Settings.OrderState = -1;
+            try
+            {
+                Assert.True(Print("SetPrinterToInvoice", Settings.InvoicePort, db, Common.GetInvoiceDesignFile(), 1));
+            }
+            finally
+            {
+                Settings.OrderState = 1;
+            }
 
             string text = File.ReadAllText(file);
             Assert.Contains("FATURA", text);
@@ -151,8 +157,7 @@ namespace bravaNia.Tests
         [Fact]
         public void PaymentReceiptPrintsPaymentsAndTheirTotal()
         {
-            Settings.SetXmlSettings("PaymentPort", "PRTPAY:");
-            string file = PortFile("PRTPAY");
+            string file = PortFile(Settings.PaymentPort);
             Exec("INSERT INTO tblPaymentTypes (ID, Name, Passive) VALUES (?, ?, ?)", 1, "Nakit", -1);
             Exec("INSERT INTO tblPaymentTypes (ID, Name, Passive) VALUES (?, ?, ?)", 2, "Cek", -1);
             Exec("INSERT INTO tblVisit (CustomerID, StartTime) VALUES (?, ?)", 1, DateTime.Now);
@@ -173,8 +178,7 @@ namespace bravaNia.Tests
         [Fact]
         public void CustomerStatementPrintsDebtsCreditsAndTotals()
         {
-            Settings.SetXmlSettings("PaymentPort", "PRTSTM:");
-            string file = PortFile("PRTSTM");
+            string file = PortFile(Settings.PaymentPort);
             DateTime day = DateTime.Today;
             Exec("INSERT INTO tblPaymentTransaction (CustomerId, Amount, Factor, Type, TimeStamp, Ref2, Passive) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 1180.0, 1, 1, day.AddHours(9), "A000123", -1);
             Exec("INSERT INTO tblPaymentTransaction (CustomerId, Amount, Factor, Type, TimeStamp, Ref2, Passive) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 620.5, -1, 2, day.AddHours(10), "T100", -1);

@@ -14,7 +14,9 @@ namespace bravaNia.Utils
         /// page by page, into PrintLines: each row's text, then "\r", and "@" after the last row of
         /// a page.
         /// A node is &lt;Node Field="Source.Column" Row="r" Column="c" Width="w" Align="Left|Right"
-        /// Format="..." Divide="n"/&gt;, or &lt;Node Text="fixed text" Row="r" Column="c"/&gt;.
+        /// Format="..." Divide="n"/&gt;, or &lt;Node Text="fixed text" Row="r" Column="c"/&gt;;
+        /// fields joined by "+" ("Order.RCostAfterOverallDiscounts+Order.RVatAfterOverallDiscounts")
+        /// print their sum.
         /// Rows and columns count from 1. A node on a row up to HeaderRowIndex or from
         /// FooterRowIndex is printed on every page at its row. A node on a row between them is a
         /// list field: the page's list lines go one per row, the first line on the node's row.
@@ -100,7 +102,13 @@ namespace bravaNia.Utils
         private string NodeText(XmlNode node, DataRow line, List<DataRow> lines, int page, int lineNo)
         {
             if (node.Attributes["Text"] != null) return node.Attributes["Text"].InnerText;
-            object value = FieldValue(node.Attributes["Field"].InnerText, line, lines, page, lineNo);
+            // Fields joined by "+" print their sum (an invoice's net plus VAT).
+            object value = null;
+            foreach (string field in node.Attributes["Field"].InnerText.Split('+'))
+            {
+                object part = FieldValue(field.Trim(), line, lines, page, lineNo);
+                value = value == null ? part : Convert.ToDouble(value) + Convert.ToDouble(part);
+            }
             if (value == null || value == DBNull.Value) return "";
             if (node.Attributes["Divide"] != null)
             {
