@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using bravaNia.DTO;
+using bravaNia.GUI;
 using bravaNia.DB;
 using bravaNia.SqlCommon;
 using bravaNia.Utils;
@@ -8,18 +11,67 @@ using Xunit;
 namespace bravaNia.Tests
 {
     /// <summary>
+    /// An invoice saved from the order screen (frmOrderGrid.saveOrder in invoice mode), driven as
+    /// OrderTests drives it, prints to the invoice port's file print/&lt;port&gt;.txt beside the exe.
+    /// </summary>
+    [Collection("clsDB")]
+    public class InvoicePrintTests
+    {
+        private static object Call(object o, string name, params object[] args)
+        {
+            try { return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+        }
+
+        [Fact]
+        public void InvoicePrintsCustomerLinesTotalsAndAmountInWords()
+        {
+            string file = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print"), Settings.InvoicePort + ".txt");
+            if (File.Exists(file)) File.Delete(file);
+            using (OrderTests orders = new OrderTests())
+            {
+                clsCustomer customer = (clsCustomer)Call(orders, "Seed");
+                Settings.OrderState = -1;
+                try
+                {
+                    using Dialogs dialogs = new Dialogs();
+                    frmOrderGrid form = (frmOrderGrid)Call(orders, "OpenOrder", customer, new clsVisit());
+                    Call(orders, "AddToCart", form, 1, 4, 1, false);
+                    Call(orders, "AddToCart", form, 2, 3, 1, false);
+                    Assert.True((bool)Call(form, "saveOrder", true), string.Join(" | ", dialogs.Messages));
+                    form.Hide();
+                }
+                finally
+                {
+                    Settings.OrderState = 1;
+                }
+            }
+
+            string text = File.ReadAllText(file);
+            Assert.Contains("FATURA", text);
+            Assert.Matches(@"C100 +Bakkal", text);
+            Assert.Matches(@"P1 +Urun 1 +4 AD +10[.,]00 +40[.,]00", text);
+            Assert.Matches(@"P2 +Urun 2 +3 AD +4[.,]00 +12[.,]00", text);
+            Assert.Matches(@"KDV +9[.,]36", text);
+            Assert.Matches(@"Genel Toplam +61[.,]36", text);
+            // the printer has no Turkish letters: MPE writes them as their plain forms
+            Assert.Contains("Yalniz: AltmisBir TL, OtuzAlti Kr.", text);
+        }
+    }
+
+    /// <summary>
     /// Documents printed the way the screens print them (Printer, internal: called by reflection):
     /// SetPrinterTo..., Prepare_ForPocketPc(false), Print_ForPocketPc(port, true), each to its
     /// port's file print/&lt;port&gt;.txt beside the exe. Each test has its database in its own
     /// temp folder.
     /// </summary>
     [Collection("clsDB")]
-    public class PrintTests : IDisposable
+    public class DocumentPrintTests : IDisposable
     {
         private readonly string dir;
         private readonly clsDB db;
 
-        public PrintTests()
+        public DocumentPrintTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "print" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -68,19 +120,25 @@ namespace bravaNia.Tests
         }
 
         [Fact]
-        public void InvoicePrintsCustomerLinesTotalsAndAmountInWords()
+        public void InvoicePrintsThroughItsTemplate()
         {
-            Settings.SetXmlSettings("OrderState", "-1");
-            Settings.SetXmlSettings("InvoicePort", "PRTINV:");
-            string file = PortFile("PRTINV");
+            string file = PortFile(Settings.InvoicePort);
             Exec("INSERT INTO tblProduct (ID, ExtCode, Name, ProductTypeId) VALUES (?, ?, ?, ?)", 7, "P007", "Cay 1 kg", 1);
             Exec("INSERT INTO tblProduct (ID, ExtCode, Name, ProductTypeId) VALUES (?, ?, ?, ?)", 8, "P008", "Seker 5 kg", 1);
-            Exec("INSERT INTO tblOrderList (CustomerID, OrderDate, OrderState, DocumentBeginNo, RCostBeforeDiscounts, RCostAfterOverallDiscounts, RVatAfterOverallDiscounts, GrandTotal, Cancel, Passive) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                1, new DateTime(2026, 12, 13), -1, "A000123", 1000.0, 1000.0, 180.0, 1180.0, -1, -1);
+            Exec("INSERT INTO tblOrderList (CustomerID, OrderDate, OrderState, DocumentBeginNo, RCostBeforeDiscounts, RCostAfterOverallDiscounts, RVatAfterOverallDiscounts, Cancel, Passive) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                1, new DateTime(2026, 12, 13), -1, "A000123", 1000.0, 1000.0, 180.0, -1, -1);
             Exec("INSERT INTO tblOrderDetails (OrderListID, ProductID, SelectedUnitName, SelectedUnitX, Amount, TotalCost, OrderDetailType, RPrice, RQuantity, RCostBeforeDiscount) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", 1, 7, "Ad", 1, 1000.0, 40000L, 1, 40.0, 10.0, 400.0);
             Exec("INSERT INTO tblOrderDetails (OrderListID, ProductID, SelectedUnitName, SelectedUnitX, Amount, TotalCost, OrderDetailType, RPrice, RQuantity, RCostBeforeDiscount) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", 1, 8, "Ad", 1, 500.0, 60000L, 1, 120.0, 5.0, 600.0);
 
-            Assert.True(Print("SetPrinterToInvoice", Settings.InvoicePort, db, Common.GetInvoiceDesignFile(), 1));
+            Settings.OrderState = -1;
+            try
+            {
+                Assert.True(Print("SetPrinterToInvoice", Settings.InvoicePort, db, Common.GetInvoiceDesignFile(), 1));
+            }
+            finally
+            {
+                Settings.OrderState = 1;
+            }
 
             string text = File.ReadAllText(file);
             Assert.Contains("FATURA", text);
@@ -99,8 +157,7 @@ namespace bravaNia.Tests
         [Fact]
         public void PaymentReceiptPrintsPaymentsAndTheirTotal()
         {
-            Settings.SetXmlSettings("PaymentPort", "PRTPAY:");
-            string file = PortFile("PRTPAY");
+            string file = PortFile(Settings.PaymentPort);
             Exec("INSERT INTO tblPaymentTypes (ID, Name, Passive) VALUES (?, ?, ?)", 1, "Nakit", -1);
             Exec("INSERT INTO tblPaymentTypes (ID, Name, Passive) VALUES (?, ?, ?)", 2, "Cek", -1);
             Exec("INSERT INTO tblVisit (CustomerID, StartTime) VALUES (?, ?)", 1, DateTime.Now);
@@ -121,8 +178,7 @@ namespace bravaNia.Tests
         [Fact]
         public void CustomerStatementPrintsDebtsCreditsAndTotals()
         {
-            Settings.SetXmlSettings("PaymentPort", "PRTSTM:");
-            string file = PortFile("PRTSTM");
+            string file = PortFile(Settings.PaymentPort);
             DateTime day = DateTime.Today;
             Exec("INSERT INTO tblPaymentTransaction (CustomerId, Amount, Factor, Type, TimeStamp, Ref2, Passive) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 1180.0, 1, 1, day.AddHours(9), "A000123", -1);
             Exec("INSERT INTO tblPaymentTransaction (CustomerId, Amount, Factor, Type, TimeStamp, Ref2, Passive) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 620.5, -1, 2, day.AddHours(10), "T100", -1);
