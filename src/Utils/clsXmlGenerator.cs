@@ -40,7 +40,7 @@ namespace bravaNia.Utils
         /// </summary>
         public void CreateXmlDocuments()
         {
-            // The sync lists this folder even when there is nothing to write.
+            // The sync lists toBeSend before anything is written to it.
             Directory.CreateDirectory(Path.Combine(codePath, "toBeSend"));
             DataTable visits = db.getDataTable("SELECT * FROM tblVisit WHERE isSent = 1");
             foreach (DataRow visit in visits.Rows)
