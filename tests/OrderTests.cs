@@ -94,6 +94,7 @@ namespace bravaNia.Tests
 
         public void Dispose()
         {
+            SharedForms.Release();
             try { DB.sqlConnection.Close(); } catch { }
             try { Directory.Delete(dir, true); } catch { }
         }
@@ -286,7 +287,7 @@ namespace bravaNia.Tests
                 AddToReturn(form, 1, 1);
                 AddToReturn(form, 2, 1);
                 Assert.Equal(1, form.dtLoaded.Rows.Count);
-                Assert.Contains("OrderLimitExceed", dialogs.Messages);
+                Assert.Contains(Resource.Get("OrderLimitExceed"), dialogs.Messages);
                 form.Dispose();
             }
             finally
@@ -422,7 +423,7 @@ namespace bravaNia.Tests
                 AddToCart(form, 1, 1, 3); // one pack of 5: 11 of the 10 in the van
                 Assert.Equal(2, form.dtCart.Rows.Count);
                 Assert.False((bool)Call(form, "saveOrder", true));
-                Assert.Contains("frmOrderGrid.stockinefficient", string.Join(" | ", dialogs.Messages));
+                Assert.Contains(Resource.Get("frmOrderGrid.stockinefficient"), string.Join(" | ", dialogs.Messages));
                 Assert.Equal(10, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
                 form.Hide();
             }

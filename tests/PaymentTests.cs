@@ -88,12 +88,7 @@ namespace bravaNia.Tests
             {
                 try { body(); }
                 catch (Exception ex) { error = ex; }
-                // The shared progress window belongs to this thread: the next test makes its own.
-                FieldInfo progress = typeof(Common).GetField("progressForm", BindingFlags.Static | BindingFlags.NonPublic);
-                Form form = (Form)progress.GetValue(null);
-                if (form != null)
-                    form.Dispose();
-                progress.SetValue(null, null);
+                SharedForms.Release();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();

@@ -87,6 +87,7 @@ namespace bravaNia.Tests
             {
                 try { body(); }
                 catch (Exception ex) { error = ex; }
+                SharedForms.Release();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
