@@ -97,7 +97,8 @@ namespace bravaNia.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!f.Visible || handled.Contains(f))
+                    // Only the forms of this test's UI thread (other tests run beside it).
+                    if (f.InvokeRequired || !f.Visible || handled.Contains(f))
                         continue;
                     if (f.GetType().Name == "MessageBoxForm")
                     {
