@@ -26,6 +26,7 @@ namespace bravaNia.Tests
         private readonly string dir;
         private readonly clsDB db;
         private readonly System.Collections.Hashtable saved;
+        private readonly frmMain previousMain;
 
         public VisitTests()
         {
@@ -50,6 +51,7 @@ namespace bravaNia.Tests
             Sql("INSERT INTO tblOrderReasons (ID, Name, Passive) VALUES (1, 'Dükkan kapalı', -1)");
             saved = (System.Collections.Hashtable)Settings.PermissionsTable.Clone();
             Settings.PermissionsTable[73] = "1";
+            previousMain = frmMain.self;
             new frmMain().salesMan = db.getActiveSalesMan();
         }
 
@@ -62,6 +64,9 @@ namespace bravaNia.Tests
             foreach (System.Collections.DictionaryEntry entry in saved)
                 Settings.PermissionsTable[entry.Key] = entry.Value;
             frmMain.self.Dispose();
+            frmMain.self = previousMain;
+            // The shared order grid belonged to this test's UI thread (frmMain drops it the same way).
+            Common.orderGridForm = null;
             db.sqlConnection.Close();
             Directory.Delete(dir, true);
         }
