@@ -14,12 +14,13 @@ using Xunit;
 namespace bravaNia.Tests
 {
     /// <summary>
-    /// The start of the program and the main screen's dialogs. Each test has its database in its
+    /// The start of the program and the main screen's dialogs (the tests that need frmMain and
+    /// clsDB are in StartTests.Main.cs). Each test has its database in its
     /// own temporary folder (Settings' DatabasePath and ConnectionString point there). Settings and
     /// clsDB are static: these tests share the clsDB collection.
     /// </summary>
     [Collection("clsDB")]
-    public class StartTests
+    public partial class StartTests
     {
         // ---- helpers --------------------------------------------------------------------
 
@@ -31,12 +32,23 @@ namespace bravaNia.Tests
             {
                 try { body(); }
                 catch (Exception ex) { error = ex; }
+                SharedForms.Release();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
             if (error != null)
                 throw new Exception("UI thread failed", error);
+        }
+
+        /// <summary>A fresh folder for the database that Settings names.</summary>
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "starttests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Settings.SetXmlSettings("DatabasePath", Path.Combine(dir, "eTarget.sdf"));
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + Path.Combine(dir, "eTarget.sdf"));
+            return dir;
         }
 
         private static object Field(object o, string name)
@@ -115,7 +127,7 @@ namespace bravaNia.Tests
             }
         }
 
-        // ---- main screen ----------------------------------------------------------------
+        // ---- dialogs --------------------------------------------------------------------
 
         [Fact]
         public void UnlockCodeRefusesEveryCode()
@@ -146,8 +158,11 @@ namespace bravaNia.Tests
         [Fact]
         public void TestConnectionReportsTheServer()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(Settings.serverPort));
+            // A server on a free loopback port, named in Settings as Settings.xml would.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            string port = Settings.serverPort;
+            Settings.SetXmlSettings("ServerPort", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
             string result = null;
             try
             {
@@ -170,7 +185,9 @@ namespace bravaNia.Tests
             {
                 listener.Stop();
             }
-            Assert.Contains(Settings.serverName + ":" + Settings.serverPort + "\r\n" + Resource.Get("frmTestConn.connected"), result);
+            string expected = Settings.serverName + ":" + Settings.serverPort + "\r\n" + Resource.Get("frmTestConn.connected");
+            Settings.SetXmlSettings("ServerPort", port);
+            Assert.Contains(expected, result);
         }
     }
 }

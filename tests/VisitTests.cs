@@ -65,8 +65,6 @@ namespace bravaNia.Tests
                 Settings.PermissionsTable[entry.Key] = entry.Value;
             frmMain.self.Dispose();
             frmMain.self = previousMain;
-            // The shared order grid belonged to this test's UI thread (frmMain drops it the same way).
-            Common.orderGridForm = null;
             db.sqlConnection.Close();
             Directory.Delete(dir, true);
         }
@@ -92,6 +90,7 @@ namespace bravaNia.Tests
             {
                 try { body(); }
                 catch (Exception ex) { error = ex; }
+                SharedForms.Release();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;

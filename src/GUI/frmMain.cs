@@ -891,7 +891,7 @@ namespace bravaNia.GUI
             if (!Utils.Common.isDebugBuild())
             {
                 miDevice.MenuItems.Remove(miDebug);
-                miDevice.MenuItems.Remove(miDateTime);
+                if (miDevice.MenuItems.Contains(miDateTime)) miDevice.MenuItems.Remove(miDateTime);
             }
 
             if (Utils.Settings.DeleteShortcuts)
@@ -980,7 +980,9 @@ namespace bravaNia.GUI
                         else
                         {
                             Utils.Windows.EnableStartMenu();
-                            Application.Exit();
+                            // Exit once Load has returned: closing the form inside its own Load
+                            // makes Mono's form creation fail, and Main then starts it again.
+                            this.BeginInvoke(new MethodInvoker(Application.Exit));
                             return;
                         }
                     }
@@ -1005,7 +1007,7 @@ namespace bravaNia.GUI
             
             if (Common.ShowDialog(loginForm) != DialogResult.OK)
             {
-                btnExit_Click(sender, null);
+                this.BeginInvoke(new EventHandler(btnExit_Click), new object[] { sender, null });
                 return;
             }
            
@@ -1026,7 +1028,7 @@ namespace bravaNia.GUI
 
             if (!Settings.HasInstore)
             {
-                miDevice.MenuItems.Remove(miGetData);
+                if (miDevice.MenuItems.Contains(miGetData)) miDevice.MenuItems.Remove(miGetData);
             }
 
             try
