@@ -105,5 +105,17 @@ namespace bravaNia.Tests
 
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblPaymentDetail WHERE VisitID = 1 AND Cancel = -1 AND Passive = -1")));
         }
+
+        [Fact]
+        public void OrderRowsLeftWithoutCancelAndPassiveCountLive()
+        {
+            // The order inserts name neither column; the saved-documents list and the reports read Cancel = -1 and Passive = -1.
+            Start();
+            Scalar("INSERT INTO tblOrderList (CustomerID, ReturnSentWait) VALUES (1, 1)");
+            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID) VALUES (1, 1)");
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList WHERE Cancel = -1 AND Passive = -1")));
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderDetails WHERE Passive = -1")));
+        }
     }
 }

@@ -80,5 +80,19 @@ namespace bravaNia.Tests
             Assert.Contains(orderUniqueId, File.ReadAllText(files[0]));
             Assert.Equal(-1, Convert.ToInt32(Scalar("SELECT isSent FROM tblVisit WHERE UniqueId = ?", visitUniqueId)));
         }
+
+        [Fact]
+        public void MessageWrittenOnTheDeviceIsUploadedAndMarkedSent()
+        {
+            // as frmMessageSend saves it
+            db.saveMessage(0, 2, "Merhaba", 1);
+
+            new clsXmlGenerator(dir, db, 7).CreateXmlDocuments();
+
+            string[] files = Directory.GetFiles(Path.Combine(dir, "toBeSend"), "*.xml*");
+            Assert.Single(files);
+            Assert.Contains("Merhaba", File.ReadAllText(files[0]));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT isSent FROM tblMessages")));
+        }
     }
 }

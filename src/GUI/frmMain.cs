@@ -687,7 +687,8 @@ namespace bravaNia.GUI
             this.Load += new System.EventHandler(this.frmMain_Load);
             this.Closed += new System.EventHandler(this.frmMain_Closed);
             this.Activated += new System.EventHandler(this.frmMain_Activated_1);
-            this.GotFocus += new System.EventHandler(this.frmMain_GotFocus);
+            // The form itself never takes the focus from its buttons on the desktop; it is activated.
+            this.Activated += new System.EventHandler(this.frmMain_GotFocus);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmMain_KeyDown);
             this.panel2.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -112,6 +112,17 @@ namespace bravaNia.Utils
             {
                 CreateLoadOrderXml(Convert.ToInt32(demand["ID"]));
             }
+
+            // The messages written on the device (isSent = 1); once written they count as sent (0).
+            DataTable messages = db.getDataTable("SELECT * FROM tblMessages WHERE isSent = 1").Copy();
+            if (messages.Rows.Count > 0)
+            {
+                DataSet set = new DataSet("Message");
+                messages.TableName = "tblMessages";
+                set.Tables.Add(messages);
+                Write(codePath, set, "Message_0_" + salesmanId);
+                db.updateMessagesSent(0);
+            }
         }
 
         /// <summary>
