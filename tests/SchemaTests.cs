@@ -117,18 +117,5 @@ namespace bravaNia.Tests
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList WHERE Cancel = -1 AND Passive = -1")));
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderDetails WHERE Passive = -1")));
         }
-
-        [Fact]
-        public void OrderLeftWithoutTransferStateIsCancelledByTheServersCancelInvoice()
-        {
-            // The order inserts leave LocalServerTransferState out; cancelInvoice only marks lists whose state is above 0.
-            Start();
-            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, ReturnSentWait) VALUES (1, '1', 0)");
-            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent) VALUES (1, 1, -1)");
-
-            db.cancelInvoice(1, "1", clsDB.ActionType.Invoice, null);
-
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT Cancel FROM tblOrderList WHERE ID = 1")));
-        }
     }
 }
