@@ -1592,7 +1592,7 @@ namespace bravaNia.GUI {
 			if(str.Length > 0)
 				frmSel.AddItem(total.ToString("N") + " " + strDate, str, null, modalCols);
 
-			if(frmSel.dataGrid1.VisibleRowCount > 0) {
+			if(frmSel.dataGrid1.DataSource != null) {
 				Common.ShowDialog(frmSel);
 				frmSel.Dispose(); frmSel = null;
 			} else {
@@ -1642,7 +1642,7 @@ namespace bravaNia.GUI {
 			if(str.Length > 0)
 				frmSel.AddItem(total.ToString("N") + " " + strDate, str, null, modalCols);
 
-			if(frmSel.dataGrid1.VisibleRowCount > 0) {
+			if(frmSel.dataGrid1.DataSource != null) {
 				Common.ShowDialog(frmSel);
 				frmSel.Dispose(); frmSel = null;
 			} else {

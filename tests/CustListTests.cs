@@ -1,0 +1,141 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using bravaNia.DB;
+using bravaNia.GUI;
+using bravaNia.SqlCommon;
+using bravaNia.Utils;
+using Xunit;
+
+namespace bravaNia.Tests
+{
+    /// <summary>
+    /// Jobs of the customer list (frmCustList) on a database with one customer on a route, each
+    /// test in its own temp folder.
+    /// </summary>
+    [Collection("clsDB")]
+    public class CustListTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly clsDB db;
+
+        public CustListTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "custlist" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "eTarget.sdf");
+            Settings.SetXmlSettings("DatabasePath", path);
+            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            db = new clsDB();
+            db.CreateDbStructure();
+            Exec("INSERT INTO tblAddress (ID, MainID, Address1, Passive) VALUES (1, 7, 'Cumhuriyet Cd. 5', -1)");
+            Exec("INSERT INTO tblCustomer (ID, MainID, Name, ExtCode, BillAddressID, ShipAddressID, Passive, Balance) VALUES (1, 7, 'Bakkal Ahmet', 'C001', 1, 1, -1, 0)");
+            Exec("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (1, 1, 'Pazartesi', -1)");
+            Exec("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (1, 1, 4, 1, -1)");
+        }
+
+        public void Dispose()
+        {
+            db.sqlConnection.Close();
+            Directory.Delete(dir, true);
+        }
+
+        private void Exec(string sql)
+        {
+            SqlCommonCommand cmd = db.sqlConnection.CreateCommand();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
+            cmd.Dispose();
+        }
+
+        [Fact]
+        public void PastPaymentsListTheCustomersPayment()
+        {
+            Exec("INSERT INTO tblVisit (ID, CustomerID, StartTime, FinishTime) VALUES (5, 1, '2026-12-01 10:00:00', '2026-12-01 10:10:00')");
+            Exec("INSERT INTO tblPaymentTypes (ID, Name, IsOpen, EffectBalance, Passive, IsVisible) VALUES (1, 'Nakit', 0, 1, -1, 1)");
+            Exec("INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, PaymentDate, Amount, Cancel, Passive) VALUES (5, 1, '2026-12-01', 5000, -1, -1)");
+
+            // The list the dialog shows is read and the dialog closed; a message box instead is kept.
+            string shown = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (shown == null && f is frmSelection)
+                        {
+                            shown = (string)((DataTable)((frmSelection)f).dataGrid1.DataSource).Rows[0][0];
+                            f.DialogResult = DialogResult.Cancel;
+                            return;
+                        }
+                        else if (shown == null && f.GetType().Name == "MessageBoxForm")
+                        {
+                            shown = "message box";
+                            f.Close();
+                            return;
+                        }
+                };
+                timer.Start();
+                frmCustList.DisplayPayments(1, "Bakkal Ahmet", db);
+            }
+            Assert.Equal(50.0.ToString("N") + " 2026-12-01", shown);
+        }
+
+        [Fact]
+        public void LatestInstoreDataIsSavedWithItsTurkishLetters()
+        {
+            // The web address of the central server (MobileUrl), answered by a listener here.
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            HttpListener web = new HttpListener();
+            web.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            web.Start();
+            string asked = null;
+            Thread server = new Thread(() =>
+            {
+                HttpListenerContext ctx = web.GetContext();
+                asked = ctx.Request.Url.Query;
+                byte[] body = Encoding.UTF8.GetBytes("001|Raf payı|%20;");
+                ctx.Response.ContentLength64 = body.Length;
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.Close();
+            });
+            server.IsBackground = true;
+            server.Start();
+
+            string oldUrl = Settings.MobileUrl;
+            string oldCodePath = frmMain.codePath;
+            frmMain previousMain = frmMain.self;
+            Settings.SetXmlSettings("MobileUrl", "http://127.0.0.1:" + port + "/");
+            new frmMain();
+            frmMain.codePath = dir;
+            try
+            {
+                frmCustList list = new frmCustList(db);
+                list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { 0 });
+                list.GetType().GetMethod("miLoadData_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, EventArgs.Empty });
+                list.Dispose();
+            }
+            finally
+            {
+                frmMain.self.Dispose();
+                frmMain.self = previousMain;
+                frmMain.codePath = oldCodePath;
+                Settings.SetXmlSettings("MobileUrl", oldUrl);
+                web.Close();
+            }
+
+            Assert.Equal("?cid=7", asked);
+            Assert.Equal("001|Raf payı|%20;", File.ReadAllText(Path.Combine(Path.Combine(dir, "instore"), "000001_000000z.ins")));
+        }
+    }
+}
