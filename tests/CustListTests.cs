@@ -89,6 +89,22 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AccountStatementListsThePaymentTakenInAVisit()
+        {
+            string file = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print"), Settings.PaymentPort + ".txt");
+            if (File.Exists(file)) File.Delete(file);
+            // as a payment taken in a visit writes it
+            db.insertPaymentTransactionTable(1, 0, 95, -1, -95, 5, 2, "T100", 5, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+
+            frmCustList list = new frmCustList(db);
+            list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { 0 });
+            list.GetType().GetMethod("miCustomerStatementPrint_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, EventArgs.Empty });
+            list.Dispose();
+
+            Assert.Matches(@"T100 .*95[.,]00", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void LatestInstoreDataIsSavedWithItsTurkishLetters()
         {
             // The web address of the central server (MobileUrl), answered by a listener here.

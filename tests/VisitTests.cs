@@ -232,6 +232,18 @@ namespace bravaNia.Tests
             Assert.Equal("Ürün yok", Sql("SELECT Note FROM tblProblem"));
         }
 
+        [Fact]
+        public void VisitFromTheAllCustomersListKeepsTodaysRoute()
+        {
+            // the texts frmMain loads at its start: the list knows its all-customers row by its text
+            Resource.LoadTexts("bravaNia", "text.resources.txt", "tr");
+            OpenCustomerList(FinishNonSale(new Driver()
+                .On<frmCustList>(f => { f.cbRoute.SelectedIndex = 0; StartVisit(f, 0); })));
+
+            Assert.Equal(0, Sql("SELECT CustomerOutOfRoute FROM tblVisit WHERE CustomerID = 1"));
+            Assert.Equal(1, Sql("SELECT RouteID FROM tblVisit WHERE CustomerID = 1"));
+        }
+
         /// <summary>The visit ended as a non-sale visit (frmReason).</summary>
         private Driver FinishNonSale(Driver driver)
         {
