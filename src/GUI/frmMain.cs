@@ -3597,7 +3597,9 @@ namespace bravaNia.GUI
                                     System.IO.Directory.CreateDirectory(PATH);
                                 }
                                 string filename = this.DB.GetInstoreFileName(customerID);
-                                System.IO.StreamWriter sw = new System.IO.StreamWriter(PATH + filename);
+                                if (!filename.StartsWith(PATH))
+                                    filename = PATH + filename;
+                                System.IO.StreamWriter sw = new System.IO.StreamWriter(filename);
                                 sw.Write(content);
                                 sw.Flush();
                                 sw.Close();

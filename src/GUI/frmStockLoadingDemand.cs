@@ -8,9 +8,9 @@ using bravaNia.Utils;
 namespace bravaNia.src.GUI
 {
 	/// <summary>
-	/// Loading demand of the van: the products (entered on frmBackOrder's product screen), the
-	/// demand date and a note. Save keeps it on the device; Send also writes the load order file
-	/// that the next sync uploads.
+	/// Loading demand of the van: the amounts of the listed products (chosen in the list, keyed on
+	/// frmUpDown), the demand date and a note. Save keeps it on the device; Send also writes the
+	/// load order file that the next sync uploads.
 	/// </summary>
 	public class frmStockLoadingDemand : System.Windows.Forms.Form
 	{
@@ -46,6 +46,14 @@ namespace bravaNia.src.GUI
 			miSave.Text = Resource.Get("frmStockLoadingDemand.save");
 			miSend.Text = Resource.Get("frmStockLoadingDemand.send");
 			dtpDemandDate.Value = DateTime.Today.AddDays(1);
+
+			dtDemand = DB.getBackOrderProductsDatatable();
+			foreach (DataRow row in dtDemand.Rows)
+			{
+				ListViewItem item = new ListViewItem(Value(row, "NAME", "").ToString());
+				item.SubItems.Add(Value(row, "AMOUNT", "0").ToString());
+				lvProducts.Items.Add(item);
+			}
 		}
 
 		protected override void Dispose(bool disposing)
@@ -120,6 +128,7 @@ namespace bravaNia.src.GUI
 			this.lvProducts.Size = new System.Drawing.Size(240, 214);
 			this.lvProducts.TabIndex = 2;
 			this.lvProducts.View = System.Windows.Forms.View.Details;
+			this.lvProducts.ItemActivate += new System.EventHandler(this.miProducts_Click);
 			// 
 			// chName
 			// 
@@ -192,57 +201,52 @@ namespace bravaNia.src.GUI
 			return row[column];
 		}
 
+		// The product's unit and unit factors, which the demand line keeps.
+		private object ProductValue(int productId, string column)
+		{
+			string value = DB.getValue("tblProduct", column, productId);
+			return (value.Length == 0 ? (object)0 : value);
+		}
+
 		private void miProducts_Click(object sender, System.EventArgs e)
 		{
-			frmBackOrder productForm = new frmBackOrder();
-			if (Common.ShowDialog(productForm) == DialogResult.OK && productForm.dtLoaded != null)
+			// The amount of the chosen product.
+			if (lvProducts.SelectedIndices.Count == 0)
 			{
-				// Product lines of the cart with an amount.
-				dtDemand = productForm.dtLoaded.Copy();
-				lvProducts.Items.Clear();
-				for (int i = dtDemand.Rows.Count - 1; i >= 0; i--)
-				{
-					DataRow row = dtDemand.Rows[i];
-					double amount = 0;
-					try
-					{
-						amount = StrTokenizer.ParseDouble(Value(row, "AMOUNT", "0").ToString());
-					}
-					catch
-					{
-					}
-					if (Convert.ToInt32(Value(row, "TYPE", 1)) != 1 || amount <= 0)
-					{
-						dtDemand.Rows.RemoveAt(i);
-					}
-				}
-				foreach (DataRow row in dtDemand.Rows)
-				{
-					ListViewItem item = new ListViewItem(Value(row, "NAME", "").ToString());
-					item.SubItems.Add(Value(row, "AMOUNT", "0").ToString());
-					lvProducts.Items.Add(item);
-				}
+				return;
 			}
-			productForm.Dispose();
+			int index = lvProducts.SelectedIndices[0];
+			DataRow row = dtDemand.Rows[index];
+			bravaNia.GUI.frmUpDown amountForm = new bravaNia.GUI.frmUpDown(Resource.Get("frmStockLoadingDemand.amount"), Value(row, "NAME", "").ToString());
+			amountForm.numericUpDown.Maximum = 10000;
+			amountForm.numericUpDown.Value = (decimal)StrTokenizer.ParseDouble(Value(row, "AMOUNT", "0").ToString());
+			if (Common.ShowDialog(amountForm) == DialogResult.OK)
+			{
+				row["AMOUNT"] = amountForm.numericUpDown.Value.ToString();
+				lvProducts.Items[index].SubItems[1].Text = row["AMOUNT"].ToString();
+			}
+			amountForm.Dispose();
 		}
 
 		private int SaveDemand()
 		{
-			if (dtDemand == null || dtDemand.Rows.Count == 0)
+			DataRow[] rows = dtDemand.Select("AMOUNT <> '0'");
+			if (rows.Length == 0)
 			{
 				MessageBox.Show(Resource.Get("frmStockLoadingDemand.noproduct"));
 				return 0;
 			}
 			string documentNo = DateTime.Now.ToString("yyyyMMddHHmmss");
 			int id = int.Parse(DB.SaveLoadDemand(documentNo, DateTime.Now, false, 0, txtNote.Text, dtpDemandDate.Value.Date));
-			foreach (DataRow row in dtDemand.Rows)
+			foreach (DataRow row in rows)
 			{
 				int amount = (int)StrTokenizer.ParseDouble(Value(row, "AMOUNT", "0").ToString());
 				double price = Convert.ToDouble(Value(row, "PRICE", 0));
-				DB.SaveLoadDemandDetails(Convert.ToInt32(row["ID"]), amount, price, id,
-					Convert.ToInt32(Value(row, "UNIT_INDEX", 1)), Convert.ToInt32(Value(row, "UNIT_ID", 0)),
-					Convert.ToDouble(Value(row, "UNIT2X", 0)), Convert.ToDouble(Value(row, "UNIT3X", 0)),
-					Convert.ToDouble(Value(row, "UNIT4X", 0)), Convert.ToDouble(Value(row, "UNIT5X", 0)),
+				int productId = Convert.ToInt32(row["ID"]);
+				DB.SaveLoadDemandDetails(productId, amount, price, id,
+					Convert.ToInt32(Value(row, "UNIT_INDEX", 1)), Convert.ToInt32(ProductValue(productId, "UnitID")),
+					Convert.ToDouble(ProductValue(productId, "Unit2X")), Convert.ToDouble(ProductValue(productId, "Unit3X")),
+					Convert.ToDouble(ProductValue(productId, "Unit4X")), Convert.ToDouble(ProductValue(productId, "Unit5X")),
 					price * amount);
 			}
 			return id;
