@@ -180,6 +180,16 @@ namespace bravaNia.Tests
             }
         }
 
+        /// <summary>A free loopback port.</summary>
+        private static int FreePort()
+        {
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         /// <summary>Chooses a row of the customer list and starts the visit.</summary>
         private static void StartVisit(frmCustList list, int row)
         {
@@ -356,6 +366,80 @@ namespace bravaNia.Tests
             finally
             {
                 Settings.SetXmlSettings("InstoreOnly", "false");
+            }
+        }
+
+        [Fact]
+        public void SmsApprovalSendsTheOrderTotalAndTakesTheCodeBack()
+        {
+            // The order grid keeps its grand total 0 unless it is set apart: the total is cost + VAT.
+            string prefix = "http://127.0.0.1:" + FreePort() + "/etarget/";
+            global::Stubs.Etarget.EtargetServer server = new global::Stubs.Etarget.EtargetServer(prefix, new DataTable());
+            server.Start();
+            Settings.PermissionsTable[92] = prefix;
+            try
+            {
+                DialogResult result = DialogResult.None;
+                Ui(() =>
+                {
+                    using (Driver driver = new Driver().On<frmSms>(f =>
+                    {
+                        Click(f, "btnSend_Click");
+                        ((TextBox)Field(f, "txtCode")).Text = server.Messages[0].Code.ToString();
+                        Click(f, "miOK_Click");
+                    }))
+                    {
+                        driver.Start();
+                        frmSms sms = new frmSms(db.getPhoneNumberCustomer(1), new clsVisit(), db, db.getCustomer(1), true, false);
+                        sms.LoadOrderData(0m, 50m, 4m);
+                        result = sms.ShowDialog();
+                        sms.Dispose();
+                        if (driver.Error != null)
+                            throw driver.Error;
+                    }
+                });
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal("02125550000", server.Messages[0].No);
+                Assert.Contains("= " + 54m.ToString("N2"), server.Messages[0].Text);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void MobileSignatureSignsTheOrderTotalWithTheContactsSigningPhone()
+        {
+            string prefix = "http://127.0.0.1:" + FreePort() + "/msign/";
+            global::Stubs.MobileSign.MobileSignServer server = new global::Stubs.MobileSign.MobileSignServer(prefix);
+            server.Start();
+            Settings.PermissionsTable[87] = prefix;
+            Sql("INSERT INTO tblCustomerContact (ID, CustomerId, Name, SigningPhone, Passive) VALUES (1, 1, 'Ahmet', '05325550000', -1)");
+            try
+            {
+                clsOrderList order = new clsOrderList();
+                order.rCostAfterOverAll = 50;
+                order.rVatAfterOverAll = 4;
+                clsVisit visit = new clsVisit();
+                string text = null;
+                Ui(() =>
+                {
+                    frmMobileSign sign = new frmMobileSign(db);
+                    sign.SetValues(db.getCustomer(1), order, visit, null);
+                    text = ((Label)Field(sign, "lblText")).Text;
+                    Click(sign, "miSign_Click");
+                    sign.Dispose();
+                });
+
+                Assert.Contains(54.0.ToString("N2"), text);
+                Assert.True(visit.IsSigned);
+                Assert.Equal("05325550000", visit.SigningPhone);
+            }
+            finally
+            {
+                server.Stop();
             }
         }
     }

@@ -63,7 +63,7 @@ namespace bravaNia.GUI
 		{
 			string text = customer.getCodeAndName() + " " + DateTime.Now.ToString("dd.MM.yyyy");
 			if (orderList != null)
-				text += " " + Resource.Get("frmMobileSign.order") + ": " + orderList.Grandtotal.ToString("N2");
+				text += " " + Resource.Get("frmMobileSign.order") + ": " + (orderList.Grandtotal > 0 ? orderList.Grandtotal : orderList.rCostAfterOverAll + orderList.rVatAfterOverAll).ToString("N2");
 			if (paymentAmount > 0)
 				text += " " + Resource.Get("frmMobileSign.payment") + ": " + paymentAmount.ToString("N2");
 			return text;

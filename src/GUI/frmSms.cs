@@ -62,9 +62,13 @@ namespace bravaNia.GUI
 			lblText.Text = MessageText();
 		}
 
+		/// <summary>
+		/// grand: the order grid's grand total, set only when it is kept apart; 0 means cost + VAT
+		/// (the rule of the order grid's totals).
+		/// </summary>
 		public void LoadOrderData(decimal grand, decimal cost, decimal vat)
 		{
-			orderGrand = grand;
+			orderGrand = grand > 0 ? grand : cost + vat;
 			orderCost = cost;
 			orderVat = vat;
 			lblText.Text = MessageText();

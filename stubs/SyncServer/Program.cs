@@ -1,6 +1,9 @@
 // Console entry of the sync server replacement (see SyncServer.cs).
 // SyncServer.exe [data folder] [store folder]: data defaults to the exe's folder, store to <data>/store.
 // The port is ServerPort and the web port MobileUrl's port, both from Settings.xml beside the exe.
+// It also starts the company's mobile signature service (stubs/MobileSign) and e-target service
+// (stubs/EtargetService, with company.txt's customers) at the addresses of permissions 87 and 92
+// in company.txt.
 using System;
 using System.IO;
 using System.Xml;
@@ -23,6 +26,20 @@ namespace bravaNia.Stubs.SyncServer
             SyncServer server = new SyncServer(dataFolder, storeFolder);
             server.Start(port, httpPort);
             Console.WriteLine("sync server: 127.0.0.1:" + server.Port + ", web 127.0.0.1:" + server.HttpPort + ", data " + dataFolder + ", store " + storeFolder);
+            foreach (string line in server.ReadLines(Path.Combine(dataFolder, "company.txt")))
+            {
+                string[] f = line.Split('^');
+                if (line.StartsWith("180;87^"))
+                {
+                    new global::Stubs.MobileSign.MobileSignServer(f[1]).Start();
+                    Console.WriteLine("mobile signature: " + f[1]);
+                }
+                else if (line.StartsWith("180;92^"))
+                {
+                    new global::Stubs.Etarget.EtargetServer(f[1], server.Customers()).Start();
+                    Console.WriteLine("e-target service: " + f[1]);
+                }
+            }
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
         }
 

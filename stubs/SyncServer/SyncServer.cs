@@ -8,6 +8,7 @@
 // file, sent once).
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -157,6 +158,41 @@ namespace bravaNia.Stubs.SyncServer
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// The customers of company.txt (code 40 lines) with their bill address (10) and its city
+        /// name (20), in the columns the e-target service's GetCustomerListForFair answers with.
+        /// </summary>
+        public DataTable Customers()
+        {
+            DataTable customers = new DataTable("Customers");
+            foreach (string column in new string[] { "MainID", "ExtCode", "SpeCode", "CyphCode", "Name", "Balance", "SalesmanID", "DefaultPaytermID",
+                "Address1", "Address2", "District", "SubCity", "CityID", "City", "Phone1", "Phone2" })
+            {
+                customers.Columns.Add(column);
+            }
+            Dictionary<string, string[]> addresses = new Dictionary<string, string[]>();
+            Dictionary<string, string> cities = new Dictionary<string, string>();
+            foreach (string line in ReadLines(Path.Combine(DataFolder, "company.txt")))
+            {
+                string[] f = line.Substring(line.IndexOf(';') + 1).Split('^');
+                if (line.StartsWith("20;"))
+                {
+                    cities[f[0]] = f[1];
+                }
+                else if (line.StartsWith("10;"))
+                {
+                    addresses[f[0]] = f;
+                }
+                else if (line.StartsWith("40;"))
+                {
+                    string[] a = addresses.ContainsKey(f[4]) ? addresses[f[4]] : new string[16];
+                    string city = a[15] != null && cities.ContainsKey(a[15]) ? cities[a[15]] : "";
+                    customers.Rows.Add(f[0], f[1], f[2], f[3], f[7], f[12], f[24], f[28], a[1], a[2], a[7], a[14], a[15], city, a[11], a[12]);
+                }
+            }
+            return customers;
         }
 
         private void HttpRequest(IAsyncResult ar)
