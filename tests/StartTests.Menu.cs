@@ -32,7 +32,7 @@ namespace bravaNia.Tests
                     })
                     .On<frmUpDown>(f =>
                     {
-                        f.numericUpDown.Value = 4;
+                        f.numericUpDown.Text = "4"; // typed, not yet taken into Value
                         Click(f, "miOK_Click");
                     }))
                 {
