@@ -284,6 +284,29 @@ namespace bravaNia.Tests
             Assert.Equal("Düzenlendi", Sql("SELECT Note FROM tblInstoreTaskResult"));
         }
 
+        [Fact]
+        public void SurveyAnswersAreSavedWithTheVisit()
+        {
+            Sql("INSERT INTO tblSurvey (ID, Name, Passive, IsCheckList) VALUES (2, 'Memnuniyet', -1, 0)");
+            Sql("INSERT INTO tblSurveyDetails (ID, SurveyID, Type, Text, Passive) VALUES (1, 2, 1, 'Görüşünüz?', -1)");
+            OpenCustomerList(FinishNonSale(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => Click(f, "miSurvey_Click"))
+                .On<frmSurveyList>(f =>
+                {
+                    ((ListView)Field(f, "listSurvey")).Items[0].Selected = true;
+                    Click(f, "btnGoSurvey_Click");
+                })
+                .On<frmSurvey>(f =>
+                {
+                    ((TextBox)((System.Collections.ArrayList)Field(f, "controls"))[0]).Text = "İyi";
+                    Click(f, "btnNext_Click");
+                })));
+
+            // saveSurveyTrans leaves VisitID out; the visit takes the answers still marked -1.
+            Assert.Equal("İyi", Sql("SELECT Reply FROM tblSurveyTrans WHERE VisitID = (SELECT ID FROM tblVisit WHERE CustomerID = 1) AND Passive = -1"));
+        }
+
         // ---- slips ----------------------------------------------------------------------
 
         [Fact]

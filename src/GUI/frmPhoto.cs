@@ -37,6 +37,7 @@ namespace bravaNia.GUI
 		/// Receives the output of CreateProcess; field order must match the native structure, since
 		/// the instance is marshalled by layout.
 		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
 		public class ProcessInfo
 		{
 			public int Process;
