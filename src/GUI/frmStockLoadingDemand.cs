@@ -222,14 +222,7 @@ namespace bravaNia.src.GUI
 			amountForm.numericUpDown.Value = (decimal)StrTokenizer.ParseDouble(Value(row, "AMOUNT", "0").ToString());
 			if (Common.ShowDialog(amountForm) == DialogResult.OK)
 			{
-				// The typed amount: Mono's NumericUpDown takes typed text into Value only on Enter.
-				decimal amount;
-				if (!decimal.TryParse(amountForm.numericUpDown.Text, out amount))
-				{
-					amount = amountForm.numericUpDown.Value;
-				}
-				amount = Math.Min(Math.Max(amount, amountForm.numericUpDown.Minimum), amountForm.numericUpDown.Maximum);
-				row["AMOUNT"] = amount.ToString();
+				row["AMOUNT"] = amountForm.numericUpDown.Value.ToString();
 				lvProducts.Items[index].SubItems[1].Text = row["AMOUNT"].ToString();
 			}
 			amountForm.Dispose();

@@ -58,6 +58,12 @@ namespace bravaNia.GUI
 
 		private void miOK_Click(object sender, System.EventArgs e)
 		{
+			// The typed number: Mono's NumericUpDown takes typed text into Value only on Enter.
+			decimal value;
+			if (decimal.TryParse(numericUpDown.Text, out value))
+			{
+				numericUpDown.Value = Math.Min(Math.Max(value, numericUpDown.Minimum), numericUpDown.Maximum);
+			}
 			this.DialogResult = DialogResult.OK;
 		}
 
