@@ -54,6 +54,44 @@ namespace bravaNia.Tests
             cmd.Dispose();
         }
 
+        /// <summary>Runs the body on an STA thread, as the screens run, and rethrows what it throws.</summary>
+        private static void Ui(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+                SharedForms.Release();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        [Fact]
+        public void VisitedCountCountsTodaysVisitOnTheRoute()
+        {
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            Exec("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 1, 1, -1)");
+            Exec("DELETE FROM tblRouteCalendar WHERE routeDay = '" + today + "'");
+            Exec("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (1, '" + today + "')");
+            Exec("INSERT INTO tblVisit (CustomerID, CustomerMainID, StartTime, FinishTime) VALUES (1, 7, '" + today + " 10:00:00.000', '" + today + " 10:10:00.000')");
+
+            string visited = null;
+            Ui(() =>
+            {
+                frmCustList list = new frmCustList(db);
+                visited = ((Label)list.GetType().GetField("txtVisitedCust", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list)).Text;
+                list.Dispose();
+            });
+
+            Assert.Equal("1/1", visited);
+        }
+
         [Fact]
         public void PastPaymentsListTheCustomersPayment()
         {
@@ -63,28 +101,31 @@ namespace bravaNia.Tests
 
             // The list the dialog shows is read and the dialog closed; a message box instead is kept.
             string shown = null;
-            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            Ui(() =>
             {
-                timer.Interval = 50;
-                timer.Tick += (s, e) =>
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
                 {
-                    foreach (Form f in Application.OpenForms)
-                        if (shown == null && f is frmSelection)
-                        {
-                            shown = (string)((DataTable)((frmSelection)f).dataGrid1.DataSource).Rows[0][0];
-                            f.DialogResult = DialogResult.Cancel;
-                            return;
-                        }
-                        else if (shown == null && f.GetType().Name == "MessageBoxForm")
-                        {
-                            shown = "message box";
-                            f.Close();
-                            return;
-                        }
-                };
-                timer.Start();
-                frmCustList.DisplayPayments(1, "Bakkal Ahmet", db);
-            }
+                    timer.Interval = 50;
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (Form f in Application.OpenForms)
+                            if (shown == null && f is frmSelection)
+                            {
+                                shown = (string)((DataTable)((frmSelection)f).dataGrid1.DataSource).Rows[0][0];
+                                f.DialogResult = DialogResult.Cancel;
+                                return;
+                            }
+                            else if (shown == null && f.GetType().Name == "MessageBoxForm")
+                            {
+                                shown = "message box";
+                                f.Close();
+                                return;
+                            }
+                    };
+                    timer.Start();
+                    frmCustList.DisplayPayments(1, "Bakkal Ahmet", db);
+                }
+            });
             Assert.Equal(50.0.ToString("N") + " 2026-12-01", shown);
         }
 
@@ -96,10 +137,13 @@ namespace bravaNia.Tests
             // as a payment taken in a visit writes it
             db.insertPaymentTransactionTable(1, 0, 95, -1, -95, 5, 2, "T100", 5, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
 
-            frmCustList list = new frmCustList(db);
-            list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { 0 });
-            list.GetType().GetMethod("miCustomerStatementPrint_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, EventArgs.Empty });
-            list.Dispose();
+            Ui(() =>
+            {
+                frmCustList list = new frmCustList(db);
+                list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { 0 });
+                list.GetType().GetMethod("miCustomerStatementPrint_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, EventArgs.Empty });
+                list.Dispose();
+            });
 
             Assert.Matches(@"T100 .*95[.,]00", File.ReadAllText(file));
         }
@@ -132,18 +176,21 @@ namespace bravaNia.Tests
             string oldCodePath = frmMain.codePath;
             frmMain previousMain = frmMain.self;
             Settings.SetXmlSettings("MobileUrl", "http://127.0.0.1:" + port + "/");
-            new frmMain();
-            frmMain.codePath = dir;
             try
             {
-                frmCustList list = new frmCustList(db);
-                list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { 0 });
-                list.GetType().GetMethod("miLoadData_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, EventArgs.Empty });
-                list.Dispose();
+                Ui(() =>
+                {
+                    new frmMain();
+                    frmMain.codePath = dir;
+                    frmCustList list = new frmCustList(db);
+                    list.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { 0 });
+                    list.GetType().GetMethod("miLoadData_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { null, EventArgs.Empty });
+                    list.Dispose();
+                    frmMain.self.Dispose();
+                });
             }
             finally
             {
-                frmMain.self.Dispose();
                 frmMain.self = previousMain;
                 frmMain.codePath = oldCodePath;
                 Settings.SetXmlSettings("MobileUrl", oldUrl);

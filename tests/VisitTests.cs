@@ -245,10 +245,18 @@ namespace bravaNia.Tests
         [Fact]
         public void VisitFromTheAllCustomersListKeepsTodaysRoute()
         {
-            // the texts frmMain loads at its start: the list knows its all-customers row by its text
+            // the texts frmMain loads at its start: the list knows its all-customers row by its text;
+            // the other tests run without them
             Resource.LoadTexts("bravaNia", "text.resources.txt", "tr");
-            OpenCustomerList(FinishNonSale(new Driver()
-                .On<frmCustList>(f => { f.cbRoute.SelectedIndex = 0; StartVisit(f, 0); })));
+            try
+            {
+                OpenCustomerList(FinishNonSale(new Driver()
+                    .On<frmCustList>(f => { f.cbRoute.SelectedIndex = 0; StartVisit(f, 0); })));
+            }
+            finally
+            {
+                typeof(Resource).GetField("texts", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Collections.Hashtable());
+            }
 
             Assert.Equal(0, Sql("SELECT CustomerOutOfRoute FROM tblVisit WHERE CustomerID = 1"));
             Assert.Equal(1, Sql("SELECT RouteID FROM tblVisit WHERE CustomerID = 1"));
