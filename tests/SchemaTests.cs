@@ -70,7 +70,7 @@ namespace bravaNia.Tests
             Assert.Equal(1, Scalar("select ID from tblOrderType WHERE Name='Sipariş'"));
             Assert.Equal(3, Scalar("select ID from tblOrderType WHERE Name='Toptan Satış Hasarlı İade Sipariş'"));
             Assert.Equal(2, Scalar("select ID from tblInvoiceType WHERE Name='Toptan satış iade faturası'"));
-            Assert.Equal(8, Scalar("SELECT COUNT(*) FROM tblDocumentSettings WHERE ID IN (1, 2, 3, 4, 5, 6, 14, 15) AND CurrentDocumentNo = 1"));
+            Assert.Equal(8, Scalar("SELECT COUNT(*) FROM tblDocumentSettings WHERE ID IN (1, 2, 3, 4, 5, 6, 14, 15) AND CurrentDocumentNo = 1 AND DocumentEndNo > CurrentDocumentNo"));
             Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblApplicationInfo WHERE ID IN (1, 2)"));
             Assert.Equal(-1, Scalar("Select MainID FROM tblRoute WHERE ID = 1000"));
             Assert.Equal(730, Scalar("SELECT COUNT(*) FROM tblRouteCalendar WHERE RouteID = 1000 AND routeDay >= '" + DateTime.Today.ToString("yyyy-MM-dd") + "'"));
