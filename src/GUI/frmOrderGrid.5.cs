@@ -442,6 +442,9 @@ namespace bravaNia.GUI
                         dr["PRICE"] = DBNull.Value;
                     }
                 }
+                // The loader hands its results back through BeginInvoke, which needs the window
+                // handle; Mono creates it only when the form is shown and drops it after ShowDialog.
+                if (!IsHandleCreated) CreateHandle();
                 ThreadStart ts = new ThreadStart(columnLoader);
                 threadColumnLoader = new Thread(ts);
                 threadColumnLoader.Priority = ThreadPriority.BelowNormal;
