@@ -50,6 +50,13 @@ namespace bravaNia.Tests
 
         public void Dispose()
         {
+            // The server closes a session some time after the sync has ended; frmMain's disconnect then runs on the
+            // socket thread, against whatever database Settings names by then, and may leave a message box open
+            // there. This test's main screen goes with its database, so its socket's late disconnect goes too.
+            clsPacker packer = (clsPacker)typeof(frmMain).GetField("packer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+            packer.OnDisconnect = null;
+            for (int i = 0; i < 100 && packer.disconnecting; i++)
+                System.Threading.Thread.Sleep(100);
             server.Stop();
             main.Dispose();
             db.sqlConnection.Close();
