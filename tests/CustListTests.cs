@@ -12,6 +12,7 @@ using bravaNia.GUI;
 using bravaNia.SqlCommon;
 using bravaNia.Utils;
 using Xunit;
+using static bravaNia.Tests.SharedForms;
 
 namespace bravaNia.Tests
 {
@@ -52,24 +53,6 @@ namespace bravaNia.Tests
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
             cmd.Dispose();
-        }
-
-        /// <summary>Runs the body on an STA thread, as the screens run, and rethrows what it throws.</summary>
-        private static void Ui(Action body)
-        {
-            Exception error = null;
-            Thread thread = new Thread(() =>
-            {
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                SharedForms.Release();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
-            if (error != null)
-                throw new Exception("UI thread failed", error);
         }
 
         [Fact]

@@ -11,6 +11,7 @@ using bravaNia.GUI;
 using bravaNia.SqlCommon;
 using bravaNia.Utils;
 using Xunit;
+using static bravaNia.Tests.SharedForms;
 
 namespace bravaNia.Tests
 {
@@ -78,35 +79,6 @@ namespace bravaNia.Tests
             object value = cmd.ExecuteScalar();
             cmd.Dispose();
             return value;
-        }
-
-        /// <summary>Runs the body on an STA thread and rethrows what it throws.</summary>
-        private static void Ui(Action body)
-        {
-            Exception error = null;
-            Thread thread = new Thread(() =>
-            {
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                SharedForms.Release();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
-            if (error != null)
-                throw new Exception("UI thread failed", error);
-        }
-
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-        }
-
-        /// <summary>Calls a control_Event handler.</summary>
-        private static void Click(object o, string handler)
-        {
-            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(o, new object[] { null, EventArgs.Empty });
         }
 
         /// <summary>

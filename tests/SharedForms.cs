@@ -1,6 +1,9 @@
+using System;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using bravaNia.Utils;
+using Xunit;
 
 namespace bravaNia.Tests
 {
@@ -8,6 +11,7 @@ namespace bravaNia.Tests
     /// Common keeps the order form and the progress window in statics, made on first use by the
     /// thread that uses them. The program has one UI thread and frmMain lets them go when it
     /// closes; a test lets them go when its thread is done with them, so the next test makes its own.
+    /// The UI tests run their bodies through Ui and reach handlers and fields with Click and Field.
     /// </summary>
     internal static class SharedForms
     {
@@ -21,6 +25,36 @@ namespace bravaNia.Tests
                     form.Dispose();
                 field.SetValue(null, null);
             }
+        }
+
+        /// <summary>Runs the body on an STA thread, as the screens run, and rethrows what it throws.</summary>
+        public static void Ui(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+                Release();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        public static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>Calls a control_Event handler.</summary>
+        public static void Click(object o, string handler)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(o, new object[] { null, EventArgs.Empty });
         }
     }
 }

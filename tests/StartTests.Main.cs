@@ -10,6 +10,7 @@ using bravaNia.DB;
 using bravaNia.GUI;
 using bravaNia.Utils;
 using Xunit;
+using static bravaNia.Tests.SharedForms;
 
 namespace bravaNia.Tests
 {

@@ -6,6 +6,7 @@ using bravaNia.DB;
 using bravaNia.GUI;
 using bravaNia.Utils;
 using Xunit;
+using static bravaNia.Tests.SharedForms;
 
 namespace bravaNia.Tests
 {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using bravaNia.GUI;
 using bravaNia.Utils;
 using Xunit;
+using static bravaNia.Tests.SharedForms;
 
 namespace bravaNia.Tests
 {
@@ -24,23 +25,6 @@ namespace bravaNia.Tests
     {
         // ---- helpers --------------------------------------------------------------------
 
-        /// <summary>Runs the body on an STA thread and rethrows what it throws.</summary>
-        private static void Ui(Action body)
-        {
-            Exception error = null;
-            Thread thread = new Thread(() =>
-            {
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                SharedForms.Release();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "UI thread timed out");
-            if (error != null)
-                throw new Exception("UI thread failed", error);
-        }
-
         /// <summary>A fresh folder for the database that Settings names.</summary>
         private static string NewFolder()
         {
@@ -51,21 +35,9 @@ namespace bravaNia.Tests
             return dir;
         }
 
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-        }
-
         private static void SetField(object o, string name, object value)
         {
             o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
-        }
-
-        /// <summary>Calls a control_Event handler.</summary>
-        private static void Click(object o, string handler)
-        {
-            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(o, new object[] { null, EventArgs.Empty });
         }
 
         /// <summary>
