@@ -28,11 +28,7 @@ namespace bravaNia.Tests
 
         public CustListTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "custlist" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            dir = TestDatabase.NewFolder("custlist");
             db = new clsDB();
             db.CreateDbStructure();
             Exec("INSERT INTO tblAddress (ID, MainID, Address1, Passive) VALUES (1, 7, 'Cumhuriyet Cd. 5', -1)");

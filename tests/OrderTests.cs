@@ -83,11 +83,7 @@ namespace bravaNia.Tests
 
         public OrderTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "orders" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string db = Path.Combine(dir, "test.sdf");
-            Settings.SetXmlSettings("DatabasePath", db);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + db);
+            dir = TestDatabase.NewFolder("orders");
             DB = new clsDB();
             DB.CreateDbStructure();
         }

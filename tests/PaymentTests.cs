@@ -29,11 +29,7 @@ namespace bravaNia.Tests
 
         public PaymentTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "payment" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            dir = TestDatabase.NewFolder("payment");
             db = new clsDB();
             db.CreateDbStructure();
             // as frmMain_Load opens the document number ranges

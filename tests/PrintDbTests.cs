@@ -73,11 +73,7 @@ namespace bravaNia.Tests
 
         public DocumentPrintTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "print" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            dir = TestDatabase.NewFolder("print");
             db = new clsDB();
             db.CreateDbStructure();
             Exec("INSERT INTO tblSalesMan (ID, UserName, Name, Surname, Active) VALUES (?, ?, ?, ?, ?)", 5, "ali", "Ali", "Veli", 1);

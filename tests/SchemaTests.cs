@@ -16,11 +16,7 @@ namespace bravaNia.Tests
 
         public SchemaTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "schema" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            dir = TestDatabase.NewFolder("schema");
         }
 
         public void Dispose()

@@ -23,7 +23,7 @@ namespace bravaNia.Tests
         /// <summary>A new database built from the creation script, in a fresh folder.</summary>
         private static clsDB NewDB()
         {
-            NewFolder();
+            TestDatabase.NewFolder("starttests_");
             clsDB db = new clsDB();
             db.CreateDbStructure();
             return db;
@@ -60,7 +60,7 @@ namespace bravaNia.Tests
         [Fact]
         public void ProgramStartsOnEmptyFolderBuildsDatabaseAndShowsFirstRunScreen()
         {
-            string dir = NewFolder();
+            string dir = TestDatabase.NewFolder("starttests_");
             bool welcome = false;
             Ui(() =>
             {

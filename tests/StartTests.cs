@@ -25,16 +25,6 @@ namespace bravaNia.Tests
     {
         // ---- helpers --------------------------------------------------------------------
 
-        /// <summary>A fresh folder for the database that Settings names.</summary>
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "starttests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Settings.SetXmlSettings("DatabasePath", Path.Combine(dir, "eTarget.sdf"));
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + Path.Combine(dir, "eTarget.sdf"));
-            return dir;
-        }
-
         private static void SetField(object o, string name, object value)
         {
             o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);

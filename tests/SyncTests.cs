@@ -27,15 +27,12 @@ namespace bravaNia.Tests
 
         public SyncTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "sync" + Guid.NewGuid().ToString("N"));
+            dir = TestDatabase.NewFolder("sync");
             Directory.CreateDirectory(Path.Combine(dir, "toBeSend"));
             store = Path.Combine(dir, "store");
             server = new bravaNia.Stubs.SyncServer.SyncServer(DataFolder(), store);
             server.Start(0, -1);
 
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
             Settings.SetXmlSettings("ServerName", "127.0.0.1");
             Settings.SetXmlSettings("ServerPort", server.Port.ToString());
             db = new clsDB();

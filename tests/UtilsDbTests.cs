@@ -21,11 +21,7 @@ namespace bravaNia.Tests
 
         public UtilsDbTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "utilsdb" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            dir = TestDatabase.NewFolder("utilsdb");
             db = new clsDB();
             db.CreateDbStructure();
         }

@@ -31,11 +31,7 @@ namespace bravaNia.Tests
 
         public VisitTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "visit" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "eTarget.sdf");
-            Settings.SetXmlSettings("DatabasePath", path);
-            Settings.SetXmlSettings("ConnectionString", "Data Source=" + path);
+            dir = TestDatabase.NewFolder("visit");
             db = new clsDB();
             db.CreateDbStructure();
             // A salesman, and a customer on today's route (route 1, type 1 = order).
