@@ -82,7 +82,7 @@ namespace bravaNia.Tests
         /// <summary>
         /// Drives the modal dialogs the code opens: the topmost form runs the first step left for
         /// its type, once; message boxes are recorded and answered with their
-        /// first button (OK, Yes).
+        /// first button (OK, Yes), or with their last (No) when No is set.
         /// </summary>
         private class Driver : IDisposable
         {
@@ -91,6 +91,7 @@ namespace bravaNia.Tests
             private readonly HashSet<Form> busy = new HashSet<Form>();
             public readonly List<string> Messages = new List<string>();
             public Exception Error;
+            public bool No;
 
             /// <summary>Starts the timer; called on the UI thread.</summary>
             public void Start()
@@ -117,7 +118,7 @@ namespace bravaNia.Tests
                     busy.Add(f);
                     Messages.Add((string)Field(f, "msgbox_text"));
                     Button[] buttons = (Button[])Field(f, "buttons");
-                    f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
+                    f.BeginInvoke(new MethodInvoker(() => (No ? buttons.Last(b => b != null) : buttons.First(b => b != null)).PerformClick()));
                     return;
                 }
                 int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
@@ -349,6 +350,20 @@ namespace bravaNia.Tests
                 .On<bravaNia.src.GUI.frmBackOrder>(f => f.DialogResult = DialogResult.Cancel)));
 
             Assert.Equal(1, Sql("SELECT COUNT(*) FROM tblVisit"));
+        }
+
+        [Fact]
+        public void DecliningTheSignatureAndTheNonSaleVisitKeepsTheVisitOpen()
+        {
+            Settings.PermissionsTable[87] = "http://127.0.0.1:1/msign/";
+            Sql("INSERT INTO tblCustomerContact (ID, CustomerId, Name, SigningPhone, Passive) VALUES (1, 1, 'Ahmet', '05325550000', -1)");
+            DialogResult result = DialogResult.Abort;
+            OpenCustomerList(new Driver { No = true }
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => { Click(f, "miFinish_Click"); result = f.DialogResult; f.DialogResult = DialogResult.Cancel; })
+                .On<frmCustList>(f => Click(f, "miBack_Click")));
+
+            Assert.Equal(DialogResult.None, result);
         }
 
         [Fact]

@@ -1272,10 +1272,8 @@ namespace bravaNia.GUI
                 dlg = MessageBox.Show(Resource.Get("frmVisit.doyouwanttosign"),Resource.Get("attention"), MessageBoxButtons.YesNo, MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
                 if (dlg == DialogResult.No)
                 {
-                    // Answering No sets DialogResult to OK, which on a modal form closes it once
-                    // this handler returns. The checks below still run, though, and each of them
-                    // may change the outcome before the handler ends.
-                    DialogResult = DialogResult.OK;
+                    // Answering No only skips the signature; the checks below decide whether the
+                    // form closes.
                 }
                 else
                 {
