@@ -217,13 +217,14 @@ namespace bravaNia.Tests
             Assert.Equal(500.0, Convert.ToDouble(Scalar("SELECT Balance FROM tblCustomer WHERE ID = 1")));
         }
 
-        /// <summary>A dispatch or a return dispatch of 3 Su and 4 Çay, sent from the visit.</summary>
-        private void Dispatch(string handler)
+        /// <summary>Dispatches or return dispatches of 3 Su and 4 Çay, sent from one visit.</summary>
+        private clsVisit Dispatch(params string[] handlers)
         {
+            clsVisit visit = null;
             Ui(() =>
             {
-                clsVisit visit;
                 frmVisit visitForm = Visit(out visit);
+                foreach (string handler in handlers)
                 using (Driver driver = new Driver())
                 {
                     driver.On<frmDispatch>(f =>
@@ -243,9 +244,9 @@ namespace bravaNia.Tests
                     });
                     Click(visitForm, handler);
                 }
-                Assert.True(visit.DispatchListID > 0);
                 visitForm.Dispose();
             });
+            return visit;
         }
 
         [Fact]
@@ -260,6 +261,16 @@ namespace bravaNia.Tests
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 3")));
             Assert.Equal(17, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 11"));
             Assert.Equal(26, Scalar("SELECT VanStock FROM tblProduct WHERE ID = 12"));
+        }
+
+        [Fact]
+        public void DispatchAndReturnDispatchOfOneVisitAreBothOnTheVisit()
+        {
+            // frmCustList saves the visit when it ends
+            db.saveVisit(Dispatch("miDispatch_Click", "miBackDispatch_Click"), false, null, null);
+
+            Assert.Equal(Scalar("SELECT ID FROM tblDispatchList WHERE DispatchTypeId = 7"), Scalar("SELECT DispatchListId FROM tblVisit"));
+            Assert.Equal(Scalar("SELECT ID FROM tblDispatchList WHERE DispatchTypeId = 15"), Scalar("SELECT BDispatchListId FROM tblVisit"));
         }
 
         [Fact]

@@ -167,8 +167,8 @@ namespace bravaNia.DB
 
             if (visit != null)
             {
-                // A back-dispatch visit is a single tblVisit row. It stores the dispatch list in
-                // BDispatchListId, where a normal visit uses DispatchListId.
+                // A back-dispatch visit is a single tblVisit row. It stores the return's list in
+                // BDispatchListId and a forward dispatch's in DispatchListId.
                 if (visit.BoolHasBackDispatch)// backdispatch has one datarow in tblvisit
                 {
                     System.Random rRandom = new System.Random();
@@ -197,7 +197,7 @@ namespace bravaNia.DB
                         {// update
                             cmd.CommandText = "UPDATE tblVisit SET OrderListID = ?, BOrderListID = ?, CustomerMainID = ?, StartTime = ?, FinishTime = ?, " +
                             "Reason = ?, CustomerOutOfRoute = ?, CustomerID = ?, isSent = ?, boolHasBorder = ?, boolHasOrder = ?, " +
-                            "boolHasCustomerChange = ?, boolHasSurvey = ?, boolRouteChanged = ?, RouteID = ?, OrderReasonsID = ?, RouteType = ?, Latitude = ?, Longitude = ?, GPSTime = ?, HasGPS = ?, IsSigned = ?, SignedData = ?, SignHashCode = ?, SigningPhone = ?, SalesmanId = " + visit.SalesmanId + ", BDispatchListId = " + visit.DispatchListID;
+                            "boolHasCustomerChange = ?, boolHasSurvey = ?, boolRouteChanged = ?, RouteID = ?, OrderReasonsID = ?, RouteType = ?, Latitude = ?, Longitude = ?, GPSTime = ?, HasGPS = ?, IsSigned = ?, SignedData = ?, SignHashCode = ?, SigningPhone = ?, SalesmanId = " + visit.SalesmanId + ", BDispatchListId = " + visit.BackDispatchListID + ", DispatchListId = ?";
                             // A value of -1 or lower means there is no instore list, so the column
                             // is left out and keeps its current value on update.
                             if (visit.Orderinstorelistid > -1)
@@ -214,7 +214,7 @@ namespace bravaNia.DB
                             // under the same condition, or the column and value counts no longer
                             // match.
                             cmd.CommandText = "INSERT INTO tblVisit( OrderListID, BOrderListID, CustomerMainID, " +
-                                "StartTime, FinishTime, Reason, CustomerOutOfRoute, CustomerID, isSent, boolHasBorder, boolHasOrder, boolHasCustomerChange, boolHasSurvey, boolRouteChanged, RouteID, OrderReasonsID, RouteType, Latitude, Longitude, GPSTime, HasGPS, IsSigned, SignedData, SignHashCode, SigningPhone, SalesmanId,UniqueId, BDispatchListId";
+                                "StartTime, FinishTime, Reason, CustomerOutOfRoute, CustomerID, isSent, boolHasBorder, boolHasOrder, boolHasCustomerChange, boolHasSurvey, boolRouteChanged, RouteID, OrderReasonsID, RouteType, Latitude, Longitude, GPSTime, HasGPS, IsSigned, SignedData, SignHashCode, SigningPhone, SalesmanId,UniqueId, BDispatchListId, DispatchListId";
                             if (visit.Orderinstorelistid > -1)
                                 cmd.CommandText += ",InstoreListId";
                             cmd.CommandText += ") ";
@@ -224,9 +224,9 @@ namespace bravaNia.DB
                                 visit.UniqueId = System.Guid.NewGuid().ToString();
 
                             }
-                            // DispatchListID is concatenated as a number, after the 25 bound
-                            // placeholders and the quoted UniqueId.
-                            cmd.CommandText += "VALUES ( ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, " + visit.SalesmanId + " , '" + visit.UniqueId.Replace("'", "''") + "', " + visit.DispatchListID;
+                            // BackDispatchListID is concatenated as a number, after the 25 bound
+                            // placeholders and the quoted UniqueId; DispatchListID is the 26th.
+                            cmd.CommandText += "VALUES ( ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, " + visit.SalesmanId + " , '" + visit.UniqueId.Replace("'", "''") + "', " + visit.BackDispatchListID + ", ?";
                             if (visit.Orderinstorelistid > -1)
                                 cmd.CommandText += "," + visit.Orderinstorelistid;
                             cmd.CommandText += ");";
@@ -261,6 +261,7 @@ namespace bravaNia.DB
                         cmd.Parameters.Add(new SqlCommonParameter("SignedData", SqlDbType.NVarChar)).Value = visit.SignedData == null ? "" : visit.SignedData;
                         cmd.Parameters.Add(new SqlCommonParameter("SignHashCode", SqlDbType.NChar)).Value = visit.SignHashCode == null ? "" : visit.SignHashCode;
                         cmd.Parameters.Add(new SqlCommonParameter("SigningPhone", SqlDbType.NChar)).Value = visit.SigningPhone == null ? "" : visit.SigningPhone;
+                        cmd.Parameters.Add(new SqlCommonParameter("DispatchListId", SqlDbType.Decimal)).Value = visit.DispatchListID;
 
                         cmd.ExecuteNonQuery();              // save visit
 

@@ -2829,9 +2829,7 @@ namespace bravaNia.GUI
                 {
                     if (!backDispatchForm.IsSendChecked) visit.boolHasSavedOrder = true;
                     visit.BoolHasBackDispatch = true;
-                    // The return dispatch writes to the same DispatchListID as the forward
-                    // dispatch, so whichever is saved last wins.
-                    visit.DispatchListID = backDispatchForm.DispatchListId;
+                    visit.BackDispatchListID = backDispatchForm.DispatchListId;
                     visit.BoolSent = backDispatchForm.IsSent();
                 }
                 else
