@@ -342,6 +342,24 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void ShelfAuditOfProductsListedWithoutCustomerGroupsShowsTheirCodes()
+        {
+            clsCustomer customer = Seed();
+            Settings.PermissionsTable[133] = "1";
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmInstore form = OpenInstore(customer, null);
+                Assert.Equal("P1", form.dtProducts.Rows[0]["PRODUCT_EXT_CODE"]);
+                form.Dispose();
+            }
+            finally
+            {
+                Settings.PermissionsTable.Remove(133);
+            }
+        }
+
+        [Fact]
         public void InvoiceTakesVanStockAndWritesThePaymentTransaction()
         {
             clsCustomer customer = Seed();

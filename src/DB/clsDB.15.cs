@@ -231,10 +231,10 @@ namespace bravaNia.DB
             else
             {
                 // DisplayOrder appears twice so the column count matches the customer-group
-                // branch. The third and eighth columns differ from that branch, so callers that
+                // branch. The third and seventh columns differ from that branch, so callers that
                 // read columns by position see the same layout either way.
                 sql =
-                    "SELECT DISTINCT P.Name, P.ID, P.GroupId, P.IsForeign,P.BrandId, P.DisplayOrder,P.DisplayOrder FROM tblProduct P "+
+                    "SELECT DISTINCT P.Name, P.ID, P.GroupId, P.IsForeign,P.BrandId, P.ExtCode, P.DisplayOrder,P.DisplayOrder FROM tblProduct P "+
                     " WHERE P.Passive = -1 AND P.IsInstore = 1 " +
                     " ORDER BY P.DisplayOrder,P.Name;";
 
