@@ -59,6 +59,8 @@ namespace bravaNia.Tests
             Exec("DELETE FROM tblRouteCalendar WHERE routeDay = '" + today + "'");
             Exec("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (1, '" + today + "')");
             Exec("INSERT INTO tblVisit (CustomerID, CustomerMainID, StartTime, FinishTime) VALUES (1, 7, '" + today + " 10:00:00.000', '" + today + " 10:10:00.000')");
+            // on the route for orders and visits as well (type 7 = 1 | 2 | 4)
+            Exec("UPDATE tblCustomerOnRoute SET RouteType = 7");
 
             string visited = null;
             Ui(() =>

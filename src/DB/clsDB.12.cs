@@ -764,7 +764,7 @@ namespace bravaNia.DB
 			sqlCommand.CommandType = CommandType.Text;
 
 			sqlCommand.CommandText = "Select CustomerID FROM tblCustomerOnRoute " +
-				"WHERE Passive = " + -1 + " AND RouteType = " + routeType + " AND RouteID = " + routeID;
+				"WHERE Passive = " + -1 + " AND ((RouteType & " + routeType + ") > 0) AND RouteID = " + routeID;
 
 			SqlCommonDataReader sqlReader = sqlCommand.ExecuteReader();
 
