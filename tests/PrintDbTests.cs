@@ -151,6 +151,24 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void OrderReportSumsThePiecesOrdered()
+        {
+            string file = PortFile(Settings.PaymentPort);
+            DateTime day = new DateTime(2026, 12, 13);
+            clsDB.SalesmanLogged = db.getActiveSalesMan();
+            Exec("INSERT INTO tblOrderList (CustomerID, OrderDate, ReturnSentWait, RCostAfterOverallDiscounts, RVatAfterOverallDiscounts) VALUES (?, ?, ?, ?, ?)", 1, day.AddHours(10), 1, 100.0, 18.0);
+            Exec("INSERT INTO tblVisit (CustomerID, StartTime, OrderListID) VALUES (?, ?, ?)", 1, day.AddHours(10), 1);
+            // 10 and 4 pieces (amounts are stored times 100)
+            Exec("INSERT INTO tblOrderDetails (OrderListID, ProductID, UnitID, SelectedUnit, SelectedUnitName, SelectedUnitX, Amount) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 7, 1, 1, "Adet", 1, 1000.0);
+            Exec("INSERT INTO tblOrderDetails (OrderListID, ProductID, UnitID, SelectedUnit, SelectedUnitName, SelectedUnitX, Amount) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 8, 1, 1, "Adet", 1, 400.0);
+
+            // frmReports' order report button, printed
+            new VisitReportPrinting(db, 3, VisitReportPrinting.oOutputType.PrintOut, day, day.AddDays(1).AddTicks(-1L));
+
+            Assert.Matches(@"ADET TOPLAM += +14\b", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void PaymentReceiptPrintsPaymentsAndTheirTotal()
         {
             string file = PortFile(Settings.PaymentPort);

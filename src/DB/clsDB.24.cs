@@ -650,9 +650,9 @@ namespace bravaNia.DB
             {
                 selectedUnit = System.Convert.ToInt32(unit[0]);
                 unitName = System.Convert.ToString(unit[1]);
-                // For each unit, this sums the OD.UnitID values of lines whose SelectedUnit equals
-                // that unit.
-                mySqlQuery.CommandText += "SUM(case when OD.SelectedUnit =" + selectedUnit + " then OD.UnitID else 0 end ) as " + unitName + ",";
+                // For each unit, this sums the amounts (stored times 100) of lines whose
+                // SelectedUnit equals that unit.
+                mySqlQuery.CommandText += "SUM(case when OD.SelectedUnit =" + selectedUnit + " then OD.Amount / 100 else 0 end ) as " + unitName + ",";
             }
             mySqlQuery.CommandText += " V.isSent";
             mySqlQuery.CommandText += " FROM tblCustomer C INNER JOIN tblOrderList OL ON C.ID = OL.CustomerID";
