@@ -113,5 +113,20 @@ namespace bravaNia.Tests
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList WHERE Cancel = -1 AND Passive = -1")));
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderDetails WHERE Passive = -1")));
         }
+
+        [Fact]
+        public void CustomerFetchedFromTheWebCountsAsLive()
+        {
+            // saveFairCustomer's INSERT leaves Passive out; every customer list reads Passive = -1.
+            Start();
+            bravaNia.DTO.clsCustomer customer = new bravaNia.DTO.clsCustomer();
+            customer.ID = -1;
+            customer.Name = "Market Ayşe";
+            customer.BillAddress = customer.ShipAddress = new bravaNia.DTO.clsAddress();
+            customer.BillAddress.City = "";
+            db.saveFairCustomer(customer);
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblCustomer WHERE Name = 'Market Ayşe' AND Passive = -1")));
+        }
     }
 }
