@@ -230,14 +230,18 @@ namespace bravaNia.Utils
         }
 
         /// <summary>
-        /// A form fills the device screen; elsewhere it opens in the middle of the screen.
+        /// A form fills the device screen; elsewhere it opens in the middle of the screen with the
+        /// client size a form has there: the 240x320 screen less the menu bar, the taskbar hidden.
         /// </summary>
         public static void SetupForm(Form f)
         {
             if (Platform == Platform.WindowsCE)
                 f.WindowState = FormWindowState.Maximized;
             else
+            {
                 f.StartPosition = FormStartPosition.CenterScreen;
+                f.ClientSize = new Size(240, 294);
+            }
         }
 
         /// <summary>
