@@ -185,7 +185,9 @@ namespace bravaNia.Tests
             Call(form, "dgProducts_MouseDown", grid, tap);
             Call(form, "dgProducts_MouseUp", grid, tap);
             Assert.True(Field<Panel>(form, "pnAddCart").Visible);
-            Field<RadioButton>(form, "radioButton" + unit).Checked = true;
+            // A tap on the unit's button where it shows on the add panel.
+            RadioButton button = Field<RadioButton>(form, "radioButton" + unit);
+            SharedForms.Tap(form, form.PointToClient(button.PointToScreen(new System.Drawing.Point(button.Width / 2, button.Height / 2))));
             Field<CheckBox>(form, "chkFree").Checked = free;
             foreach (char ch in quantity.ToString())
                 Call(form, "txtAmount_KeyPress", null, new KeyPressEventArgs(ch));
@@ -213,6 +215,18 @@ namespace bravaNia.Tests
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList")));
             Assert.Equal(47000000L, Convert.ToInt64(Scalar("SELECT TotalCost FROM tblOrderList")));
             Assert.Equal(3, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderDetails")));
+            form.Hide();
+        }
+
+        [Fact]
+        public void KoliChosenOnTheAddPanelIsTheLinesUnit()
+        {
+            clsCustomer customer = Seed();
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 2, 2);
+            Assert.Equal(2, Convert.ToInt32(form.dtCart.Rows[0]["UNIT_INDEX"]));
+            Assert.Equal(24.0, Convert.ToDouble(form.dtCart.Rows[0]["MULTIPLIED_QUANTITY"]), 6);
             form.Hide();
         }
 

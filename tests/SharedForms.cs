@@ -50,6 +50,20 @@ namespace bravaNia.Tests
             return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
 
+        /// <summary>
+        /// A tap at a point of a control (its client coordinates): the left button's down and up
+        /// messages to the control the window system gives them to, the topmost visible child
+        /// under the point.
+        /// </summary>
+        public static void Tap(Control c, System.Drawing.Point p)
+        {
+            for (Control child; (child = c.GetChildAtPoint(p, GetChildAtPointSkip.Invisible)) != null; c = child)
+                p = child.PointToClient(c.PointToScreen(p));
+            MethodInfo wndProc = c.GetType().GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                wndProc.Invoke(c, new object[] { Message.Create(c.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((p.Y << 16) | p.X)) });
+        }
+
         /// <summary>Calls a control_Event handler.</summary>
         public static void Click(object o, string handler)
         {

@@ -234,6 +234,7 @@ namespace bravaNia.GUI
             String allowedSalesUnits = product.AllowedSalesUnits;
 
             pnlUnit.Visible = true;
+            pnlUnit.BringToFront();
             radioButton1.Visible = true;
             radioButton2.Visible = true;
             radioButton3.Visible = true;
