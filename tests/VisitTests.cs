@@ -260,6 +260,37 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void RouteDayTakenOffTheCustomersRouteIsSaved()
+        {
+            // Tomorrow is route 2's day; the rep may change the route, which shows the shipment column.
+            Sql("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (2, 2, 'Salı', -1)");
+            Sql("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 2, 2, -1)");
+            Sql("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (2, ?)", DateTime.Today.AddDays(1));
+            Settings.PermissionsTable[2] = "1";
+            Settings.PermissionsTable[131] = "0001";
+            OpenCustomerList(new Driver()
+                .On<frmCustList>(f =>
+                {
+                    f.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { 0 });
+                    Click(f, "miRoute_Click");
+                })
+                .On<frmRoute>(f =>
+                {
+                    // Tomorrow's shipment ticked, and taken off again by a second tap.
+                    DataGrid grid = (DataGrid)Field(f, "dataGrid");
+                    System.Drawing.Rectangle cell = grid.GetCellBounds(1, 1);
+                    Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+                    Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+                    Click(f, "miSave_Click");
+                })
+                .On<frmCustList>(f => Click(f, "miBack_Click")));
+
+            // saved as the program saves a changed route: its days again, at position 10000
+            Assert.Equal(10000, Sql("SELECT CustomerPosition FROM tblCustomerOnRoute WHERE CustomerID = 1 AND RouteID = 1"));
+            Assert.Equal(0, Sql("SELECT COUNT(*) FROM tblCustomerOnRoute WHERE RouteID = 2"));
+        }
+
+        [Fact]
         public void TaskResultIsSaved()
         {
             Sql("INSERT INTO tblInstoreTask (ID, Task, Passive) VALUES (5, 'Standı düzenle', -1)");

@@ -90,11 +90,17 @@ namespace bravaNia.Utils
         /// <summary>
         /// The field and method names read here are those of the Compact Framework's DataGrid and
         /// renderer. A DataGrid without that renderer (Mono's) is left unhooked and keeps its own
-        /// row colours.
+        /// row colours. The grid takes no edits, as the Compact Framework's DataGrid takes none, and
+        /// keeps no edit box over its current cell (Mono's), so a tap on that cell reaches the grid.
         /// </summary>
         private void HookGrid()
         {
             FieldInfo fi;
+
+            m_grid.ReadOnly = true;
+            m_grid.ControlAdded += new ControlEventHandler(grid_ControlAdded);
+            for (int i = m_grid.Controls.Count - 1; i >= 0; i--)
+                grid_ControlAdded(m_grid, new ControlEventArgs(m_grid.Controls[i]));
 
             // Get the DataGridRenderer from the grid
             fi = typeof(DataGrid).GetField("m_renderer", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -535,6 +541,12 @@ namespace bravaNia.Utils
         #endregion
 
         #region +Handling CurrentCell+
+        private void grid_ControlAdded(object sender, ControlEventArgs e)
+        {
+            if (e.Control is TextBox)
+                m_grid.Controls.Remove(e.Control);
+        }
+
         /// <summary>
         /// Redraws the previously current row and then the new one. A selected row is invalidated
         /// so the grid paints its own selection highlight. An unselected row is drawn with this
