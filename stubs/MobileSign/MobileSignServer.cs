@@ -3,8 +3,11 @@
 // "http://127.0.0.1:8082/msign/") and answers Sign, QueryStatus and CalculateThumbprintOfString.
 // There is no phone to sign with here: every Sign request with a mobile number is taken as
 // signed by that phone, and the signature is the Base64 SHA-256 of "number|data"; the thumbprint
-// is the hex SHA-1 of the data. A request without a number is refused (status 500).
+// is the hex SHA-1 of the data. A request without a number is refused (status 500). QueryStatus
+// answers a ResponseId that Sign gave with that Sign's answer, and any other with status 500
+// "not found" (the program reads every status but 0 as not signed).
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -19,6 +22,7 @@ namespace Stubs.MobileSign
     {
         private const string Ns = "http://tempuri.org/";
         private readonly HttpListener listener = new HttpListener();
+        private readonly Dictionary<string, SignatureResponse> taken = new Dictionary<string, SignatureResponse>();
         private Thread thread;
 
         public MobileSignServer(string prefix)
@@ -97,7 +101,18 @@ namespace Stubs.MobileSign
                     response.ResponseId = call.LocalName == "Sign" ? Guid.NewGuid().ToString() : Child(req, "ResponseId");
                     response.ProviderName = "StandIn";
                     string number = Child(req, "MobileNumber");
-                    if (call.LocalName == "Sign" && number == "")
+                    SignatureResponse signed = null;
+                    if (call.LocalName == "QueryStatus")
+                        lock (taken)
+                            taken.TryGetValue(response.ResponseId, out signed);
+                    if (signed != null)
+                        response = signed;
+                    else if (call.LocalName == "QueryStatus")
+                    {
+                        response.Status.Code = StatusCode.Item500;
+                        response.Status.Detail = "not found";
+                    }
+                    else if (number == "")
                     {
                         response.Status.Code = StatusCode.Item500;
                         response.Status.Detail = "no mobile number";
@@ -105,8 +120,9 @@ namespace Stubs.MobileSign
                     else
                     {
                         response.Status.Code = StatusCode.Item0;
-                        if (call.LocalName == "Sign")
-                            response.Signature = Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(number + "|" + Child(req, "DataToSign"))));
+                        response.Signature = Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(number + "|" + Child(req, "DataToSign"))));
+                        lock (taken)
+                            taken[response.ResponseId] = response;
                     }
                     XmlSerializer xs = new XmlSerializer(typeof(SignatureResponse), new XmlRootAttribute(call.LocalName + "Result") { Namespace = Ns });
                     xs.Serialize(w, response);
