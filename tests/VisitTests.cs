@@ -210,6 +210,27 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void VisitPhotoFromTheCameraIsSavedWithTheVisit()
+        {
+            OpenCustomerList(FinishNonSale(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f => Click(f, "miPhoto_Click"))
+                .On<frmPhoto>(f =>
+                {
+                    // The camera (Settings.xml's CameraExecutables) takes its picture and ends; the form is active again.
+                    Click(f, "btnAdd_Click");
+                    while (Directory.Exists("/proc/" + Field(f, "processId")))
+                        Thread.Sleep(50);
+                    Click(f, "frmPhoto_Activated");
+                    Click(f, "miSave_Click");
+                })));
+
+            string file = (string)Sql("SELECT FileName FROM tblInstoreFile WHERE VisitId = (SELECT ID FROM tblVisit WHERE CustomerID = 1)");
+            Assert.True(File.Exists(file));
+            File.Delete(file);
+        }
+
+        [Fact]
         public void VisitFromTheAllCustomersListKeepsTodaysRoute()
         {
             // the texts frmMain loads at its start: the list knows its all-customers row by its text;

@@ -2,14 +2,19 @@
  * Stand-in for Windows CE's coredll.dll and aygshell.dll (native library).
  * Exports the functions the program calls through P/Invoke (Utils/Windows.cs, Power.cs, memory.cs,
  * WavSoundPlayer.cs, GUI/frmMain.cs, GUI/frmPhoto.cs). Nothing here touches this machine: no window
- * is hidden or disabled, the clock and time zone are never set, no process is started, no sound is
- * played. The battery reads full on mains power.
+ * is hidden or disabled, the clock and time zone are never set, no sound is played. CreateProcess
+ * starts the program it is given (frmPhoto's camera). The battery reads full on mains power.
  * Built by Focus.csproj with gcc into libcoredll.so and libaygshell.so (same code) beside the exe.
  */
 #include <errno.h>
+#include <pthread.h>
+#include <spawn.h>
+#include <stdlib.h>
+#include <string.h>
 #include <stdint.h>
 #include <time.h>
 #include <sys/time.h>
+#include <sys/wait.h>
 #include <unistd.h>
 
 typedef int32_t BOOL;
@@ -150,7 +155,38 @@ BOOL SetTimeZoneInformation(const void *tzi) { return 0; }
 
 /* ---- coredll.dll: processes ---- */
 
-/* No camera program is started: the call fails, and waiting on its handle fails too. */
+/* frmPhoto.ProcessInfo: four 32-bit fields. */
+typedef struct {
+	int32_t hProcess, hThread, dwProcessId, dwThreadId;
+} PROCESS_INFORMATION;
+
+extern char **environ;
+
+/* The ended program is waited for, so it leaves no zombie behind. */
+static void *reap(void *pid) { waitpid((pid_t)(intptr_t)pid, 0, 0); return 0; }
+
+/* Starts the program image (a Windows path's '\' read as '/', as MONO_IOMAP reads it), with the command
+ * line, when not empty, as its one argument, in this process's folder and environment. As on Windows CE,
+ * the handles are the ids: all four fields get the process id. */
 BOOL CreateProcess(const char *image, const char *cmdLine, int psaProcess, int psaThread, BOOL inherit,
-	int flags, int env, const char *curDir, int startInfo, void *procInfo) { return 0; }
+	int flags, int env, const char *curDir, int startInfo, PROCESS_INFORMATION *procInfo)
+{
+	char *path = strdup(image), *argv[] = { path, (char *)cmdLine, 0 }, *c;
+	pid_t pid;
+	pthread_t t;
+	int e;
+	for (c = path; *c; c++)
+		if (*c == '\\') *c = '/';
+	if (cmdLine == 0 || *cmdLine == 0) argv[1] = 0;
+	e = posix_spawn(&pid, path, 0, 0, argv, environ);
+	free(path);
+	if (e != 0) return 0;
+	pthread_create(&t, 0, reap, (void *)(intptr_t)pid);
+	pthread_detach(t);
+	if (procInfo != 0)
+		procInfo->hProcess = procInfo->hThread = procInfo->dwProcessId = procInfo->dwThreadId = pid;
+	return 1;
+}
+
+/* Nothing waits on a process here (frmPhoto does not): the call fails. */
 DWORD WaitForSingleObject(int handle, DWORD wait) { return 0xFFFFFFFF; /* WAIT_FAILED */ }
