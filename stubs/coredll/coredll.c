@@ -1,9 +1,10 @@
 /*
  * Stand-in for Windows CE's coredll.dll and aygshell.dll (native library).
  * Exports the functions the program calls through P/Invoke (Utils/Windows.cs, Power.cs, memory.cs,
- * WavSoundPlayer.cs, GUI/frmMain.cs, GUI/frmPhoto.cs). Nothing here touches this machine: no window
- * is hidden or disabled, the clock and time zone are never set, no sound is played. CreateProcess
- * starts the program it is given (frmPhoto's camera). The battery reads full on mains power.
+ * WavSoundPlayer.cs, GUI/frmMain.cs, GUI/frmPhoto.cs). Besides CreateProcess, which starts the
+ * program it is given (frmPhoto's camera), nothing here touches this machine: no window is hidden or
+ * disabled, the clock and time zone are never set, no sound is played. The battery reads full on
+ * mains power.
  * Built by Focus.csproj with gcc into libcoredll.so and libaygshell.so (same code) beside the exe.
  */
 #include <errno.h>
