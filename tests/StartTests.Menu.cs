@@ -80,7 +80,7 @@ namespace bravaNia.Tests
             }
             string[] files = Directory.GetFiles(Path.Combine(dir, "instore"));
             Assert.Equal(2, files.Length);
-            Assert.All(files, f => Assert.StartsWith("001|Raf payı|", File.ReadAllText(f)));
+            Assert.All(files, f => Assert.StartsWith("1,2,3\r\n1|4|12.5|", File.ReadAllText(f)));
         }
 
         private static string ServerData()
