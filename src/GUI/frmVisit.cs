@@ -2151,6 +2151,7 @@ namespace bravaNia.GUI
                             else
                             {
                                 CheckDateValue = System.DateTime.Now.AddMonths((int)ruleRow["CheckDateDuration"]);
+                                CheckDateValue = CheckDateValue.Date.AddDays(-(CheckDateValue.Date.Day - 1));
                             }
                         }
 
