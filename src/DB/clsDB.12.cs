@@ -772,7 +772,7 @@ namespace bravaNia.DB
 		}
 		
 		/// <summary>
-		/// Finds visits whose StartTime lies between today's date and tomorrow's. The upper
+		/// Finds visits whose StartTime lies between today's yyyyMMdd and tomorrow's. The upper
 		/// bound uses &lt;=, so a visit starting exactly at midnight at the start of tomorrow is
 		/// included.
 		/// </summary>
@@ -783,8 +783,8 @@ namespace bravaNia.DB
 			// DateTime.Today uses the device's local date.
 			DateTime today =  DateTime.Today;
 			DateTime tomorrow =  today.AddDays(1);
-			String todayStr = today.ToString("yyyy-MM-dd");
-			String tomorrowStr = tomorrow.ToString("yyyy-MM-dd");
+			String todayStr = today.ToString("yyyyMMdd");
+			String tomorrowStr = tomorrow.ToString("yyyyMMdd");
 			sqlCommand.CommandText = "Select CustomerID FROM tblVisit " +
 				"WHERE CustomerMainID > 0 AND StartTime >= '" +todayStr + "' AND StartTime <= '"+ tomorrowStr + "';";
 			SqlCommonDataReader sqlReader = sqlCommand.ExecuteReader();

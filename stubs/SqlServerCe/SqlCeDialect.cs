@@ -314,17 +314,20 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex tableName = new Regex(@"^\s*CREATE\s+TABLE\s+(\w+)", RegexOptions.IgnoreCase);
 		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
 		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
+		private static readonly Regex dayText = new Regex(@"^\d{8}$");
+		private static readonly Regex rangeBefore = new Regex(@"(?<![<>!])[<>]=?\s*\G", RegexOptions.RightToLeft);
 
 		/// <summary>
 		/// The command text in SQLite's dialect. String literals are set aside first so that only
-		/// the SQL around them is rewritten; date literals written MM/dd/yyyy become ISO text.
+		/// the SQL around them is rewritten; date literals written MM/dd/yyyy (or yyyyMMdd in a range
+		/// comparison) become ISO text.
 		/// </summary>
 		internal static string Translate(string sql, out bool positional)
 		{
 			List<string> literals = new List<string>();
 			string s = literal.Replace(sql, m =>
 			{
-				literals.Add(DateLiteral(m.Value));
+				literals.Add(DateLiteral(m.Value, rangeBefore.IsMatch(sql, m.Index)));
 				return "\u0001" + (literals.Count - 1) + "\u0002";
 			});
 
@@ -422,13 +425,17 @@ namespace System.Data.SqlServerCe
 			return numeric.ToArray();
 		}
 
-		private static string DateLiteral(string quoted)
+		private static string DateLiteral(string quoted, bool range)
 		{
 			string text = quoted.Substring(1, quoted.Length - 2);
 			Match m = usDate.Match(text);
 			bool us = m.Success;
 			if (!us)
 				m = dottedDate.Match(text);
+			// SQL CE takes a 'yyyyMMdd' compared with a date as that date (SQLite would take it as a
+			// number); only where < > <= >= compare it, as an 8-digit code may stand beside = or IN.
+			if (!m.Success && range && dayText.IsMatch(text))
+				m = dottedDate.Match(text.Substring(6) + "." + text.Substring(4, 2) + "." + text.Substring(0, 4));
 			if (!m.Success)
 				return quoted;
 			int month = int.Parse(m.Groups[us ? 1 : 2].Value);
