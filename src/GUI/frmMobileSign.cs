@@ -42,6 +42,19 @@ namespace bravaNia.GUI
 			miCancel.Text = Resource.Get("general.menu.exit");
 		}
 
+		/// <summary>
+		/// The documents to sign: the visit's order (may be null) and the payment taken in the
+		/// payment grid (may be null).
+		/// </summary>
+		public void SetValues(clsCustomer customer, clsOrderList orderList, clsVisit visit, frmPaymentGrid paymentGridForm)
+		{
+			this.customer = customer;
+			this.orderList = orderList;
+			this.visit = visit;
+			this.paymentAmount = paymentGridForm == null ? 0 : paymentGridForm.paymentPaid;
+			ShowValues();
+		}
+
 		private void ShowValues()
 		{
 			cbPhone.Items.Clear();

@@ -1,5 +1,5 @@
-// Stands in for the company's sync server, which can't be had: it speaks the exchange of
-// frmMain.OnReceive (notes/data-sync.md section 5) with the program's own clsPacker and LZW, plays
+// Stands in for the company's sync server, which can't be had: it takes the server's part in the
+// sync session that frmMain.OnReceive runs, with the program's own clsPacker and LZW, plays
 // the operator PC's peer for StockTransfer, and answers the MobileUrl web calls (customerlist.do,
 // instore.do). Its data is a folder holding company.txt (action lines), stocktransfer.txt (the
 // operator's van movements) and instore/<customer main id>.ins; what the devices send goes to a
