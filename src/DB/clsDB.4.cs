@@ -73,7 +73,7 @@ namespace bravaNia.DB
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
 				}
-				else if(whichordertype==OrderType.Hotsale)
+				else if(whichordertype==OrderType.Invoice)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();
@@ -276,7 +276,7 @@ namespace bravaNia.DB
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
 				}
-				else if(whichordertype==OrderType.Hotsale)
+				else if(whichordertype==OrderType.Invoice)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
 					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();

@@ -344,8 +344,8 @@ namespace bravaNia.DB
                 sqlCommand.Parameters.Add(new SqlCommonParameter("SelectedCampaignId", SqlDbType.Int)).Value = -1;
                 sqlCommand.Parameters.Add(new SqlCommonParameter("OrderState", SqlDbType.Int)).Value = Utils.Settings.OrderState;
                     
-                  // OrderTypeId comes from OrderTypeId for cold sales and from InvoiceTypeId for hot
-                  // sales (invoices). DamageType 0 and 1 give the same value.
+                  // OrderTypeId comes from OrderTypeId for cold sales and from InvoiceTypeId for
+                  // sales orders. DamageType 0 and 1 give the same value.
                   if (whichordertype == OrderType.ColdSale)
                 {
                     if (DamageType == 0)
@@ -359,7 +359,7 @@ namespace bravaNia.DB
 
                     }
                 }
-                else if (whichordertype == OrderType.Hotsale)
+                else if (whichordertype == OrderType.SalesOrder)
                 {
                     if (DamageType == 0)
                     {
