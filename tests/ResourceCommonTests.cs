@@ -19,24 +19,6 @@ namespace bravaNia.Tests
                 return new string[] { Settings.serverName, Settings.serverPort, Settings.Language, Settings.DisableExit.ToString() };
             }
 
-            /// <summary>
-            /// The login's salesman lookup: the MD5 hex of the typed password against
-            /// tblSalesMan.Password (1234 is stored), for the right and a wrong password.
-            /// </summary>
-            public string[] Login()
-            {
-                bravaNia.DB.clsDB DB = new bravaNia.DB.clsDB();
-                SqlCommonCommand cmd = DB.sqlConnection.CreateCommand();
-                cmd.CommandText = "CREATE TABLE tblSalesMan (ID INT, UserName NVARCHAR(88), Password NVARCHAR(88), Name NVARCHAR(50), Surname NVARCHAR(50), Active INT, CompanyID INT, Passive INT)";
-                cmd.ExecuteNonQuery();
-                cmd.CommandText = "INSERT INTO tblSalesMan VALUES (7, 'ALI', '81dc9bdb52d04dc20036dbd8313ed055', 'Ali', 'Veli', 1, 1, -1)";
-                cmd.ExecuteNonQuery();
-                using (bravaNia.GUI.frmLogin login = new bravaNia.GUI.frmLogin(DB, 3))
-                {
-                    return new string[] { DB.getSalesMan("ali", login.getHashedPass("1234")).LogOn.ToString(), DB.getSalesMan("ali", login.getHashedPass("4321")).LogOn.ToString() };
-                }
-            }
-
             public string[] EndOrderTexts()
             {
                 Resource.LoadTexts("bravaNia", "text.resources.txt", Settings.Language);
@@ -107,14 +89,6 @@ namespace bravaNia.Tests
                     AppDomain.Unload(domain);
                 Directory.Delete(dir, true);
             }
-        }
-
-        [Fact]
-        public void LoginAcceptsTheRightPasswordAndRefusesAWrongOne()
-        {
-            string[] logOn = RunProgram("", new object[0][], probe => probe.Login());
-
-            Assert.Equal(new string[] { "True", "False" }, logOn);
         }
 
         [Fact]

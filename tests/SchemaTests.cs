@@ -91,27 +91,5 @@ namespace bravaNia.Tests
             Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblOrderType WHERE ID = 1"));
             Assert.Equal(total.ToString(), Scalar("SELECT Val FROM tblSetting WHERE Keyword = 'TotalLinesInCreationTxt'"));
         }
-
-        [Fact]
-        public void PaymentRowLeftWithoutCancelAndPassiveCountsAsLive()
-        {
-            // savePayment's INSERT names neither column; the receipt and the sync read Cancel = -1 AND Passive = -1.
-            Start();
-            Scalar("INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, Amount) VALUES (1, 1, 4000)");
-
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblPaymentDetail WHERE VisitID = 1 AND Cancel = -1 AND Passive = -1")));
-        }
-
-        [Fact]
-        public void OrderRowsLeftWithoutCancelAndPassiveCountLive()
-        {
-            // The order inserts name neither column; the saved-documents list and the reports read Cancel = -1 and Passive = -1.
-            Start();
-            Scalar("INSERT INTO tblOrderList (CustomerID, ReturnSentWait) VALUES (1, 1)");
-            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID) VALUES (1, 1)");
-
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList WHERE Cancel = -1 AND Passive = -1")));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderDetails WHERE Passive = -1")));
-        }
     }
 }

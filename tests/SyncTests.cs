@@ -158,6 +158,29 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void OpendayLineOpensTheDayOnItsDate()
+        {
+            File.WriteAllText(Path.Combine(store, "commands.txt"), "openday " + DateTime.Today.ToString("yyyy-MM-dd") + "\n");
+
+            Sync();
+
+            Assert.Equal(DateTime.Today, db.ConvertCryptDateToDateTime(db.GetTheLatestDayOpenDateValue()));
+        }
+
+        [Fact]
+        public void DeleteCampaignLastDaysLineDeletesTheCampaignsEndedBeforeThoseDays()
+        {
+            Scalar("INSERT INTO tblCampaign (ID, Name, EndDate, Passive) VALUES (2, 'Yaz', '" + DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd") + "', -1)");
+            Scalar("INSERT INTO tblCampaign (ID, Name, EndDate, Passive) VALUES (3, 'Güz', '" + DateTime.Today.AddDays(-20).ToString("yyyy-MM-dd") + "', -1)");
+            File.WriteAllText(Path.Combine(store, "commands.txt"), "DeleteCampaignLastDays^30\n");
+
+            Sync();
+
+            Assert.Null(Scalar("SELECT Name FROM tblCampaign WHERE ID = 2"));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblCampaign")));
+        }
+
+        [Fact]
         public void StockTransferTakesTheOperatorsVanMovementsOnce()
         {
             Sync();

@@ -1,10 +1,8 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using bravaNia.DB;
 using bravaNia.SqlCommon;
-using bravaNia.src.Utils;
 using bravaNia.Utils;
 using Xunit;
 
@@ -41,21 +39,6 @@ namespace bravaNia.Tests
             object value = cmd.ExecuteScalar();
             cmd.Dispose();
             return value;
-        }
-
-        [Fact]
-        public void DayOpenDateStoredAsOpendayStoresItIsReadBack()
-        {
-            // as frmMain stores the date of "openday <date>"
-            string pk1Value = Guid.NewGuid().ToString().Replace("-", "");
-            string iv1Valiie = Guid.NewGuid().ToString();
-            string pk2Value = Guid.NewGuid().ToString().Replace("-", "");
-            string iv2Value = Guid.NewGuid().ToString();
-            Encoding AE = Encoding.Default;
-            string date = DateTime.Today.ToString("yyyy-MM-dd");
-            Assert.True(db.SavetblDailyOperationsLog(1, DataProtection.EncryptIt(date, AE.GetBytes(pk1Value), AE.GetBytes(iv1Valiie)), DataProtection.EncryptIt(date, AE.GetBytes(pk2Value), AE.GetBytes(iv2Value)), pk1Value, iv1Valiie, pk2Value, iv2Value, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
-
-            Assert.Equal(DateTime.Today, db.ConvertCryptDateToDateTime(db.GetTheLatestDayOpenDateValue()));
         }
 
         [Fact]

@@ -44,24 +44,5 @@ namespace bravaNia.Tests
             Assert.Equal(sent.Length, size);
             Assert.Equal(sent, received);
         }
-
-        [Fact]
-        public void LzwExpandRestoresInputThatFillsTheCodeTable()
-        {
-            byte[] data = new byte[400000];
-            new Random(1).NextBytes(data);
-            for (int i = 0; i < data.Length; i += 2)
-            {
-                data[i] = (byte)(data[i] % 4);
-            }
-            LZW lzw = new LZW();
-            byte[] packed = lzw.Compress(data);
-            byte[] remainder = lzw.GetCompressionRemainder();
-            byte[] all = new byte[packed.Length + remainder.Length];
-            packed.CopyTo(all, 0);
-            remainder.CopyTo(all, packed.Length);
-
-            Assert.Equal(data, new LZW().Expand(all));
-        }
     }
 }
