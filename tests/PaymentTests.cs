@@ -77,63 +77,6 @@ namespace bravaNia.Tests
             return value;
         }
 
-        /// <summary>
-        /// Drives the modal dialogs the code opens: each step runs once, in order, on the first
-        /// shown form of its type; message boxes are recorded and answered with their first
-        /// button.
-        /// </summary>
-        private class Driver : IDisposable
-        {
-            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
-            private readonly HashSet<Form> handled = new HashSet<Form>();
-            public readonly List<string> Messages = new List<string>();
-
-            public Driver()
-            {
-                timer.Interval = 100;
-                timer.Tick += Tick;
-                timer.Start();
-            }
-
-            public Driver On<T>(Action<T> step) where T : Form
-            {
-                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
-                return this;
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!f.Visible || handled.Contains(f))
-                        continue;
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        handled.Add(f);
-                        Messages.Add((string)Field(f, "msgbox_text"));
-                        Button[] buttons = (Button[])Field(f, "buttons");
-                        f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
-                        return;
-                    }
-                    int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
-                    if (i < 0)
-                        continue;
-                    Action<Form> step = steps[i].Value;
-                    steps.RemoveAt(i);
-                    handled.Add(f);
-                    f.BeginInvoke(new MethodInvoker(() => step(f)));
-                    return;
-                }
-            }
-
-            public void Dispose()
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-        }
-
         /// <summary>The visit screen of customer 1, as frmCustList opens it.</summary>
         private frmVisit Visit(out clsVisit visit)
         {
@@ -167,7 +110,7 @@ namespace bravaNia.Tests
             {
                 clsVisit visit;
                 frmVisit visitForm = Visit(out visit);
-                using (Driver driver = new Driver())
+                using (Driver driver = new Driver().Start())
                 {
                     driver.On<frmPaymentGrid>(grid =>
                     {
@@ -197,7 +140,7 @@ namespace bravaNia.Tests
             {
                 clsVisit visit;
                 frmVisit visitForm = Visit(out visit);
-                using (Driver driver = new Driver())
+                using (Driver driver = new Driver().Start())
                 {
                     driver.On<frmPaymentGrid>(g =>
                     {
@@ -224,7 +167,7 @@ namespace bravaNia.Tests
             {
                 clsVisit visit;
                 frmVisit visitForm = Visit(out visit);
-                using (Driver driver = new Driver())
+                using (Driver driver = new Driver().Start())
                 {
                     driver.On<frmDispatch>(f =>
                     {
@@ -270,7 +213,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmVisit visitForm = Visit(out visit);
-                using (Driver driver = new Driver())
+                using (Driver driver = new Driver().Start())
                 {
                     driver.On<frmDispatch>(f =>
                     {

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -55,6 +57,77 @@ namespace bravaNia.Tests
         {
             o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                 .Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Drives the modal dialogs the code opens: the topmost form of this thread runs the first
+        /// step left for its type, once; message boxes are recorded and answered with their first
+        /// button (OK, Yes). A failed step closes the dialogs and is rethrown by Dispose.
+        /// </summary>
+        public class Driver : IDisposable
+        {
+            private System.Windows.Forms.Timer timer;
+            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
+            private readonly HashSet<Form> busy = new HashSet<Form>();
+            public readonly List<string> Messages = new List<string>();
+            public Exception Error;
+
+            /// <summary>Starts the timer; called on the UI thread.</summary>
+            public Driver Start()
+            {
+                timer = new System.Windows.Forms.Timer();
+                timer.Interval = 100;
+                timer.Tick += Tick;
+                timer.Start();
+                return this;
+            }
+
+            public Driver On<T>(Action<T> step) where T : Form
+            {
+                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
+                return this;
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                // Only the forms of this test's UI thread (other tests run beside it).
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && !x.InvokeRequired);
+                if (f == null || busy.Contains(f))
+                    return;
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    busy.Add(f);
+                    Messages.Add((string)Field(f, "msgbox_text"));
+                    Button[] buttons = (Button[])Field(f, "buttons");
+                    f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
+                    return;
+                }
+                int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
+                if (i < 0)
+                    return;
+                Action<Form> step = steps[i].Value;
+                steps.RemoveAt(i);
+                busy.Add(f);
+                f.BeginInvoke(new MethodInvoker(() =>
+                {
+                    busy.Remove(f);
+                    try { step(f); }
+                    catch (Exception ex)
+                    {
+                        Error = ex;
+                        foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                            open.DialogResult = DialogResult.Abort;
+                    }
+                }));
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
+                if (Error != null)
+                    throw Error;
+            }
         }
     }
 }

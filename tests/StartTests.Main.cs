@@ -64,7 +64,7 @@ namespace bravaNia.Tests
             bool welcome = false;
             Ui(() =>
             {
-                using (Driver d = new Driver().On<frmWelcome>(f => { welcome = true; Click(f, "miQuit_Click"); }))
+                using (Driver d = new Driver().Start().On<frmWelcome>(f => { welcome = true; Click(f, "miQuit_Click"); }))
                 {
                     typeof(frmMain).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
                 }
@@ -84,7 +84,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 login = new frmLogin(db, 3);
-                using (new Driver().On<frmLogin>(f => { ((TextBox)Field(f, "txtPass")).Text = "1234"; Click(f, "miOK_Click"); }))
+                using (new Driver().Start().On<frmLogin>(f => { ((TextBox)Field(f, "txtPass")).Text = "1234"; Click(f, "miOK_Click"); }))
                     result = Common.ShowDialog(login);
             });
             Assert.Equal(DialogResult.OK, result);
@@ -101,7 +101,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmLogin login = new frmLogin(db, 3);
-                using (driver = new Driver().On<frmLogin>(f =>
+                using (driver = new Driver().Start().On<frmLogin>(f =>
                 {
                     for (int i = 0; i < 3; i++)
                     {
@@ -126,7 +126,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmHelp>(f => { text = ((TextBox)Field(f, "txtHelp")).Text; Click(f, "miBack_Click"); }))
+                using (new Driver().Start().On<frmHelp>(f => { text = ((TextBox)Field(f, "txtHelp")).Text; Click(f, "miBack_Click"); }))
                     Click(main, "btnHelp_Click");
             });
             Assert.Contains("Müşteriler", text);
@@ -142,7 +142,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver()
+                using (new Driver().Start()
                     .On<frmMessage>(f =>
                     {
                         Click(f, "btnIncoming_Click");
@@ -174,7 +174,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<bravaNia.src.GUI.frmDateTime>(f =>
+                using (new Driver().Start().On<bravaNia.src.GUI.frmDateTime>(f =>
                 {
                     ((DateTimePicker)Field(f, "dtpDate")).Value = newDate.Date;
                     ((DateTimePicker)Field(f, "dtpTime")).Value = newDate;
@@ -204,7 +204,7 @@ namespace bravaNia.Tests
                 Ui(() =>
                 {
                     frmChangeParameters cp = new frmChangeParameters(db, 1);
-                    using (new Driver().On<frmChangeParameters>(f =>
+                    using (new Driver().Start().On<frmChangeParameters>(f =>
                     {
                         ((TextBox)Field(f, "txtServer")).Text = "127.0.0.2";
                         ((TextBox)Field(f, "txtAlternateServer")).Text = "127.0.0.3";
@@ -233,7 +233,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmDailyOperations>(f =>
+                using (new Driver().Start().On<frmDailyOperations>(f =>
                 {
                     Click(f, "btnOpenDay_Click");
                     Click(f, "miBack_Click");
@@ -258,7 +258,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmReports>(f =>
+                using (new Driver().Start().On<frmReports>(f =>
                 {
                     ((CheckBox)Field(f, "chkPrint")).Checked = true;
                     Click(f, "btnBalanceReport_Click");
@@ -285,7 +285,7 @@ namespace bravaNia.Tests
                 frmMain main = NewMain(db);
                 main.cbDocumentIndex = 6;
                 main.cbDocumentTypeIndex = 0;
-                using (new Driver().On<bravaNia.src.GUI.frmDocument>(f =>
+                using (new Driver().Start().On<bravaNia.src.GUI.frmDocument>(f =>
                 {
                     foreach (ListViewItem item in ((ListView)Field(f, "lvDocuments")).Items)
                         rows.Add(item.Text);
@@ -307,7 +307,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (driver = new Driver())
+                using (driver = new Driver().Start())
                     Click(main, "miAbout_Click");
             });
             Assert.Contains(Settings.Version, driver.Messages.Single());
@@ -322,7 +322,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmDocumentNo>(f =>
+                using (new Driver().Start().On<frmDocumentNo>(f =>
                 {
                     title = ((Label)Field(f, "lblTitle")).Text;
                     ((TextBox)Field(f, "txtNo")).Text = "500";

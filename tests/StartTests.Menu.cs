@@ -24,7 +24,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver()
+                using (new Driver().Start()
                     .On<bravaNia.src.GUI.frmStockLoadingDemand>(f =>
                     {
                         ((ListView)Field(f, "lvProducts")).Items[0].Selected = true;
@@ -67,7 +67,7 @@ namespace bravaNia.Tests
                     frmMain.codePath = dir;
                     for (int i = 0; i < 2; i++)
                     {
-                        using (new Driver().On<frmManager>(f => Click(f, "miOK_Click")))
+                        using (new Driver().Start().On<frmManager>(f => Click(f, "miOK_Click")))
                             Click(main, "miGetData_Click");
                     }
                 });

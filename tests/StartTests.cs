@@ -30,66 +30,6 @@ namespace bravaNia.Tests
             o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
         }
 
-        /// <summary>
-        /// Drives the modal dialogs the code opens: each step runs once on the first shown form
-        /// of its type; message boxes are recorded and answered with their first button (OK,
-        /// Yes).
-        /// </summary>
-        private class Driver : IDisposable
-        {
-            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
-            private readonly HashSet<Form> handled = new HashSet<Form>();
-            public readonly List<string> Messages = new List<string>();
-            public readonly List<Form> Seen = new List<Form>();
-
-            public Driver()
-            {
-                timer.Interval = 100;
-                timer.Tick += Tick;
-                timer.Start();
-            }
-
-            public Driver On<T>(Action<T> step) where T : Form
-            {
-                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
-                return this;
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    // Only the forms of this test's UI thread (other tests run beside it).
-                    if (f.InvokeRequired || !f.Visible || handled.Contains(f))
-                        continue;
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        handled.Add(f);
-                        Messages.Add((string)Field(f, "msgbox_text"));
-                        Button[] buttons = (Button[])Field(f, "buttons");
-                        f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
-                        return;
-                    }
-                    int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
-                    if (i < 0)
-                        continue;
-                    Action<Form> step = steps[i].Value;
-                    steps.RemoveAt(i);
-                    handled.Add(f);
-                    Seen.Add(f);
-                    f.BeginInvoke(new MethodInvoker(() => step(f)));
-                    return;
-                }
-            }
-
-            public void Dispose()
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-        }
-
         // ---- dialogs --------------------------------------------------------------------
 
         [Fact]
@@ -99,7 +39,7 @@ namespace bravaNia.Tests
             DialogResult result = DialogResult.None;
             Ui(() =>
             {
-                using (driver = new Driver().On<frmUnlockCode>(f =>
+                using (driver = new Driver().Start().On<frmUnlockCode>(f =>
                 {
                     foreach (string code in new[] { "0000", "1234", "" })
                     {
@@ -131,7 +71,7 @@ namespace bravaNia.Tests
             {
                 Ui(() =>
                 {
-                    using (new Driver().On<frmTestConn>(f =>
+                    using (new Driver().Start().On<frmTestConn>(f =>
                     {
                         Click(f, "miTest_Click");
                         result = ((TextBox)Field(f, "txtResult")).Text;

@@ -79,74 +79,6 @@ namespace bravaNia.Tests
 
         // ---- helpers --------------------------------------------------------------------
 
-        /// <summary>
-        /// Drives the modal dialogs the code opens: the topmost form runs the first step left for
-        /// its type, once; message boxes are recorded and answered with their
-        /// first button (OK, Yes).
-        /// </summary>
-        private class Driver : IDisposable
-        {
-            private System.Windows.Forms.Timer timer;
-            private readonly List<KeyValuePair<Type, Action<Form>>> steps = new List<KeyValuePair<Type, Action<Form>>>();
-            private readonly HashSet<Form> busy = new HashSet<Form>();
-            public readonly List<string> Messages = new List<string>();
-            public Exception Error;
-
-            /// <summary>Starts the timer; called on the UI thread.</summary>
-            public void Start()
-            {
-                timer = new System.Windows.Forms.Timer();
-                timer.Interval = 100;
-                timer.Tick += Tick;
-                timer.Start();
-            }
-
-            public Driver On<T>(Action<T> step) where T : Form
-            {
-                steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => step((T)f)));
-                return this;
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
-                if (f == null || busy.Contains(f))
-                    return;
-                if (f.GetType().Name == "MessageBoxForm")
-                {
-                    busy.Add(f);
-                    Messages.Add((string)Field(f, "msgbox_text"));
-                    Button[] buttons = (Button[])Field(f, "buttons");
-                    f.BeginInvoke(new MethodInvoker(() => buttons.First(b => b != null).PerformClick()));
-                    return;
-                }
-                int i = steps.FindIndex(s => s.Key.IsInstanceOfType(f));
-                if (i < 0)
-                    return;
-                Action<Form> step = steps[i].Value;
-                steps.RemoveAt(i);
-                busy.Add(f);
-                f.BeginInvoke(new MethodInvoker(() =>
-                {
-                    busy.Remove(f);
-                    try { step(f); }
-                    catch (Exception ex)
-                    {
-                        // A failed step ends the run: the error is rethrown once the dialogs are closed.
-                        Error = ex;
-                        foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToList())
-                            open.DialogResult = DialogResult.Abort;
-                    }
-                }));
-            }
-
-            public void Dispose()
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-        }
-
         /// <summary>A free loopback port.</summary>
         private static int FreePort()
         {
@@ -176,8 +108,6 @@ namespace bravaNia.Tests
                     Common.ShowDialog(list);
                     list.Dispose();
                 }
-                if (driver.Error != null)
-                    throw driver.Error;
             });
             return driver;
         }
@@ -404,8 +334,6 @@ namespace bravaNia.Tests
                         sms.LoadOrderData(0m, 50m, 4m);
                         result = sms.ShowDialog();
                         sms.Dispose();
-                        if (driver.Error != null)
-                            throw driver.Error;
                     }
                 });
 
