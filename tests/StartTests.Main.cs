@@ -279,11 +279,29 @@ namespace bravaNia.Tests
             clsDB db = NewDB();
             AddSalesmen(db);
             db.SaveLoadDemand("LD-1", DateTime.Now, false, 0, "sabah", DateTime.Today.AddDays(1));
+            Assert.Equal(new[] { "LD-1" }, SavedDocuments(db, 6));
+        }
+
+        [Fact]
+        public void SavedDocumentsListTheSavedOrderOfToday()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            Exec(db, "INSERT INTO tblAddress (ID, Address1, Passive) VALUES (1, 'Atatürk Cad. 5', -1)");
+            Exec(db, "INSERT INTO tblCustomer (ID, MainID, Name, ShipAddressID, Passive) VALUES (1, 1, 'Bakkal Ali', 1, -1)");
+            Exec(db, "INSERT INTO tblOrderList (CustomerID, OrderDate, OrderState, ReturnSentWait, Cancel, Passive, DocumentBeginNo) VALUES (1, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 1, 1, -1, -1, 'S-1')");
+            Exec(db, "INSERT INTO tblVisit (OrderListID, CustomerID) VALUES (1, 1)");
+            Assert.Equal(new[] { "S-1" }, SavedDocuments(db, 0));
+        }
+
+        /// <summary>The document numbers frmDocument lists for the unsent documents of the given kind.</summary>
+        private static List<string> SavedDocuments(clsDB db, int kind)
+        {
             List<string> rows = new List<string>();
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                main.cbDocumentIndex = 6;
+                main.cbDocumentIndex = kind;
                 main.cbDocumentTypeIndex = 0;
                 using (new Driver().Start().On<bravaNia.src.GUI.frmDocument>(f =>
                 {
@@ -295,7 +313,7 @@ namespace bravaNia.Tests
                     Click(main, "btnOrder_Click");
                 }
             });
-            Assert.Equal(new[] { "LD-1" }, rows);
+            return rows;
         }
 
         [Fact]
