@@ -253,6 +253,30 @@ namespace bravaNia.Tests
             AddSalesmen(db);
             Exec(db, "INSERT INTO tblCustomer (MainID, ExtCode, Name, Balance, Passive) VALUES (501, 'C501', 'Bakkal Ahmet', 125.5, -1)");
             Exec(db, "INSERT INTO tblCustomerOnRoute (RouteID, CustomerID, CustomerPosition, RouteType, Passive) SELECT 1000, MAX(ID), 1, 4, -1 FROM tblCustomer");
+            string page = PrintReport(db, "btnBalanceReport_Click");
+            Assert.Contains("MUSTERI BALANS RAPORU", page);
+            Assert.Contains("Bakkal Ahmet", page);
+        }
+
+        [Fact]
+        public void ReportsPrintThePaymentsOfToday()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            Exec(db, "INSERT INTO tblCustomerRisk (ID, MainID, RiskLimit, Risk, CheckX) VALUES (1, 501, 0, 0, 0)");
+            Exec(db, "INSERT INTO tblCustomerTax (ID, MainID, OfficeName, TaxNo, Passive) VALUES (1, 501, 'Kadıköy', '1234567890', -1)");
+            Exec(db, "INSERT INTO tblCustomer (ID, MainID, ExtCode, Name, RiskID, TaxID, Passive) VALUES (1, 501, 'C501', 'Bakkal Ahmet', 1, 1, -1)");
+            Exec(db, "INSERT INTO tblPaymentTypes (ID, Name, IsOpen, EffectBalance, Passive, IsVisible) VALUES (1, 'Nakit', 0, 1, -1, 1)");
+            Exec(db, "INSERT INTO tblVisit (ID, CustomerID, FinishTime) VALUES (1, 1, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            Exec(db, "INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, Amount, PaymentDate, DocumentBeginNo, Cancel, Passive) VALUES (1, 1, 4050, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 'T-9', -1, -1)");
+            string page = PrintReport(db, "btnPaymentReport_Click");
+            Assert.Contains("BAKKAL AHMET", page);
+            Assert.Contains("T-9", page);
+        }
+
+        /// <summary>The page frmReports prints (on the payment port) with the given button.</summary>
+        private static string PrintReport(clsDB db, string button)
+        {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print", Settings.PaymentPort + ".txt");
             File.Delete(file);
             Ui(() =>
@@ -261,16 +285,14 @@ namespace bravaNia.Tests
                 using (new Driver().Start().On<frmReports>(f =>
                 {
                     ((CheckBox)Field(f, "chkPrint")).Checked = true;
-                    Click(f, "btnBalanceReport_Click");
+                    Click(f, button);
                     Click(f, "miBack_Click");
                 }))
                 {
                     Click(main, "btnReport_Click");
                 }
             });
-            string page = File.ReadAllText(file);
-            Assert.Contains("MUSTERI BALANS RAPORU", page);
-            Assert.Contains("Bakkal Ahmet", page);
+            return File.ReadAllText(file);
         }
 
         [Fact]

@@ -257,7 +257,10 @@ namespace System.Data.SqlServerCe
 			}
 		}
 
-		/// <summary>SQL CE compares text without case; NOCASE is made to do so beyond ASCII too.</summary>
+		/// <summary>
+		/// SQL CE compares text without case and without trailing spaces; NOCASE is made to do so
+		/// beyond ASCII too.
+		/// </summary>
 		[SqliteFunction(Name = "NOCASE", FuncType = FunctionType.Collation)]
 		private class NoCase : SqliteFunction
 		{
@@ -265,7 +268,7 @@ namespace System.Data.SqlServerCe
 			{
 				// Letters with marks (Ç, Ş, Ö ...) sort beside their plain letters; only the same
 				// text is equal.
-				string a = Fold(x), b = Fold(y);
+				string a = Fold(x).TrimEnd(' '), b = Fold(y).TrimEnd(' ');
 				int c = string.Compare(a, b, StringComparison.InvariantCulture);
 				return c != 0 ? c : string.CompareOrdinal(a, b);
 			}
@@ -516,10 +519,10 @@ namespace System.Data.SqlServerCe
 					return "(" + value + ")";
 				default:
 					// A character type of length n keeps the first n characters, so style 20 of a
-					// date in nvarchar(10) is its yyyy-MM-dd.
+					// date in nvarchar(10) is its yyyy-MM-dd; it compares as text columns do.
 					if (t.Success && t.Groups[3].Success)
-						return "substr(CAST(" + value + " AS TEXT),1," + t.Groups[3].Value + ")";
-					return "CAST(" + value + " AS TEXT)";
+						return "substr(CAST(" + value + " AS TEXT),1," + t.Groups[3].Value + ") COLLATE NOCASE";
+					return "CAST(" + value + " AS TEXT) COLLATE NOCASE";
 			}
 		}
 	}
