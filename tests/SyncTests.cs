@@ -181,6 +181,18 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void ClearDbLineMarksTheSentVisitsStartedBeforeItsDay()
+        {
+            // a visit sent to the server, begun before midnight and finished after it
+            Scalar("INSERT INTO tblVisit (CustomerID, StartTime, FinishTime, isSent, UniqueId) VALUES (1, '" + DateTime.Today.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss") + "', '" + DateTime.Today.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") + "', -1, 'v9')");
+            File.WriteAllText(Path.Combine(store, "commands.txt"), "CLEARDB^" + DateTime.Today.ToString("yyyyMMdd") + "\n");
+
+            Sync();
+
+            Assert.Equal(-2, Convert.ToInt32(Scalar("SELECT isSent FROM tblVisit WHERE UniqueId = 'v9'")));
+        }
+
+        [Fact]
         public void StockTransferTakesTheOperatorsVanMovementsOnce()
         {
             Sync();
