@@ -64,7 +64,7 @@ namespace bravaNia.Tests
             bool welcome = false;
             Ui(() =>
             {
-                using (Driver d = new Driver().On<frmWelcome>(f => { welcome = true; Click(f, "miQuit_Click"); }))
+                using (Driver d = new Driver().Start().On<frmWelcome>(f => { welcome = true; Click(f, "miQuit_Click"); }))
                 {
                     typeof(frmMain).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
                 }
@@ -84,7 +84,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 login = new frmLogin(db, 3);
-                using (new Driver().On<frmLogin>(f => { ((TextBox)Field(f, "txtPass")).Text = "1234"; Click(f, "miOK_Click"); }))
+                using (new Driver().Start().On<frmLogin>(f => { ((TextBox)Field(f, "txtPass")).Text = "1234"; Click(f, "miOK_Click"); }))
                     result = Common.ShowDialog(login);
             });
             Assert.Equal(DialogResult.OK, result);
@@ -101,7 +101,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmLogin login = new frmLogin(db, 3);
-                using (driver = new Driver().On<frmLogin>(f =>
+                using (driver = new Driver().Start().On<frmLogin>(f =>
                 {
                     for (int i = 0; i < 3; i++)
                     {
@@ -126,7 +126,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmHelp>(f => { text = ((TextBox)Field(f, "txtHelp")).Text; Click(f, "miBack_Click"); }))
+                using (new Driver().Start().On<frmHelp>(f => { text = ((TextBox)Field(f, "txtHelp")).Text; Click(f, "miBack_Click"); }))
                     Click(main, "btnHelp_Click");
             });
             Assert.Contains("Müşteriler", text);
@@ -142,7 +142,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver()
+                using (new Driver().Start()
                     .On<frmMessage>(f =>
                     {
                         Click(f, "btnIncoming_Click");
@@ -174,7 +174,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<bravaNia.src.GUI.frmDateTime>(f =>
+                using (new Driver().Start().On<bravaNia.src.GUI.frmDateTime>(f =>
                 {
                     ((DateTimePicker)Field(f, "dtpDate")).Value = newDate.Date;
                     ((DateTimePicker)Field(f, "dtpTime")).Value = newDate;
@@ -204,7 +204,7 @@ namespace bravaNia.Tests
                 Ui(() =>
                 {
                     frmChangeParameters cp = new frmChangeParameters(db, 1);
-                    using (new Driver().On<frmChangeParameters>(f =>
+                    using (new Driver().Start().On<frmChangeParameters>(f =>
                     {
                         ((TextBox)Field(f, "txtServer")).Text = "127.0.0.2";
                         ((TextBox)Field(f, "txtAlternateServer")).Text = "127.0.0.3";
@@ -233,7 +233,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmDailyOperations>(f =>
+                using (new Driver().Start().On<frmDailyOperations>(f =>
                 {
                     Click(f, "btnOpenDay_Click");
                     Click(f, "miBack_Click");
@@ -253,24 +253,46 @@ namespace bravaNia.Tests
             AddSalesmen(db);
             Exec(db, "INSERT INTO tblCustomer (MainID, ExtCode, Name, Balance, Passive) VALUES (501, 'C501', 'Bakkal Ahmet', 125.5, -1)");
             Exec(db, "INSERT INTO tblCustomerOnRoute (RouteID, CustomerID, CustomerPosition, RouteType, Passive) SELECT 1000, MAX(ID), 1, 4, -1 FROM tblCustomer");
+            string page = PrintReport(db, "btnBalanceReport_Click");
+            Assert.Contains("MUSTERI BALANS RAPORU", page);
+            Assert.Contains("Bakkal Ahmet", page);
+        }
+
+        [Fact]
+        public void ReportsPrintThePaymentsOfToday()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            Exec(db, "INSERT INTO tblCustomerRisk (ID, MainID, RiskLimit, Risk, CheckX) VALUES (1, 501, 0, 0, 0)");
+            Exec(db, "INSERT INTO tblCustomerTax (ID, MainID, OfficeName, TaxNo, Passive) VALUES (1, 501, 'Kadıköy', '1234567890', -1)");
+            Exec(db, "INSERT INTO tblCustomer (ID, MainID, ExtCode, Name, RiskID, TaxID, Passive) VALUES (1, 501, 'C501', 'Bakkal Ahmet', 1, 1, -1)");
+            Exec(db, "INSERT INTO tblPaymentTypes (ID, Name, IsOpen, EffectBalance, Passive, IsVisible) VALUES (1, 'Nakit', 0, 1, -1, 1)");
+            Exec(db, "INSERT INTO tblVisit (ID, CustomerID, FinishTime) VALUES (1, 1, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            Exec(db, "INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, Amount, PaymentDate, DocumentBeginNo, Cancel, Passive) VALUES (1, 1, 4050, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 'T-9', -1, -1)");
+            string page = PrintReport(db, "btnPaymentReport_Click");
+            Assert.Contains("BAKKAL AHMET", page);
+            Assert.Contains("T-9", page);
+        }
+
+        /// <summary>The page frmReports prints (on the payment port) with the given button.</summary>
+        private static string PrintReport(clsDB db, string button)
+        {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print", Settings.PaymentPort + ".txt");
             File.Delete(file);
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmReports>(f =>
+                using (new Driver().Start().On<frmReports>(f =>
                 {
                     ((CheckBox)Field(f, "chkPrint")).Checked = true;
-                    Click(f, "btnBalanceReport_Click");
+                    Click(f, button);
                     Click(f, "miBack_Click");
                 }))
                 {
                     Click(main, "btnReport_Click");
                 }
             });
-            string page = File.ReadAllText(file);
-            Assert.Contains("MUSTERI BALANS RAPORU", page);
-            Assert.Contains("Bakkal Ahmet", page);
+            return File.ReadAllText(file);
         }
 
         [Fact]
@@ -279,13 +301,31 @@ namespace bravaNia.Tests
             clsDB db = NewDB();
             AddSalesmen(db);
             db.SaveLoadDemand("LD-1", DateTime.Now, false, 0, "sabah", DateTime.Today.AddDays(1));
+            Assert.Equal(new[] { "LD-1" }, SavedDocuments(db, 6));
+        }
+
+        [Fact]
+        public void SavedDocumentsListTheSavedOrderOfToday()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            Exec(db, "INSERT INTO tblAddress (ID, Address1, Passive) VALUES (1, 'Atatürk Cad. 5', -1)");
+            Exec(db, "INSERT INTO tblCustomer (ID, MainID, Name, ShipAddressID, Passive) VALUES (1, 1, 'Bakkal Ali', 1, -1)");
+            Exec(db, "INSERT INTO tblOrderList (CustomerID, OrderDate, OrderState, ReturnSentWait, Cancel, Passive, DocumentBeginNo) VALUES (1, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 1, 1, -1, -1, 'S-1')");
+            Exec(db, "INSERT INTO tblVisit (OrderListID, CustomerID) VALUES (1, 1)");
+            Assert.Equal(new[] { "S-1" }, SavedDocuments(db, 0));
+        }
+
+        /// <summary>The document numbers frmDocument lists for the unsent documents of the given kind.</summary>
+        private static List<string> SavedDocuments(clsDB db, int kind)
+        {
             List<string> rows = new List<string>();
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                main.cbDocumentIndex = 6;
+                main.cbDocumentIndex = kind;
                 main.cbDocumentTypeIndex = 0;
-                using (new Driver().On<bravaNia.src.GUI.frmDocument>(f =>
+                using (new Driver().Start().On<bravaNia.src.GUI.frmDocument>(f =>
                 {
                     foreach (ListViewItem item in ((ListView)Field(f, "lvDocuments")).Items)
                         rows.Add(item.Text);
@@ -295,7 +335,7 @@ namespace bravaNia.Tests
                     Click(main, "btnOrder_Click");
                 }
             });
-            Assert.Equal(new[] { "LD-1" }, rows);
+            return rows;
         }
 
         [Fact]
@@ -307,7 +347,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (driver = new Driver())
+                using (driver = new Driver().Start())
                     Click(main, "miAbout_Click");
             });
             Assert.Contains(Settings.Version, driver.Messages.Single());
@@ -322,7 +362,7 @@ namespace bravaNia.Tests
             Ui(() =>
             {
                 frmMain main = NewMain(db);
-                using (new Driver().On<frmDocumentNo>(f =>
+                using (new Driver().Start().On<frmDocumentNo>(f =>
                 {
                     title = ((Label)Field(f, "lblTitle")).Text;
                     ((TextBox)Field(f, "txtNo")).Text = "500";
