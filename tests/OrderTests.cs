@@ -420,6 +420,23 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AnInvoiceDiscountForOneKindOfProductAppliesToAOneProductOrder()
+        {
+            clsCustomer customer = Seed();
+            // 5 % off the order once it holds one kind of product.
+            Exec("INSERT INTO tblCampaign (ID, Name, Passive, Active, Type, Priority) VALUES (1, 'Kampanya', -1, -1, 1, 1)",
+                 "INSERT INTO tblCampaignOverall (ID, CampaignID, DiscountPer, Passive, MinType) VALUES (1, 1, 5, -1, 1)");
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 1);
+            Call(form, "miCampaign_Click", null, EventArgs.Empty);
+
+            Assert.Single(form.dtCart.Select("TYPE = 13"));
+            Assert.Equal(9.5, form.totalCost, 6);
+            form.Hide();
+        }
+
+        [Fact]
         public void RemovingOneOfAProductsLinesKeepsTheFreeGoodsGivenForIt()
         {
             clsCustomer customer = Seed();

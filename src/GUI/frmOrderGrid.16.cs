@@ -116,6 +116,7 @@ namespace bravaNia.GUI
             productRow["COUNT"] = count;
             productRow["COST"] = cost;
             productRow["AMOUNT"] = amount.Length > 0 ? amount : "0";
+            productRow.EndEdit(); // Mono's grid may hold the row in edit, where Select (Compute's kinds) does not see it
         }
 
         private void refreshProductAndTotals(int productId, bool productAdded)
@@ -163,6 +164,7 @@ namespace bravaNia.GUI
             totalCost = afterOverItems - overAlls;
             totalVat = afterOverItems > 0 ? vatBeforeOveralls * (totalCost / afterOverItems) : 0;
             totalNet = totalCost + totalVat;
+            Compute(); // the count and kinds that the invoice discounts' MinQuantity and MinType compare
 
             try
             {
