@@ -356,6 +356,18 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void TheShelfAuditShowsItsFirstHeadingOnTheScreen()
+        {
+            clsCustomer customer = Seed();
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, null);
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            // The code column stays hidden until Ürün Kodu - Ürün Adı swaps it with the name.
+            Assert.True(grid.GetCellBounds(0, 2).Right <= grid.Width, grid.GetCellBounds(0, 2) + " in " + grid.Width);
+            form.Dispose();
+        }
+
+        [Fact]
         public void ShelfAuditOfProductsListedWithoutCustomerGroupsShowsTheirCodes()
         {
             clsCustomer customer = Seed();

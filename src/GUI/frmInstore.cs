@@ -934,6 +934,11 @@ namespace bravaNia.GUI
                 // setup.
                 if (Settings.LoadLastInstoreData)
                     loadAllPastData();
+
+                // Mono gives a column hidden (-1) before the grid binds the default width, so the
+                // grid binds here first and the code column is hidden again.
+                dataGrid.DataSource = dtProducts;
+                dgts.GridColumnStyles[1].Width = -1;
             }
             
             dataGrid.DataSource = dtProducts;
