@@ -356,6 +356,18 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void TheShelfAuditShowsItsFirstHeadingOnTheScreen()
+        {
+            clsCustomer customer = Seed();
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, null);
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            // The code column stays hidden until Ürün Kodu - Ürün Adı swaps it with the name.
+            Assert.True(grid.GetCellBounds(0, 2).Right <= grid.Width, grid.GetCellBounds(0, 2) + " in " + grid.Width);
+            form.Dispose();
+        }
+
+        [Fact]
         public void ShelfAuditOfProductsListedWithoutCustomerGroupsShowsTheirCodes()
         {
             clsCustomer customer = Seed();
@@ -416,6 +428,23 @@ namespace bravaNia.Tests
             Assert.Equal(1.0, (double)rows[0]["COST"], 6);
             Assert.Equal(23.0, form.totalCost, 6);
             Assert.True(form.CampaignApplied);
+            form.Hide();
+        }
+
+        [Fact]
+        public void AnInvoiceDiscountForOneKindOfProductAppliesToAOneProductOrder()
+        {
+            clsCustomer customer = Seed();
+            // 5 % off the order once it holds one kind of product.
+            Exec("INSERT INTO tblCampaign (ID, Name, Passive, Active, Type, Priority) VALUES (1, 'Kampanya', -1, -1, 1, 1)",
+                 "INSERT INTO tblCampaignOverall (ID, CampaignID, DiscountPer, Passive, MinType) VALUES (1, 1, 5, -1, 1)");
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 1);
+            Call(form, "miCampaign_Click", null, EventArgs.Empty);
+
+            Assert.Single(form.dtCart.Select("TYPE = 13"));
+            Assert.Equal(9.5, form.totalCost, 6);
             form.Hide();
         }
 
