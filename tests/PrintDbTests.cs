@@ -154,7 +154,8 @@ namespace bravaNia.Tests
         public void OrderReportSumsThePiecesOrdered()
         {
             string file = PortFile(Settings.PaymentPort);
-            DateTime day = new DateTime(2026, 12, 13);
+            // a month and a day of one digit, which the report's bounds write unpadded
+            DateTime day = new DateTime(2026, 3, 5);
             clsDB.SalesmanLogged = db.getActiveSalesMan();
             Exec("INSERT INTO tblOrderList (CustomerID, OrderDate, ReturnSentWait, RCostAfterOverallDiscounts, RVatAfterOverallDiscounts) VALUES (?, ?, ?, ?, ?)", 1, day.AddHours(10), 1, 100.0, 18.0);
             Exec("INSERT INTO tblVisit (CustomerID, StartTime, OrderListID) VALUES (?, ?, ?)", 1, day.AddHours(10), 1);

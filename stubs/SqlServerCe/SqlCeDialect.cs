@@ -318,6 +318,7 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex usDate = new Regex(@"^(\d{1,2})/(\d{1,2})/(\d{4})( .*)?$");
 		private static readonly Regex dottedDate = new Regex(@"^(\d{1,2})\.(\d{1,2})\.(\d{4})( .*)?$");
 		private static readonly Regex dayText = new Regex(@"^\d{8}$");
+		private static readonly Regex isoDay = new Regex(@"^\d{4}-\d{1,2}-\d{1,2}$");
 		private static readonly Regex rangeBefore = new Regex(@"(?<![<>!])[<>]=?\s*\G", RegexOptions.RightToLeft);
 
 		/// <summary>
@@ -439,6 +440,13 @@ namespace System.Data.SqlServerCe
 			// number); only where < > <= >= compare it, as an 8-digit code may stand beside = or IN.
 			if (!m.Success && range && dayText.IsMatch(text))
 				m = dottedDate.Match(text.Substring(6) + "." + text.Substring(4, 2) + "." + text.Substring(0, 4));
+			// A 'yyyy-M-d' (the reports write month and day unpadded) is that date on SQL CE too; SQLite
+			// would compare it as text with the stored yyyy-MM-dd.
+			if (!m.Success && isoDay.IsMatch(text))
+			{
+				string[] part = text.Split('-');
+				m = dottedDate.Match(part[2] + "." + part[1] + "." + part[0]);
+			}
 			if (!m.Success)
 				return quoted;
 			int month = int.Parse(m.Groups[us ? 1 : 2].Value);
