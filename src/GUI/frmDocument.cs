@@ -246,7 +246,7 @@ namespace bravaNia.src.GUI
 			lvDocuments.Items.Clear();
 			int idx = cbDocument.SelectedIndex;
 			int state = cbDocumentType.SelectedIndex;
-			if (idx < 0 || state < 0)
+			if (idx < 0 || state < 0 || (state == 2 && documentTypes[idx] == "StockLoadingDemand"))
 			{
 				return;
 			}
