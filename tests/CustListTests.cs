@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -25,6 +26,7 @@ namespace bravaNia.Tests
     {
         private readonly string dir;
         private readonly clsDB db;
+        private readonly System.Collections.Hashtable saved;
 
         public CustListTests()
         {
@@ -35,10 +37,17 @@ namespace bravaNia.Tests
             Exec("INSERT INTO tblCustomer (ID, MainID, Name, ExtCode, BillAddressID, ShipAddressID, Passive, Balance) VALUES (1, 7, 'Bakkal Ahmet', 'C001', 1, 1, -1, 0)");
             Exec("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (1, 1, 'Pazartesi', -1)");
             Exec("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (1, 1, 4, 1, -1)");
+            saved = (System.Collections.Hashtable)Settings.PermissionsTable.Clone();
         }
 
         public void Dispose()
         {
+            // The permissions the tests set are taken back.
+            foreach (object key in new System.Collections.ArrayList(Settings.PermissionsTable.Keys))
+                if (!saved.ContainsKey(key))
+                    Settings.PermissionsTable.Remove(key);
+            foreach (System.Collections.DictionaryEntry entry in saved)
+                Settings.PermissionsTable[entry.Key] = entry.Value;
             db.sqlConnection.Close();
             Directory.Delete(dir, true);
         }
@@ -49,6 +58,70 @@ namespace bravaNia.Tests
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
             cmd.Dispose();
+        }
+
+        /// <summary>A second customer, Market Ayşe, on route 2.</summary>
+        private void AddSecondCustomer()
+        {
+            Exec("INSERT INTO tblAddress (ID, MainID, Address1, Passive) VALUES (2, 8, 'Atatürk Cd. 12', -1)");
+            Exec("INSERT INTO tblCustomer (ID, MainID, Name, ExtCode, BillAddressID, ShipAddressID, Passive, Balance) VALUES (2, 8, 'Market Ayşe', 'C002', 2, 2, -1, 0)");
+            Exec("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (2, 2, 'Salı', -1)");
+            Exec("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (2, 2, 4, 1, -1)");
+        }
+
+        /// <summary>
+        /// Opens the customer list as frmMain's Customers button does, runs the step on it, goes
+        /// back, and gives the names the list showed after the step.
+        /// </summary>
+        private string[] ListAfter(Action<frmCustList> step)
+        {
+            string[] names = null;
+            Ui(() =>
+            {
+                using (Driver driver = new Driver().On<frmCustList>(f =>
+                {
+                    step(f);
+                    names = ((DataTable)Field(f, "dtRoute")).Rows.Cast<DataRow>().Select(r => (string)r["NAME"]).ToArray();
+                    Click(f, "miBack_Click");
+                }))
+                {
+                    driver.Start();
+                    frmCustList list = new frmCustList(db);
+                    Common.ShowDialog(list);
+                    list.Dispose();
+                }
+            });
+            return names;
+        }
+
+        [Fact]
+        public void AnotherDayListsThatDaysCustomers()
+        {
+            // route 1 today, route 2 tomorrow; permission 1 offers the other days
+            AddSecondCustomer();
+            string today = DateTime.Today.ToString("yyyy-MM-dd"), tomorrow = DateTime.Today.AddDays(1).ToString("yyyy-MM-dd");
+            Exec("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 1, 1, -1)");
+            Exec("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 2, 2, -1)");
+            Exec("DELETE FROM tblRouteCalendar WHERE routeDay IN ('" + today + "', '" + tomorrow + "')");
+            Exec("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (1, '" + today + "')");
+            Exec("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (2, '" + tomorrow + "')");
+            Settings.PermissionsTable[1] = "1";
+
+            // the day combo: every customer, today, tomorrow
+            Assert.Equal(new[] { "Market Ayşe" }, ListAfter(f => f.cbRoute.SelectedIndex = 2));
+        }
+
+        [Fact]
+        public void SalesmanListsOnlyHisCustomers()
+        {
+            // Bakkal Ahmet is salesman 1's, Market Ayşe salesman 2's; permission 159 shows the salesman combo
+            AddSecondCustomer();
+            Exec("INSERT INTO tblSalesMan (ID, UserName, Password, Name, Surname, Passive, Active) VALUES (1, 'AHMET', '', 'Ahmet', 'Yılmaz', -1, 1)");
+            Exec("INSERT INTO tblSalesMan (ID, UserName, Password, Name, Surname, Passive, Active) VALUES (2, 'MEHMET', '', 'Mehmet', 'Kaya', -1, 1)");
+            Exec("UPDATE tblCustomer SET DefaultSalesmanId = ID");
+            Settings.PermissionsTable[159] = "1";
+
+            Assert.Equal(new[] { "Market Ayşe" }, ListAfter(f => ((ComboBox)Field(f, "cbSalesMan")).SelectedValue = 2));
         }
 
         [Fact]
