@@ -211,12 +211,17 @@ namespace bravaNia.Tests
         }
 
         [Fact]
-        public void RouteDayTakenOffTheCustomersRouteIsSaved()
+        public void RouteDayAddedAndOneTakenOffAreSaved()
         {
-            // Tomorrow is route 2's day; the rep may change the route, which shows the shipment column.
+            // The customer's shipment is also on tomorrow (route 2); the day after is route 3's. The
+            // rep may change the route, which shows the shipment column; today's row is locked.
             Sql("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (2, 2, 'Salı', -1)");
+            Sql("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (3, 3, 'Çarşamba', -1)");
             Sql("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 2, 2, -1)");
+            Sql("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 3, 3, -1)");
             Sql("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (2, ?)", DateTime.Today.AddDays(1));
+            Sql("INSERT INTO tblRouteCalendar (RouteID, routeDay) VALUES (3, ?)", DateTime.Today.AddDays(2));
+            Sql("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (1, 2, 1, 1, -1)");
             Settings.PermissionsTable[2] = "1";
             Settings.PermissionsTable[131] = "0001";
             OpenCustomerList(new Driver()
@@ -227,11 +232,13 @@ namespace bravaNia.Tests
                 })
                 .On<frmRoute>(f =>
                 {
-                    // Tomorrow's shipment ticked, and taken off again by a second tap.
+                    // A tap takes tomorrow's shipment off, another adds the day after's.
                     DataGrid grid = (DataGrid)Field(f, "dataGrid");
-                    System.Drawing.Rectangle cell = grid.GetCellBounds(1, 1);
-                    Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
-                    Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+                    foreach (int row in new[] { 1, 2 })
+                    {
+                        System.Drawing.Rectangle cell = grid.GetCellBounds(row, 1);
+                        Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+                    }
                     Click(f, "miSave_Click");
                 })
                 .On<frmCustList>(f => Click(f, "miBack_Click")));
@@ -239,6 +246,7 @@ namespace bravaNia.Tests
             // saved as the program saves a changed route: its days again, at position 10000
             Assert.Equal(10000, Sql("SELECT CustomerPosition FROM tblCustomerOnRoute WHERE CustomerID = 1 AND RouteID = 1"));
             Assert.Equal(0, Sql("SELECT COUNT(*) FROM tblCustomerOnRoute WHERE RouteID = 2"));
+            Assert.Equal(1, Sql("SELECT RouteType FROM tblCustomerOnRoute WHERE CustomerID = 1 AND RouteID = 3"));
         }
 
         [Fact]
