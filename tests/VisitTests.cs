@@ -34,7 +34,7 @@ namespace bravaNia.Tests
             dir = TestDatabase.NewFolder("visit");
             db = new clsDB();
             db.CreateDbStructure();
-            // A salesman, and a customer on today's route (route 1, type 1 = order).
+            // A salesman, and a customer on today's route (route 1, type 1 = shipment).
             Sql("INSERT INTO tblSalesMan (ID, UserName, Password, Name, Surname, Passive, Active) VALUES (7, 'ali', '', 'Ali', 'Veli', -1, 1)");
             Sql("INSERT INTO tblRoute (ID, MainID, Name, Passive) VALUES (1, 1, 'Pazartesi', -1)");
             Sql("INSERT INTO tblRoutePattern (RoutePatternId, RouteID, RoutePosition, Passive) VALUES (1, 1, 1, -1)");
