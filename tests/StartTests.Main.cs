@@ -305,6 +305,17 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void SavedDocumentsListNoLoadingDemandAsCancelled()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            db.SaveLoadDemand("LD-1", DateTime.Now, false, 0, "sabah", DateTime.Today.AddDays(1));
+            db.SaveLoadDemand("LD-2", DateTime.Now, true, 0, "akşam", DateTime.Today.AddDays(1));
+            Assert.Equal(new[] { "LD-2" }, SavedDocuments(db, 6, 1));
+            Assert.Empty(SavedDocuments(db, 6, 2));
+        }
+
+        [Fact]
         public void SavedDocumentsListTheSavedOrderOfToday()
         {
             clsDB db = NewDB();
@@ -316,15 +327,15 @@ namespace bravaNia.Tests
             Assert.Equal(new[] { "S-1" }, SavedDocuments(db, 0));
         }
 
-        /// <summary>The document numbers frmDocument lists for the unsent documents of the given kind.</summary>
-        private static List<string> SavedDocuments(clsDB db, int kind)
+        /// <summary>The document numbers frmDocument lists for the documents of the given kind and state (0 unsent, 1 sent, 2 cancelled).</summary>
+        private static List<string> SavedDocuments(clsDB db, int kind, int state = 0)
         {
             List<string> rows = new List<string>();
             Ui(() =>
             {
                 frmMain main = NewMain(db);
                 main.cbDocumentIndex = kind;
-                main.cbDocumentTypeIndex = 0;
+                main.cbDocumentTypeIndex = state;
                 using (new Driver().Start().On<bravaNia.src.GUI.frmDocument>(f =>
                 {
                     foreach (ListViewItem item in ((ListView)Field(f, "lvDocuments")).Items)
