@@ -43,11 +43,7 @@ namespace bravaNia.Tests
         public void Dispose()
         {
             // The permissions the tests set are taken back.
-            foreach (object key in new System.Collections.ArrayList(Settings.PermissionsTable.Keys))
-                if (!saved.ContainsKey(key))
-                    Settings.PermissionsTable.Remove(key);
-            foreach (System.Collections.DictionaryEntry entry in saved)
-                Settings.PermissionsTable[entry.Key] = entry.Value;
+            Settings.PermissionsTable = saved;
             db.sqlConnection.Close();
             Directory.Delete(dir, true);
         }
@@ -76,21 +72,12 @@ namespace bravaNia.Tests
         private string[] ListAfter(Action<frmCustList> step)
         {
             string[] names = null;
-            Ui(() =>
+            OpenCustomerList(db, new Driver().On<frmCustList>(f =>
             {
-                using (Driver driver = new Driver().On<frmCustList>(f =>
-                {
-                    step(f);
-                    names = ((DataTable)Field(f, "dtRoute")).Rows.Cast<DataRow>().Select(r => (string)r["NAME"]).ToArray();
-                    Click(f, "miBack_Click");
-                }))
-                {
-                    driver.Start();
-                    frmCustList list = new frmCustList(db);
-                    Common.ShowDialog(list);
-                    list.Dispose();
-                }
-            });
+                step(f);
+                names = ((DataTable)Field(f, "dtRoute")).Rows.Cast<DataRow>().Select(r => (string)r["NAME"]).ToArray();
+                Click(f, "miBack_Click");
+            }));
             return names;
         }
 

@@ -66,6 +66,22 @@ namespace bravaNia.Tests
                 wndProc.Invoke(c, new object[] { Message.Create(c.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((p.Y << 16) | p.X)) });
         }
 
+        /// <summary>Opens the customer list as frmMain's Customers button does, runs the steps.</summary>
+        public static Driver OpenCustomerList(bravaNia.DB.clsDB db, Driver driver)
+        {
+            Ui(() =>
+            {
+                using (driver)
+                {
+                    driver.Start();
+                    bravaNia.GUI.frmCustList list = new bravaNia.GUI.frmCustList(db);
+                    Common.ShowDialog(list);
+                    list.Dispose();
+                }
+            });
+            return driver;
+        }
+
         /// <summary>Calls a control_Event handler.</summary>
         public static void Click(object o, string handler)
         {

@@ -55,11 +55,7 @@ namespace bravaNia.Tests
         public void Dispose()
         {
             // The permissions the tests set are taken back.
-            foreach (object key in new System.Collections.ArrayList(Settings.PermissionsTable.Keys))
-                if (!saved.ContainsKey(key))
-                    Settings.PermissionsTable.Remove(key);
-            foreach (System.Collections.DictionaryEntry entry in saved)
-                Settings.PermissionsTable[entry.Key] = entry.Value;
+            Settings.PermissionsTable = saved;
             frmMain.self.Dispose();
             frmMain.self = previousMain;
             db.sqlConnection.Close();
@@ -96,29 +92,13 @@ namespace bravaNia.Tests
             Click(list, "miStartVisit_Click");
         }
 
-        /// <summary>Opens the customer list as frmMain's Customers button does, runs the steps.</summary>
-        private Driver OpenCustomerList(Driver driver)
-        {
-            Ui(() =>
-            {
-                using (driver)
-                {
-                    driver.Start();
-                    frmCustList list = new frmCustList(db);
-                    Common.ShowDialog(list);
-                    list.Dispose();
-                }
-            });
-            return driver;
-        }
-
         // ---- jobs -----------------------------------------------------------------------
 
         [Fact]
         public void VisitOnRouteCustomerWithNoteAndProblemIsSaved()
         {
             Sql("INSERT INTO tblProblemType (ID, Name, Passive) VALUES (3, 'Raf eksik', -1)");
-            OpenCustomerList(new Driver()
+            OpenCustomerList(db, new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => Click(f, "miNewNote_Click"))
                 .On<frmNewNote>(f => { ((TextBox)Field(f, "txtNote")).Text = "Kapalıydı"; Click(f, "miOK_Click"); })
@@ -142,7 +122,7 @@ namespace bravaNia.Tests
         [Fact]
         public void VisitPhotoFromTheCameraIsSavedWithTheVisit()
         {
-            OpenCustomerList(FinishNonSale(new Driver()
+            OpenCustomerList(db, FinishNonSale(new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => Click(f, "miPhoto_Click"))
                 .On<frmPhoto>(f =>
@@ -168,7 +148,7 @@ namespace bravaNia.Tests
             Resource.LoadTexts("bravaNia", "text.resources.txt", "tr");
             try
             {
-                OpenCustomerList(FinishNonSale(new Driver()
+                OpenCustomerList(db, FinishNonSale(new Driver()
                     .On<frmCustList>(f => { f.cbRoute.SelectedIndex = 0; StartVisit(f, 0); })));
             }
             finally
@@ -192,7 +172,7 @@ namespace bravaNia.Tests
         [Fact]
         public void NewCustomerIsSavedWithAddressOnTodaysRoute()
         {
-            OpenCustomerList(new Driver()
+            OpenCustomerList(db, new Driver()
                 .On<frmCustList>(f => Click(f, "miNewCustomer_Click"))
                 .On<frmCustomerInfo>(f =>
                 {
@@ -224,7 +204,7 @@ namespace bravaNia.Tests
             Sql("INSERT INTO tblCustomerOnRoute (CustomerID, RouteID, RouteType, CustomerPosition, Passive) VALUES (1, 2, 1, 1, -1)");
             Settings.PermissionsTable[2] = "1";
             Settings.PermissionsTable[131] = "0001";
-            OpenCustomerList(new Driver()
+            OpenCustomerList(db, new Driver()
                 .On<frmCustList>(f =>
                 {
                     f.GetType().GetMethod("selectRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { 0 });
@@ -254,7 +234,7 @@ namespace bravaNia.Tests
         {
             Sql("INSERT INTO tblInstoreTask (ID, Task, Passive) VALUES (5, 'Standı düzenle', -1)");
             Sql("INSERT INTO tblInstoreTaskAssignment (ID, InstoreTaskId, CustomerId, Deadline, Passive) VALUES (9, 5, '|11|', ?, -1)", DateTime.Today.AddDays(3));
-            OpenCustomerList(FinishNonSale(new Driver()
+            OpenCustomerList(db, FinishNonSale(new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => Click(f, "miTask_Click"))
                 .On<frmTask>(f =>
@@ -276,7 +256,7 @@ namespace bravaNia.Tests
         {
             Sql("INSERT INTO tblSurvey (ID, Name, Passive, IsCheckList) VALUES (2, 'Memnuniyet', -1, 0)");
             Sql("INSERT INTO tblSurveyDetails (ID, SurveyID, Type, Text, Passive) VALUES (1, 2, 1, 'Görüşünüz?', -1)");
-            OpenCustomerList(FinishNonSale(new Driver()
+            OpenCustomerList(db, FinishNonSale(new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => Click(f, "miSurvey_Click"))
                 .On<frmSurveyList>(f =>
@@ -299,7 +279,7 @@ namespace bravaNia.Tests
         [Fact]
         public void LeavingTheSurveyListIsNoSurvey()
         {
-            OpenCustomerList(FinishNonSale(new Driver()
+            OpenCustomerList(db, FinishNonSale(new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => Click(f, "miSurvey_Click"))
                 .On<frmSurveyList>(f => Click(f, "btnExit_Click"))));
@@ -312,7 +292,7 @@ namespace bravaNia.Tests
         {
             bool instore = true;
             Sql("INSERT INTO tblPayTerms (ID, Name, TermEffectPer, PaytermGroupID, Passive) VALUES (1, 'Peşin', 0, 1, -1)");
-            OpenCustomerList(new Driver()
+            OpenCustomerList(db, new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => Click(f, "miOrder_Click"))
                 .On<frmOrderGrid>(f => f.DialogResult = DialogResult.Cancel)
@@ -327,7 +307,7 @@ namespace bravaNia.Tests
         public void CancelledReturnIsNotSavedAsAReturn()
         {
             Sql("INSERT INTO tblBackOrderReason (ID, Name, BackOrderTypeId, Passive) VALUES (1, 'Hasarlı', 1, -1)");
-            OpenCustomerList(FinishNonSale(new Driver()
+            OpenCustomerList(db, FinishNonSale(new Driver()
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f =>
                 {
@@ -347,7 +327,7 @@ namespace bravaNia.Tests
             Settings.PermissionsTable[87] = "http://127.0.0.1:1/msign/";
             Sql("INSERT INTO tblCustomerContact (ID, CustomerId, Name, SigningPhone, Passive) VALUES (1, 1, 'Ahmet', '05325550000', -1)");
             DialogResult result = DialogResult.Abort;
-            OpenCustomerList(new Driver { No = true }
+            OpenCustomerList(db, new Driver { No = true }
                 .On<frmCustList>(f => StartVisit(f, 0))
                 .On<frmVisit>(f => { Click(f, "miFinish_Click"); result = f.DialogResult; f.DialogResult = DialogResult.Cancel; })
                 .On<frmCustList>(f => Click(f, "miBack_Click")));
@@ -368,7 +348,7 @@ namespace bravaNia.Tests
                 Sql("INSERT INTO tblSurveyDetails (ID, SurveyID, Type, Text, Passive) VALUES (1, 4, 1, 'Raf dolu mu?', -1)");
                 Sql("INSERT INTO tblInstoreRule (ID, MeasureID, CheckDateType, CheckDateDuration, NotificationDateType, NotificationDateDurationOmit, Passive) VALUES (1, 4, 3, -1, 3, 1, -1)");
                 bool asked = false;
-                OpenCustomerList(new Driver()
+                OpenCustomerList(db, new Driver()
                     .On<frmCustList>(f => StartVisit(f, 0))
                     .On<frmVisit>(f => Click(f, "miFinish_Click"))
                     .On<frmCheckList>(f => { asked = true; f.DialogResult = DialogResult.Cancel; })
