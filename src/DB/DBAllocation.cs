@@ -168,7 +168,7 @@ namespace bravaNia.DB {
 					if(BeginDate == DateTime.MaxValue)
 						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = BeginDate;
+						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = BeginDate;
 
 					paramCount++;
 				}
@@ -179,7 +179,7 @@ namespace bravaNia.DB {
 					if(EndDate == DateTime.MaxValue)
 						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = EndDate;
+						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = EndDate;
 
 					paramCount++;
 				}
@@ -270,7 +270,7 @@ namespace bravaNia.DB {
 					if(BeginDate == DateTime.MaxValue)
 						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = BeginDate;
+						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = BeginDate;
 
 					paramCount++;
 				}
@@ -281,7 +281,7 @@ namespace bravaNia.DB {
 					if(EndDate == DateTime.MaxValue)
 						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = EndDate;
+						SQLCmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = EndDate;
 
 					paramCount++;
 				}
