@@ -431,9 +431,9 @@ namespace bravaNia.DB
                     strCmd.Append(" BeginDate = ?,");
                   
                     if (BeginDate == DateTime.MaxValue)
-                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
+                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = System.DBNull.Value;
                     else
-                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = BeginDate;
+                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = BeginDate;
                 
                     parameterCount++;
                 }
@@ -442,9 +442,9 @@ namespace bravaNia.DB
                     strCmd.Append(" EndDate = ?,");
                   
                     if (EndDate == DateTime.MaxValue)
-                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
+                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = System.DBNull.Value;
                     else
-                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = EndDate;
+                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = EndDate;
                 
                     parameterCount++;
                 }
@@ -812,9 +812,9 @@ namespace bravaNia.DB
                 {
                     strCmd.Append(" BeginDate,");
                     if (BeginDate == DateTime.MaxValue)
-                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
+                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = System.DBNull.Value;
                     else
-                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = BeginDate;
+                        cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = BeginDate;
                 
                     parameterCount++;
                 }
@@ -822,9 +822,9 @@ namespace bravaNia.DB
                 {
                     strCmd.Append(" EndDate,");
                     if (EndDate == DateTime.MaxValue)
-                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = System.DBNull.Value;
+                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = System.DBNull.Value;
                     else
-                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = EndDate;
+                        cmd.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = EndDate;
                 
                     parameterCount++;
                 }
