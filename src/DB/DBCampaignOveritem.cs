@@ -499,7 +499,7 @@ namespace bravaNia.DB {
 					}
 					else
 					{
-						insertCmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+						insertCmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 					}
 					paramCount++;
 				}
@@ -513,7 +513,7 @@ namespace bravaNia.DB {
 					}
 					else
 					{
-						insertCmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+						insertCmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 					}
 					paramCount++;
 				}
@@ -1120,7 +1120,7 @@ namespace bravaNia.DB {
 					}
 					else
 					{
-						insertCmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+						insertCmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 					}
 					paramCount++;
 				}
@@ -1134,7 +1134,7 @@ namespace bravaNia.DB {
 					}
 					else
 					{
-						insertCmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+						insertCmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 					}
 					paramCount++;
 				}
