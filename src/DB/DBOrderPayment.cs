@@ -19,13 +19,13 @@ namespace bravaNia.DB
 
 		public DBOrderPayment(SqlCommonConnection sqlConnection)
 		{
-			// The passed connection is kept for every command this instance builds. Any connection
-			// opened below is a separate local one.
+			// The passed connection is kept for every command this instance builds. When it is
+			// closed, a new connection is opened and kept instead.
 			this.sqlConnection = sqlConnection;
 			if(sqlConnection.State == ConnectionState.Closed) {
 				try {
-					sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
-					sqlConnection.Open();
+					this.sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
+					this.sqlConnection.Open();
 				} catch(Exception e) {
 					throw new Exception(e.ToString());
 				} finally {
@@ -189,6 +189,8 @@ namespace bravaNia.DB
 			StrTokenizer strTok = new StrTokenizer(parseString,new char[]{'^'});
 			int orderID = int.Parse(strTok.getNext());
 			
+			strQry = "DELETE FROM tblPaymentList WHERE OrderID = ?";
+			myCommand.Parameters.Add(new SqlCommonParameter("@OrderListId",SqlDbType.Int)).Value = orderID;
 			myCommand.CommandText = strQry;
 			
 			myCommand.ExecuteNonQuery();
@@ -294,6 +296,8 @@ namespace bravaNia.DB
 			if (count == 0) {
 				return 1;
 			}
+			strQry += " WHERE OrderID = ?";
+			myCommand.Parameters.Add(new SqlCommonParameter("@KeyOrderListId",SqlDbType.Int)).Value = ID;
 		
 			myCommand.CommandText=strQry;
 			
