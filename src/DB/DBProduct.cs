@@ -735,7 +735,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesBeginDate", SqlDbType.NVarChar)).Value = SalesBeginDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesBeginDate", SqlDbType.DateTime)).Value = SalesBeginDate;
 					}
 					parameterCount++;
 				}
@@ -748,7 +748,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesEndDate", SqlDbType.NVarChar)).Value = SalesEndDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesEndDate", SqlDbType.DateTime)).Value = SalesEndDate;
 					}
 					parameterCount++;
 				}
@@ -761,7 +761,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnBeginDate", SqlDbType.NVarChar)).Value = SalesReturnBeginDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnBeginDate", SqlDbType.DateTime)).Value = SalesReturnBeginDate;
 					}
 					parameterCount++;
 				}
@@ -774,7 +774,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnEndDate", SqlDbType.NVarChar)).Value = SalesReturnEndDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnEndDate", SqlDbType.DateTime)).Value = SalesReturnEndDate;
 					}
 					parameterCount++;
 				}
@@ -1344,7 +1344,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesBeginDate", SqlDbType.NVarChar)).Value = SalesBeginDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesBeginDate", SqlDbType.DateTime)).Value = SalesBeginDate;
 					}
 					parameterCount++;
 				}
@@ -1357,7 +1357,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesEndDate", SqlDbType.NVarChar)).Value = SalesEndDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesEndDate", SqlDbType.DateTime)).Value = SalesEndDate;
 					}
 					parameterCount++;
 				}
@@ -1370,7 +1370,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnBeginDate", SqlDbType.NVarChar)).Value = SalesReturnBeginDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnBeginDate", SqlDbType.DateTime)).Value = SalesReturnBeginDate;
 					}
 					parameterCount++;
 				}
@@ -1383,7 +1383,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnEndDate", SqlDbType.NVarChar)).Value = SalesReturnEndDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@SalesReturnEndDate", SqlDbType.DateTime)).Value = SalesReturnEndDate;
 					}
 					parameterCount++;
 				}
