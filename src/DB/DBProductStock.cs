@@ -22,7 +22,7 @@ namespace bravaNia.DB
             {
                 try 
                 {
-                    sqlConnection = new SqlCommonConnection(Settings.ConnectionString); sqlConnection.Open();
+                    this.sqlConnection = new SqlCommonConnection(Settings.ConnectionString); this.sqlConnection.Open();
 
                 } 
                 catch(System.Exception ex) 
