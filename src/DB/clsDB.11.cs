@@ -336,9 +336,8 @@ namespace bravaNia.DB
 			SqlCommonDataReader dbdr = dbCommand.ExecuteReader();
 			while (dbdr.Read()) 
 			{
-				// Reason is read without a null check, so a NULL reason on an uncategorised photo
-				// throws here.
-				string comment = dbdr.GetString(1);
+				// A NULL reason on an uncategorised photo is read as an empty comment.
+				string comment = dbdr.IsDBNull(1) ? "" : dbdr.GetString(1);
 				Photos.Add(dbdr.GetString(0) + (comment.Length > 0 ? "|" + dbdr.GetString(1) : ""));
 			}
 			dbdr.Close();
@@ -722,6 +721,8 @@ namespace bravaNia.DB
             {
                DispatchListID = dbdr.GetInt32(0);
             }
+            dbdr.Close();
+            dbCommand.Dispose();
             clsXmlGenerator cxg = new clsXmlGenerator(GUI.frmMain.codePath, this, GUI.frmMain.self.salesMan.ID);
             cxg.CreateLoadOrderXml(DispatchListID);
            
