@@ -291,6 +291,7 @@ namespace bravaNia.DB
                   {
                       customerGroupIds = customerGroupIds + "," + (int)cityDefReader["ID"];
                   }
+                  cityDefReader.Close();
                   if (customerGroupIds.Length > 0)
                   {
                       // Drops the leading comma. For example, ",4,9" becomes "4,9".
@@ -361,6 +362,7 @@ namespace bravaNia.DB
                 {
                     customerGroupIds = customerGroupIds + "," + (int)cityDefReader["ID"];
                 }
+                cityDefReader.Close();
                 if (customerGroupIds.Length > 0)
                 {
                     customerGroupIds = customerGroupIds.Remove(0, 1);
@@ -462,6 +464,7 @@ namespace bravaNia.DB
                   {
                       customerGroupIds = customerGroupIds + "," + (int)cityDefReader["ID"];
                   }
+                  cityDefReader.Close();
                   if (customerGroupIds.Length > 0)
                   {
                       customerGroupIds = customerGroupIds.Remove(0, 1);
@@ -551,6 +554,7 @@ namespace bravaNia.DB
                 {
                     customerGroupIds = customerGroupIds + "," + (int)cityDefReader["ID"];
                 }
+                cityDefReader.Close();
                 if (customerGroupIds.Length > 0)
                 {
                     customerGroupIds = customerGroupIds.Remove(0, 1);
@@ -606,6 +610,7 @@ namespace bravaNia.DB
                   {
                       customerGroupIds = customerGroupIds + "," + (int)cityDefReader["ID"];
                   }
+                  cityDefReader.Close();
                   if (customerGroupIds.Length > 0)
                   {
                       customerGroupIds = customerGroupIds.Remove(0, 1);
@@ -696,6 +701,7 @@ namespace bravaNia.DB
                 {
                     customerGroupIds = customerGroupIds + "," + (int)cityDefReader["ID"];
                 }
+                cityDefReader.Close();
                 if (customerGroupIds.Length > 0)
                 {
                     customerGroupIds = customerGroupIds.Remove(0, 1);
