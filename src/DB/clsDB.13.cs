@@ -71,7 +71,7 @@ namespace bravaNia.DB
             if (isSent)
             {
                 commandString += "AND isSent = 1";
-                commandAddString += "AND isSent = 1";
+                commandAddString += " AND isSent = 1";
             }
 
             // The two selects share the tblMessages.* + NAME shape that UNION ALL needs. Ordering
