@@ -614,11 +614,11 @@ namespace bravaNia.DB
             queryText += " AND (Pattern6 IS NULL OR Pattern6 = '%' OR Pattern6 = '' OR Pattern6 ='*')";
             queryText += " AND (Pattern7 IS NULL OR Pattern7 = '%' OR Pattern7 = '' OR Pattern7 ='*')";
             if (SalesmanLogged.CompanyID > 0)
-                queryText += " AND (CompanyID IS NULL OR CompanyID IN (" + parentCompanyId + ", " + SalesmanLogged.CompanyID + "))";
+                queryText += " AND (tblPriceList.CompanyID IS NULL OR tblPriceList.CompanyID IN (" + parentCompanyId + ", " + SalesmanLogged.CompanyID + "))";
             else
-                queryText += " AND (CompanyID IS NULL OR CompanyID IN (" + parentCompanyId + "))";
+                queryText += " AND (tblPriceList.CompanyID IS NULL OR tblPriceList.CompanyID IN (" + parentCompanyId + "))";
             
-            queryText += " Order By ProductID, CompanyID DESC, ID DESC;";
+            queryText += " Order By tblPriceList.ProductID, tblPriceList.CompanyID DESC, tblPriceList.ID DESC;";
 
             SqlCommonDataAdapter da = new SqlCommonDataAdapter(queryText, sqlConnection);
             DataSet ds = new DataSet();
