@@ -523,14 +523,19 @@ namespace bravaNia.DB
             // as CurrentRatio.
             cmd.CommandText = "SELECT * FROM tblCampaignRuleDetail where CampaignRuleID = " + campaignRuleID;
             SqlCommonDataReader dr = cmd.ExecuteReader();
+            System.Collections.ArrayList inserts = new System.Collections.ArrayList();
             while (dr.Read())
             {
                 string sql = "INSERT INTO tmpCampaignReservedQuantity(CampaignID, CampaignRuleDetailID, CurrentRatio) VALUES (" + campaignID + ", " + dr["ID"] + ", " + dr["Ratio"] + ");";
-                cmd.CommandText = sql;
-                cmd.ExecuteNonQuery();
+                inserts.Add(sql);
             }
 
             dr.Close();
+            foreach (string sql in inserts)
+            {
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+            }
             cmd.Dispose();
         }
 
