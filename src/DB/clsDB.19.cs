@@ -95,7 +95,10 @@ namespace bravaNia.DB
             sqlCommonCommand.CommandType = System.Data.CommandType.Text;
             // Counts only orders that are not cancelled (Cancel = -1). Sanitizing keeps
             // non-numeric input out of the SQL.
-            sqlCommonCommand.CommandText = "SELECT COUNT(SelectedCampaignId) FROM tblOrderList WHERE ID IN (" + sanitizeIdList(orderListIDs) + ") AND Cancel = -1 AND SelectedCampaignId > 0 AND SelectedCampaignId = " + campaignId + ";";
+            string ids = sanitizeIdList(orderListIDs);
+            if (ids.Length == 0)
+                return 0;
+            sqlCommonCommand.CommandText = "SELECT COUNT(SelectedCampaignId) FROM tblOrderList WHERE ID IN (" + ids + ") AND Cancel = -1 AND SelectedCampaignId > 0 AND SelectedCampaignId = " + campaignId + ";";
             Object campaignCountInOrders = sqlCommonCommand.ExecuteScalar();
             if (NotNull(campaignCountInOrders))
             {
@@ -149,8 +152,11 @@ namespace bravaNia.DB
 
         public int getOverallCountInOrderDetails(string orderListIDs, int overallID)
         {
+            string ids = sanitizeIdList(orderListIDs);
+            if (ids.Length == 0)
+                return 0;
             SqlCommonCommand sqlCommonCommand = sqlConnection.CreateCommand();
-            sqlCommonCommand.CommandText = "SELECT COUNT(CampaignOverallID) FROM tblOrderDetails WHERE OrderListID IN (" + sanitizeIdList(orderListIDs) + ") AND CampaignOverallID = " + overallID + ";";
+            sqlCommonCommand.CommandText = "SELECT COUNT(CampaignOverallID) FROM tblOrderDetails WHERE OrderListID IN (" + ids + ") AND CampaignOverallID = " + overallID + ";";
             sqlCommonCommand.CommandType = System.Data.CommandType.Text;
             Object overallCountInOrderDetails = sqlCommonCommand.ExecuteScalar();
             if (NotNull(overallCountInOrderDetails))
@@ -163,8 +169,11 @@ namespace bravaNia.DB
 
         public int getOveritemCountInOrderDetails(string orderListIDs, int overitemID)
         {
+            string ids = sanitizeIdList(orderListIDs);
+            if (ids.Length == 0)
+                return 0;
             SqlCommonCommand sqlCommonCommand = sqlConnection.CreateCommand();
-            sqlCommonCommand.CommandText = "SELECT COUNT(CampaignOveritemID) FROM tblOrderDetails WHERE OrderListID IN (" + sanitizeIdList(orderListIDs) + ") AND CampaignOveritemID = " + overitemID + ";";
+            sqlCommonCommand.CommandText = "SELECT COUNT(CampaignOveritemID) FROM tblOrderDetails WHERE OrderListID IN (" + ids + ") AND CampaignOveritemID = " + overitemID + ";";
             sqlCommonCommand.CommandType = System.Data.CommandType.Text;
             Object overitemCountInOrderDetails = sqlCommonCommand.ExecuteScalar();
             if (NotNull(overitemCountInOrderDetails))
