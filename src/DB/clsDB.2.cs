@@ -402,7 +402,17 @@ namespace bravaNia.DB
                                         // Buffered SQL runs first so that statements and commands
                                         // keep the script order.
                                         cmd.CommandText = readSql;
-                                        cmd.ExecuteScalar();
+                                        try
+                                        {
+                                            if (!skipOldLines || oldLineNumber < referencedProgresbar + 1)
+                                            {
+                                                cmd.ExecuteScalar();
+                                            }
+                                        }
+                                        catch (Exception ex3)
+                                        {
+                                            ex3.ToString();
+                                        }
                                         readSql = "";
                                         referencedProgresbar = referencedProgresbar + 1;
                                     }
