@@ -475,6 +475,8 @@ namespace bravaNia.DB
 				date = (DateTime) rd["DayOpenDate"];
 				result= date.ToString("yyyy-MM-dd");
 			}
+            rd.Close();
+            cmd.Dispose();
 			return result;
 		}
         /// <summary>
@@ -497,7 +499,7 @@ namespace bravaNia.DB
 				// The range runs from midnight to 23:59:59 of the open day, so anything dated on a
 				// later day does not match.
 				cmd.CommandText ="select OrderDate from tblOrderList where ID = " + Id +" and OrderDate between '" + LastOperationDate  + "' and '" + LastOperationDate + " 23:59:59' ;";
-                SqlCommonDataReader rd = cmd.ExecuteReader();
+                SqlCommonDataReader rd;
                 rd = cmd.ExecuteReader();
 				if (rd.Read())
 				{
@@ -528,7 +530,7 @@ namespace bravaNia.DB
 			{
 
 				cmd.CommandText ="select DispatchDate from tblDispatchList where ID = " + Id +" and DispatchDate between '" + LastOperationDate  + "' and '" + LastOperationDate + " 23:59:59' ;";
-                SqlCommonDataReader rd = cmd.ExecuteReader();
+                SqlCommonDataReader rd;
                 rd = cmd.ExecuteReader();
 				if (rd.Read())
 				{
@@ -567,6 +569,8 @@ namespace bravaNia.DB
 					result++;
 				}
 			}
+            rd.Close();
+            cmd.Dispose();
 			return result;
 		}	
 		/// <summary>
@@ -694,7 +698,7 @@ namespace bravaNia.DB
             // This filter replaces the one built above. Only dateInterval, formatted MM/dd/yyyy,
             // decides the lower date bound, and it applies to the date column that matches the
             // type.
-            datefilter = " AND " + datefierldname + " > = '" + dateInterval.ToString("MM/dd/yyyy") + "'";
+            datefilter = " AND " + datefierldname + " > = '" + dateInterval.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "'";
 
             SqlCommonCommand cmd = sqlConnection.CreateCommand();
             cmd.CommandType = CommandType.Text;
@@ -790,17 +794,17 @@ namespace bravaNia.DB
             }
             else if (type.Equals("StockLoadingDemand") && whichtype == Type.UnSent)
             {
-                cmd.CommandText = "SELECT ID,DocumentNo,DocumentDate,DemandDate,Note,'Saved' AS TYPE,UniqueCode FROM tblStockLoadingDemand WHERE Send=0 And DocumentDate>='" + dateInterval.ToString("MM/dd/yyyy") + "' and Passive=-1";
+                cmd.CommandText = "SELECT ID,DocumentNo,DocumentDate,DemandDate,Note,'Saved' AS TYPE,UniqueCode FROM tblStockLoadingDemand WHERE Send=0 And DocumentDate>='" + dateInterval.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "' and Passive=-1";
                 rd = cmd.ExecuteReader();
             }
             else if (type.Equals("StockLoadingDemand") && whichtype == Type.Sent)
             {
-                cmd.CommandText = "SELECT ID,DocumentNo,DocumentDate,DemandDate,Note,'Sent' AS TYPE,UniqueCode FROM tblStockLoadingDemand WHERE Send=1 And DocumentDate>='" + dateInterval.ToString("MM/dd/yyyy") + "' and Passive=-1";
+                cmd.CommandText = "SELECT ID,DocumentNo,DocumentDate,DemandDate,Note,'Sent' AS TYPE,UniqueCode FROM tblStockLoadingDemand WHERE Send=1 And DocumentDate>='" + dateInterval.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "' and Passive=-1";
                 rd = cmd.ExecuteReader();
             }
             else if (type.Equals("StockLoadingDemand") && whichtype == Type.All)
             {
-                cmd.CommandText = "SELECT ID,DocumentNo,DocumentDate,DemandDate,Note,CASE SEND WHEN 1 THEN 'Sent'  ELSE 'Saved' END AS TYPE,UniqueCode FROM tblStockLoadingDemand WHERE DocumentDate>='" + dateInterval.ToString("MM/dd/yyyy") + "' and Passive=-1";
+                cmd.CommandText = "SELECT ID,DocumentNo,DocumentDate,DemandDate,Note,CASE SEND WHEN 1 THEN 'Sent'  ELSE 'Saved' END AS TYPE,UniqueCode FROM tblStockLoadingDemand WHERE DocumentDate>='" + dateInterval.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "' and Passive=-1";
                 rd = cmd.ExecuteReader();
             }
 
