@@ -41,9 +41,8 @@ namespace bravaNia.DB
 				{
 					sqlCommonCommand2.CommandText = "SELECT D.ID AS ID FROM tblDispatchList D INNER JOIN tblVisit V ON V.BDispatchListId=D.Id AND V.UniqueId=? AND D.Passive = -1 AND D.Cancel = -1";
 				}
-				// The parameter is declared Int but receives the GUID string, so the provider has
-				// to convert the text when the command runs.
-				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("UniqueId", SqlDbType.Int)).Value = GUID;
+				// The parameter is declared as text and receives the GUID string.
+				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = GUID;
 				object value = sqlCommonCommand2.ExecuteScalar();
 				int num = 0;
 				if (this.NotNull(value))
@@ -174,8 +173,8 @@ namespace bravaNia.DB
 				{
 					sqlCommonCommand2.CommandText = "SELECT O.ID AS ID FROM tblOrderList O INNER JOIN tblVisit V ON V.OrderListId=O.Id  AND V.UniqueId=? AND O.Passive = -1 AND O.Cancel = -1";
 				}
-				// The GUID string is bound to a parameter declared Int, as in cancelDispatch.
-				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("UniqueId", SqlDbType.Int)).Value = GUID;
+				// The GUID string is bound to a parameter declared as text, as in cancelDispatch.
+				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = GUID;
 				object value = sqlCommonCommand2.ExecuteScalar();
 				int num = 0;
 				if (this.NotNull(value))
@@ -211,8 +210,8 @@ namespace bravaNia.DB
 		/// <summary>
 		/// Reverses the payments found by unique id: each active, uncancelled, unclosed payment row
 		/// posts a balance-restoring transaction for Invoice or Dispatch, then all rows for that
-		/// visit and document number are marked Cancel = 1. Any exception is swallowed, so the
-		/// caller never learns of a failure.
+		/// visit and document number are marked Cancel = 1. Any exception is passed on to the
+		/// caller.
 		/// </summary>
 		public void CancelPayment(string GUID, clsDB.ActionType whichType)
 		{
@@ -288,6 +287,7 @@ namespace bravaNia.DB
 						}
 					}
 				}
+				sqlCommonDataReader.Close();
 				// Uses the visit id and document number from the last readable row, so every
 				// payment of that visit and document is cancelled, not only the rows matched by
 				// unique id.
@@ -297,8 +297,8 @@ namespace bravaNia.DB
 					sqlCommonCommand2.CommandType = CommandType.Text;
 					if (flag)
 					{
-						// The UPDATE runs on the first command while its reader may still be open;
-						// a second command is created but not used.
+						// The UPDATE runs on the first command; a second command is created but
+						// not used.
 						sqlCommonCommand.CommandText = "UPDATE tblPaymentDetail SET Cancel = ? WHERE Passive = -1 AND Cancel = -1 AND VisitId = ? AND DocumentBeginNo = ?;";
 						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("Cancel", SqlDbType.Int)).Value = 1;
 						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("VisitId", SqlDbType.Int)).Value = value;
@@ -310,6 +310,7 @@ namespace bravaNia.DB
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -319,7 +320,7 @@ namespace bravaNia.DB
 		/// <summary>
 		/// Same reversal as the GUID overload, keyed directly by visit id and document number; the
 		/// customer id comes from the visit up front, so every row shares one starting balance.
-		/// Exceptions are swallowed here as well.
+		/// Exceptions are passed on here as well.
 		/// </summary>
 		public void CancelPayment(int VisitId, string DocumentBeginNo, clsDB.ActionType whichType)
 		{
@@ -378,6 +379,7 @@ namespace bravaNia.DB
 						}
 					}
 				}
+				sqlCommonDataReader.Close();
 				SqlCommonCommand sqlCommonCommand2 = this.sqlConnection.CreateCommand();
 				sqlCommonCommand2.CommandType = CommandType.Text;
 				// The cancel runs only when at least one non-null amount was read; an empty result
@@ -394,6 +396,7 @@ namespace bravaNia.DB
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -442,8 +445,8 @@ namespace bravaNia.DB
 					{
 						num5 = sqlCommonDataReader.GetDouble(4);
 					}
-					// The after-balance always uses the full amount, even when only ClosedAmount
-					// is posted in the branch further down.
+					// The after-balance here uses the full amount; the ClosedAmount branch further
+					// down posts its own after-balance.
 					num4 = num3 + num;
 					if (!sqlCommonDataReader.IsDBNull(1))
 					{
@@ -460,7 +463,7 @@ namespace bravaNia.DB
 					}
 					else if (num5 > 0.0)
 					{
-						this.insertPaymentTransactionTable(Id, num3, num5, 1, num4, num2, 2, text, num2, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+						this.insertPaymentTransactionTable(Id, num3, num5, 1, num3 + num5, num2, 2, text, num2, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
 						this.UpdateBalance(Id, num5, " + ", null);
 					}
 				}
