@@ -633,13 +633,19 @@ namespace bravaNia.DB
                 {
                     sqlCommand.CommandText = "SELECT COUNT(ID) FROM tblVanStockTransaction WHERE OperatorId = " + OperatorId;
                     SqlCeDataReader dr = sqlCommand._base.ExecuteReader(CommandBehavior.SingleResult);
-
-                    if (dr.Read() && !dr.IsDBNull(0))
+                    try
                     {
-                        if (dr.GetInt32(0) > 0)
-                        { 
-                            return 0;
+                        if (dr.Read() && !dr.IsDBNull(0))
+                        {
+                            if (dr.GetInt32(0) > 0)
+                            { 
+                                return 0;
+                            }
                         }
+                    }
+                    finally
+                    {
+                        dr.Close();
                     }
                 }
 
