@@ -152,7 +152,7 @@ namespace bravaNia.DB
                     if (row[i] != DBNull.Value)
                     {
                         Query.Append("'");
-                        Query.Append(row[i].ToString().Replace("'","''").Replace(",","."));
+                        Query.Append(Table.Columns[i].DataType == typeof(string) ? row[i].ToString().Replace("'","''") : row[i].ToString().Replace("'","''").Replace(",","."));
                         Query.Append("'");
                     }
                     else
@@ -245,7 +245,7 @@ namespace bravaNia.DB
                             mysql.CommandText += "(P.ALLOWEDSALESUNITS IS NULL AND ";
                         }
                         mysql.CommandText += "(B.UNITINDEX = " + int.Parse(salesUnitIndexArray[i].Trim(), CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture) + ")";
-                        if (i > 0 && i < salesUnitIndexArray.Length - 1)
+                        if (i < salesUnitIndexArray.Length - 1)
                         {
                             mysql.CommandText += " OR ";
                         }
