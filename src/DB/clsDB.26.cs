@@ -507,11 +507,10 @@ namespace bravaNia.DB
             sb.Append("select DISTINCT ProductId,PG.ID as ProductGroupID from tblInstoreDetails as ID ");
             sb.Append("inner join tblProduct as P on ID.ProductId = P.ID ");
             sb.Append("inner join tblProductGroup as PG on P.GroupID = PG.ID ");
-            // The date is inserted through DateTime.ToString, so the comparison depends on the
-            // device's culture format being one the database can parse.
+            // The date is passed as a positional parameter, so it must stay the only "?" in the query.
             sb.Append("where InstoreListID IN " +
                               "(select ID from tblInstoreList " +
-                              "where '" + CheckDate.ToString() +"'" +" < StartTime " +
+                              "where ? < StartTime " +
                               "and CustomerId = " + CustomerMainID + " " +
                               "and Cancel = -1 " +
                               "and currentStateId = -1) ");
@@ -523,7 +522,12 @@ namespace bravaNia.DB
             if(!String.IsNullOrEmpty(pGroupIDs))
                 sb.Append("and PG.ID IN (" + pGroupIDs + ") ");
 
-            return getDataTable(sb.ToString());
+            SqlCommonDataAdapter da = new SqlCommonDataAdapter(sb.ToString(), sqlConnection);
+            da.AddParameter(new SqlCommonParameter("p1", SqlDbType.DateTime)).Value = CheckDate;
+            DataSet oneDataSet = new DataSet();
+            da.Fill(oneDataSet, "tblX");
+
+            return oneDataSet.Tables["tblX"];
         }
 
         public System.Data.DataTable GetInstoreRules(int instoreFormID, bravaNia.DTO.clsCustomer customer)
@@ -707,9 +711,8 @@ namespace bravaNia.DB
         {
             object loadPreviousValue = ExecuteScalar("select LoadPreviousData from tblInstoreFormHeading where Passive = -1 and InstoreFormId = " + instoreFormId + " and InstoreHeadingId = " + instoreHeadingId);
 
-            // When no row is found or the query fails, the default is 1; a NULL column comes back
-            // as DBNull and makes the cast throw.
-            if (loadPreviousValue == null)
+            // When no row is found, the query fails or the column is NULL, the default is 1.
+            if (loadPreviousValue == null || loadPreviousValue == System.DBNull.Value)
                 return 1;
             return (int)loadPreviousValue;
         }
