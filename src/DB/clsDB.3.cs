@@ -401,13 +401,15 @@ namespace bravaNia.DB
                 vals += ")";
 
                 com.CommandText = commandText + vals;
-                // A failed insert is shown in a message box and not rethrown. The method still
-                // goes on to return the current largest ID.
+                // A failed insert is shown in a message box and then rethrown, so no ID is
+                // returned for it.
                 com.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+                com.Dispose();
+                throw;
             }
             com.Dispose();
 
@@ -486,9 +488,11 @@ namespace bravaNia.DB
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+                com.Dispose();
+                throw;
             }
 
-            // This runs even when the insert failed and was only reported.
+            // This runs only when the insert succeeded.
             com.CommandText = "SELECT MAX(ID) FROM tblCustomerTax";
             object retVal = com.ExecuteScalar();
             com.Dispose();
