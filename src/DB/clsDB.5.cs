@@ -221,7 +221,10 @@ namespace bravaNia.DB
             catch 
             {
                 MessageBox.Show(Utils.Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
-                sqlCommand._base.Transaction.Rollback();
+                if (sqlCommand._base.Transaction != null)
+                {
+                    sqlCommand._base.Transaction.Rollback();
+                }
                 throw new SaveDispatchDetailsException();
             }
             finally
@@ -288,6 +291,14 @@ namespace bravaNia.DB
                 // header, so child rows never point at a missing header.
                 if (importedOrderId > 0)
                 {
+                    // The counter goes down by the stored order's count (Amount and SelectedUnitX
+                    // are both stored times 100), read before the details are deleted: Compute
+                    // above has already set totalCount to the edited cart's.
+                    sqlCommand.CommandText = "SELECT SUM(Amount * SelectedUnitX) FROM tblOrderDetails WHERE OrderListID = ? AND OrderDetailType = 1";
+                    sqlCommand.Parameters.Add(new SqlCommonParameter("OrderListID", SqlDbType.Int)).Value = importedOrderId;
+                    object storedCount = sqlCommand.ExecuteScalar();
+                    sqlCommand.Parameters.Clear();
+
                     sqlCommand.CommandText = "DELETE FROM tblOrderDetailDiscount WHERE OrderListID = " + importedOrderId.ToString();
                     sqlCommand.ExecuteNonQuery();
                     sqlCommand.CommandText = "DELETE FROM tblOrderDetails WHERE OrderListID = " + importedOrderId.ToString();
@@ -300,7 +311,7 @@ namespace bravaNia.DB
                     // the one record is counted once.
                     if (form.ReturnSentWait != -1)
                     {
-                        updateSalesmanDecrementOrder((int)form.totalCount, sqlCommand);
+                        updateSalesmanDecrementOrder((int)(storedCount == DBNull.Value ? 0 : Convert.ToDouble(storedCount) / 10000), sqlCommand);
                     }
                 }
                 ProgressForm.SetValues(saveOrPost + " " + savingOrPosting, "...", 20);
