@@ -117,9 +117,10 @@ namespace bravaNia.DB
             }
             catch
             {
-                // Rolling back assumes the command is enlisted in a transaction; the exception is
+                // A command enlisted in a transaction is rolled back; the exception is
                 // rethrown afterwards so the caller stops the rest of the save.
-                cmd._base.Transaction.Rollback();
+                if (cmd._base.Transaction != null)
+                    cmd._base.Transaction.Rollback();
                 MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 throw;
             }
@@ -203,7 +204,8 @@ namespace bravaNia.DB
                 MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 // The message is shown before the rollback here, and the original error is
                 // replaced by SaveOrderDetailsException, so callers see only that type.
-                sqlInsertion._base.Transaction.Rollback();
+                if (sqlInsertion._base.Transaction != null)
+                    sqlInsertion._base.Transaction.Rollback();
 
                 throw new SaveOrderDetailsException();
             }
