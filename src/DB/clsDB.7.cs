@@ -93,9 +93,9 @@ namespace bravaNia.DB
                     "VatAmountPart1," +
                     "UniqueId) " +
                     "VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, " +
-                        ((usedTable.Rows[i]["ID"]).ToString() == "0" ? "0" : (form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATINCLUDED"])) + ", " +
-                        ((usedTable.Rows[i]["ID"]).ToString() == "0" ? "0" : Common.ParseDouble(((form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATAMOUNT"] == DBNull.Value) ? "0" : form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATAMOUNT"]).ToString()).ToString().Replace(',', '.')) + ", " +
-                        ((usedTable.Rows[i]["ID"]).ToString() == "0" || form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0].IsNull("VATAMOUNTPART1") ? "0 " : Common.ParseDouble(form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATAMOUNTPART1"].ToString()).ToString().Replace(',', '.')) + ", " +
+                        ((usedTable.Rows[i]["ID"]).ToString() == "0" || usedTable.Rows[i].IsNull("ID") ? "0" : (form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATINCLUDED"])) + ", " +
+                        ((usedTable.Rows[i]["ID"]).ToString() == "0" || usedTable.Rows[i].IsNull("ID") ? "0" : Common.ParseDouble(((form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATAMOUNT"] == DBNull.Value) ? "0" : form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATAMOUNT"]).ToString()).ToString().Replace(',', '.')) + ", " +
+                        ((usedTable.Rows[i]["ID"]).ToString() == "0" || usedTable.Rows[i].IsNull("ID") || form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0].IsNull("VATAMOUNTPART1") ? "0 " : Common.ParseDouble(form.dtProducts.Select("ID=" + usedTable.Rows[i]["ID"].ToString())[0]["VATAMOUNTPART1"].ToString()).ToString().Replace(',', '.')) + ", " +
                         "'" + Guid.NewGuid().ToString() + "');";
 
                     sqlCreateCommand.Parameters.Add(new SqlCommonParameter("OrderListID", SqlDbType.Int)).Value = form.OrderListId;
@@ -161,10 +161,11 @@ namespace bravaNia.DB
             {
                 MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 
-                // Any failure on a row rolls back the whole transaction of the command, so rows
-                // already inserted in this loop are undone as well, and the caller is told through
-                // SaveOrderDetailsException.
-                sqlCreateCommand._base.Transaction.Rollback();
+                // Any failure on a row rolls back the whole transaction of the command, if it has
+                // one, so rows already inserted in this loop are undone as well, and the caller is
+                // told through SaveOrderDetailsException.
+                if (sqlCreateCommand._base.Transaction != null)
+                    sqlCreateCommand._base.Transaction.Rollback();
                 throw new SaveOrderDetailsException();
             }
             finally
@@ -298,7 +299,7 @@ namespace bravaNia.DB
                 string bankName = "";
                 if (NotNull(row["BankName"]))
                     bankName = (string)row["BankName"];
-                sqlCreateCommand.Parameters.Add(new SqlCommonParameter("PaymentDate", SqlDbType.NVarChar)).Value = nTransDate;
+                sqlCreateCommand.Parameters.Add(new SqlCommonParameter("PaymentDate", SqlDbType.DateTime)).Value = nTransDate;
                 sqlCreateCommand.Parameters.Add(new SqlCommonParameter("Amount", SqlDbType.NVarChar)).Value = (int)nAmount;
                 sqlCreateCommand.Parameters.Add(new SqlCommonParameter("DocumenBeginNo", SqlDbType.NVarChar)).Value = nDocumentBeginNo;
                 // RefCode joins the salesman, the row index and the current time to the
@@ -363,7 +364,7 @@ namespace bravaNia.DB
                     sqlCreateCommand.Parameters.Add(new SqlCommonParameter("PaymentDate", SqlDbType.DateTime)).Value = transDate;
                     // Amount is stored as hundredths, while ClosedAmount keeps the unscaled value
                     // from the row.
-                    sqlCreateCommand.Parameters.Add(new SqlCommonParameter("Amount", SqlDbType.NVarChar)).Value = (int)fAmount;
+                    sqlCreateCommand.Parameters.Add(new SqlCommonParameter("Amount", SqlDbType.NVarChar)).Value = (int)Math.Round(fAmount);
                     sqlCreateCommand.Parameters.Add(new SqlCommonParameter("DocumenBeginNo", SqlDbType.NVarChar)).Value = referenceCodePrefix;
                     sqlCreateCommand.Parameters.Add(new SqlCommonParameter("RefCode", SqlDbType.NVarChar)).Value = referenceCodePrefix + "_" + i;
                     sqlCreateCommand.Parameters.Add(new SqlCommonParameter("ClosedPaymentDetailRefCode", SqlDbType.NVarChar)).Value = row["ClosedPaymentDetailRefCode"];
