@@ -738,8 +738,8 @@ namespace bravaNia.DB
 		/// <summary>
 		/// Attaches every survey answer still marked VisitID -1 to this visit. When a command is
 		/// passed in, it is reused and not disposed. On failure inside a transaction, the
-		/// transaction is rolled back, a warning is shown and the error is rethrown; without a
-		/// transaction the error is swallowed.
+		/// transaction is rolled back and a warning is shown; the error is rethrown with or
+		/// without a transaction.
 		/// </summary>
 		public void updateSurveyVisit (int visitID, SqlCommonCommand sqlCommonCommand) 
 		{
@@ -770,6 +770,7 @@ namespace bravaNia.DB
 					System.Windows.Forms.MessageBox.Show (Resource.Get("transactionfailed"), "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning,System.Windows.Forms.MessageBoxDefaultButton.Button1);
 					throw;
 				}
+				throw;
 			} 
 			finally 
 			{
@@ -893,7 +894,7 @@ namespace bravaNia.DB
 
 				if (DateTime.Today.Month != intLogMonth) 
 				{
-					mySqlCommand.CommandText = "UPDATE tblReports SET LoggedVisit = 0, DailyVisit = 0, LogingMonth = "+ DateTime.Today.Month;
+					mySqlCommand.CommandText = "UPDATE tblReports SET LoggedVisit = 0, DailyVisit = 0, LogingMonth = "+ DateTime.Today.Month + ", LoggingDay = "+ DateTime.Today.Day;
 					mySqlCommand.ExecuteNonQuery();
 				}
 				else if (DateTime.Today.Day != intLoggingDay) 
@@ -912,6 +913,7 @@ namespace bravaNia.DB
 					System.Windows.Forms.MessageBox.Show (Resource.Get("transactionfailed"), "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning,System.Windows.Forms.MessageBoxDefaultButton.Button1);
 					throw;
 				}
+				throw;
 			} 
 			finally 
 			{
