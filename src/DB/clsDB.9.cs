@@ -46,10 +46,11 @@ namespace bravaNia.DB
             // check only needs to run when the month is unchanged.
             if (DateTime.Today.Month != month)
             {
-                // LoggingDay is left as it is here. The next call in the same month then sees a
-                // differing day and zeroes the daily counters again.
+                // LoggingDay is stored here too, so the next call on the same day keeps the daily
+                // counters.
                 cmd.CommandText = "UPDATE tblReports SET LoggedVisitActive = 0, " +
-                    "LoggedCase = 0, DailyVisitActive = 0, DailyCase = 0, LogingMonth = " + DateTime.Today.Month;
+                    "LoggedCase = 0, DailyVisitActive = 0, DailyCase = 0, LogingMonth = " + DateTime.Today.Month +
+                    ", LoggingDay = " + DateTime.Today.Day;
                 cmd.ExecuteNonQuery();
             }
             else if (DateTime.Today.Day != day)
@@ -93,12 +94,12 @@ namespace bravaNia.DB
             catch
             {
                 // On failure the caller's transaction, if any, is rolled back here and the
-                // exception is not passed on. A caller sees the failure only through that
-                // rollback.
+                // exception is passed on to the caller.
                 if (cmd._base.Transaction != null)
                 {
                     cmd._base.Transaction.Rollback();
                 }
+                throw;
             }
             finally
             {
