@@ -145,15 +145,15 @@ namespace bravaNia.DB
                 }
                 catch
                 {
-                    // The transaction is rolled back, the user is warned and the exception is
-                    // rethrown only when the command has a transaction. Without a transaction the
-                    // exception is dropped, and the method goes on to save the main visit.
+                    // The transaction is rolled back and the user is warned only when the command
+                    // has a transaction. With or without one, the exception is rethrown.
                     if (cmd._base.Transaction != null)
                     {
                         cmd._base.Transaction.Rollback();
                         MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         throw;
                     }
+                    throw;
                 }
                 finally
                 {
@@ -276,12 +276,12 @@ namespace bravaNia.DB
                         // INSTORE PICTURES
                         if (saveInstoreFiles)
                         {
-                            // The delete sits inside the loop, so on an existing visit it runs
-                            // once for every file. Each rename and insert for a file happens after
-                            // that file's delete.
+                            // On an existing visit the delete runs on the first pass only, so the
+                            // old general photos are removed once, before any file is renamed and
+                            // inserted.
                             for (int i = 0; i < visit.filenames.Count; i++)
                             {
-                                if (isExistingVisit)
+                                if (isExistingVisit && i == 0)
                                 {
                                     // Category 0 marks general instore photos. Category photos are
                                     // handled by the next loop and are not touched by this delete.
@@ -332,10 +332,10 @@ namespace bravaNia.DB
 
                             // The outer loop runs once per category file slot, while the inner
                             // loop walks every category ID. On an existing visit, the delete of
-                            // the category photos runs again on every outer pass.
+                            // the category photos runs on the first outer pass only.
                             for (int i = 0; i < visit.InstoreCategoryFilenames.Count; i++)
                             {
-                                if (isExistingVisit)//if the visit is editing
+                                if (isExistingVisit && i == 0)//if the visit is editing
                                 {//delete all the image correspond to visit
                                     // This delete removes all photos with a nonzero category, so
                                     // it cannot remove the general photos saved just above.
@@ -401,14 +401,15 @@ namespace bravaNia.DB
                     }
                     catch
                     {
-                        // As for the back order, only a command with a transaction is rolled back
-                        // and the error rethrown. Otherwise the failure is dropped.
+                        // As for the back order, only a command with a transaction is rolled back,
+                        // and the error is rethrown with or without one.
                         if (cmd._base.Transaction != null)
                         {
                             cmd._base.Transaction.Rollback();
                             MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                             throw;
                         }
+                        throw;
                     }
                     finally
                     {
@@ -521,9 +522,9 @@ namespace bravaNia.DB
                         {
                             for (int i = 0; i < visit.filenames.Count; i++)
                             {
-                                // This is the same per-file delete as in the back-dispatch branch.
+                                // This is the same first-pass delete as in the back-dispatch branch.
                                 // It removes only the category 0 photos of an existing visit.
-                                if (isExistingVisit)
+                                if (isExistingVisit && i == 0)
                                 {
                                     cmd.CommandText = "DELETE FROM tblInstoreFile WHERE VisitId = " + visit.ID + " AND InstorePhotoCategoryId = 0";
                                     cmd.ExecuteNonQuery();
@@ -562,7 +563,7 @@ namespace bravaNia.DB
                             // two renamed files in one save get the same suffix.
                             for (int i = 0; i < visit.InstoreCategoryFilenames.Count; i++)
                             {
-                                if (isExistingVisit)//if the visit is editing
+                                if (isExistingVisit && i == 0)//if the visit is editing
                                 {//delete all the image correspond to visit
                                     cmd.CommandText = "DELETE FROM tblInstoreFile WHERE VisitId = " + visit.ID + " AND InstorePhotoCategoryId != 0";
                                     cmd.ExecuteNonQuery();
@@ -618,15 +619,15 @@ namespace bravaNia.DB
                     }
                     catch
                     {
-                        // A failure is rolled back and rethrown only when the command has a
-                        // transaction. Without one, the failure is dropped and the method returns
-                        // normally.
+                        // A failure is rolled back only when the command has a transaction.
+                        // With or without one, the failure is rethrown to the caller.
                         if (cmd._base.Transaction != null)
                         {
                             cmd._base.Transaction.Rollback();
                             MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                             throw;
                         }
+                        throw;
                     }
                     finally
                     {
