@@ -25,26 +25,26 @@ namespace bravaNia.EtargetWebService {
         /// <summary>
         /// An unset MinCost or MaxCost holds float.MinValue, not zero, and is not sent.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282347E+38")]
         public float MinCost;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282347E+38")]
         public float MaxCost;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282347E+38")]
         public float MinQuantity;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282347E+38")]
         public float MaxQuantity;
         
         /// <summary>
         /// DiscountPer and DiscountValue each have their own sentinel, so a rule can send just one
         /// of them.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282347E+38")]
         public float DiscountPer;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282347E+38")]
         public float DiscountValue;
         
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
