@@ -32,7 +32,7 @@ namespace bravaNia.EtargetWebService {
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
         public int UnitId;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float UnitPrice;
         
         public string UnitPriceText;
@@ -42,22 +42,22 @@ namespace bravaNia.EtargetWebService {
         
         public string SelectedUnitName;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float SelectedUnitX;
         
         public string SelectedUnitXText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float VatPer;
         
         public string VatPerText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float ProductPrice;
         
         public string ProductPriceText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalCost;
         
         public string TotalCostText;
@@ -68,17 +68,17 @@ namespace bravaNia.EtargetWebService {
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
         public int OrderDetailTypeId;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalDiscount;
         
         public string TotalDiscountText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalVat;
         
         public string TotalVatText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float NetCost;
         
         public string NetCostText;
@@ -87,7 +87,7 @@ namespace bravaNia.EtargetWebService {
         /// Quantity is a float, so fractional amounts fit; the int base-unit quantities further
         /// down stay whole numbers.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Quantity;
 
         public string QuantityText;
@@ -120,26 +120,26 @@ namespace bravaNia.EtargetWebService {
         /// OriginalPrice, Parity and the List fields each carry their own sentinel, so a line can
         /// send one price without the others.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float OriginalPrice;
 
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Parity;
 
         public string OriginalPriceText;
 
         public string OriginalUnitName;
 
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float OriginalUnitQuantity;
 
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float ListPrice;
 
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
         public int ListCurrencyId;
 
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float ListParity;
 
         public string ListPriceText;
@@ -166,25 +166,25 @@ namespace bravaNia.EtargetWebService {
         /// Discount1 to Discount6 are separate fields with separate sentinels; a line that uses
         /// only Discount1 sends only that one.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount1;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount2;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount3;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount4;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount5;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount6;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float DiscountPer;
         
         /// <summary>
@@ -242,7 +242,7 @@ namespace bravaNia.EtargetWebService {
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
         public int ProductStatusId;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float RemainingQuantitySmallestUnit;
         
         public string ProductionDate;
@@ -273,16 +273,16 @@ namespace bravaNia.EtargetWebService {
         public int VatIncluded;
         
         /// <summary>
-        /// VatAmount is the only double here. Its default is the float minimum widened to double,
-        /// while the constructor stores double.MinValue (about -1.797E+308); the two are not equal.
+        /// VatAmount is the only double here. Its default is double.MinValue (about -1.797E+308),
+        /// the same value the constructor stores.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(-3.4028234663852886E+38)]
+        [System.ComponentModel.DefaultValueAttribute(double.MinValue)]
         public double VatAmount;
         
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
         public int DiscountIndex;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float VatAmountPart1;
         
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
