@@ -39,10 +39,10 @@ namespace bravaNia.EtargetWebService {
         public int PaytermId;
         
         /// <summary>
-        /// The string "-3.40282E+38" is float.MinValue in its round-trip form, so it compares equal
+        /// The string "-3.4028235E+38" is float.MinValue in its round-trip form, so it compares equal
         /// to the float the constructor stores and the element is omitted.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float PaytermEffectPer;
         
         /// <summary>
@@ -51,27 +51,27 @@ namespace bravaNia.EtargetWebService {
         /// </summary>
         public string PaytermEffectPerText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float DiscountPer;
         
         public string DiscountPerText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalCost;
         
         public string TotalCostText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalDiscount;
         
         public string TotalDiscountText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalVat;
         
         public string TotalVatText;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float NetCost;
         
         public string NetCostText;
@@ -214,27 +214,27 @@ namespace bravaNia.EtargetWebService {
         /// Discount1 to Discount3 and DiscountPer1 to DiscountPer3 each start unset separately, so
         /// setting one leaves the other two out of the message.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount1;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount2;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float Discount3;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float DiscountPer1;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float DiscountPer2;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float DiscountPer3;
         
         public string CampaignExtCode;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float TotalOveritemDiscount;
         
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
@@ -245,13 +245,13 @@ namespace bravaNia.EtargetWebService {
         
         public Division Division;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float OverallTotalDiscount;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float CampaignOverallDiscountPer;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4028235E+38")]
         public float SalesmanOverallDiscountPer;
         
         public Payterm Payterm;
@@ -360,7 +360,7 @@ namespace bravaNia.EtargetWebService {
             this.CustomerId = int.MinValue;
             this.SalesmanId = int.MinValue;
             this.PaytermId = int.MinValue;
-            // float.MinValue is about -3.40282E+38, the value the DefaultValue string above parses
+            // float.MinValue is about -3.4028235E+38, the value the DefaultValue string above parses
             // to.
             this.PaytermEffectPer = float.MinValue;
             this.DiscountPer = float.MinValue;
