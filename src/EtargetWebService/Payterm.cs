@@ -27,7 +27,7 @@ namespace bravaNia.EtargetWebService {
         /// A TermEffectPer of float.MinValue means "not set", so a real 0 percent effect still gets
         /// sent.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.40282E+38")]
+        [System.ComponentModel.DefaultValueAttribute(float.MinValue)]
         public float TermEffectPer;
         
         [System.ComponentModel.DefaultValueAttribute(int.MinValue)]
