@@ -105,7 +105,7 @@ namespace bravaNia.EtargetWebService {
         /// It has to match the -3.402823E+38F assigned in the constructor, otherwise an untouched
         /// LimitOrderAmount would be serialized.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3,402823E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float LimitOrderAmount;
 
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
@@ -367,7 +367,7 @@ namespace bravaNia.EtargetWebService {
         /// <summary>
         /// The sentinel float here must equal the -3.402823E+38F assigned in the constructor.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3,402823E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float TargetAmount;
 
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
@@ -408,7 +408,7 @@ namespace bravaNia.EtargetWebService {
         
         public string Name;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3,402823E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float DiscountPer;
         
         public string SalesmanPattern;
@@ -881,7 +881,7 @@ namespace bravaNia.EtargetWebService {
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
         public int StockAlert;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3,402823E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float LastMax;
         
         public string LastMaxDate;
@@ -890,7 +890,7 @@ namespace bravaNia.EtargetWebService {
         /// Onhand equal to float.MinValue is treated as unset and dropped. A real stock of 0 is
         /// sent as 0.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3,402823E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float Onhand;
         
         public string TransactionDate;
