@@ -71,7 +71,7 @@ namespace bravaNia.EtargetWebService {
         /// <summary>
         /// Starts at the most negative float as its "no value" marker, set in the constructor.
         /// </summary>
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float TotalCost;
         
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
@@ -284,7 +284,7 @@ namespace bravaNia.EtargetWebService {
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
         public int VatIncluded;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float VatAmount;
         
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
@@ -311,10 +311,10 @@ namespace bravaNia.EtargetWebService {
         [System.ComponentModel.DefaultValueAttribute(-2147483648)]
         public int ModificationTypeId;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float VatAmountPart1;
         
-        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.4E+38")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(float), "-3.402823E+38")]
         public float VatAmountPart2;
         
         public string Pattern3;
