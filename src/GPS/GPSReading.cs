@@ -52,6 +52,7 @@ namespace GPS
 			
 			ThreadStart ts = new ThreadStart(Execute);
 			Processing = new Thread(ts);
+			Processing.IsBackground = true;
 			ProcessingCancelled = false;
 			UpdateInterval = 2000;
 			Processing.Start();
@@ -102,12 +103,13 @@ namespace GPS
 						{
 						}
 					}
-					catch
+					catch (Exception ex)
 					{
 						lock (this)
 						{
-							LinkErrorsCount++;
+							if (LinkErrorsCount < int.MaxValue) LinkErrorsCount++;
 						}
+						if (!(ex is TimeoutException)) Thread.Sleep(UpdateInterval);
 					}
 			}
 			catch (Exception e)
