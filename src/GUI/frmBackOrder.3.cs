@@ -23,17 +23,23 @@ namespace bravaNia.src.GUI
             {
                 // The command and its transaction are created here, before the cancel and save
                 // steps, because the same command e1 is passed to every database step below. A
-                // failure to create it is swallowed and leaves e1 null.
+                // failure to create it is swallowed and the method returns without changing data.
                 e1 = this.DB.sqlConnection.CreateCommand(true);
             }
             catch
             {
+            }
+            if (e1 == null)
+            {
+                return;
             }
             // Document type 6 is the return series; stop before the current number runs past the
             // configured end of the range, so no number outside the allotted range is used.
             if (DB.GetDocumentCurrentNo(6) > DB.GetDocumentCurrentEndNo(6))
             {
                 MessageBox.Show(Resource.Get("frmBackOrder.DocumentNoReachedLimit"), "", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                e1._base.Transaction.Rollback();
+                e1.Dispose(false);
                 return;
             }
             // Only the date parts are compared, so a document from earlier today still passes. A
@@ -45,6 +51,8 @@ namespace bravaNia.src.GUI
             if(dateTimeControl <= -1)
             {
                 MessageBox.Show(Resource.Get("frmBackOrder.CantCancelInvoiceBeforeToday"));
+                e1._base.Transaction.Rollback();
+                e1.Dispose(false);
             }
             else
             {
@@ -56,6 +64,8 @@ namespace bravaNia.src.GUI
                     dtBackOrderType = getBackOrderTypeTable();
                     if (dtBackOrderType.Rows.Count == 0)
                     {
+                        e1._base.Transaction.Rollback();
+                        e1.Dispose(false);
                         return;
                     }
 
@@ -243,6 +253,19 @@ namespace bravaNia.src.GUI
                         continueQuit = true;
                         this.DialogResult = DialogResult.Ignore;
                     }
+                    else
+                    {
+                        if (!object.ReferenceEquals(e1._base.Transaction, null))
+                        {
+                            e1._base.Transaction.Commit();
+                        }
+                        e1.Dispose(false);
+                    }
+                }
+                else
+                {
+                    e1._base.Transaction.Rollback();
+                    e1.Dispose(false);
                 }
             }
         }
