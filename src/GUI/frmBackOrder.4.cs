@@ -86,6 +86,11 @@ namespace bravaNia.src.GUI
 
                     if (result == DialogResult.No)
                     {
+                        if (command != null)
+                        {
+                            command._base.Transaction.Rollback();
+                            command.Dispose(false);
+                        }
                         ReturnSentWait = 1;
 
                         return false;
@@ -117,6 +122,11 @@ namespace bravaNia.src.GUI
             if (dtBackOrderType.Rows.Count < 1)
             {
                 MessageBox.Show("İade nedenleriniz tanımlı değildir, operatörünüze başvurunuz.");
+                if (command != null)
+                {
+                    command._base.Transaction.Rollback();
+                    command.Dispose(false);
+                }
                 this.Enabled = true;
                 Common.ProgressForm.Hide();
                 return false;
@@ -302,7 +312,7 @@ namespace bravaNia.src.GUI
 
                 // Everything written through `command` becomes permanent only here. A return
                 // before this point leaves the transaction uncommitted.
-                if (command._base.Transaction != null)
+                if (command != null && command._base.Transaction != null)
                 {
                     command._base.Transaction.Commit();
                     command.Dispose(false);
@@ -358,7 +368,7 @@ namespace bravaNia.src.GUI
                 catch { }
                 Application.DoEvents();
 
-                if (command._base.Transaction != null)
+                if (command != null && command._base.Transaction != null)
                 {
                     command._base.Transaction.Commit();
                     command.Dispose(false);
@@ -381,7 +391,7 @@ namespace bravaNia.src.GUI
                 {
                     Application.DoEvents();
 
-                    if (command._base.Transaction != null)
+                    if (command != null && command._base.Transaction != null)
                     {
                         command._base.Transaction.Commit();
                         command.Dispose(false);
