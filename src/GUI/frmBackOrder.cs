@@ -420,6 +420,8 @@ namespace bravaNia.src.GUI
             {
                 dtBackOrderReason.Rows.Remove(dr);
             }
+            if (dtBackOrderReason.Rows.Count == 0)
+                selectedindex = -1;
 
             this.cmbBackOrderType.DataSource = dtBackOrderReason;
             cmbBackOrderType.SelectedIndex = selectedindex;
