@@ -623,6 +623,8 @@ namespace bravaNia.GUI
                                     newIndex = 0;
                                 if (newIndex < cb.Items.Count)
                                     cb.SelectedIndex = newIndex; 
+                                if (controls.Count > 0)
+                                    btnOK_Click(this, EventArgs.Empty);
                                 dgDetails.Refresh(); 
                                 // Returns before ShowOptionsPanel, so the panel stays hidden for
                                 // short choice lists.
@@ -632,9 +634,9 @@ namespace bravaNia.GUI
 
                         case 3:
                             int top = 4; 
-                            // Stops one short of the last segment, so the text after the final '|'
-                            // never becomes a checkbox. Empty segments are skipped.
-                            for (int i = 1; i < descr.Length - 1; i++)
+                            // Every segment after the question becomes a checkbox. Empty segments
+                            // are skipped.
+                            for (int i = 1; i < descr.Length; i++)
                             {
                                 if (descr[i] == "")
                                     continue;
