@@ -146,7 +146,7 @@ namespace bravaNia.GUI {
 				label.Height = 50;
 				return;
 			}
-			SizeF ScaleSize = this.AutoScaleDimensions;
+			SizeF ScaleSize = this.CurrentAutoScaleDimensions;
 			SizeF multiplier = (ScaleSize.Width==192) ? new SizeF(2,2) : new SizeF(1,1);
 
 			int left = 3*(int)multiplier.Width;
@@ -1148,7 +1148,8 @@ namespace bravaNia.GUI {
 				int startedCustomerID = selectedId;
 				if(VisitedCustomersOnRoute.Count > 0)
 				{
-					int e1 = dt.Rows.IndexOf(dt.Select("ID = " + VisitedCustomersOnRoute[VisitedCustomersOnRoute.Count-1].ToString())[0]);
+					DataRow[] lastRows = dt.Select("ID = " + VisitedCustomersOnRoute[VisitedCustomersOnRoute.Count-1].ToString());
+					int e1 = lastRows.Length > 0 ? dt.Rows.IndexOf(lastRows[0]) : -1;
 					if(e1 + 1 >=  dt.Rows.Count || startedCustomerID != Convert.ToInt32(dt.Rows[e1 + 1]["ID"])) {
 						MessageBox.Show("Ekran sırasını takip etmelisiniz");
 						return;
