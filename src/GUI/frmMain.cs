@@ -239,7 +239,7 @@ namespace bravaNia.GUI
         }
         private void InitializeMyComponent()
         {
-            SizeF res = base.AutoScaleDimensions;
+            SizeF res = base.CurrentAutoScaleDimensions;
             SizeF xlate = (res.Width == 192) ? new SizeF(2, 2) : new SizeF(1, 1);
             int top = 40 * (int)xlate.Height;
             if (!Settings.InstoreOnly)
@@ -2872,6 +2872,8 @@ namespace bravaNia.GUI
                         }
                         else
                         {
+                            replicating = false;
+                            replicator.Enabled = AutomaticReplication;
                             if (sender != replicator)
                             {
                                 OnDisconnect(null);
