@@ -651,7 +651,7 @@ namespace bravaNia.GUI
 					// The minimum and the step are checked in base units. Example: 3 of a unit
 					// with factor 12 is 36, which is below a minimum of 40. It is a multiple of a
 					// step of 12.
-					if((Convert.ToInt32(txtQuantity.Text) * multiplyFactor) < Convert.ToInt32(dtProducts.DefaultView[this.dgProducts.CurrentRowIndex]["MINIMUM_ORDER_QUANTITY"]))
+					if((Common.ParseDouble(txtQuantity.Text == "" ? "0" : txtQuantity.Text) * multiplyFactor) < Convert.ToInt32(dtProducts.DefaultView[this.dgProducts.CurrentRowIndex]["MINIMUM_ORDER_QUANTITY"]))
 					{
 						MessageBox.Show(Resource.Get("frmOrderGrid.MinimumOrderQuantityException") + " " + Convert.ToInt32(dtProducts.DefaultView[this.dgProducts.CurrentRowIndex]["MINIMUM_ORDER_QUANTITY"]));
 						return;
@@ -664,7 +664,7 @@ namespace bravaNia.GUI
 						MessageBox.Show(Resource.Get("frmOrderGrid.ZeroOrderQuantityFactorException"));
 						return;
 					}
-					if((Convert.ToInt32(txtQuantity.Text) * multiplyFactor) % Convert.ToInt32(dtProducts.DefaultView[this.dgProducts.CurrentRowIndex]["ORDER_QUANTITY_FACTOR"]) != 0)
+					if((Common.ParseDouble(txtQuantity.Text == "" ? "0" : txtQuantity.Text) * multiplyFactor) % Convert.ToInt32(dtProducts.DefaultView[this.dgProducts.CurrentRowIndex]["ORDER_QUANTITY_FACTOR"]) != 0)
 					{
 						MessageBox.Show(String.Format(Resource.Get("frmOrderGrid.OrderQuantityFactorException"), Convert.ToInt32(dtProducts.DefaultView[this.dgProducts.CurrentRowIndex]["ORDER_QUANTITY_FACTOR"])));
 						return;
