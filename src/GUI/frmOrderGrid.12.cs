@@ -21,9 +21,8 @@ namespace bravaNia.GUI
         /// </summary>
         void frmOrderGrid_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            pnAddCart.Visible = false;
-            IsLoaded = false;
-            if (barcodeReader != null) barcodeReader.Dispose();
+            try
+            {
 
             // continueQuit lets exactly one close pass through without any checks. It is reset
             // first, so the next close attempt runs the full validation again.
@@ -174,8 +173,8 @@ namespace bravaNia.GUI
                 }
 
                 // In multiple-order mode with OrderState 1, the order is saved without sending and
-                // the end-order dialog is skipped. A failed save closes with the DialogResult left
-                // unchanged.
+                // the end-order dialog is skipped. A failed save keeps the form open so the order
+                // is not lost.
                 if (Settings.MultipleOrder)
                 {
                     if (Settings.OrderState == 1)
@@ -183,6 +182,10 @@ namespace bravaNia.GUI
                         if (saveOrder(false))
                         {
                             this.DialogResult = DialogResult.OK;
+                        }
+                        else
+                        {
+                            e.Cancel = true;
                         }
                         return;
                     }
@@ -210,8 +213,12 @@ namespace bravaNia.GUI
                 }
                 if (frmEnd.rdSave.Checked)
                 {
-                    // The save result is not checked here, so Save always closes with OK.
-                    saveOrder(false);
+                    // A failed save keeps the form open so the order is not lost.
+                    if (!saveOrder(false))
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                     IsSendChecked = false;
                     this.DialogResult = DialogResult.OK;
                 }
@@ -235,6 +242,17 @@ namespace bravaNia.GUI
             finally
             {
                 frmEnd.Dispose();
+            }
+            }
+            finally
+            {
+                // The scanner and panel are released only when the form really closes.
+                if (!e.Cancel)
+                {
+                    pnAddCart.Visible = false;
+                    IsLoaded = false;
+                    if (barcodeReader != null) barcodeReader.Dispose();
+                }
             }
         }
 
