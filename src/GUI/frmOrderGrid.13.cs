@@ -488,7 +488,7 @@ namespace bravaNia.GUI
 				//Ürünün ToplamTutar,YuvarlanmisKDVli,YuvarlanmisKDVsiz,Iskontoyutoplam,KDVIskontoToplam hesaplandı
 				//Eğer SalesmanPromotion ve CampaignPromotion ise bu kısmı atla
                 if ((DetailType) dtCart.DefaultView[selectedCartRow].Row["TYPE"] == DetailType.Item)
-                { updateDiscounts(dtCart.Rows[selectedCartRow]); }
+                { updateDiscounts(dtCart.DefaultView[selectedCartRow].Row); }
 
                 // ------------------------------------------
                 // amount kolonu guncelleniyor
@@ -562,6 +562,7 @@ namespace bravaNia.GUI
                 // This marks the order as re-issued, so miExit_Click will not apply campaigns
                 // again to the reprint.
                 ReturnSentWait = 0;
+                string oldDocNo = lbDocNo.Text;
                 lbDocNo.Text = DB.GetDocumentPrePostFix(1, "Prefix").ToString() + DB.GetDocumentCurrentNo(1).ToString() + DB.GetDocumentPrePostFix(1, "Postfix").ToString();
 
                 int oldOrderListId = OrderListId;
@@ -606,7 +607,7 @@ namespace bravaNia.GUI
                         if (double.Parse(vanStock.ToString()) < (double)dr["MULTIPLIED_QUANTITY"])
                         {
                             // Called from the menu (sender not null), a shortage stops the reprint
-                            // and ReturnSentWait 1 is set. Called from code with a null sender,
+                            // and the invoice stays as it was. Called from code with a null sender,
                             // the shortage is only reported and stock may go negative.
                             if (sender != null)
                             {
@@ -622,11 +623,16 @@ namespace bravaNia.GUI
                             }
                         }
                     }
-                    // This return comes after the cancel and the new save, and the transaction is
-                    // not committed here.
+                    // The cancel and the new save are rolled back, so the form shows the sent
+                    // invoice again.
                     if (smallQuantity && sender != null)
                     {
-                        ReturnSentWait = 1;
+                        if (cmd != null && cmd._base.Transaction != null)
+                            cmd._base.Transaction.Rollback();
+                        if (cmd != null)
+                            cmd.Dispose(false);
+                        OrderListId = oldOrderListId;
+                        lbDocNo.Text = oldDocNo;
                         return;
                     }
 
@@ -693,7 +699,7 @@ namespace bravaNia.GUI
                     // The commit comes before printing so a printer failure cannot undo the stock
                     // and balance changes; the connection is then reopened for the printer's
                     // reads.
-                    if (cmd._base.Transaction != null)
+                    if (cmd != null && cmd._base.Transaction != null)
                     {
                         cmd._base.Transaction.Commit();
                         cmd.Dispose(false);
@@ -729,6 +735,15 @@ namespace bravaNia.GUI
                     
                     continueQuit = true;
                     // Ignore tells the caller the invoice has already been saved and printed here.
+                    DialogResult = DialogResult.Ignore;
+                }
+                else
+                {
+                    if (cmd != null && cmd._base.Transaction != null)
+                        cmd._base.Transaction.Commit();
+                    if (cmd != null)
+                        cmd.Dispose(false);
+                    continueQuit = true;
                     DialogResult = DialogResult.Ignore;
                 }
             }
