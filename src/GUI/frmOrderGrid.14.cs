@@ -124,11 +124,11 @@ namespace bravaNia.GUI
 			AmountIsChangingOnTextBox = false;
 			e.Handled = true;
 
-			// On the in-store panel the quantity box always ends up showing the custom price box
+			// On the in-store panel the custom price box always ends up showing the quantity box
 			// text.
 			if (InstorePanelShowed)
 			{
-				txtQuantity.Text = txtCustomPrice.Text;
+				txtCustomPrice.Text = txtQuantity.Text;
 			}
 		}
 
@@ -596,7 +596,7 @@ namespace bravaNia.GUI
 			if (miCode.Checked)
 			{
 				//Code
-				SizeF currSize = base.AutoScaleDimensions;
+				SizeF currSize = base.CurrentAutoScaleDimensions;
 				// At 192 DPI the stored name width is doubled to match the scaled screen.
 				SizeF factor = currSize.Width == 192f ? new SizeF(2, 2) : new SizeF(1, 1);
 
