@@ -327,7 +327,7 @@ namespace bravaNia.GUI
 
             // An AutoScaleDimensions width of 192 means a double-density screen. There every fixed
             // width is doubled, so 40 becomes 80 pixels.
-            SizeF current = this.AutoScaleDimensions;
+            SizeF current = this.CurrentAutoScaleDimensions;
             SizeF scale;
             if (current.Width == 192) scale = new SizeF(2, 2);
             else scale = new SizeF(1, 1);
@@ -419,11 +419,13 @@ namespace bravaNia.GUI
         {
             loadPriceOnly = priceOnly;
             this.loadAllocationFirst = loadAllocationFirst;
-            if (threadColumnLoader != null)
+            Thread oldLoader = threadColumnLoader;
+            if (oldLoader != null)
             {
                 try
                 {
-                    threadColumnLoader.Abort();
+                    oldLoader.Abort();
+                    oldLoader.Join();
                 }
                 catch
                 {
@@ -504,7 +506,7 @@ namespace bravaNia.GUI
                 this.BeginInvoke(new System.EventHandler(InvokerSetMenusEnabled));
                 threadfinished = true;
                 // Clearing the field tells startColumnLoader there is no thread left to abort.
-                threadColumnLoader = null;
+                if (threadColumnLoader == Thread.CurrentThread) threadColumnLoader = null;
             }
         }
         private void loadAllocationColumn()
