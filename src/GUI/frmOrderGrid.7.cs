@@ -364,6 +364,7 @@ namespace bravaNia.GUI
                 }
                 else
                 {
+                    row.CancelEdit();
                     return;
                 }
             }
@@ -443,6 +444,7 @@ namespace bravaNia.GUI
                 }
                 else
                 {
+                    row.CancelEdit();
                     return;
                 }
             }
@@ -678,6 +680,7 @@ namespace bravaNia.GUI
                         txtQuantity.Text = txtCustomPrice.Text;
                     }
                 }
+                tlPrice = txtCustomPrice.Text;
                 // A trailing decimal separator (for example "12," while typing) is stripped so the
                 // partial entry parses.
                 if (tlPrice[tlPrice.Length - 1] == culture.NumberFormat.NumberDecimalSeparator[0])
