@@ -67,6 +67,8 @@ namespace bravaNia.GUI {
 
             if (selectable.getCount() > 1 && Common.ShowDialog(selectable) == DialogResult.OK) {
                 selectedId = selectable.dataGrid1[selectable.dataGrid1.CurrentRowIndex, 2].ToString();
+            } else if (selectable.getCount() == 1) {
+                selectedId = selectable.dataGrid1[0, 2].ToString();
             }
 
             Common.PopCursor();
