@@ -721,11 +721,11 @@ namespace bravaNia.GUI
 
 		private void txtOwner_TextChanged(object sender, EventArgs e)
 		{
-			System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[0-9a-zA-Z\s]+$");
+			System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[0-9a-zA-ZçÇğĞıİöÖşŞüÜ\s]+$");
 			// letters, numbers and whitespace are allowed, nothing else
 			if (!reg.IsMatch(txtOwner.Text) && txtOwner.Text != "")
 			{
-				// Only ASCII letters match, so a name containing a letter such as ç or ş is
+				// Only ASCII and Turkish letters match, so a name containing any other letter is
 				// cleared entirely.
 				txtOwner.Text = "";
 				System.Windows.Forms.MessageBox.Show(Resource.Get("PleaseEnterName"));
@@ -734,7 +734,7 @@ namespace bravaNia.GUI
 
 		private void txtBank_TextChanged(object sender, EventArgs e)
 		{
-			System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[0-9a-zA-Z\s]+$");
+			System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[0-9a-zA-ZçÇğĞıİöÖşŞüÜ\s]+$");
 			// letters, numbers and whitespace are allowed, nothing else
 			if (!reg.IsMatch(txtBank.Text) && txtBank.Text != "")
 			{
