@@ -78,7 +78,7 @@ namespace bravaNia.GUI
 			//
 			InitializeComponent();
 
-			System.Drawing.SizeF scaleDimensions = this.AutoScaleDimensions;
+			System.Drawing.SizeF scaleDimensions = this.CurrentAutoScaleDimensions;
 
 			// A 192 DPI screen doubles every hand-placed coordinate below; any other DPI keeps
 			// them at 1:1.
@@ -349,7 +349,7 @@ namespace bravaNia.GUI
 				try
 				{
 					// A failed delete is ignored; the entry is still removed from the list.
-					File.Delete(listBox.Items[listBox.SelectedIndex].ToString());
+					File.Delete(listBox.Items[listBox.SelectedIndex].ToString().Split('|')[0]);
 				}
 				catch
 				{
@@ -386,7 +386,7 @@ namespace bravaNia.GUI
 				GC.WaitForPendingFinalizers();
 				Bitmap picture;
 				if (listBox.SelectedIndex >= 0)
-					picture = new Bitmap(listBox.Items[listBox.SelectedIndex].ToString());
+					picture = new Bitmap(listBox.Items[listBox.SelectedIndex].ToString().Split('|')[0]);
 				else
 					return;
 
@@ -414,12 +414,21 @@ namespace bravaNia.GUI
 				g.DrawImage(picture, new Rectangle(0, 0, toWidth, toHeight), 0, 0, picture.Width, 
 					picture.Height, GraphicsUnit.Pixel, new System.Drawing.Imaging.ImageAttributes());
 
+				picture.Dispose();
 				pictureBox.Image = dst;
 			}
 			catch
 			{
 			}
 			Cursor.Current = Cursors.Default;
+		}
+
+		private int IndexOfPath(string path)
+		{
+			for (int i = 0; i < listBox.Items.Count; i++)
+				if (listBox.Items[i].ToString().Split('|')[0].Equals(path))
+					return i;
+			return -1;
 		}
 
 		private void button1_Click(object sender, System.EventArgs e)
@@ -440,7 +449,7 @@ namespace bravaNia.GUI
 				{
 					try
 					{
-						File.Delete(listBox.Items[i].ToString());
+						File.Delete(listBox.Items[i].ToString().Split('|')[0]);
 					}
 					catch
 					{
@@ -472,8 +481,8 @@ namespace bravaNia.GUI
 					}
 				}
 				
-				// The IndexOf check stops a repeat activation adding the same file twice.
-				if (!found && listBox.Items.IndexOf(newList[i])<0)
+				// The path check stops a repeat activation adding the same file twice.
+				if (!found && IndexOfPath((string)newList[i])<0)
 					listBox.Items.Add(newList[i]);
 			}
 
