@@ -42,7 +42,7 @@ namespace bravaNia.GUI
             InitializeComponent();
 
             // create forms buttons
-            SizeF currentScaleDimension = this.AutoScaleDimensions;
+            SizeF currentScaleDimension = this.CurrentAutoScaleDimensions;
             // Only 192 dpi doubles the hand-placed button coordinates; any other dpi keeps them at
             // 1:1.
             SizeF scale = currentScaleDimension.Width == 192f ? new SizeF(2, 2) : new SizeF(1, 1);
