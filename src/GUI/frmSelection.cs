@@ -100,6 +100,7 @@ namespace bravaNia.GUI
         {
             // With no DataSource, the next AddItem builds a new table and a new table style.
             dataGrid1.DataSource=null;
+            dataGrid1.TableStyles.Clear();
 
         }
 
@@ -107,7 +108,7 @@ namespace bravaNia.GUI
         private void DataGridSetStyle(DataGrid datagrid,List<int> whichcolumnhidden)
         {
 
-            System.Drawing.SizeF size=this.AutoScaleDimensions;
+            System.Drawing.SizeF size=this.CurrentAutoScaleDimensions;
 
             float multiplier=1f;
 
@@ -219,7 +220,8 @@ namespace bravaNia.GUI
 
         public int getCount()
         {
-            return ((DataTable)dataGrid1.DataSource).Rows.Count;
+            DataTable dt = dataGrid1.DataSource as DataTable;
+            return dt == null ? 0 : dt.Rows.Count;
         }
         #endregion
 
