@@ -364,10 +364,13 @@ namespace Intermec.DataCollection {
             // get the current image conditioning version
             // this value will be used set image conditioning
             if (ImageConditioningVersion(ref Version_MajorNumbe, ref Version_MinorNumber) == true) {
-                // The version is major plus minor divided by ten; major 1 and minor 2 give 1.2. If
-                // the query fails the field keeps its default of 0.0, which the version property
-                // reports as older than 1.0.
-                CurrentImageConditioningVersionData = Version_MajorNumbe + (Version_MinorNumber / 10.0);
+                // The version is major plus the minor byte read as the decimal digits; major 1 and
+                // minor 2 give 1.2, and major 1 and minor 35 give 1.35. If the query fails the field
+                // keeps its default of 0.0, which the version property reports as older than 1.0.
+                double Minor = Version_MinorNumber;
+                while (Minor >= 1.0)
+                    Minor /= 10.0;
+                CurrentImageConditioningVersionData = Version_MajorNumbe + Minor;
             }
         }
         // Destroy the ImageConditioning Object and release used resources
@@ -926,7 +929,7 @@ namespace Intermec.DataCollection {
             // other byte keeps the value supplied to the constructor.
             int i = 5;
             // The stored command's byte 3 is its length, the same as in the reply.
-            for (; i < 3 + ImageSettingCommand[3]; ) {
+            for (; i <= 3 + ImageSettingCommand[3]; ) {
                 // we will get the correct command element from the element array by
                 // using the command within the first byte of it.
                 switch ((uint)ImageSettingCommand[i]) {
