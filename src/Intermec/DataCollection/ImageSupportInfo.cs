@@ -95,10 +95,12 @@ namespace Intermec.DataCollection
 					Int32 Num1 = 0;
 					Int32 Num2 = 0;
 					if(GetImageConditioningVersion(ref Num1,ref Num2))	{
-						// Builds the version from two returned bytes, minor over ten. For example,
-						// bytes 1 and 3 give 1.3. A minor byte of 10 or more spills into the whole
-						// part, so 1 and 35 give 4.5.
-						ImageConditioningVersionNumber = Num1 + Num2/10.0;
+						// Builds the version from two returned bytes, the minor byte read as the
+						// decimal digits. For example, bytes 1 and 3 give 1.3, and 1 and 35 give 1.35.
+						double Minor = Num2;
+						while (Minor >= 1.0)
+							Minor /= 10.0;
+						ImageConditioningVersionNumber = Num1 + Minor;
 						}
 					//Check if Document Capture application is supported
 					if (ImageConditioningVersionNumber >= IMAGE_CONDITIONING_SUPPORT_START_VERSION) {
@@ -141,7 +143,14 @@ namespace Intermec.DataCollection
 				System.Text.StringBuilder sImageSource = new System.Text.StringBuilder("Camera");
 				// Opens the source named "Camera" specifically. Any nonzero status reports no
 				// camera document capture.
-				Status = ITCIMAGER_OpenSource(sImageSource);
+				try {
+					Status = ITCIMAGER_OpenSource(sImageSource);
+					}
+				catch(System.MissingMethodException e) {
+					string m_emsg = e.Message;
+					//Image DLL is out dated, so no camera source can be opened.
+					Status = (Int32)(-1);
+					}
 
 				if(Status != 0) {
 					//camera is not supported on this device
