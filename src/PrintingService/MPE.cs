@@ -99,7 +99,7 @@ namespace PrintingService
 		{
 			x-=1;
 			y-=1;
-			if( x+Value.Length>iPageWidth || x<0 || y>iPageHeight || y<0 )
+			if( x+Length>iPageWidth || x<0 || y>iPageHeight || y<0 )
 			{
 				throw new MobilePrintEngineException("Page overflow");
 			}
@@ -113,7 +113,7 @@ namespace PrintingService
 				case 0:
 					for(int o=0;o!=Length;o++)
 					{
-						PageBuffer[y,x+o]=(o<Value.Length)?Convert.ToChar(Value.Substring(o,1)):' ';
+						PageBuffer[y,x+o]=(o<Value.Length)?this.ConvertCharacter(Convert.ToChar(Value.Substring(o,1))):' ';
 					}
 					break;
 				case 1:
@@ -124,7 +124,7 @@ namespace PrintingService
 					}
 					for(int o=ofset;o!=Length;o++)
 					{
-						PageBuffer[y,x+o]=Convert.ToChar(Value.Substring(o-ofset,1));
+						PageBuffer[y,x+o]=this.ConvertCharacter(Convert.ToChar(Value.Substring(o-ofset,1)));
 					}
 					break;
 				default:
