@@ -154,6 +154,11 @@ namespace bravaNia.SqlCommon
 					this._base.Open();
 					SqlCommon.connectionCount++;
 				}
+				else if (_base.State == ConnectionState.Closed)
+				{
+					this._base.Open();
+					SqlCommon.connectionCount++;
+				}
 				SqlCommonCommand d = new SqlCommonCommand();
 				// The transaction is only attached to the returned command. The caller reaches it
 				// through _base.Transaction and must commit or roll it back.
