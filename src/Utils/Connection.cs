@@ -37,6 +37,7 @@ namespace bravaNia.Utils
 			{
 				m_cmdSock = new AsyncSocket();
 				m_cmdSock.Connect(m_hostname, m_port);
+				m_connected = true;
                 return true;
 			}
 			return false;
