@@ -170,7 +170,7 @@ namespace bravaNia.src.Utils
                 datacolumn.DataType = Type.GetType(_datacolumntypes[i]);
                 // A column named "id" in any letter case is made non-nullable; every other column
                 // accepts DBNull.
-                if (datacolumn.ColumnName.ToLower() == "id")
+                if (datacolumn.ColumnName.ToLowerInvariant() == "id")
                 {
                     datacolumn.AllowDBNull = false;
                 }
