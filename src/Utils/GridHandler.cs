@@ -471,14 +471,16 @@ namespace bravaNia.Utils
                 int irowVisibleFirst = (int)m_fiRowVisibleFirst.GetValue(m_grid);
                 int irowVisibleLast = (int)m_fiRowVisibleLast.GetValue(m_grid);
 
-                Graphics gfx = m_grid.CreateGraphics();
-                if (iRowVisibleFirst > irowVisibleFirst)
+                using (Graphics gfx = m_grid.CreateGraphics())
                 {
-                    ForceRepaintGridRows(gfx, irowVisibleFirst, iRowVisibleFirst);
-                }
-                else
-                {
-                    ForceRepaintGridRows(gfx, iRowVisibleLast, irowVisibleLast);
+                    if (iRowVisibleFirst > irowVisibleFirst)
+                    {
+                        ForceRepaintGridRows(gfx, irowVisibleFirst, iRowVisibleFirst);
+                    }
+                    else
+                    {
+                        ForceRepaintGridRows(gfx, iRowVisibleLast, irowVisibleLast);
+                    }
                 }
 
                 //Increment our last values to our new visible values
@@ -527,8 +529,8 @@ namespace bravaNia.Utils
                 System.Drawing.Color oldBrCellClr = brCell.Color;
                 System.Drawing.Color oldBrCellForeClr = brCellFore.Color;
 
-                Graphics gfx = m_grid.CreateGraphics();
-                ForceRepaintGridRows(gfx, irowVisibleFirst, irowVisibleLast);
+                using (Graphics gfx = m_grid.CreateGraphics())
+                    ForceRepaintGridRows(gfx, irowVisibleFirst, irowVisibleLast);
                 
                 brCell.Color = oldBrCellClr;
                 brCellFore.Color = oldBrCellForeClr;
@@ -560,37 +562,39 @@ namespace bravaNia.Utils
                 System.Drawing.Color oldBrCellClr = brCell.Color;
                 System.Drawing.Color oldBrCellForeClr = brCellFore.Color;
 
-                Graphics gfx = m_grid.CreateGraphics();
-                int irowVisibleFirst = (int)m_fiRowVisibleFirst.GetValue(m_grid);
-
-                ArrayList m_rows = (ArrayList)m_fiRows.GetValue(m_grid);
-                FieldInfo fieldInfo = m_rows[0].GetType().GetField("m_fSelected", BindingFlags.NonPublic | BindingFlags.Instance);
-                
-                if (RowIndex > -1)
+                using (Graphics gfx = m_grid.CreateGraphics())
                 {
-                    object a = m_rows[RowIndex];
-                    if ((bool)fieldInfo.GetValue(a) == true)
-                    {
-                        m_grid.Invalidate(_GetRowBounds(RowIndex));
-                    }
-                    else
-                        ForceRepaintGridRow(gfx, RowIndex);
-                }
+                    int irowVisibleFirst = (int)m_fiRowVisibleFirst.GetValue(m_grid);
 
-                currentCell = m_grid.CurrentCell;
-                // RowIndex keeps this row for the next change, so it can be redrawn once it is no
-                // longer current.
-                RowIndex = m_grid.CurrentRowIndex;
-
-                if (RowIndex > -1)
-                {
-                    object a = m_rows[RowIndex];
-                    if ((bool)fieldInfo.GetValue(a) == true)
+                    ArrayList m_rows = (ArrayList)m_fiRows.GetValue(m_grid);
+                    FieldInfo fieldInfo = m_rows[0].GetType().GetField("m_fSelected", BindingFlags.NonPublic | BindingFlags.Instance);
+                    
+                    if (RowIndex > -1)
                     {
-                        m_grid.Invalidate(_GetRowBounds(RowIndex));
+                        object a = m_rows[RowIndex];
+                        if ((bool)fieldInfo.GetValue(a) == true)
+                        {
+                            m_grid.Invalidate(_GetRowBounds(RowIndex));
+                        }
+                        else
+                            ForceRepaintGridRow(gfx, RowIndex);
                     }
-                    else
-                        ForceRepaintGridRow(gfx, RowIndex);
+
+                    currentCell = m_grid.CurrentCell;
+                    // RowIndex keeps this row for the next change, so it can be redrawn once it is no
+                    // longer current.
+                    RowIndex = m_grid.CurrentRowIndex;
+
+                    if (RowIndex > -1)
+                    {
+                        object a = m_rows[RowIndex];
+                        if ((bool)fieldInfo.GetValue(a) == true)
+                        {
+                            m_grid.Invalidate(_GetRowBounds(RowIndex));
+                        }
+                        else
+                            ForceRepaintGridRow(gfx, RowIndex);
+                    }
                 }
                 
                 brCell.Color = oldBrCellClr;
