@@ -253,7 +253,7 @@ namespace bravaNia.Utils {
                     // Quantities are stored scaled by 100, and the Amount-based branch is divided
                     // twice. For example, SelectedUnitX 12 and RQuantity 250 give 12*250/100 = 30.
                     sqlQuery += "SUM(CASE WHEN OD.ORderDetailType = 1 THEN (OD.SelectedUnitX * OD.RQuantity / 100) ELSE (OD.SelectedUnitX * (OD.Amount/100) / 100) END) AS ProductQuantity, ";
-                    sqlQuery += "SUM(OD.RPrice / OD.SelectedUnitX) AS ProductBasePrice, SUM(OD.RCostBeforeDiscount) AS ProductGrossAmount, SUM(OD.RCostAfterOverAll) AS ProductNetAmount, SUM(OD.RVatAfterOverAll) AS ProductVatAmountAfterOverAll, SUM(OD.VatAmount) AS ProductVatAmount ";
+                    sqlQuery += "AVG(OD.RPrice / OD.SelectedUnitX) AS ProductBasePrice, SUM(OD.RCostBeforeDiscount) AS ProductGrossAmount, SUM(OD.RCostAfterOverAll) AS ProductNetAmount, SUM(OD.RVatAfterOverAll) AS ProductVatAmountAfterOverAll, SUM(OD.VatAmount) AS ProductVatAmount ";
                     sqlQuery += "FROM tblVisit AS V INNER JOIN tblCustomer AS C ON C.Id = V.CustomerId ";
                     sqlQuery += "INNER JOIN tblOrderList AS OL ON OL.ReturnSentWait <> 1 AND OL.Cancel = -1 AND OL.Passive = -1 AND OL.Id = V.OrderListId AND OL.OrderDate >= '" + ReportStartTime.ToString("yyyy-MM-dd HH:mm:ss") + "' AND OL.OrderDate <='" + ReportFinishTime.ToString("yyyy-MM-dd HH:mm:ss") + "' ";
                     // As soon as any group-1 id exists, only OrderState 1 with those types is
@@ -314,7 +314,7 @@ namespace bravaNia.Utils {
                 }
                 else if (DocumentType == DocumentTypes.InvoiceOrderProductTotalReport) {
                     Salesman = DB.getActiveSalesMan();
-                    string sqlQuery = "SELECT P.Id AS ProductId, P.ExtCode AS ProductExtCode, P.Name AS ProductName, P.LongName AS ProductLongName, SUM(CASE WHEN OD.ORderDetailType = 1 THEN (OD.SelectedUnitX * OD.RQuantity / 100) ELSE (OD.SelectedUnitX * (OD.Amount/100) / 100) END) AS ProductQuantity, SUM(OD.RPrice / OD.SelectedUnitX) AS ProductBasePrice, SUM(OD.RCostBeforeDiscount) AS ProductGrossAmount, SUM(OD.RCostAfterOverAll) AS ProductNetAmount, SUM(OD.RVatAfterOverAll) AS ProductVatAmountAfterOverAll, SUM(OD.VatAmount) AS ProductVatAmount ";
+                    string sqlQuery = "SELECT P.Id AS ProductId, P.ExtCode AS ProductExtCode, P.Name AS ProductName, P.LongName AS ProductLongName, SUM(CASE WHEN OD.ORderDetailType = 1 THEN (OD.SelectedUnitX * OD.RQuantity / 100) ELSE (OD.SelectedUnitX * (OD.Amount/100) / 100) END) AS ProductQuantity, AVG(OD.RPrice / OD.SelectedUnitX) AS ProductBasePrice, SUM(OD.RCostBeforeDiscount) AS ProductGrossAmount, SUM(OD.RCostAfterOverAll) AS ProductNetAmount, SUM(OD.RVatAfterOverAll) AS ProductVatAmountAfterOverAll, SUM(OD.VatAmount) AS ProductVatAmount ";
                     sqlQuery += "FROM tblVisit AS V INNER JOIN tblCustomer AS C ON C.Id = V.CustomerId ";
                     sqlQuery += "INNER JOIN tblOrderList AS OL ON OL.ReturnSentWait <> 1 AND OL.Cancel = -1 AND OL.Passive = -1 AND OL.Id = V.OrderListId AND OL.OrderDate >= '" + ReportStartTime.ToString("yyyy-MM-dd HH:mm:ss") + "' AND OL.OrderDate <='" + ReportFinishTime.ToString("yyyy-MM-dd HH:mm:ss") + "' ";
                     sqlQuery += "INNER JOIN tblOrderDetails AS OD ON OD.OrderListId = OL.Id AND OD.OrderDetailType IN (1,20,21) ";
