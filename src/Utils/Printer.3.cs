@@ -7,13 +7,15 @@ namespace bravaNia.Utils
     {
         public bool Print_ForPocketPc(string Port, bool PrintOrPreview)
         {
+            PrintingService.PrintEngine prnEngine = null;
+            bool deviceOpen = false;
             try
             {
                 // PrintOrPreview true sends pages to the printer on Port; false collects them into
                 // the on-screen preview.
                 this.PrintOrPreview = PrintOrPreview;
                 // Instantiate the class
-                PrintingService.PrintEngine prnEngine = new PrintingService.PrintEngine();
+                prnEngine = new PrintingService.PrintEngine();
                 PrintDocument_FillPrintlines();
 
                 // Forces a collection after the print lines are built, before the device is opened
@@ -26,6 +28,7 @@ namespace bravaNia.Utils
                     prnEngine.Port = Port;
                     // Initialize Device
                     prnEngine.CommDeviceInit();
+                    deviceOpen = true;
                 }
 
                 // Create a logical page of RowCount rows and ColumnCount columns
@@ -85,6 +88,16 @@ namespace bravaNia.Utils
             {
                 // Any exception from filling, writing or printing is reported to the caller only
                 // as false.
+                if (deviceOpen && prnEngine != null)
+                {
+                    try
+                    {
+                        prnEngine.CommDeviceClose();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
                 return false;
             }
         }
