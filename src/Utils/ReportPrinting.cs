@@ -124,10 +124,16 @@ namespace bravaNia.Utils
 
 
 
-            printEngine.CreatePage(width, height);
-            // Printing must happen between CreatePage and CommDeviceClose, while the port is open.
-            buildPrintOutPage(Type, outputType);
-            printEngine.CommDeviceClose();
+            try
+            {
+                printEngine.CreatePage(width, height);
+                // Printing must happen between CreatePage and CommDeviceClose, while the port is open.
+                buildPrintOutPage(Type, outputType);
+            }
+            finally
+            {
+                printEngine.CommDeviceClose();
+            }
             Common.PopCursor();
 
 
@@ -250,7 +256,7 @@ namespace bravaNia.Utils
             {
                 // Starts a new page before a row would cross the page height. Each payment takes
                 // two rows, a customer row and a detail row.
-                CheckIfNeedToCreateForNewPage(ref MiddleCounter, height, BodyStart, outputType,0);
+                CheckIfNeedToCreateForNewPage(ref MiddleCounter, height, BodyStart, outputType,1);
                 int no = k + 1;
                 oresult = (DTO.clsPaymentDetail)PaymentDetail[k];
                 bravaNia.DTO.clsCustomer customer = null;
@@ -308,7 +314,7 @@ namespace bravaNia.Utils
                 // Each type's total is added to the grand total here.
                 GT += Total[i];
             }
-            CheckIfNeedToCreateForNewPage(ref MiddleCounter, height, BodyStart, outputType, 0);
+            CheckIfNeedToCreateForNewPage(ref MiddleCounter, height, BodyStart, outputType, 1);
             for (int signCounter = MiddleLeft; signCounter < width - MiddleRight - MiddleLeft; signCounter++)
             {
                 printEngine.WriteToLogicalPage(signCounter, MiddleCounter, "_");
