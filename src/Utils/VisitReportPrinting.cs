@@ -84,11 +84,16 @@ namespace bravaNia.Utils
                     }
             }
 
-            printEngine.CreatePage(width, height);
+            try
+            {
+                printEngine.CreatePage(width, height);
 
-            buildPrintOutPage(type, outputType);
-
-            printEngine.CommDeviceClose();
+                buildPrintOutPage(type, outputType);
+            }
+            finally
+            {
+                printEngine.CommDeviceClose();
+            }
         }
 
         public void buildPrintOutPage(int type, oOutputType outputType)
@@ -628,9 +633,8 @@ namespace bravaNia.Utils
                     cResult = cResult * 0.01;
                     cResult = Common.Round(cResult, 2);
                 }
-                // Right-aligned in 10 then cut to 9 characters, which drops the last character of
-                // a 10-character value.
-                printEngine.WriteToLogicalPage((MiddleLeft) + 50, i, cResult.ToString().PadLeft(10).Substring(0, 9));
+                // Right-aligned in 9 characters; longer text is cut to its first 9.
+                printEngine.WriteToLogicalPage((MiddleLeft) + 50, i, cResult.ToString().PadLeft(9).Substring(0, 9));
 
                 MiddleCounter++;
                 stotal = stotal + sResult;
