@@ -95,7 +95,7 @@ namespace bravaNia.Utils {
 
                 ie = new IPEndPoint(addr, serverPort);
 
-                socket = new Socket(AddressFamily.InterNetwork,
+                socket = new Socket(addr.AddressFamily,
                                     SocketType.Stream,
                                     ProtocolType.Tcp);
 
@@ -170,7 +170,7 @@ namespace bravaNia.Utils {
             try {
                 AsyncCallback dataCallback = new AsyncCallback(AcceptData);
                 sock.Blocking = false;
-                sock.BeginReceive(tempBuffer, 0, tempBuffer.Length, SocketFlags.None, dataCallback, sock);
+                sock.BeginReceive(tempBuffer, 0, asyncBuffer.Length - bytesReceived, SocketFlags.None, dataCallback, sock);
             }
             catch {
             }
@@ -341,12 +341,15 @@ namespace bravaNia.Utils {
                         if (GetDataType() == FileCommand) {
                             DoFileTransfer();
                         }
-                        if (GetDataType() == FileChunk) {
+                        else if (GetDataType() == FileChunk) {
                             DoFileTransfer();
                         }
                         else {
                             if (OnReceive != null) {
                                 OnReceive(s);
+                            }
+                            else {
+                                GetPacket();
                             }
                         }
                     }
@@ -384,7 +387,16 @@ namespace bravaNia.Utils {
         }
 
         private void AcceptClient(IAsyncResult ar) {
-            Socket newSocket = socket.EndAccept(ar);
+            Socket newSocket;
+            try {
+                newSocket = socket.EndAccept(ar);
+            }
+            catch (ObjectDisposedException) {
+                return;
+            }
+            catch (SocketException) {
+                return;
+            }
             if (OnAccept != null) {
                 OnAccept(newSocket);
             }
@@ -393,14 +405,14 @@ namespace bravaNia.Utils {
         }
 
         private void BeginSend(Socket sock, byte[] buffer, int size) {
-            sock.Blocking = true;
             lock (sendBlocker) {
+                sock.Blocking = true;
                 int sentBytes = 0;
                 while (sentBytes < size) {
                     sentBytes += sock.Send(buffer, sentBytes, size - sentBytes, SocketFlags.None);
                 }
+                sock.Blocking = false;
             }
-            sock.Blocking = false;
             totalUploadedBytes += (int)size;
         }
         
@@ -485,7 +497,7 @@ namespace bravaNia.Utils {
                 topak[i] = tmpout[i];
             }
             compRemain.CopyTo(topak, tmpout.Length);
-            SendPacket(socket, topak, tmpout.Length + compRemain.Length, type);
+            SendPacket(sock, topak, tmpout.Length + compRemain.Length, type);
         }
 
         public void SendString(String str) {
