@@ -327,7 +327,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = CalculationDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.DateTime)).Value = CalculationDate;
 					}
 					j++;
 				}
@@ -340,7 +340,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@LastOrderDate", SqlDbType.NVarChar)).Value = LastOrderDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@LastOrderDate", SqlDbType.DateTime)).Value = LastOrderDate;
 					}
 					j++;
 				}
@@ -571,7 +571,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = CalculationDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.DateTime)).Value = CalculationDate;
 					}
 					j++;
 				}
@@ -584,7 +584,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						sqlCommand.Parameters.Add(new SqlCommonParameter("@LastOrderDate", SqlDbType.NVarChar)).Value = LastOrderDate;
+						sqlCommand.Parameters.Add(new SqlCommonParameter("@LastOrderDate", SqlDbType.DateTime)).Value = LastOrderDate;
 					}
 					j++;
 				}
