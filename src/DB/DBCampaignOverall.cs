@@ -379,12 +379,10 @@ namespace bravaNia.DB
 			if (BeginDate != DateTime.MinValue)
 			{			
 				SQL.Append(" BeginDate = ?,");
-				// Dates are passed as NVarChar parameters holding a DateTime value, so the
-				// conversion to text happens in the command layer rather than here.
 				if (BeginDate == DateTime.MaxValue)
 					cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 				else
-					cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+					cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 				colCount++;
 			}
 
@@ -394,7 +392,7 @@ namespace bravaNia.DB
 				if (EndDate == DateTime.MaxValue)
 					cmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 				else
-					cmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+					cmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 				colCount++;
 			}
 
@@ -730,7 +728,7 @@ namespace bravaNia.DB
 				if (BeginDate == DateTime.MaxValue)
 					cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 				else
-					cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+					cmd.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 				ColCount++;
 			}
 
@@ -740,7 +738,7 @@ namespace bravaNia.DB
 				if (EndDate == DateTime.MaxValue)
 					cmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 				else
-					cmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+					cmd.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 				ColCount++;
 			}
 
