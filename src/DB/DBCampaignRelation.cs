@@ -194,15 +194,13 @@ namespace bravaNia.DB
 					updatesCount++;
 				}
 
-				// Dates are bound with the NVarChar type while the value is a DateTime. The
-				// conversion to text is left to the command layer.
 				if(BeginDate != DateTime.MinValue) 
 				{
 					query.Append(" BeginDate = ?,");
 					if(BeginDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 					updatesCount++;
 				}
 
@@ -212,7 +210,7 @@ namespace bravaNia.DB
 					if(EndDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 					updatesCount++;
 				}
 
@@ -315,7 +313,7 @@ namespace bravaNia.DB
 					if(BeginDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 					updatesCount++;
 				}
 
@@ -325,7 +323,7 @@ namespace bravaNia.DB
 					if(EndDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 					updatesCount++;
 				}
 
