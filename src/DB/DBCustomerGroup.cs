@@ -266,12 +266,10 @@ namespace bravaNia.DB
                 if (EmphasizeDateBegin != DateTime.MinValue)
                 {
                     sb.Append(" EmphasizeDateBegin = ?,");
-                    // The date parameters are declared NVarChar, while the non-null branch assigns
-                    // a DateTime value, so the provider's conversion decides the stored format.
                     if (EmphasizeDateBegin == DateTime.MaxValue)
                         command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateBegin", System.Data.SqlDbType.NVarChar)).Value = DBNull.Value;
                     else
-                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateBegin", System.Data.SqlDbType.NVarChar)).Value = EmphasizeDateBegin;
+                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateBegin", System.Data.SqlDbType.DateTime)).Value = EmphasizeDateBegin;
                     count++;
                 }
 
@@ -281,7 +279,7 @@ namespace bravaNia.DB
                     if (EmphasizeDateEnd == DateTime.MaxValue)
                         command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateEnd", System.Data.SqlDbType.NVarChar)).Value = DBNull.Value;
                     else
-                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateEnd", System.Data.SqlDbType.NVarChar)).Value = EmphasizeDateEnd;
+                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateEnd", System.Data.SqlDbType.DateTime)).Value = EmphasizeDateEnd;
                     count++;
                 }
 
@@ -415,7 +413,7 @@ namespace bravaNia.DB
                     if (EmphasizeDateBegin == DateTime.MaxValue)
                         command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateBegin", System.Data.SqlDbType.NVarChar)).Value = DBNull.Value;
                     else
-                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateBegin", System.Data.SqlDbType.NVarChar)).Value = EmphasizeDateBegin;
+                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateBegin", System.Data.SqlDbType.DateTime)).Value = EmphasizeDateBegin;
                     count++;
                 }
 
@@ -425,7 +423,7 @@ namespace bravaNia.DB
                     if (EmphasizeDateEnd == DateTime.MaxValue)
                         command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateEnd", System.Data.SqlDbType.NVarChar)).Value = DBNull.Value;
                     else
-                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateEnd", System.Data.SqlDbType.NVarChar)).Value = EmphasizeDateEnd;
+                        command.Parameters.Add(new SqlCommonParameter("@EmphasizeDateEnd", System.Data.SqlDbType.DateTime)).Value = EmphasizeDateEnd;
                     count++;
                 }
 
