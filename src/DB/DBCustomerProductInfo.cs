@@ -233,7 +233,7 @@ namespace bravaNia.DB {
 					if(CalculationDate == DateTime.MaxValue) {
 						cmdUpdate.Parameters.Add(new SqlCommonParameter("@CalculationDate",SqlDbType.NVarChar)).Value = DBNull.Value;
 					} else {
-						cmdUpdate.Parameters.Add(new SqlCommonParameter("@CalculationDate",SqlDbType.NVarChar)).Value = CalculationDate;
+						cmdUpdate.Parameters.Add(new SqlCommonParameter("@CalculationDate",SqlDbType.DateTime)).Value = CalculationDate;
 					}
 					count++;
 				}
@@ -255,7 +255,7 @@ namespace bravaNia.DB {
 					if(InsertDate == DateTime.MaxValue) {
 						cmdUpdate.Parameters.Add(new SqlCommonParameter("@InsertDate",SqlDbType.NVarChar)).Value = DBNull.Value;
 					} else {
-						cmdUpdate.Parameters.Add(new SqlCommonParameter("@InsertDate",SqlDbType.NVarChar)).Value = InsertDate;
+						cmdUpdate.Parameters.Add(new SqlCommonParameter("@InsertDate",SqlDbType.DateTime)).Value = InsertDate;
 					}
 					count++;
 				}
@@ -410,7 +410,7 @@ namespace bravaNia.DB {
 					if(CalculationDate == DateTime.MaxValue) {
 						cmdInsert.Parameters.Add(new SqlCommonParameter("@CalculationDate",SqlDbType.NVarChar)).Value = DBNull.Value;
 					} else {
-						cmdInsert.Parameters.Add(new SqlCommonParameter("@CalculationDate",SqlDbType.NVarChar)).Value = CalculationDate;
+						cmdInsert.Parameters.Add(new SqlCommonParameter("@CalculationDate",SqlDbType.DateTime)).Value = CalculationDate;
 					}
 					count++;
 				}
@@ -432,7 +432,7 @@ namespace bravaNia.DB {
 					if(InsertDate == DateTime.MaxValue) {
 						cmdInsert.Parameters.Add(new SqlCommonParameter("@InsertDate",SqlDbType.NVarChar)).Value = DBNull.Value;
 					} else {
-						cmdInsert.Parameters.Add(new SqlCommonParameter("@InsertDate",SqlDbType.NVarChar)).Value = InsertDate;
+						cmdInsert.Parameters.Add(new SqlCommonParameter("@InsertDate",SqlDbType.DateTime)).Value = InsertDate;
 					}
 					count++;
 				}
