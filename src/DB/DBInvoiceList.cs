@@ -245,7 +245,7 @@ namespace bravaNia.DB {
 					if(InvoiceDate == System.DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommonParameter("@InvoiceDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommonParameter("@InvoiceDate", SqlDbType.NVarChar)).Value = InvoiceDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@InvoiceDate", SqlDbType.DateTime)).Value = InvoiceDate;
 					nParameters++;
 				}
 				if(ShipDate != System.DateTime.MinValue) {
@@ -253,7 +253,7 @@ namespace bravaNia.DB {
 					if(ShipDate == System.DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommonParameter("@ShipDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommonParameter("@ShipDate", SqlDbType.NVarChar)).Value = ShipDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@ShipDate", SqlDbType.DateTime)).Value = ShipDate;
 					nParameters++;
 				}
 				if(InvoiceTypeId != int.MinValue) {
@@ -285,7 +285,7 @@ namespace bravaNia.DB {
 					if(OrderDate == System.DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", SqlDbType.NVarChar)).Value = OrderDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", SqlDbType.DateTime)).Value = OrderDate;
 					nParameters++;
 				}
 				// UniqueId follows the same string sentinel rule as ExtCode.
@@ -395,7 +395,7 @@ namespace bravaNia.DB {
 					if(InvoiceDate == System.DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommonParameter("@InvoiceDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommonParameter("@InvoiceDate", SqlDbType.NVarChar)).Value = InvoiceDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@InvoiceDate", SqlDbType.DateTime)).Value = InvoiceDate;
 					nParameters++;
 				}
 				if(ShipDate != System.DateTime.MinValue) {
@@ -403,7 +403,7 @@ namespace bravaNia.DB {
 					if(ShipDate == System.DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommonParameter("@ShipDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommonParameter("@ShipDate", SqlDbType.NVarChar)).Value = ShipDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@ShipDate", SqlDbType.DateTime)).Value = ShipDate;
 					nParameters++;
 				}
 				if(InvoiceTypeId != int.MinValue) {
@@ -435,7 +435,7 @@ namespace bravaNia.DB {
 					if(OrderDate == System.DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", SqlDbType.NVarChar)).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", SqlDbType.NVarChar)).Value = OrderDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", SqlDbType.DateTime)).Value = OrderDate;
 					nParameters++;
 				}
 				if(UniqueId != null) {
