@@ -277,7 +277,6 @@ namespace bravaNia.DB
 					}
 					i++;
 				}
-				// The dates are bound with the NVarChar type while the value given is a DateTime.
 				if(BeginDate != DateTime.MinValue)
 				{
 					sqlStr.Append(" BeginDate = ?,");
@@ -287,7 +286,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						objCommand.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = BeginDate;
+						objCommand.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = BeginDate;
 					}
 					i++;
 				}
@@ -300,7 +299,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						objCommand.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = EndDate;
+						objCommand.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = EndDate;
 					}
 					i++;
 				}
@@ -631,7 +630,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						objCommand.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.NVarChar)).Value = BeginDate;
+						objCommand.Parameters.Add(new SqlCommonParameter("@BeginDate", System.Data.SqlDbType.DateTime)).Value = BeginDate;
 					}
 					i++;
 				}
@@ -644,7 +643,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						objCommand.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.NVarChar)).Value = EndDate;
+						objCommand.Parameters.Add(new SqlCommonParameter("@EndDate", System.Data.SqlDbType.DateTime)).Value = EndDate;
 					}
 					i++;
 				}
