@@ -257,13 +257,11 @@ namespace bravaNia.DB
                     strQry.Append(" CalculationDate = ?,");
                     if (CalculationDate == DateTime.MaxValue)
                     {
-                        // The date is passed as NVarChar, so its text form depends on how the
-                        // provider converts a DateTime.
                         sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = DBNull.Value;
                     }
                     else
                     {
-                        sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = CalculationDate;
+                        sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.DateTime)).Value = CalculationDate;
                     }
                     i_recordCount++;
                 }
@@ -383,7 +381,7 @@ namespace bravaNia.DB
                     }
                     else
                     {
-                        sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = CalculationDate;
+                        sqlCommand.Parameters.Add(new SqlCommonParameter("@CalculationDate", SqlDbType.DateTime)).Value = CalculationDate;
                     }
                     i_recordCount++;
                 }
