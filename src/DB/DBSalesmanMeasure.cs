@@ -22,8 +22,8 @@ namespace bravaNia.DB
 			{
 				try
 				{
-					sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
-					sqlConnection.Open();
+					this.sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
+					this.sqlConnection.Open();
 				}
 				catch(Exception ex)
 				{
