@@ -23,11 +23,8 @@ namespace bravaNia.DB
 			{
 				try
 				{
-					// This opens and then closes a separate local connection; the field still
-					// holds the caller's connection, so a closed connection passed in stays
-					// closed.
-					sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
-					sqlConnection.Open();
+					this.sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
+					this.sqlConnection.Open();
 				}
 				catch(Exception ex)
 				{
