@@ -171,7 +171,7 @@ namespace bravaNia.DB
 					if (BeginDate == DateTime.MaxValue)
 						sqlComm.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-                        sqlComm.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+                        sqlComm.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
 					i++;
 				}
 				if (EndDate != DateTime.MinValue)
@@ -180,7 +180,7 @@ namespace bravaNia.DB
 					if (EndDate == DateTime.MaxValue)
 						sqlComm.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-                        sqlComm.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+                        sqlComm.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
 					i++;
 				}
 				if (Passive != int.MinValue)
@@ -273,7 +273,7 @@ namespace bravaNia.DB
                     if (BeginDate == DateTime.MaxValue)
                         sqlComm.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = DBNull.Value;
                     else
-                        sqlComm.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.NVarChar)).Value = BeginDate;
+                        sqlComm.Parameters.Add(new SqlCommonParameter("@BeginDate", SqlDbType.DateTime)).Value = BeginDate;
                     i++;
                 }
                 if (EndDate != DateTime.MinValue)
@@ -282,7 +282,7 @@ namespace bravaNia.DB
                     if (EndDate == DateTime.MaxValue)
                         sqlComm.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = DBNull.Value;
                     else
-                        sqlComm.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.NVarChar)).Value = EndDate;
+                        sqlComm.Parameters.Add(new SqlCommonParameter("@EndDate", SqlDbType.DateTime)).Value = EndDate;
                     i++;
                 }
                 if (Passive != int.MinValue)
@@ -364,14 +364,12 @@ namespace bravaNia.DB
         public DBSalesmanTarget(SqlCommonConnection sqlConnection)
         {
             this.sqlConnection = sqlConnection;
-            // The connection passed in is kept in the field. The one opened and closed here is
-            // only a local, so this just checks that the connection string opens.
             if (sqlConnection.State == ConnectionState.Closed)
             {
                 try
                 {
-                    sqlConnection = new SqlCommonConnection(Settings.ConnectionString);                    
-                    sqlConnection.Open();
+                    this.sqlConnection = new SqlCommonConnection(Settings.ConnectionString);
+                    this.sqlConnection.Open();
                 }
                 catch (Exception e)
                 {
