@@ -93,6 +93,24 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void UpdateFileGoesOnPastAnOldStatementBeforeACommandLine()
+        {
+            Start();
+            db.sqlConnection.Close();
+            db = new clsDB();
+            string file = Path.Combine(dir, "db.txt");
+            typeof(clsDB).GetField("dbTxt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(db, file);
+            // The column is there already, so the old statement fails as it runs again.
+            File.WriteAllText(file, "ALTER TABLE tblCity ADD Name nvarchar(255)\n20;34^Ankara^90^-1\nUPDATE tblCity SET RegionId = 6 WHERE ID = 34\n");
+
+            SharedForms.Driver driver = new SharedForms.Driver();
+            SharedForms.Ui(() => { using (driver.Start()) db.CreateDbStructure(); });
+
+            Assert.Equal(6, Scalar("SELECT RegionId FROM tblCity WHERE ID = 34 AND Name = 'Ankara'"));
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
         public void CustomerFetchedFromTheWebCountsAsLive()
         {
             // saveFairCustomer's INSERT leaves Passive out; every customer list reads Passive = -1.
