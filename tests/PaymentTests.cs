@@ -160,6 +160,34 @@ namespace bravaNia.Tests
             Assert.Equal(500.0, Convert.ToDouble(Scalar("SELECT Balance FROM tblCustomer WHERE ID = 1")));
         }
 
+        [Fact]
+        public void PartialClosingOfAnOpenBondIsSavedToTheCent()
+        {
+            Exec("INSERT INTO tblPaymentTypes (ID, Name, IsOpen, EffectBalance, Passive, IsVisible) VALUES (3, 'Senet', 1, 0, -1, 1)");
+            Exec("INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, PaymentDate, Amount, RefCode, ClosedAmount, CustomerMainId, EffectBalance) VALUES (0, 3, '2026-01-05', 10000, 'S1', 0, 1, 0)");
+            Ui(() =>
+            {
+                clsVisit visit;
+                frmVisit visitForm = Visit(out visit);
+                using (Driver driver = new Driver().Start())
+                {
+                    driver.On<frmPartialBond>(bond =>
+                    {
+                        ((ListView)Field(bond, "lvOpened")).Items[0].Selected = true;
+                        ((TextBox)Field(bond, "txtAmount")).Text = "1.15";
+                        Click(bond, "btnAdd_Click");
+                        Click(bond, "miOK_Click");
+                    });
+                    Click(visitForm, "miPartialBond_Click");
+                }
+                // frmCustList writes the closings once the visit is saved
+                visitForm.partialBondForm.save();
+                visitForm.Dispose();
+            });
+
+            Assert.Equal(115L, Convert.ToInt64(Scalar("SELECT Amount FROM tblPaymentDetail WHERE ClosedPaymentDetailRefCode = 'S1'")));
+        }
+
         /// <summary>Dispatches or return dispatches of 3 Su and 4 Çay, sent from one visit.</summary>
         private clsVisit Dispatch(params string[] handlers)
         {
