@@ -141,6 +141,29 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void PhotosOfAVisitSavedAgainAtItsEndAreAllKept()
+        {
+            // An order saves the visit without its photos; frmCustList saves it again when it ends.
+            clsVisit visit = new clsVisit();
+            visit.SalesmanId = 7;
+            visit.CustomerID = 1;
+            visit.StartTime = visit.FinishTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            db.saveVisit(visit, false, null, null);
+            foreach (string name in new[] { "a.jpg", "b.jpg", "c.jpg", "d.jpg" })
+                File.WriteAllText(Path.Combine(dir, name), name);
+            visit.filenames.Add(Path.Combine(dir, "a.jpg"));
+            visit.filenames.Add(Path.Combine(dir, "b.jpg"));
+            visit.InstoreCategoryFilenames.Add(Path.Combine(dir, "c.jpg"));
+            visit.InstoreCategoryIds.Add(2);
+            visit.InstoreCategoryFilenames.Add(Path.Combine(dir, "d.jpg"));
+            visit.InstoreCategoryIds.Add(3);
+            db.saveVisit(visit, true, null, null);
+
+            Assert.Equal(2, Sql("SELECT COUNT(*) FROM tblInstoreFile WHERE VisitId = ? AND InstorePhotoCategoryId = 0", visit.ID));
+            Assert.Equal(2, Sql("SELECT COUNT(*) FROM tblInstoreFile WHERE VisitId = ? AND InstorePhotoCategoryId != 0", visit.ID));
+        }
+
+        [Fact]
         public void VisitFromTheAllCustomersListKeepsTodaysRoute()
         {
             // the texts frmMain loads at its start: the list knows its all-customers row by its text;
