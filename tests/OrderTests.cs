@@ -230,6 +230,38 @@ namespace bravaNia.Tests
             form.Hide();
         }
 
+        [Fact]
+        public void AShelfPriceWithDecimalsIsEnteredForAProductWithAMinimumOrderQuantity()
+        {
+            clsCustomer customer = Seed();
+            Exec("UPDATE tblProduct SET MinimumOrderQuantity = 1 WHERE ID = 1");
+            string columns = Settings.OrderGridColumns;
+            Settings.OrderGridColumns = "NAME,I_PRICE";
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmOrderGrid form = OpenOrder(customer, new clsVisit());
+                DataGrid grid = Field<DataGrid>(form, "dgProducts");
+                int row = 0;
+                for (int i = 0; i < form.dtProducts.DefaultView.Count; i++)
+                    if ((int)form.dtProducts.DefaultView[i]["ID"] == 1) row = i;
+                // A tap on the product's shelf price cell opens the panel for the shelf price.
+                System.Drawing.Rectangle cell = grid.GetCellBounds(row, (int)Call(form, "findProductGridColumnIndex", "I_PRICE"));
+                MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                Call(form, "dgProducts_MouseDown", grid, tap);
+                Call(form, "dgProducts_MouseUp", grid, tap);
+                Assert.True(Field<Panel>(form, "pnAddCart").Visible);
+                Field<TextBox>(form, "txtCustomPrice").Text = "12.5";
+                Call(form, "btnAddCart_Click", null, EventArgs.Empty);
+                Assert.Equal(12.5, (double)form.dtProducts.Rows.Find(1)["I_PRICE"], 6);
+                form.Hide();
+            }
+            finally
+            {
+                Settings.OrderGridColumns = columns;
+            }
+        }
+
         // A reason "Son kullanma" (4) of the undamaged return type (2), into warehouse 11.
         private void SeedReturnReason()
         {
