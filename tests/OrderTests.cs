@@ -219,6 +219,26 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AnOrderWhoseSaveFailsStaysOpen()
+        {
+            clsCustomer customer = Seed();
+            // A special product must be the only item of its order, so the save is refused.
+            Exec("UPDATE tblProduct SET IsHighlight = 99 WHERE ID = 1",
+                 "UPDATE tblCustomerGroupProduct SET IsHighlight = 99 WHERE ProductID = 1");
+            using Dialogs dialogs = new Dialogs();
+            dialogs.EndChoice = "rdSave";
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 1);
+            AddToCart(form, 2, 1);
+            form.DialogResult = DialogResult.OK;
+            form.Close();
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblOrderList")));
+            Assert.True(form.Visible);
+            Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            form.Hide();
+        }
+
+        [Fact]
         public void KoliChosenOnTheAddPanelIsTheLinesUnit()
         {
             clsCustomer customer = Seed();
