@@ -337,6 +337,19 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void ReturnOpensWhenNoReasonIsOfAKindTheRepMayTake()
+        {
+            clsCustomer customer = Seed();
+            SeedReturnReason();
+            // The rep may take damaged returns only; the one reason is of the undamaged kind.
+            Exec("UPDATE tblSalesMan SET EligibleBackOrderType = '|1|0|0|0|0' WHERE ID = 7");
+            using Dialogs dialogs = new Dialogs();
+            bravaNia.src.GUI.frmBackOrder form = OpenReturn(customer);
+            Assert.Equal(0, form.cmbBackOrderType.Items.Count);
+            form.Dispose();
+        }
+
+        [Fact]
         public void ReturnHoldsNoMoreItemLinesThanTheLimit()
         {
             clsCustomer customer = Seed();
