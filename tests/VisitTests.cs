@@ -387,6 +387,32 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void ChecklistTakesTheLastChoiceOfAMultiChoiceQuestion()
+        {
+            Sql("INSERT INTO tblSurvey (ID, Name, Passive, IsCheckList) VALUES (4, 'Raf kontrol', -1, 1)");
+            Sql("INSERT INTO tblSurveyDetails (ID, SurveyID, Type, Text, Passive) VALUES (1, 4, 3, 'Rafta ne var?|Çay|Kahve', -1)");
+            string answer = null;
+            Ui(() =>
+            {
+                using (frmCheckList form = new frmCheckList(db, "0"))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    // A tap on the answer cell, "Kahve" ticked, OK.
+                    DataGrid grid = (DataGrid)Field(form, "dgDetails");
+                    System.Drawing.Rectangle cell = grid.GetCellBounds(0, 1);
+                    Tap(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+                    foreach (CheckBox box in ((Panel)Field(form, "pnContainer")).Controls.OfType<CheckBox>())
+                        box.Checked = box.Text == "Kahve";
+                    Click(form, "btnOK_Click");
+                    answer = form.dtCheckListDetail.Rows[0]["ANSWER"].ToString();
+                }
+            });
+
+            Assert.Equal("01", answer);
+        }
+
+        [Fact]
         public void SmsApprovalSendsTheOrderTotalAndTakesTheCodeBack()
         {
             // The order grid keeps its grand total 0 unless it is set apart: the total is cost + VAT.
