@@ -114,6 +114,24 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void SyncRunsAgainAfterAnAutomaticTurnFoundNoServer()
+        {
+            // The automatic replication's turn finds no server under the name (no network to look it up).
+            Settings.SetXmlSettings("ServerName", "nosuchhost.invalid");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                object replicator = typeof(frmMain).GetField("replicator", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                typeof(frmMain).GetMethod("btnSynch_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { replicator, null });
+                Assert.True(dialogs.Messages.Contains(Resource.Get("frmMain.couldnotconnecttoserver")), string.Join(" | ", dialogs.Messages));
+            }
+            Settings.SetXmlSettings("ServerName", "127.0.0.1");
+
+            Sync();
+
+            Assert.Equal("AHMET", Scalar("SELECT UserName FROM tblSalesMan WHERE ID = 1"));
+        }
+
+        [Fact]
         public void OrderSavedBeforeASyncArrivesAtTheServerAndIsMarkedSent()
         {
             Sync();
