@@ -42,7 +42,7 @@ namespace bravaNia.GUI
 
 			// Designer coordinates are laid out for 96 DPI; on a 192 DPI screen every position and
 			// size below is doubled, so a button at x=62 is placed at x=124.
-			SizeF f = base.AutoScaleDimensions;
+			SizeF f = base.CurrentAutoScaleDimensions;
 			SizeF z = f.Width == 192 ? new SizeF(2, 2) : new SizeF(1, 1);
 
             btnCancel = new FancyButton();
@@ -275,8 +275,8 @@ namespace bravaNia.GUI
                     realBottom += Settings.ScreenComponentsPaddingSize;
 					int top = realBottom;
 
-					// The last segment never becomes a checkbox.
-					for(int i = 1 ; i < choices.Length-1 ; i++)
+					// Every segment after the question becomes a checkbox; empty segments are skipped.
+					for(int i = 1 ; i < choices.Length ; i++)
 					{
 						if (choices[i] == "")
 							continue;
