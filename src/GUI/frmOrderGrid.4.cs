@@ -403,7 +403,7 @@ namespace bravaNia.GUI
 			styleProducts.MappingName = "PRODUCTS";
 
 			// determine the scaling factor
-			System.Drawing.SizeF scalingFactorSizeF = this.AutoScaleDimensions;
+			System.Drawing.SizeF scalingFactorSizeF = this.CurrentAutoScaleDimensions;
 			// On a 192-DPI screen every width is doubled; any other AutoScaleDimensions width
 			// leaves it at 1. For example, a name column width of 100 becomes 200 pixels at 192
 			// DPI and stays 100 otherwise.
