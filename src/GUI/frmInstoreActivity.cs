@@ -60,7 +60,7 @@ namespace bravaNia.GUI
 
             InitializeComponent();
 
-            SizeF AutoScale = this.AutoScaleDimensions;
+            SizeF AutoScale = this.CurrentAutoScaleDimensions;
             // Only a 192-dpi screen doubles the hand-placed buttons. Any other value keeps the
             // 96-dpi coordinates, for example 168,16 becomes 336,32 at 192 dpi.
             SizeF ScaleFactor = AutoScale.Width == 192 ? new SizeF(2f, 2f) : new SizeF(1, 1);
