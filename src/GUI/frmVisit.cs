@@ -2553,7 +2553,7 @@ namespace bravaNia.GUI
         {
             if (!Settings.ShortCutButtons) return;
 
-            SizeF scale = this.AutoScaleDimensions;
+            SizeF scale = this.CurrentAutoScaleDimensions;
             SizeF multiplier;
             // 192 DPI doubles the button size and spacing. Any other value uses 1x.
             if (scale.Width == 192F)
