@@ -28,7 +28,7 @@ namespace bravaNia.GUI {
 		private void InitializeMyComponent()
 		{
 			System.Drawing.SizeF res;
-			res = this.AutoScaleDimensions;
+			res = this.CurrentAutoScaleDimensions;
 			  
 			System.Drawing.SizeF resize;
 			if (res.Width == 192f)
