@@ -66,7 +66,7 @@ namespace bravaNia.GUI
         private void InitializeMyComponent()
         {
             //get form's current auto-scaling
-            SizeF SCALE = this.AutoScaleDimensions;
+            SizeF SCALE = this.CurrentAutoScaleDimensions;
             //get what the auto-scaling CHANGED to base on 
             //auto scale design use (net cf1.0 use: 96f X 96f, 
             // net cf2.0 use: 192f X 192f)
