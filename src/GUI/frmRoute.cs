@@ -212,7 +212,7 @@ namespace bravaNia.GUI
         }
         private void createDataTableStyle()
         {
-            SizeF scaleSz = this.AutoScaleDimensions;
+            SizeF scaleSz = this.CurrentAutoScaleDimensions;
             // Only a 192 dpi screen doubles the column widths; any other dpi uses scale 1.
             SizeF scale = (scaleSz.Width == 192) ? new SizeF(2, 2) : new SizeF(1, 1);
 
