@@ -25,7 +25,7 @@ namespace bravaNia.GUI
 		private System.ComponentModel.IContainer components;
 		private void InitializeMyComponent()
 		{
-			SizeF currentSize = this.AutoScaleDimensions;
+			SizeF currentSize = this.CurrentAutoScaleDimensions;
 			// Layout numbers are for 96 dpi. At 192 dpi every position and size doubles, so btnAdd
 			// at (32,44) moves to (64,88). Any other dpi keeps factor 1.
 			SizeF factor = currentSize.Width==192?new SizeF(2.0f,2.0f):new SizeF(1.0f,1.0f);
