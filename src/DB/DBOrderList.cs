@@ -367,9 +367,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						// OrderDate is bound with type NVarChar even though the value is a
-						// DateTime, which leaves the conversion to the provider.
-						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", System.Data.SqlDbType.NVarChar)).Value=OrderDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", System.Data.SqlDbType.DateTime)).Value=OrderDate;
 					}
 					count++;
 				}
@@ -643,7 +641,7 @@ namespace bravaNia.DB
 					}
 					else
 					{
-						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", System.Data.SqlDbType.NVarChar)).Value=OrderDate;
+						cmd.Parameters.Add(new SqlCommonParameter("@OrderDate", System.Data.SqlDbType.DateTime)).Value=OrderDate;
 					}
 					count++;
 				}
