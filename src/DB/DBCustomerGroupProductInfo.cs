@@ -213,7 +213,7 @@ namespace bravaNia.DB
 					if (CalculationDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = CalculationDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@CalculationDate", SqlDbType.DateTime)).Value = CalculationDate;
 					count++;
 				}
 				if (DisplayOrder != int.MinValue)
@@ -231,7 +231,7 @@ namespace bravaNia.DB
 					if (InsertDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@InsertDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@InsertDate", SqlDbType.NVarChar)).Value = InsertDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@InsertDate", SqlDbType.DateTime)).Value = InsertDate;
 					count++;
 				}
 				if (Passive != int.MinValue)
@@ -368,7 +368,7 @@ namespace bravaNia.DB
 					if (CalculationDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar)).Value = CalculationDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@CalculationDate", SqlDbType.DateTime)).Value = CalculationDate;
 					count++;
 				}
 				if (DisplayOrder != int.MinValue)
@@ -386,7 +386,7 @@ namespace bravaNia.DB
 					if (InsertDate == DateTime.MaxValue)
 						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@InsertDate", SqlDbType.NVarChar)).Value = DBNull.Value;
 					else
-						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@InsertDate", SqlDbType.NVarChar)).Value = InsertDate;
+						cmd.Parameters.Add(new SqlCommon.SqlCommonParameter("@InsertDate", SqlDbType.DateTime)).Value = InsertDate;
 					count++;
 				}
 				if (Passive != int.MinValue)
