@@ -242,14 +242,12 @@ namespace bravaNia.DB {
 						cmd.Parameters.Add( new SqlCommonParameter("@Passive", SqlDbType.Int ) ).Value = Passive;
 					count++;
 				}
-				// The date is sent with the NVarChar type, and its text form is left to the data
-				// provider's conversion.
 				if (CalculationDate != DateTime.MinValue) {
 					sql.Append(" CalculationDate = ?,");
 					if (CalculationDate == DateTime.MaxValue)
 						cmd.Parameters.Add( new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar ) ).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add( new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar ) ).Value = CalculationDate;
+						cmd.Parameters.Add( new SqlCommonParameter("@CalculationDate", SqlDbType.DateTime ) ).Value = CalculationDate;
 					count++;
 				}
 				if (LastOrderDate != DateTime.MinValue) {
@@ -257,7 +255,7 @@ namespace bravaNia.DB {
 					if (LastOrderDate == DateTime.MaxValue)
 						cmd.Parameters.Add( new SqlCommonParameter("@LastOrderDate", SqlDbType.NVarChar ) ).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add( new SqlCommonParameter("@LastOrderDate", SqlDbType.NVarChar ) ).Value = LastOrderDate;
+						cmd.Parameters.Add( new SqlCommonParameter("@LastOrderDate", SqlDbType.DateTime ) ).Value = LastOrderDate;
 					count++;
 				}
 				if (CustomerPattern1 != null) {
@@ -438,7 +436,7 @@ namespace bravaNia.DB {
 					if (CalculationDate == DateTime.MaxValue)
 						cmd.Parameters.Add( new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar ) ).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add( new SqlCommonParameter("@CalculationDate", SqlDbType.NVarChar ) ).Value = CalculationDate;
+						cmd.Parameters.Add( new SqlCommonParameter("@CalculationDate", SqlDbType.DateTime ) ).Value = CalculationDate;
 					count++;
 				}
 				if (LastOrderDate != DateTime.MinValue) {
@@ -446,7 +444,7 @@ namespace bravaNia.DB {
 					if (LastOrderDate == DateTime.MaxValue)
 						cmd.Parameters.Add( new SqlCommonParameter("@LastOrderDate", SqlDbType.NVarChar ) ).Value = System.DBNull.Value;
 					else
-						cmd.Parameters.Add( new SqlCommonParameter("@LastOrderDate", SqlDbType.NVarChar ) ).Value = LastOrderDate;
+						cmd.Parameters.Add( new SqlCommonParameter("@LastOrderDate", SqlDbType.DateTime ) ).Value = LastOrderDate;
 					count++;
 				}
 				if (CustomerPattern1 != null) {
