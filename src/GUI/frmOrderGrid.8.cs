@@ -371,7 +371,7 @@ namespace bravaNia.GUI
                     // The commit happens only if the command actually opened a transaction.
                     // Everything from the stock, payment, balance and visit steps is written
                     // together here.
-                    if (transaction._base.Transaction != null)
+                    if (transaction != null && transaction._base.Transaction != null)
                     {
                         transaction._base.Transaction.Commit();
                         transaction.Dispose(false);
@@ -467,7 +467,7 @@ namespace bravaNia.GUI
                     {
                         Application.DoEvents();
 
-                        if (transaction._base.Transaction != null)
+                        if (transaction != null && transaction._base.Transaction != null)
                         {
                             transaction._base.Transaction.Commit();
                             transaction.Dispose(false);
@@ -519,7 +519,7 @@ namespace bravaNia.GUI
                     {
                         Application.DoEvents();
 
-                        if (transaction._base.Transaction != null)
+                        if (transaction != null && transaction._base.Transaction != null)
                         {
                             transaction._base.Transaction.Commit();
                             transaction.Dispose(false);
