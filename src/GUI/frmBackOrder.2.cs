@@ -624,7 +624,7 @@ namespace bravaNia.src.GUI
             finally
             {
                 updateFilter();
-                threadColumnLoader = null;
+                if (threadColumnLoader == Thread.CurrentThread) threadColumnLoader = null;
                 threadfinished = true;
             }
         }
