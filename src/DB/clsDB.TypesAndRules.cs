@@ -298,7 +298,7 @@ namespace bravaNia.DB
         { 
             Hotsale = 0,
             ColdSale = 1,
-            // Invoice-mode saves pass Hotsale; the parameter lists of clsDB.4/clsDB.5 balance only
+            // Invoice-mode saves pass Hotsale; the parameter lists of clsDB.OrderSave/clsDB.DispatchSave balance only
             // when these names equal it.
             Invoice = Hotsale,
             SalesOrder = Hotsale,
