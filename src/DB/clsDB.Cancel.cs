@@ -44,20 +44,20 @@ namespace bravaNia.DB
 				// The parameter is declared as text and receives the GUID string.
 				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = GUID;
 				object value = sqlCommonCommand2.ExecuteScalar();
-				int num = 0;
+				int dispatchListId = 0;
 				if (this.NotNull(value))
 				{
-					// No matching row leaves num at 0, and the integer overload does nothing for
+					// No matching row leaves dispatchListId at 0, and the integer overload does nothing for
 					// an id of 0 or less, so calling this twice for the same visit is harmless.
-					num = int.Parse(value.ToString());
+					dispatchListId = int.Parse(value.ToString());
 				}
 				if (whichtype == clsDB.ActionType.Dispatch)
 				{
-					this.cancelDispatch(num, clsDB.ActionType.Dispatch, sqlCommonCommand2);
+					this.cancelDispatch(dispatchListId, clsDB.ActionType.Dispatch, sqlCommonCommand2);
 				}
 				else if (whichtype == clsDB.ActionType.BackDispatch)
 				{
-					this.cancelDispatch(num, clsDB.ActionType.BackDispatch, sqlCommonCommand2);
+					this.cancelDispatch(dispatchListId, clsDB.ActionType.BackDispatch, sqlCommonCommand2);
 				}
 			}
 			catch
@@ -113,20 +113,20 @@ namespace bravaNia.DB
 				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("ID", SqlDbType.Int)).Value = VisitId;
 				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = DocumentBeginNo;
 				object value = sqlCommonCommand2.ExecuteScalar();
-				int num = 0;
+				int orderListId = 0;
 				if (this.NotNull(value))
 				{
 					// An id of 0, meaning no active uncancelled list was found, makes the integer
 					// overload skip all work.
-					num = int.Parse(value.ToString());
+					orderListId = int.Parse(value.ToString());
 				}
 				if (whichtype == clsDB.ActionType.BackOrder)
 				{
-					this.cancelInvoice(num, false, false, clsDB.ActionType.BackOrder, sqlCommonCommand2);
+					this.cancelInvoice(orderListId, false, false, clsDB.ActionType.BackOrder, sqlCommonCommand2);
 				}
 				else
 				{
-					this.cancelInvoice(num, false, false, clsDB.ActionType.Invoice, sqlCommonCommand2);
+					this.cancelInvoice(orderListId, false, false, clsDB.ActionType.Invoice, sqlCommonCommand2);
 				}
 			}
 			catch
@@ -176,18 +176,18 @@ namespace bravaNia.DB
 				// The GUID string is bound to a parameter declared as text, as in cancelDispatch.
 				sqlCommonCommand2.Parameters.Add(new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = GUID;
 				object value = sqlCommonCommand2.ExecuteScalar();
-				int num = 0;
+				int orderListId = 0;
 				if (this.NotNull(value))
 				{
-					num = int.Parse(value.ToString());
+					orderListId = int.Parse(value.ToString());
 				}
 				if (whichtype == clsDB.ActionType.BackOrder)
 				{
-					this.cancelInvoice(num, false, false, clsDB.ActionType.BackOrder, sqlCommonCommand2);
+					this.cancelInvoice(orderListId, false, false, clsDB.ActionType.BackOrder, sqlCommonCommand2);
 				}
 				else
 				{
-					this.cancelInvoice(num, false, false, clsDB.ActionType.Invoice, sqlCommonCommand2);
+					this.cancelInvoice(orderListId, false, false, clsDB.ActionType.Invoice, sqlCommonCommand2);
 				}
 			}
 			catch
@@ -216,17 +216,17 @@ namespace bravaNia.DB
 		public void CancelPayment(string GUID, clsDB.ActionType whichType)
 		{
 			SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
-			bool flag = false;
+			bool hasPayment = false;
 			try
 			{
-				double num = 0.0;
-				double num2 = 0.0;
-				double num3 = 0.0;
-				double num4 = 0.0;
-				int num5 = 0;
+				double amount = 0.0;
+				double balance = 0.0;
+				double newBalance = 0.0;
+				double closedAmount = 0.0;
+				int customerId = 0;
 				sqlCommonCommand.CommandType = CommandType.Text;
-				int value = 0;
-				string text = "";
+				int visitId = 0;
+				string documentBeginNo = "";
 				sqlCommonCommand.CommandText = "SELECT P.Amount, P.EffectBalance, P.ClosedAmount,P.VisitId,V.CustomerId,P.DocumentBeginNo FROM tblPaymentDetail P,tblVisit V WHERE V.ID=P.VisitID AND P.Passive = -1 AND P.Cancel = -1 AND P.UniqueId=? AND P.ClosedPaymentDetailRefCode IS NULL;";
 				sqlCommonCommand.Parameters.Add(new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = GUID;
 				SqlCommonDataReader sqlCommonDataReader = sqlCommonCommand.ExecuteReader();
@@ -240,25 +240,25 @@ namespace bravaNia.DB
 					// non-null, otherwise the last values stay in use.
 					if (!sqlCommonDataReader.IsDBNull(3))
 					{
-						value = sqlCommonDataReader.GetInt32(3);
+						visitId = sqlCommonDataReader.GetInt32(3);
 						if (!sqlCommonDataReader.IsDBNull(5))
 						{
-							text = sqlCommonDataReader.GetString(5);
+							documentBeginNo = sqlCommonDataReader.GetString(5);
 							if (!sqlCommonDataReader.IsDBNull(0))
 							{
 								if (!sqlCommonDataReader.IsDBNull(4))
 								{
-									num5 = sqlCommonDataReader.GetInt32(4);
-									num2 = this.getBalance(num5);
+									customerId = sqlCommonDataReader.GetInt32(4);
+									balance = this.getBalance(customerId);
 								}
-								flag = true;
+								hasPayment = true;
 								// Amount is stored as an integer in hundredths; 12345 becomes
 								// 123.45.
-								num = (double)sqlCommonDataReader.GetInt64(0) * 0.01;
-								num4 = 0.0;
+								amount = (double)sqlCommonDataReader.GetInt64(0) * 0.01;
+								closedAmount = 0.0;
 								if (!sqlCommonDataReader.IsDBNull(2))
 								{
-									num4 = sqlCommonDataReader.GetDouble(2);
+									closedAmount = sqlCommonDataReader.GetDouble(2);
 								}
 								if (whichType == clsDB.ActionType.Invoice || whichType == clsDB.ActionType.Dispatch)
 								{
@@ -268,19 +268,19 @@ namespace bravaNia.DB
 									// posted but the row still counts toward the cancel.
 									if (sqlCommonDataReader.IsDBNull(1) || sqlCommonDataReader.GetInt32(1) == 1)
 									{
-										num3 = num2 + num;
-										this.insertPaymentTransactionTable(num5, num2, num, 1, num3, value, 2, text, value, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+										newBalance = balance + amount;
+										this.insertPaymentTransactionTable(customerId, balance, amount, 1, newBalance, visitId, 2, documentBeginNo, visitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
 										// The running balance carries forward so each later row's
 										// before-balance includes earlier reversals; e.g. a
 										// balance of 100 with rows of 20 and 30 posts 100→120 and
 										// then 120→150.
-										num2 = num3;
+										balance = newBalance;
 									}
-									else if (num4 > 0.0)
+									else if (closedAmount > 0.0)
 									{
-										num3 = num2 + num4;
-										this.insertPaymentTransactionTable(num5, num2, num4, 1, num3, value, 2, text, value, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
-										num2 = num3;
+										newBalance = balance + closedAmount;
+										this.insertPaymentTransactionTable(customerId, balance, closedAmount, 1, newBalance, visitId, 2, documentBeginNo, visitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+										balance = newBalance;
 									}
 								}
 							}
@@ -291,18 +291,18 @@ namespace bravaNia.DB
 				// Uses the visit id and document number from the last readable row, so every
 				// payment of that visit and document is cancelled, not only the rows matched by
 				// unique id.
-				if (value > 0 && text != "")
+				if (visitId > 0 && documentBeginNo != "")
 				{
 					SqlCommonCommand sqlCommonCommand2 = this.sqlConnection.CreateCommand();
 					sqlCommonCommand2.CommandType = CommandType.Text;
-					if (flag)
+					if (hasPayment)
 					{
 						// The UPDATE runs on the first command; a second command is created but
 						// not used.
 						sqlCommonCommand.CommandText = "UPDATE tblPaymentDetail SET Cancel = ? WHERE Passive = -1 AND Cancel = -1 AND VisitId = ? AND DocumentBeginNo = ?;";
 						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("Cancel", SqlDbType.Int)).Value = 1;
-						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("VisitId", SqlDbType.Int)).Value = value;
-						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = text;
+						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("VisitId", SqlDbType.Int)).Value = visitId;
+						sqlCommonCommand.Parameters.Add(new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = documentBeginNo;
 						sqlCommonCommand.ExecuteNonQuery();
 						sqlCommonCommand.Parameters.Clear();
 					}
@@ -325,14 +325,14 @@ namespace bravaNia.DB
 		public void CancelPayment(int VisitId, string DocumentBeginNo, clsDB.ActionType whichType)
 		{
 			SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
-			bool flag = false;
+			bool hasPayment = false;
 			try
 			{
-				double num = 0.0;
-				double num2 = 0.0;
-				double num3 = 0.0;
-				double num4 = 0.0;
-				int num5 = 0;
+				double amount = 0.0;
+				double balance = 0.0;
+				double newBalance = 0.0;
+				double closedAmount = 0.0;
+				int customerId = 0;
 				sqlCommonCommand.CommandType = CommandType.Text;
 				sqlCommonCommand.CommandText = "SELECT CustomerId FROM tblVisit WHERE Id = ? ;";
 				sqlCommonCommand.Parameters.Add(new SqlCommonParameter("Id", SqlDbType.Int)).Value = VisitId;
@@ -340,10 +340,10 @@ namespace bravaNia.DB
 				sqlCommonCommand.Parameters.Clear();
 				if (this.NotNull(value))
 				{
-					num5 = int.Parse(value.ToString());
+					customerId = int.Parse(value.ToString());
 					// With no visit row, the customer id stays 0 and the balance starts at 0, yet
 					// transactions are still posted.
-					num2 = this.getBalance(num5);
+					balance = this.getBalance(customerId);
 				}
 				sqlCommonCommand.CommandText = "SELECT Amount, EffectBalance, ClosedAmount FROM tblPaymentDetail WHERE Passive = -1 AND Cancel = -1 AND VisitId = ? AND DocumentBeginNo = ? AND ClosedPaymentDetailRefCode IS NULL;";
 				sqlCommonCommand.Parameters.Add(new SqlCommonParameter("VisitId", SqlDbType.Int)).Value = VisitId;
@@ -354,27 +354,27 @@ namespace bravaNia.DB
 				{
 					if (!sqlCommonDataReader.IsDBNull(0))
 					{
-						flag = true;
+						hasPayment = true;
 						// Amount in hundredths, as above: 5000 becomes 50.00.
-						num = (double)sqlCommonDataReader.GetInt64(0) * 0.01;
-						num4 = 0.0;
+						amount = (double)sqlCommonDataReader.GetInt64(0) * 0.01;
+						closedAmount = 0.0;
 						if (!sqlCommonDataReader.IsDBNull(2))
 						{
-							num4 = sqlCommonDataReader.GetDouble(2);
+							closedAmount = sqlCommonDataReader.GetDouble(2);
 						}
 						if (whichType == clsDB.ActionType.Invoice || whichType == clsDB.ActionType.Dispatch)
 						{
 							if (sqlCommonDataReader.IsDBNull(1) || sqlCommonDataReader.GetInt32(1) == 1)
 							{
-								num3 = num2 + num;
-								this.insertPaymentTransactionTable(num5, num2, num, 1, num3, VisitId, 2, DocumentBeginNo, VisitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
-								num2 = num3;
+								newBalance = balance + amount;
+								this.insertPaymentTransactionTable(customerId, balance, amount, 1, newBalance, VisitId, 2, DocumentBeginNo, VisitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+								balance = newBalance;
 							}
-							else if (num4 > 0.0)
+							else if (closedAmount > 0.0)
 							{
-								num3 = num2 + num4;
-								this.insertPaymentTransactionTable(num5, num2, num4, 1, num3, VisitId, 2, DocumentBeginNo, VisitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
-								num2 = num3;
+								newBalance = balance + closedAmount;
+								this.insertPaymentTransactionTable(customerId, balance, closedAmount, 1, newBalance, VisitId, 2, DocumentBeginNo, VisitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+								balance = newBalance;
 							}
 						}
 					}
@@ -384,7 +384,7 @@ namespace bravaNia.DB
 				sqlCommonCommand2.CommandType = CommandType.Text;
 				// The cancel runs only when at least one non-null amount was read; an empty result
 				// leaves the table unchanged.
-				if (flag)
+				if (hasPayment)
 				{
 					sqlCommonCommand.CommandText = "UPDATE tblPaymentDetail SET Cancel = ? WHERE Passive = -1 AND Cancel = -1 AND VisitId = ? AND DocumentBeginNo = ?;";
 					sqlCommonCommand.Parameters.Add(new SqlCommonParameter("Cancel", SqlDbType.Int)).Value = 1;
@@ -411,12 +411,12 @@ namespace bravaNia.DB
 		public void CancelPayments(int Id)
 		{
 			string lastOperationDate = this.getLastOperationDate();
-			double num = 0.0;
-			int num2 = 0;
-			double num3 = 0.0;
-			double num4 = 0.0;
-			string text = "";
-			double num5 = 0.0;
+			double amount = 0.0;
+			int visitId = 0;
+			double balance = 0.0;
+			double newBalance = 0.0;
+			string documentBeginNo = "";
+			double closedAmount = 0.0;
 			SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
 			sqlCommonCommand.CommandType = CommandType.Text;
 			// The day window runs from the last operation date at midnight to 23:59:59 of that
@@ -438,38 +438,38 @@ namespace bravaNia.DB
 				{
 					// The balance is read fresh on every row because UpdateBalance below changes
 					// it, so each reversal starts from the balance left by the one before.
-					num3 = this.getBalance(Id);
-					num = (double)sqlCommonDataReader.GetInt64(0) * 0.01;
-					num5 = 0.0;
+					balance = this.getBalance(Id);
+					amount = (double)sqlCommonDataReader.GetInt64(0) * 0.01;
+					closedAmount = 0.0;
 					if (!sqlCommonDataReader.IsDBNull(4))
 					{
-						num5 = sqlCommonDataReader.GetDouble(4);
+						closedAmount = sqlCommonDataReader.GetDouble(4);
 					}
 					// The after-balance here uses the full amount; the ClosedAmount branch further
 					// down posts its own after-balance.
-					num4 = num3 + num;
+					newBalance = balance + amount;
 					if (!sqlCommonDataReader.IsDBNull(1))
 					{
-						num2 = sqlCommonDataReader.GetInt32(1);
+						visitId = sqlCommonDataReader.GetInt32(1);
 					}
 					if (!sqlCommonDataReader.IsDBNull(2))
 					{
-						text = sqlCommonDataReader.GetString(2);
+						documentBeginNo = sqlCommonDataReader.GetString(2);
 					}
 					if (sqlCommonDataReader.IsDBNull(3) || sqlCommonDataReader.GetInt32(3) == 1)
 					{
-						this.insertPaymentTransactionTable(Id, num3, num, 1, num4, num2, 2, text, num2, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
-						this.UpdateBalance(Id, num, " + ", null);
+						this.insertPaymentTransactionTable(Id, balance, amount, 1, newBalance, visitId, 2, documentBeginNo, visitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+						this.UpdateBalance(Id, amount, " + ", null);
 					}
-					else if (num5 > 0.0)
+					else if (closedAmount > 0.0)
 					{
-						this.insertPaymentTransactionTable(Id, num3, num5, 1, num3 + num5, num2, 2, text, num2, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
-						this.UpdateBalance(Id, num5, " + ", null);
+						this.insertPaymentTransactionTable(Id, balance, closedAmount, 1, balance + closedAmount, visitId, 2, documentBeginNo, visitId, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake);
+						this.UpdateBalance(Id, closedAmount, " + ", null);
 					}
 				}
-				// This runs for every row, including one with a null amount; num2 keeps the
+				// This runs for every row, including one with a null amount; visitId keeps the
 				// previous row's visit id, or 0 on the first row, when VisitId is null.
-				sqlCommonCommand.CommandText = "UPDATE tblVisit SET isSent = 1 WHERE ID = " + num2 + ";";
+				sqlCommonCommand.CommandText = "UPDATE tblVisit SET isSent = 1 WHERE ID = " + visitId + ";";
 				sqlCommonCommand.ExecuteNonQuery();
 			}
 			SqlCommonCommand sqlCommonCommand2 = this.sqlConnection.CreateCommand();
@@ -559,9 +559,9 @@ namespace bravaNia.DB
 							sqlCommonCommand2.ExecuteNonQuery();
 						}
 					}
-					// num holds the linked visit id for the transaction rows; it stays 0 when no
+					// visitId holds the linked visit id for the transaction rows; it stays 0 when no
 					// visit points to this list.
-					int num = 0;
+					int visitId = 0;
 					if (whichactiontype == clsDB.ActionType.BackOrder)
 					{
 						sqlCommonCommand2.CommandText = "SELECT ID FROM tblVisit WHERE BOrderListID = " + OrderList + ";";
@@ -574,7 +574,7 @@ namespace bravaNia.DB
 					sqlCommonDataReader = sqlCommonCommand2.ExecuteReader();
 					if (sqlCommonDataReader.Read() && !sqlCommonDataReader.IsDBNull(0))
 					{
-						num = sqlCommonDataReader.GetInt32(0);
+						visitId = sqlCommonDataReader.GetInt32(0);
 					}
 					sqlCommonDataReader.Close();
 					clsOrderList orderList2 = this.getOrderList(OrderList);
@@ -592,7 +592,7 @@ namespace bravaNia.DB
 								{
 									// Amount and SelectedUnitX are both in hundredths; Amount 500
 									// with unit 1200 gives 5 × 12 = 60 base units.
-									double num2 = (double)clsOrderDetail.Amount * 0.01 * ((double)clsOrderDetail.SelectedUnitX * 0.01);
+									double baseQuantity = (double)clsOrderDetail.Amount * 0.01 * ((double)clsOrderDetail.SelectedUnitX * 0.01);
 									// For returns, warehouse type 1 takes stock back out of the
 									// vehicle. Types 12 and 11 only log the movement. Types 22 and
 									// 21 add to vehicle stock and log an out-movement from 12 or
@@ -602,28 +602,28 @@ namespace bravaNia.DB
 										// int.Parse of the double's text fails on a fractional
 										// result such as 2.5; the exception then reaches the
 										// catch.
-										this.decrementStock(clsOrderDetail.ProductID, int.Parse(num2.ToString()), "-", sqlCommonCommand2);
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+										this.decrementStock(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), "-", sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 									}
 									else if (orderList2.Warehousetype == 12)
 									{
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 12, num, sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 12, visitId, sqlCommonCommand2);
 									}
 									else if (orderList2.Warehousetype == 11)
 									{
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 11, num, sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 11, visitId, sqlCommonCommand2);
 									}
 									else if (orderList2.Warehousetype == 22)
 									{
-										this.decrementStock(clsOrderDetail.ProductID, int.Parse(num2.ToString()), "+", sqlCommonCommand2);
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 12, num, sqlCommonCommand2);
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), 1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+										this.decrementStock(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 12, visitId, sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), 1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 									}
 									else if (orderList2.Warehousetype == 21)
 									{
-										this.decrementStock(clsOrderDetail.ProductID, int.Parse(num2.ToString()), "+", sqlCommonCommand2);
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 11, num, sqlCommonCommand2);
-										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(num2.ToString()), 1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+										this.decrementStock(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 11, visitId, sqlCommonCommand2);
+										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), 1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 									}
 								}
 							}
@@ -638,11 +638,11 @@ namespace bravaNia.DB
 							{
 								if (clsOrderDetail2.OrderDetailType == 1 || clsOrderDetail2.OrderDetailType == 20 || clsOrderDetail2.OrderDetailType == 21)
 								{
-									double num3 = (double)clsOrderDetail2.Amount * 0.01 * ((double)clsOrderDetail2.SelectedUnitX * 0.01);
+									double baseQuantity = (double)clsOrderDetail2.Amount * 0.01 * ((double)clsOrderDetail2.SelectedUnitX * 0.01);
 									// For a sales invoice, the sold quantity goes back into
 									// vehicle stock (warehouse 1) with a +1 movement of type 4.
-									this.decrementStock(clsOrderDetail2.ProductID, int.Parse(num3.ToString()), "+", sqlCommonCommand2);
-									this.insertStockTransactionTable(clsOrderDetail2.ProductID, int.Parse(num3.ToString()), 1, orderList2.ID, 4, orderList2.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+									this.decrementStock(clsOrderDetail2.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
+									this.insertStockTransactionTable(clsOrderDetail2.ProductID, int.Parse(baseQuantity.ToString()), 1, orderList2.ID, 4, orderList2.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 								}
 							}
 						}
@@ -654,7 +654,7 @@ namespace bravaNia.DB
 						// transaction amount, while a sale's cancel lowers it. The stored balance
 						// changes only when updateBalance is true.
 						double balance = this.getBalance(orderList2.customerID) + paymentTransactionAmount;
-						this.insertPaymentTransactionTable(orderList2.customerID, this.getBalance(orderList2.customerID), paymentTransactionAmount, 1, balance, orderList2.ID, 3, orderList2.DocumentBeginNo.ToString(), num, sqlCommonCommand2, clsDB.DocumentTypesForPaymentTransaction.InvoiceSellGoods);
+						this.insertPaymentTransactionTable(orderList2.customerID, this.getBalance(orderList2.customerID), paymentTransactionAmount, 1, balance, orderList2.ID, 3, orderList2.DocumentBeginNo.ToString(), visitId, sqlCommonCommand2, clsDB.DocumentTypesForPaymentTransaction.InvoiceSellGoods);
 						if (updateBalance)
 						{
 							this.UpdateBalance(orderList2.customerID, paymentTransactionAmount, "+", sqlCommonCommand2);
@@ -664,7 +664,7 @@ namespace bravaNia.DB
 					{
 						double paymentTransactionAmount2 = this.getPaymentTransactionAmount(orderList2.customerID, orderList2.DocumentBeginNo, orderList2.ID);
 						double balance2 = this.getBalance(orderList2.customerID) - paymentTransactionAmount2;
-						this.insertPaymentTransactionTable(orderList2.customerID, this.getBalance(orderList2.customerID), paymentTransactionAmount2, -1, balance2, orderList2.ID, 1, orderList2.DocumentBeginNo.ToString(), num, sqlCommonCommand2, clsDB.DocumentTypesForPaymentTransaction.InvoiceSellGoods);
+						this.insertPaymentTransactionTable(orderList2.customerID, this.getBalance(orderList2.customerID), paymentTransactionAmount2, -1, balance2, orderList2.ID, 1, orderList2.DocumentBeginNo.ToString(), visitId, sqlCommonCommand2, clsDB.DocumentTypesForPaymentTransaction.InvoiceSellGoods);
 						if (updateBalance)
 						{
 							this.UpdateBalance(orderList2.customerID, paymentTransactionAmount2, "-", sqlCommonCommand2);
@@ -730,7 +730,7 @@ namespace bravaNia.DB
 						sqlCommonCommand2.CommandText = "UPDATE tblVisit SET isSent = 1  WHERE DispatchListID = " + DispatchListID + ";";
 						sqlCommonCommand2.ExecuteNonQuery();
 					}
-					int num = 0;
+					int visitId = 0;
 					if (whichType == clsDB.ActionType.BackDispatch)
 					{
 						sqlCommonCommand2.CommandText = "SELECT ID FROM tblVisit WHERE BDispatchListID = " + DispatchListID + ";";
@@ -743,7 +743,7 @@ namespace bravaNia.DB
 					sqlCommonDataReader = sqlCommonCommand2.ExecuteReader();
 					if (sqlCommonDataReader.Read() && !sqlCommonDataReader.IsDBNull(0))
 					{
-						num = sqlCommonDataReader.GetInt32(0);
+						visitId = sqlCommonDataReader.GetInt32(0);
 					}
 					sqlCommonDataReader.Close();
 					clsDispatchList dispatchList = this.getDispatchList(DispatchListID);
@@ -757,31 +757,31 @@ namespace bravaNia.DB
 							{
 								// Quantity is a whole count, not hundredths; only the unit factor
 								// is scaled. Quantity 3 with unit 1200 gives 36.
-								double num2 = (double)clsDispatchDetail.Quantity * ((double)clsDispatchDetail.SelectedUnitX * 0.01);
+								double baseQuantity = (double)clsDispatchDetail.Quantity * ((double)clsDispatchDetail.SelectedUnitX * 0.01);
 								if (dispatchList.Warehousetype == 1)
 								{
-									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), "-", sqlCommonCommand2);
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), "-", sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 								}
 								else if (dispatchList.Warehousetype == 12)
 								{
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 12, num, sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 12, visitId, sqlCommonCommand2);
 								}
 								else if (dispatchList.Warehousetype == 11)
 								{
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 11, num, sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 11, visitId, sqlCommonCommand2);
 								}
 								else if (dispatchList.Warehousetype == 22)
 								{
-									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), "+", sqlCommonCommand2);
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 12, num, sqlCommonCommand2);
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), 1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 12, visitId, sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), 1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 								}
 								else if (dispatchList.Warehousetype == 21)
 								{
-									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), "+", sqlCommonCommand2);
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 11, num, sqlCommonCommand2);
-									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(num2.ToString()), 1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 11, visitId, sqlCommonCommand2);
+									this.insertStockTransactionTable(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), 1, dispatchList.ID, 8, dispatchList.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 								}
 							}
 						}
@@ -793,9 +793,9 @@ namespace bravaNia.DB
 							clsDispatchDetail clsDispatchDetail2 = (clsDispatchDetail)dispatchList.dispatch[j];
 							if (clsDispatchDetail2.ProductID != 0 && clsDispatchDetail2.DispatchDetailType == 1)
 							{
-								double num3 = clsDispatchDetail2.Quantity * ((double)clsDispatchDetail2.SelectedUnitX * 0.01);
-								this.decrementStock(clsDispatchDetail2.ProductID, int.Parse(num3.ToString()), "+", sqlCommonCommand2);
-								this.insertStockTransactionTable(clsDispatchDetail2.ProductID, int.Parse(num3.ToString()), 1, dispatchList.ID, 7, dispatchList.DocumentBeginNo, now, 1, num, sqlCommonCommand2);
+								double baseQuantity = clsDispatchDetail2.Quantity * ((double)clsDispatchDetail2.SelectedUnitX * 0.01);
+								this.decrementStock(clsDispatchDetail2.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
+								this.insertStockTransactionTable(clsDispatchDetail2.ProductID, int.Parse(baseQuantity.ToString()), 1, dispatchList.ID, 7, dispatchList.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 							}
 						}
 					}
