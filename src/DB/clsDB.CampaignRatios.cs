@@ -21,7 +21,7 @@ namespace bravaNia.DB
         {
             if (activeCampaigns.Length > 0)
             {
-                DataRow[] dataRowArray = dtCart.Select("TYPE = 1");
+                DataRow[] cartProductRows = dtCart.Select("TYPE = 1");
                 string activeCampaignRuleDetailIDs = this.getActiveCampaignRuleDetailIDs(activeCampaigns);
                 SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
                 sqlCommonCommand.CommandType = CommandType.Text;
@@ -29,49 +29,49 @@ namespace bravaNia.DB
                 // Resets every active detail before accumulating. The per-line updates below add
                 // to QuantityRealized, so without this reset the totals from a previous call would
                 // carry over. Ratio -1 marks a detail that has not qualified.
-                string str2 = str1 + "UPDATE tblCampaignRuleDetail SET QuantityRealized = 0, Ratio = -1, QuantityTemp = 0 " + "WHERE Passive = -1";
+                string resetSql = str1 + "UPDATE tblCampaignRuleDetail SET QuantityRealized = 0, Ratio = -1, QuantityTemp = 0 " + "WHERE Passive = -1";
                 // An empty ID list leaves the filter off, so the statement then touches every
                 // non-passive detail.
                 if (activeCampaignRuleDetailIDs.Length > 0)
-                    str2 = str2 + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
-                sqlCommonCommand.CommandText = str2;
+                    resetSql = resetSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
+                sqlCommonCommand.CommandText = resetSql;
                 sqlCommonCommand.ExecuteNonQuery();
-                if (dataRowArray != null && dataRowArray.Length != 0)
+                if (cartProductRows != null && cartProductRows.Length != 0)
                 {
                     // The reserved table is emptied once per call, then refilled below with one
                     // row per cart line and per matching detail.
                     sqlCommonCommand.CommandText = "DELETE FROM tmpCampaignReservedQuantity;";
                     sqlCommonCommand.ExecuteNonQuery();
-                    foreach (DataRow dataRow in dataRowArray)
+                    foreach (DataRow dataRow in cartProductRows)
                     {
                         // These casts throw if the cart columns hold a different boxed type or
                         // DBNull.
-                        double num1 = (double)dataRow["MULTIPLIED_QUANTITY"];
-                        double num2 = (double)dataRow["R_COST_BEFORE_DISCOUNT"];
+                        double multipliedQuantity = (double)dataRow["MULTIPLIED_QUANTITY"];
+                        double costBeforeDiscount = (double)dataRow["R_COST_BEFORE_DISCOUNT"];
                         // The sum is done in decimal and converted to double once. This keeps cost
                         // and VAT added at full precision. For example, 100.10 + 18.02 gives
                         // 118.12.
-                        double num3 = Convert.ToDouble(Convert.ToDecimal(dataRow["R_COST_AFTER_OVERALL"]) + Convert.ToDecimal(dataRow["R_VAT_AFTER_OVERALL"]));
-                        int num4 = (int)dataRow["ID"];
-                        int num5 = (int)dataRow["GROUP_ID"];
+                        double vatIncludedCostAfterOverall = Convert.ToDouble(Convert.ToDecimal(dataRow["R_COST_AFTER_OVERALL"]) + Convert.ToDecimal(dataRow["R_VAT_AFTER_OVERALL"]));
+                        int productId = (int)dataRow["ID"];
+                        int productGroupId = (int)dataRow["GROUP_ID"];
                         // Find needs dtProducts to have a primary key on the product ID, and it
                         // returns null when the product is not there.
-                        DataRow dataRow1 = dtProducts.Rows.Find((object)num4);
-                        string str3 = "";
-                        string str4 = "";
-                        string str5 = "";
-                        if (NotNull(dataRow1["CODE"]))
-                            str3 = (string)dataRow1["CODE"];
-                        if (NotNull(dataRow1["SPECODE"]))
-                            str4 = (string)dataRow1["SPECODE"];
-                        if (NotNull(dataRow1["CYPHCODE"]))
-                            str5 = (string)dataRow1["CYPHCODE"];
-                        int num6 = 0;
-                        int num7 = 0;
-                        if (NotNull(dataRow1["BRAND_ID"]))
-                            num6 = (int)dataRow1["BRAND_ID"];
-                        if (NotNull(dataRow1["BRAND_GROUP_ID"]))
-                            num7 = (int)dataRow1["BRAND_GROUP_ID"];
+                        DataRow productRow = dtProducts.Rows.Find((object)productId);
+                        string extCode = "";
+                        string speCode = "";
+                        string cyphCode = "";
+                        if (NotNull(productRow["CODE"]))
+                            extCode = (string)productRow["CODE"];
+                        if (NotNull(productRow["SPECODE"]))
+                            speCode = (string)productRow["SPECODE"];
+                        if (NotNull(productRow["CYPHCODE"]))
+                            cyphCode = (string)productRow["CYPHCODE"];
+                        int brandId = 0;
+                        int brandGroupId = 0;
+                        if (NotNull(productRow["BRAND_ID"]))
+                            brandId = (int)productRow["BRAND_ID"];
+                        if (NotNull(productRow["BRAND_GROUP_ID"]))
+                            brandGroupId = (int)productRow["BRAND_GROUP_ID"];
                         string str6 = "";
                         // The In/Out columns are pipe-delimited lists that keep a leading and
                         // trailing pipe, such as "|12|15|". The pattern '%|12|%' matches 12 but
@@ -80,15 +80,15 @@ namespace bravaNia.DB
                         // discount, and any other type adds the multiplied quantity. Replace(',',
                         // '.') keeps the SQL literal valid under cultures that format 1.5 as
                         // "1,500".
-                        string str7 = str6 + "UPDATE tblCampaignRuleDetail SET QuantityRealized = QuantityRealized + " + "CASE " + "    WHEN (CampaignRuleDetailCalculationTypeID = 2) THEN " + num2.ToString("0.000").Replace(',', '.') + "    WHEN (CampaignRuleDetailCalculationTypeID = 3) THEN " + num3.ToString("0.000").Replace(',', '.') + "    ELSE " + num1.ToString("0.000").Replace(',', '.') + " " + "END " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + (object)num4 + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + (object)num4 + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + (object)num5 + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + (object)num5 + "|%') ") + "AND (ExtCodePattern IS NULL OR @extCode LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR @speCode LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR @cyphCode LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + (object)num6 + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + (object)num6 + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + (object)num7 + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + (object)num7 + "|%') ") + "AND Passive = -1";
+                        string realizeSql = str6 + "UPDATE tblCampaignRuleDetail SET QuantityRealized = QuantityRealized + " + "CASE " + "    WHEN (CampaignRuleDetailCalculationTypeID = 2) THEN " + costBeforeDiscount.ToString("0.000").Replace(',', '.') + "    WHEN (CampaignRuleDetailCalculationTypeID = 3) THEN " + vatIncludedCostAfterOverall.ToString("0.000").Replace(',', '.') + "    ELSE " + multipliedQuantity.ToString("0.000").Replace(',', '.') + " " + "END " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + (object)productGroupId + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + (object)productGroupId + "|%') ") + "AND (ExtCodePattern IS NULL OR @extCode LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR @speCode LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR @cyphCode LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + (object)brandGroupId + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + (object)brandGroupId + "|%') ") + "AND Passive = -1";
                         if (activeCampaignRuleDetailIDs.Length > 0)
-                            str7 = str7 + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
-                        sqlCommonCommand.CommandText = str7;
+                            realizeSql = realizeSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
+                        sqlCommonCommand.CommandText = realizeSql;
                         // The three code parameters are added in the same order their names appear
                         // in the statement.
-                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("@extCode", SqlDbType.VarChar)).Value = str3;
-                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("@speCode", SqlDbType.VarChar)).Value = str4;
-                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("@cyphCode", SqlDbType.VarChar)).Value = str5;
+                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("@extCode", SqlDbType.VarChar)).Value = extCode;
+                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("@speCode", SqlDbType.VarChar)).Value = speCode;
+                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("@cyphCode", SqlDbType.VarChar)).Value = cyphCode;
                         sqlCommonCommand.ExecuteNonQuery();
                         // The command is reused for every cart line. Without Clear, the next line
                         // would add a second set of the same parameters.
@@ -97,20 +97,20 @@ namespace bravaNia.DB
                         // The parameters here are positional ?, so they bind in order: extCode,
                         // speCode, cyphCode. Only details that belong to both a rule and an OR
                         // group get a reservation row.
-                        string str9 = str8 + "SELECT * FROM tblCampaignRuleDetail " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + (object)num4 + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + (object)num4 + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + (object)num5 + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + (object)num5 + "|%') ") + "AND (ExtCodePattern IS NULL OR ? LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR ? LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR ? LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + (object)num6 + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + (object)num6 + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + (object)num7 + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + (object)num7 + "|%') ") + "AND CampaignRuleID IS NOT NULL " + "AND OrGroupID IS NOT NULL " + "AND Passive = -1";
+                        string matchingDetailsSql = str8 + "SELECT * FROM tblCampaignRuleDetail " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + (object)productGroupId + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + (object)productGroupId + "|%') ") + "AND (ExtCodePattern IS NULL OR ? LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR ? LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR ? LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + (object)brandGroupId + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + (object)brandGroupId + "|%') ") + "AND CampaignRuleID IS NOT NULL " + "AND OrGroupID IS NOT NULL " + "AND Passive = -1";
                         if (activeCampaignRuleDetailIDs.Length > 0)
-                            str9 = str9 + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
-                        SqlCommonDataAdapter sqlCommonDataAdapter = new SqlCommonDataAdapter(str9, this.sqlConnection);
-                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("extCode", SqlDbType.VarChar)).Value = (object)str3;
-                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("speCode", SqlDbType.VarChar)).Value = (object)str4;
-                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("cyphCode", SqlDbType.VarChar)).Value = (object)str5;
+                            matchingDetailsSql = matchingDetailsSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
+                        SqlCommonDataAdapter sqlCommonDataAdapter = new SqlCommonDataAdapter(matchingDetailsSql, this.sqlConnection);
+                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("extCode", SqlDbType.VarChar)).Value = (object)extCode;
+                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("speCode", SqlDbType.VarChar)).Value = (object)speCode;
+                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("cyphCode", SqlDbType.VarChar)).Value = (object)cyphCode;
                         DataSet dataSet = new DataSet();
                         sqlCommonDataAdapter.Fill(dataSet, "tblX");
-                        foreach (DataRow dataRow2 in (InternalDataCollectionBase)dataSet.Tables["tblX"].Rows)
+                        foreach (DataRow detailRow in (InternalDataCollectionBase)dataSet.Tables["tblX"].Rows)
                         {
                             // The reserved quantity is always the multiplied quantity, formatted
                             // to two decimals, whatever the detail's calculation type.
-                            sqlCommonCommand.CommandText = "INSERT INTO tmpCampaignReservedQuantity (CampaignRuleDetailID, CampaignRuleID, ProductID, Quantity, OrGroupID) VALUES (" + dataRow2["ID"].ToString() + ", " + dataRow2["CampaignRuleID"].ToString() + ", " + (object)num4 + ", " + num1.ToString("0.00").Replace(',', '.') + ", " + dataRow2["OrGroupID"].ToString() + ");";
+                            sqlCommonCommand.CommandText = "INSERT INTO tmpCampaignReservedQuantity (CampaignRuleDetailID, CampaignRuleID, ProductID, Quantity, OrGroupID) VALUES (" + detailRow["ID"].ToString() + ", " + detailRow["CampaignRuleID"].ToString() + ", " + (object)productId + ", " + multipliedQuantity.ToString("0.00").Replace(',', '.') + ", " + detailRow["OrGroupID"].ToString() + ");";
                             sqlCommonCommand.ExecuteNonQuery();
                         }
                     }
@@ -121,32 +121,32 @@ namespace bravaNia.DB
                     // 30 gives ratio 3. A realized amount of 25 gives 2.5 with CheckFactor 0, but
                     // stays -1 with CheckFactor 1 because 25 % 10 = 5. The int conversion drops
                     // fractions before the modulo test.
-                    string str11 = str10 + "UPDATE tblCampaignRuleDetail SET Ratio = QuantityRealized / Quantity WHERE Quantity > 0 " + "AND Passive = -1 " + "AND (QuantityLimit IS NULL OR QuantityLimit = 0 OR (QuantityLimit > 0 AND QuantityRealized <= QuantityLimit)) " + "AND (CheckFactor IS NULL OR CheckFactor = 0 OR (CheckFactor = 1 AND (CONVERT(int,QuantityRealized) % CONVERT(int,Quantity) = 0)))";
+                    string ratioSql = str10 + "UPDATE tblCampaignRuleDetail SET Ratio = QuantityRealized / Quantity WHERE Quantity > 0 " + "AND Passive = -1 " + "AND (QuantityLimit IS NULL OR QuantityLimit = 0 OR (QuantityLimit > 0 AND QuantityRealized <= QuantityLimit)) " + "AND (CheckFactor IS NULL OR CheckFactor = 0 OR (CheckFactor = 1 AND (CONVERT(int,QuantityRealized) % CONVERT(int,Quantity) = 0)))";
                     if (activeCampaignRuleDetailIDs.Length > 0)
-                        str11 = str11 + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
-                    sqlCommonCommand.CommandText = str11;
+                        ratioSql = ratioSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
+                    sqlCommonCommand.CommandText = ratioSql;
                     sqlCommonCommand.ExecuteNonQuery();
                     GC.Collect();
                     // Details that carry their own Query have their Ratio replaced by that query's
                     // scalar result. This runs after the generic ratio so it takes precedence.
-                    DataTable dataTable1 = this.getDataTable("SELECT D.ID AS ID, D.Query AS QUERY FROM tblCampaignRuleDetail D LEFT JOIN tblCampaignRule R ON D.CampaignRuleId = R.ID WHERE " + (activeCampaignRuleDetailIDs.Length > 0 ? "D.ID IN (" + activeCampaignRuleDetailIDs + ") AND " : "") + "R.Passive = -1 AND D.Passive = -1 AND D.Query IS NOT NULL AND DATALENGTH(D.Query) > 0;");
-                    if (dataTable1 != null && dataTable1.Rows != null && dataTable1.Rows.Count > 0)
+                    DataTable queryDetails = this.getDataTable("SELECT D.ID AS ID, D.Query AS QUERY FROM tblCampaignRuleDetail D LEFT JOIN tblCampaignRule R ON D.CampaignRuleId = R.ID WHERE " + (activeCampaignRuleDetailIDs.Length > 0 ? "D.ID IN (" + activeCampaignRuleDetailIDs + ") AND " : "") + "R.Passive = -1 AND D.Passive = -1 AND D.Query IS NOT NULL AND DATALENGTH(D.Query) > 0;");
+                    if (queryDetails != null && queryDetails.Rows != null && queryDetails.Rows.Count > 0)
                     {
                         GC.Collect();
                         // The cart is saved to the database first so the custom queries can read
                         // the current cart.
                         this.SaveDataTable(dtCart);
-                        foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable1.Rows)
+                        foreach (DataRow dataRow in (InternalDataCollectionBase)queryDetails.Rows)
                         {
-                            double num1 = 0.0;
+                            double ratio = 0.0;
                             sqlCommonCommand.CommandText = dataRow["QUERY"].ToString();
                             // Each stored query runs as raw text on the shared command. A null or
                             // DBNull result leaves the ratio at 0.
-                            object obj = sqlCommonCommand.ExecuteScalar();
-                            if (this.NotNull(obj))
-                                num1 = Common.ParseDouble(obj.ToString());
+                            object queryResult = sqlCommonCommand.ExecuteScalar();
+                            if (this.NotNull(queryResult))
+                                ratio = Common.ParseDouble(queryResult.ToString());
                             sqlCommonCommand.CommandText = "UPDATE tblCampaignRuleDetail SET Ratio = ? WHERE ID = ?;";
-                            sqlCommonCommand.Parameters.Add(new SqlCommonParameter("ratio", SqlDbType.Decimal)).Value = (object)num1;
+                            sqlCommonCommand.Parameters.Add(new SqlCommonParameter("ratio", SqlDbType.Decimal)).Value = (object)ratio;
                             sqlCommonCommand.Parameters.Add(new SqlCommonParameter("id", SqlDbType.Int)).Value = (object)(int)dataRow["ID"];
                             sqlCommonCommand.ExecuteNonQuery();
                             sqlCommonCommand.Parameters.Clear();
@@ -154,8 +154,8 @@ namespace bravaNia.DB
                     }
                     // The final ratios are copied into the reservations only after every override
                     // has run, so ItemRatio holds the final value.
-                    DataTable dataTable2 = this.getDataTable("SELECT * FROM tblCampaignRuleDetail WHERE Passive = -1 " + (activeCampaignRuleDetailIDs.Length > 0 ? "AND ID IN (" + activeCampaignRuleDetailIDs + ")" : ""));
-                    foreach (DataRow dataRow in (InternalDataCollectionBase)dataTable2.Rows)
+                    DataTable activeDetails = this.getDataTable("SELECT * FROM tblCampaignRuleDetail WHERE Passive = -1 " + (activeCampaignRuleDetailIDs.Length > 0 ? "AND ID IN (" + activeCampaignRuleDetailIDs + ")" : ""));
+                    foreach (DataRow dataRow in (InternalDataCollectionBase)activeDetails.Rows)
                     {
                         sqlCommonCommand.CommandText = "UPDATE tmpCampaignReservedQuantity SET ItemRatio = ? WHERE CampaignRuleDetailID = ?;";
                         // A Ratio of -1 is copied as well, so reservations for details that did
@@ -173,19 +173,19 @@ namespace bravaNia.DB
                     // MAX, ratio. Details without a group must all be met, so each rule takes the
                     // worst, MIN, ratio over them. For example, ungrouped ratios 3 and 1 give the
                     // rule 1.
-                    string str13 = str12 + "(SELECT CampaignRuleId, OrGroupId, MAX(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NOT NULL ";
+                    string orGroupMaxSql = str12 + "(SELECT CampaignRuleId, OrGroupId, MAX(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NOT NULL ";
                     if (activeCampaignRuleDetailIDs.Length > 0)
-                        str13 = str13 + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
-                    string str14 = str13 + "GROUP BY CampaignRuleId, OrGroupId) " + "UNION " + "(SELECT CampaignRuleId, OrGroupId, MIN(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NULL ";
+                        orGroupMaxSql = orGroupMaxSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
+                    string ruleMinSql = orGroupMaxSql + "GROUP BY CampaignRuleId, OrGroupId) " + "UNION " + "(SELECT CampaignRuleId, OrGroupId, MIN(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NULL ";
                     if (activeCampaignRuleDetailIDs.Length > 0)
-                        str14 = str14 + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
+                        ruleMinSql = ruleMinSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
                     // Rows are sorted by rule and then by ascending ratio, so the limiting value
                     // comes first within each rule.
-                    string str15 = str14 + "GROUP BY CampaignRuleId, OrGroupId) " + "ORDER BY CampaignRuleId, Ratio; ";
-                    SqlCommonDataAdapter sqlCommonDataAdapter1 = new SqlCommonDataAdapter(str15, this.sqlConnection);
-                    DataSet dataSet1 = new DataSet();
-                    sqlCommonDataAdapter1.Fill(dataSet1, "tblCampaignRuleDetail");
-                    DataTable dataTable3 = dataSet1.Tables["tblCampaignRuleDetail"];
+                    string ruleRatioSql = ruleMinSql + "GROUP BY CampaignRuleId, OrGroupId) " + "ORDER BY CampaignRuleId, Ratio; ";
+                    SqlCommonDataAdapter ratioAdapter = new SqlCommonDataAdapter(ruleRatioSql, this.sqlConnection);
+                    DataSet ratioDataSet = new DataSet();
+                    ratioAdapter.Fill(ratioDataSet, "tblCampaignRuleDetail");
+                    DataTable dataTable3 = ratioDataSet.Tables["tblCampaignRuleDetail"];
                     return dataTable3;
                 }
             }
@@ -374,16 +374,16 @@ namespace bravaNia.DB
         /// </summary>
         public int Visit(int Id)
         {
-            int num = 0;
+            int customerId = 0;
             SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
             sqlCommonCommand.CommandType = CommandType.Text;
             sqlCommonCommand.CommandText = "select CustomerID from tblVisit where ID = " + (object)Id + ";";
             SqlCommonDataReader sqlCommonDataReader = sqlCommonCommand.ExecuteReader();
             if (sqlCommonDataReader.Read() && !sqlCommonDataReader.IsDBNull(0))
-                num = sqlCommonDataReader.GetInt32(0);
+                customerId = sqlCommonDataReader.GetInt32(0);
             sqlCommonDataReader.Close();
             sqlCommonCommand.Dispose();
-            return num;
+            return customerId;
         }
 
         /// <summary>
