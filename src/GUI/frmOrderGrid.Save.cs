@@ -114,7 +114,7 @@ namespace bravaNia.GUI
                 DueDate = DateTime.Today.AddDays(DueDay);
             }
 
-            bool flag1 = false;
+            bool hasNonPositiveCost = false;
             if (isSent)
             {
                 // Only TYPE 1 rows must have a positive cost, so rows of other types may be zero.
@@ -122,22 +122,22 @@ namespace bravaNia.GUI
                 for (int l = 0; l < dtCart.Rows.Count; l++)
                 {
                     DataRow row = dtCart.Rows[l];
-                    int num1 = int.Parse((row["TYPE"]).ToString());
-                    if (num1 == 1 && (double)row["COST"] <= 0)
+                    int rowType = int.Parse((row["TYPE"]).ToString());
+                    if (rowType == 1 && (double)row["COST"] <= 0)
                     {
                         MessageBox.Show(((row["NAME"]).ToString()) + Resource.Get("frmOrderGrid.costmustbegreater"));
-                        flag1 = true;
+                        hasNonPositiveCost = true;
                     }
                 }
 
-                if (flag1)
+                if (hasNonPositiveCost)
                 {
                     ReturnSentWait = 1;
                     return false;
                 }
             }
 
-            bool flag2 = false;
+            bool stockShort = false;
             if (Settings.OrderState == -1)
             {
                 if (isSent && !Settings.IgnoreStockControl)
@@ -145,10 +145,10 @@ namespace bravaNia.GUI
                     // This maps a product ID to the quantity already claimed by earlier rows,
                     // stored as text. It lets the same product on several lines be checked against
                     // the van stock.
-                    Dictionary<int, string> dictionary = new Dictionary<int, string>();
+                    Dictionary<int, string> claimedQuantities = new Dictionary<int, string>();
                     for (int j = 0; j < dtCart.Rows.Count; j++)
                     {
-                        int num1 = 0;
+                        int vanStock = 0;
                         DataRow row = dtCart.Rows[j];
                         switch (int.Parse((row["TYPE"]).ToString()))
                         {
@@ -158,27 +158,27 @@ namespace bravaNia.GUI
                             case 20:
                             case 21:
                             {
-                                num1 =
+                                vanStock =
                                     DB.getVanStock(int.Parse((row["ID"]).ToString()));
-                                if (!dictionary.ContainsKey(int.Parse((row["ID"]).ToString())))
+                                if (!claimedQuantities.ContainsKey(int.Parse((row["ID"]).ToString())))
                                 {
-                                    dictionary.Add(int.Parse((row["ID"]).ToString()), "0");
+                                    claimedQuantities.Add(int.Parse((row["ID"]).ToString()), "0");
                                 }
 
                                 // A row fails if the van stock is below its own quantity, or below
                                 // the quantity already claimed for that product by earlier rows
                                 // plus its own.
-                                if (double.Parse(num1.ToString()) < (double)row["MULTIPLIED_QUANTITY"] ||
-                                    double.Parse(num1.ToString()) <
-                                    double.Parse(dictionary[int.Parse((row["ID"]).ToString())]) + (double)row["MULTIPLIED_QUANTITY"])
+                                if (double.Parse(vanStock.ToString()) < (double)row["MULTIPLIED_QUANTITY"] ||
+                                    double.Parse(vanStock.ToString()) <
+                                    double.Parse(claimedQuantities[int.Parse((row["ID"]).ToString())]) + (double)row["MULTIPLIED_QUANTITY"])
                                 {
                                     MessageBox.Show(((row["NAME"]).ToString()) + Resource.Get("frmOrderGrid.stockinefficient"));
-                                    flag2 = true;
+                                    stockShort = true;
                                 }
                                 else
                                 {
-                                    dictionary[int.Parse((row["ID"]).ToString())] =
-                                        Convert.ToString(double.Parse(dictionary[int.Parse((row["ID"]).ToString())]) +
+                                    claimedQuantities[int.Parse((row["ID"]).ToString())] =
+                                        Convert.ToString(double.Parse(claimedQuantities[int.Parse((row["ID"]).ToString())]) +
                                                          (double)row["MULTIPLIED_QUANTITY"]);
                                 }
 
@@ -188,13 +188,13 @@ namespace bravaNia.GUI
 
                         // The check stops at the first product with too little stock, so only one
                         // stock message is shown.
-                        if (flag2)
+                        if (stockShort)
                         {
                             break;
                         }
                     }
 
-                    if (flag2)
+                    if (stockShort)
                     {
                         ReturnSentWait = 1;
                         return false;
@@ -773,11 +773,11 @@ namespace bravaNia.GUI
             List<DataRow> list = new List<DataRow>();
             foreach (DataRow row2 in campaignTable.Rows)
             {
-                int num = 0;
+                int useCount = 0;
                 int campID = (int)row2["ID"];
                 if (DB.NotNull(row2["ApplyCountLimit"]))
                 {
-                    int num3 = (int)row2["ApplyCountLimit"];
+                    int applyCountLimit = (int)row2["ApplyCountLimit"];
                     string ordersInSelectedDates =
                         DB.getOrdersInSelectedDates(Convert.ToDateTime(row2["BeginDate"]),
                             Convert.ToDateTime(row2["EndDate"]), customer.ID);
@@ -785,12 +785,12 @@ namespace bravaNia.GUI
                     // limit.
                     if (!string.IsNullOrEmpty(ordersInSelectedDates))
                     {
-                        string[] strArray = ordersInSelectedDates.Split(new char[1] { ',' });
-                        foreach (string str2 in strArray)
+                        string[] orderListIds = ordersInSelectedDates.Split(new char[1] { ',' });
+                        foreach (string orderListId in orderListIds)
                         {
                             // Each overitem, overall and promotion detail of an earlier order that
                             // points to this campaign counts as one use.
-                            DataTable campaignDetailRows = DB.getCampaignDetailRows(Convert.ToInt32(str2));
+                            DataTable campaignDetailRows = DB.getCampaignDetailRows(Convert.ToInt32(orderListId));
                             if (campaignDetailRows.Rows.Count > 0)
                             {
                                 foreach (DataRow row3 in campaignDetailRows.Rows)
@@ -803,7 +803,7 @@ namespace bravaNia.GUI
                                             DB.getOveritemCampaignID(Convert.ToInt32(row3["CampaignOveritemID"]));
                                         if (Convert.ToInt32(row2["ID"]) == overitemCampaignID)
                                         {
-                                            num++;
+                                            useCount++;
                                         }
                                     }
 
@@ -815,7 +815,7 @@ namespace bravaNia.GUI
                                             DB.getOverallCampaignID(Convert.ToInt32(row3["CampaignOverallID"]));
                                         if (Convert.ToInt32(row2["ID"]) == overallCampaignID)
                                         {
-                                            num++;
+                                            useCount++;
                                         }
                                     }
 
@@ -827,7 +827,7 @@ namespace bravaNia.GUI
                                             DB.getPromotionCampaignID(Convert.ToInt32(row3["CampaignPromotionID"]));
                                         if (Convert.ToInt32(row2["ID"]) == promotionCampaignID)
                                         {
-                                            num++;
+                                            useCount++;
                                         }
                                     }
                                 }
@@ -836,7 +836,7 @@ namespace bravaNia.GUI
 
                         // For example, with a limit of 2 and two earlier uses, the campaign is
                         // removed.
-                        if (num >= num3)
+                        if (useCount >= applyCountLimit)
                         {
                             list.Add(row2);
                         }
@@ -931,18 +931,18 @@ namespace bravaNia.GUI
 
             frmSelection frmSelection =
                 new frmSelection(Resource.Get("frmOrderGrid.selectcampaign"), Settings.AutoApplyCampaign);
-            bool flag = false;
+            bool hasOptionalCampaign = false;
             List<int> list = new List<int>();
             list.Add(3);
             foreach (DataRow row in campaignDataTable.Rows)
             {
-                int num = (int)row["TYPE"];
-                if (num != 4)
+                int campaignType = (int)row["TYPE"];
+                if (campaignType != 4)
                 {
                     continue;
                 }
 
-                flag = true;
+                hasOptionalCampaign = true;
                 int id = (int)row["ID"];
                 string name = "";
                 if (!row.IsNull("Name"))
@@ -964,7 +964,7 @@ namespace bravaNia.GUI
             }
 
             int campaignId = -1;
-            object obj = null;
+            object chosenIds = null;
             DialogResult dialogResult = DialogResult.None;
             Common.PushCursor(Cursors.Default);
             // In single-selection mode the current row counts as the choice. Row headers allow
@@ -991,7 +991,7 @@ namespace bravaNia.GUI
                 ((DataTable)(frmSelection.dataGrid1.DataSource)).Columns[0].ColumnName +
                 " ASC";
             // The dialog is shown only if at least one optional campaign exists.
-            if (flag)
+            if (hasOptionalCampaign)
             {
                 dialogResult = Common.ShowDialog(frmSelection);
             }
@@ -1006,21 +1006,21 @@ namespace bravaNia.GUI
                         if (frmSelection.dataGrid1.CurrentRowIndex == i)
                         {
                             // Column 2 of the grid holds the campaign ID.
-                            obj = obj + ((frmSelection.dataGrid1[i, 2]).ToString()) + ",";
+                            chosenIds = chosenIds + ((frmSelection.dataGrid1[i, 2]).ToString()) + ",";
                         }
                     }
                     else if (frmSelection.dataGrid1.IsSelected(i))
                     {
-                        obj = obj + ((frmSelection.dataGrid1[i, 2]).ToString()) + ",";
+                        chosenIds = chosenIds + ((frmSelection.dataGrid1[i, 2]).ToString()) + ",";
                     }
                 }
             }
 
             Common.PopCursor();
-            if (obj != null)
+            if (chosenIds != null)
             {
                 string text = "(";
-                string[] campaignIdTexts = obj.ToString().TrimEnd(new char[1] { ',' }).Split(',');
+                string[] campaignIdTexts = chosenIds.ToString().TrimEnd(new char[1] { ',' }).Split(',');
 
                 for (i = 0; i < campaignIdTexts.Length; i++)
                 {
@@ -1043,20 +1043,20 @@ namespace bravaNia.GUI
                 // they survive the filter below.
                 DataTable dataTable = DB.getDataTable(
                     "SELECT ApplyCampaignID FROM tblCampaignRelation WHERE CampaignID IN (SELECT ID FROM tblCampaign WHERE TYPE IN (1, 2))");
-                string text2 = "(";
+                string relationAppliedIds = "(";
                 foreach (DataRow row in dataTable.Rows)
                 {
-                    text2 = text2 + row[0].ToString() + ",";
+                    relationAppliedIds = relationAppliedIds + row[0].ToString() + ",";
                 }
 
-                text2 = text2.TrimEnd(new char[1] { ',' });
-                text2 += ")";
+                relationAppliedIds = relationAppliedIds.TrimEnd(new char[1] { ',' });
+                relationAppliedIds += ")";
                 // TYPE 1 and TYPE 2 campaigns are always kept. Every other campaign stays only if
                 // it was chosen, related to a choice, or related to a TYPE 1 or TYPE 2 campaign.
                 deleteFromCampaignDataTable(campaignDataTable,
-                    "TYPE NOT IN (1, 2) AND ID NOT IN " + selectedIds + (text2.Equals("()")
+                    "TYPE NOT IN (1, 2) AND ID NOT IN " + selectedIds + (relationAppliedIds.Equals("()")
                         ? ""
-                        : " AND ID NOT IN " + text2));
+                        : " AND ID NOT IN " + relationAppliedIds));
             }
             else
             {
@@ -1076,27 +1076,27 @@ namespace bravaNia.GUI
                             campaignDataTable.Rows.Remove(row3);
                         }
 
-                        obj = obj + frmSelection.dataGrid1[i, 2].ToString() + ",";
+                        chosenIds = chosenIds + frmSelection.dataGrid1[i, 2].ToString() + ",";
                     }
 
-                    string text3 = "(";
-                    string[] selectedIdTexts = obj.ToString().TrimEnd(new char[1] { ',' }).Split(',');
-                    foreach (string value2 in selectedIdTexts)
+                    string removedIds = "(";
+                    string[] selectedIdTexts = chosenIds.ToString().TrimEnd(new char[1] { ',' }).Split(',');
+                    foreach (string idText in selectedIdTexts)
                     {
-                        campaignId = Convert.ToInt32(value2);
+                        campaignId = Convert.ToInt32(idText);
                         DataTable relatedCampaignIdsTable2 = DB.getRelatedCampaignIdsTable(campaignId);
                         foreach (DataRow row2 in relatedCampaignIdsTable2.Rows)
                         {
-                            text3 = text3 + (row2[0]).ToString() + ",";
+                            removedIds = removedIds + (row2[0]).ToString() + ",";
                         }
 
-                        text3 = text3 + campaignId + ",";
+                        removedIds = removedIds + campaignId + ",";
                         SelectedCampaignId = campaignId;
                     }
 
-                    text3 = text3.TrimEnd(new char[1] { ',' });
-                    text3 += ")";
-                    deleteFromCampaignDataTable(campaignDataTable, "ID IN " + text3);
+                    removedIds = removedIds.TrimEnd(new char[1] { ',' });
+                    removedIds += ")";
+                    deleteFromCampaignDataTable(campaignDataTable, "ID IN " + removedIds);
                 }
             }
 
