@@ -42,11 +42,11 @@ namespace bravaNia.DB
             {
                 command = clsDB.self.sqlConnection.CreateCommand();
                 command.CommandType = CommandType.Text;
-                StringBuilder local1 = new StringBuilder(500);
-                local1.Append("DELETE FROM ");
-                local1.Append(TableName);
-                local1.Append(WhereClause());
-                command.CommandText = local1.ToString();
+                StringBuilder builder = new StringBuilder(500);
+                builder.Append("DELETE FROM ");
+                builder.Append(TableName);
+                builder.Append(WhereClause());
+                command.CommandText = builder.ToString();
                 command.ExecuteNonQuery();
             }
             finally
@@ -118,7 +118,7 @@ namespace bravaNia.DB
                 builder.Append(" (");
                 // Counts the columns added, so the VALUES list gets exactly one placeholder per
                 // parameter.
-                int num = 0;
+                int count = 0;
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID,");
@@ -130,7 +130,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = ID;
                     }
-                    num++;
+                    count++;
                 }
                 if (Name != null)
                 {
@@ -143,7 +143,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Name", SqlDbType.NVarChar)).Value = Name;
                     }
-                    num++;
+                    count++;
                 }
                 if (Passive != int.MinValue)
                 {
@@ -156,7 +156,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = Passive;
                     }
-                    num++;
+                    count++;
                 }
                 // Drops the trailing comma after the last column name; if no column was added this
                 // removes the opening parenthesis instead, but the statement is then never run.
@@ -164,7 +164,7 @@ namespace bravaNia.DB
                 builder.Append(") VALUES (");
                 // Placeholders are positional "?", so parameters must be added in the same order
                 // as the columns, whatever their names.
-                for (int index = 0; index < num; index++)
+                for (int index = 0; index < count; index++)
                 {
                     builder.Append("?,");
                 }
@@ -172,7 +172,7 @@ namespace bravaNia.DB
                 builder.Append(")");
                 command.CommandText = builder.ToString();
                 // An all-skipped record issues no statement, yet AfterInsert still fires.
-                if (num > 0)
+                if (count > 0)
                 {
                     command.ExecuteNonQuery();
                 }
@@ -211,7 +211,7 @@ namespace bravaNia.DB
                 builder.Append("UPDATE ");
                 builder.Append(TableName);
                 builder.Append(" SET ");
-                int num = 0;
+                int count = 0;
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID = ?,");
@@ -223,7 +223,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = ID;
                     }
-                    num++;
+                    count++;
                 }
                 if (Name != null)
                 {
@@ -236,7 +236,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Name", SqlDbType.NVarChar)).Value = Name;
                     }
-                    num++;
+                    count++;
                 }
                 if (Passive != int.MinValue)
                 {
@@ -249,14 +249,14 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = Passive;
                     }
-                    num++;
+                    count++;
                 }
                 // Removes the trailing comma before the WHERE clause is appended, e.g. " Passive =
                 // ?," becomes " Passive = ?".
                 builder.Remove(builder.Length - 1, 1);
                 builder.Append(WhereClause());
                 command.CommandText = builder.ToString();
-                if (num > 0)
+                if (count > 0)
                 {
                     command.ExecuteNonQuery();
                 }
@@ -291,11 +291,11 @@ namespace bravaNia.DB
                 builder.Append(TableName);
                 builder.Append(WhereClause());
                 command.CommandText = builder.ToString();
-                object obj2 = command.ExecuteScalar();
+                object obj = command.ExecuteScalar();
                 command.Dispose();
                 command = null;
                 // A null scalar counts as no match and leads to an insert.
-                if ((obj2 != null) && (int.Parse(obj2.ToString()) > 0))
+                if ((obj != null) && (int.Parse(obj.ToString()) > 0))
                 {
                     _Update();
                 }
