@@ -42,11 +42,11 @@ namespace bravaNia.DB
             {
                 command = clsDB.self.sqlConnection.CreateCommand();
                 command.CommandType = CommandType.Text;
-                StringBuilder local1 = new StringBuilder(500);
-                local1.Append("DELETE FROM ");
-                local1.Append(TableName);
-                local1.Append(WhereClause());
-                command.CommandText = local1.ToString();
+                StringBuilder builder = new StringBuilder(500);
+                builder.Append("DELETE FROM ");
+                builder.Append(TableName);
+                builder.Append(WhereClause());
+                command.CommandText = builder.ToString();
                 command.ExecuteNonQuery();
             }
             finally
@@ -119,7 +119,7 @@ namespace bravaNia.DB
                 builder.Append(" (");
                 // One "?" is added per column counted here; the columns, the parameters and the
                 // placeholders must stay in the same order because binding goes by position.
-                int num = 0;
+                int count = 0;
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID,");
@@ -131,7 +131,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = ID;
                     }
-                    num++;
+                    count++;
                 }
                 if (InstoreFormId != int.MinValue)
                 {
@@ -144,7 +144,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@InstoreFormId", SqlDbType.Int)).Value = InstoreFormId;
                     }
-                    num++;
+                    count++;
                 }
                 if (ProductGroupID != int.MinValue)
                 {
@@ -157,7 +157,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ProductGroupID", SqlDbType.Int)).Value = ProductGroupID;
                     }
-                    num++;
+                    count++;
                 }
                 if (DisplayOrder != int.MinValue)
                 {
@@ -170,7 +170,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@DisplayOrder", SqlDbType.Int)).Value = DisplayOrder;
                     }
-                    num++;
+                    count++;
                 }
                 if (Passive != int.MinValue)
                 {
@@ -183,12 +183,12 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = Passive;
                     }
-                    num++;
+                    count++;
                 }
                 // Drops the comma after the last column name before the VALUES list.
                 builder.Remove(builder.Length - 1, 1);
                 builder.Append(") VALUES (");
-                for (int index = 0; index < num; index++)
+                for (int index = 0; index < count; index++)
                 {
                     builder.Append("?,");
                 }
@@ -197,7 +197,7 @@ namespace bravaNia.DB
                 command.CommandText = builder.ToString();
                 // With every field skipped the statement is malformed, so it runs only when at
                 // least one column was added; the After hook fires either way.
-                if (num > 0)
+                if (count > 0)
                 {
                     command.ExecuteNonQuery();
                 }
@@ -236,7 +236,7 @@ namespace bravaNia.DB
                 builder.Append("UPDATE ");
                 builder.Append(TableName);
                 builder.Append(" SET ");
-                int num = 0;
+                int count = 0;
                 // ID is written as well, so with an override filter the matched rows take the
                 // parsed ID.
                 if (ID != int.MinValue)
@@ -250,7 +250,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = ID;
                     }
-                    num++;
+                    count++;
                 }
                 if (InstoreFormId != int.MinValue)
                 {
@@ -263,7 +263,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@InstoreFormId", SqlDbType.Int)).Value = InstoreFormId;
                     }
-                    num++;
+                    count++;
                 }
                 if (ProductGroupID != int.MinValue)
                 {
@@ -276,7 +276,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ProductGroupID", SqlDbType.Int)).Value = ProductGroupID;
                     }
-                    num++;
+                    count++;
                 }
                 if (DisplayOrder != int.MinValue)
                 {
@@ -289,7 +289,7 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@DisplayOrder", SqlDbType.Int)).Value = DisplayOrder;
                     }
-                    num++;
+                    count++;
                 }
                 if (Passive != int.MinValue)
                 {
@@ -302,14 +302,14 @@ namespace bravaNia.DB
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = Passive;
                     }
-                    num++;
+                    count++;
                 }
                 // Removes the trailing comma from the SET list before the WHERE clause is
                 // appended.
                 builder.Remove(builder.Length - 1, 1);
                 builder.Append(WhereClause());
                 command.CommandText = builder.ToString();
-                if (num > 0)
+                if (count > 0)
                 {
                     command.ExecuteNonQuery();
                 }
@@ -344,12 +344,12 @@ namespace bravaNia.DB
                 builder.Append(TableName);
                 builder.Append(WhereClause());
                 command.CommandText = builder.ToString();
-                object obj2 = command.ExecuteScalar();
+                object obj = command.ExecuteScalar();
                 command.Dispose();
                 command = null;
                 // Any count above zero updates every matching row, while zero or a null result
                 // inserts a new row.
-                if ((obj2 != null) && (int.Parse(obj2.ToString()) > 0))
+                if ((obj != null) && (int.Parse(obj.ToString()) > 0))
                 {
                     _Update();
                 }
