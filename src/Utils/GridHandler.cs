@@ -354,8 +354,8 @@ namespace bravaNia.Utils
                     {
                         brCell.Color = Color.LemonChiffon;
 
-                        object obj2 = dv[row]["COST"];
-                        if (obj2 == DBNull.Value || 0 == (double)obj2)
+                        object cost = dv[row]["COST"];
+                        if (cost == DBNull.Value || 0 == (double)cost)
                             brCell.Color = Color.LightPink;
                     }
 
