@@ -25,11 +25,10 @@ namespace bravaNia.DB
                 string activeCampaignRuleDetailIDs = this.getActiveCampaignRuleDetailIDs(activeCampaigns);
                 SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
                 sqlCommonCommand.CommandType = CommandType.Text;
-                string str1 = "";
                 // Resets every active detail before accumulating. The per-line updates below add
                 // to QuantityRealized, so without this reset the totals from a previous call would
                 // carry over. Ratio -1 marks a detail that has not qualified.
-                string resetSql = str1 + "UPDATE tblCampaignRuleDetail SET QuantityRealized = 0, Ratio = -1, QuantityTemp = 0 " + "WHERE Passive = -1";
+                string resetSql = "UPDATE tblCampaignRuleDetail SET QuantityRealized = 0, Ratio = -1, QuantityTemp = 0 " + "WHERE Passive = -1";
                 // An empty ID list leaves the filter off, so the statement then touches every
                 // non-passive detail.
                 if (activeCampaignRuleDetailIDs.Length > 0)
@@ -56,7 +55,7 @@ namespace bravaNia.DB
                         int productGroupId = (int)dataRow["GROUP_ID"];
                         // Find needs dtProducts to have a primary key on the product ID, and it
                         // returns null when the product is not there.
-                        DataRow productRow = dtProducts.Rows.Find((object)productId);
+                        DataRow productRow = dtProducts.Rows.Find(productId);
                         string extCode = "";
                         string speCode = "";
                         string cyphCode = "";
@@ -72,7 +71,6 @@ namespace bravaNia.DB
                             brandId = (int)productRow["BRAND_ID"];
                         if (NotNull(productRow["BRAND_GROUP_ID"]))
                             brandGroupId = (int)productRow["BRAND_GROUP_ID"];
-                        string str6 = "";
                         // The In/Out columns are pipe-delimited lists that keep a leading and
                         // trailing pipe, such as "|12|15|". The pattern '%|12|%' matches 12 but
                         // not 112 or 121. The amount added depends on the calculation type: type 2
@@ -80,7 +78,7 @@ namespace bravaNia.DB
                         // discount, and any other type adds the multiplied quantity. Replace(',',
                         // '.') keeps the SQL literal valid under cultures that format 1.5 as
                         // "1,500".
-                        string realizeSql = str6 + "UPDATE tblCampaignRuleDetail SET QuantityRealized = QuantityRealized + " + "CASE " + "    WHEN (CampaignRuleDetailCalculationTypeID = 2) THEN " + costBeforeDiscount.ToString("0.000").Replace(',', '.') + "    WHEN (CampaignRuleDetailCalculationTypeID = 3) THEN " + vatIncludedCostAfterOverall.ToString("0.000").Replace(',', '.') + "    ELSE " + multipliedQuantity.ToString("0.000").Replace(',', '.') + " " + "END " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + (object)productGroupId + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + (object)productGroupId + "|%') ") + "AND (ExtCodePattern IS NULL OR @extCode LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR @speCode LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR @cyphCode LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + (object)brandGroupId + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + (object)brandGroupId + "|%') ") + "AND Passive = -1";
+                        string realizeSql = "UPDATE tblCampaignRuleDetail SET QuantityRealized = QuantityRealized + " + "CASE " + "    WHEN (CampaignRuleDetailCalculationTypeID = 2) THEN " + costBeforeDiscount.ToString("0.000").Replace(',', '.') + "    WHEN (CampaignRuleDetailCalculationTypeID = 3) THEN " + vatIncludedCostAfterOverall.ToString("0.000").Replace(',', '.') + "    ELSE " + multipliedQuantity.ToString("0.000").Replace(',', '.') + " " + "END " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + productId + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + productId + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + productGroupId + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + productGroupId + "|%') ") + "AND (ExtCodePattern IS NULL OR @extCode LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR @speCode LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR @cyphCode LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + brandId + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + brandId + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + brandGroupId + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + brandGroupId + "|%') ") + "AND Passive = -1";
                         if (activeCampaignRuleDetailIDs.Length > 0)
                             realizeSql = realizeSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
                         sqlCommonCommand.CommandText = realizeSql;
@@ -93,35 +91,33 @@ namespace bravaNia.DB
                         // The command is reused for every cart line. Without Clear, the next line
                         // would add a second set of the same parameters.
                         sqlCommonCommand.Parameters.Clear();
-                        string str8 = "";
                         // The parameters here are positional ?, so they bind in order: extCode,
                         // speCode, cyphCode. Only details that belong to both a rule and an OR
                         // group get a reservation row.
-                        string matchingDetailsSql = str8 + "SELECT * FROM tblCampaignRuleDetail " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + (object)productId + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + (object)productGroupId + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + (object)productGroupId + "|%') ") + "AND (ExtCodePattern IS NULL OR ? LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR ? LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR ? LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + (object)brandId + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + (object)brandGroupId + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + (object)brandGroupId + "|%') ") + "AND CampaignRuleID IS NOT NULL " + "AND OrGroupID IS NOT NULL " + "AND Passive = -1";
+                        string matchingDetailsSql = "SELECT * FROM tblCampaignRuleDetail " + ("WHERE (ProductIn IS NULL OR ProductIn LIKE '%|" + productId + "|%') ") + ("AND (ProductOut IS NULL OR ProductOut NOT LIKE '%|" + productId + "|%') ") + ("AND (ProductGroupIn IS NULL OR ProductGroupIn LIKE '%|" + productGroupId + "|%') ") + ("AND (ProductGroupOut IS NULL OR ProductGroupOut NOT LIKE '%|" + productGroupId + "|%') ") + "AND (ExtCodePattern IS NULL OR ? LIKE ExtCodePattern) " + "AND (SpecodePattern IS NULL OR ? LIKE SpecodePattern) " + "AND (CyphcodePattern IS NULL OR ? LIKE CyphcodePattern) " + ("AND (BrandIn IS NULL OR BrandIn LIKE '%|" + brandId + "|%') ") + ("AND (BrandOut IS NULL OR BrandOut NOT LIKE '%|" + brandId + "|%') ") + ("AND (BrandGroupIn IS NULL OR BrandGroupIn LIKE '%|" + brandGroupId + "|%') ") + ("AND (BrandGroupOut IS NULL OR BrandGroupOut NOT LIKE '%|" + brandGroupId + "|%') ") + "AND CampaignRuleID IS NOT NULL " + "AND OrGroupID IS NOT NULL " + "AND Passive = -1";
                         if (activeCampaignRuleDetailIDs.Length > 0)
                             matchingDetailsSql = matchingDetailsSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
                         SqlCommonDataAdapter sqlCommonDataAdapter = new SqlCommonDataAdapter(matchingDetailsSql, this.sqlConnection);
-                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("extCode", SqlDbType.VarChar)).Value = (object)extCode;
-                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("speCode", SqlDbType.VarChar)).Value = (object)speCode;
-                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("cyphCode", SqlDbType.VarChar)).Value = (object)cyphCode;
+                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("extCode", SqlDbType.VarChar)).Value = extCode;
+                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("speCode", SqlDbType.VarChar)).Value = speCode;
+                        sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("cyphCode", SqlDbType.VarChar)).Value = cyphCode;
                         DataSet dataSet = new DataSet();
                         sqlCommonDataAdapter.Fill(dataSet, "tblX");
-                        foreach (DataRow detailRow in (InternalDataCollectionBase)dataSet.Tables["tblX"].Rows)
+                        foreach (DataRow detailRow in dataSet.Tables["tblX"].Rows)
                         {
                             // The reserved quantity is always the multiplied quantity, formatted
                             // to two decimals, whatever the detail's calculation type.
-                            sqlCommonCommand.CommandText = "INSERT INTO tmpCampaignReservedQuantity (CampaignRuleDetailID, CampaignRuleID, ProductID, Quantity, OrGroupID) VALUES (" + detailRow["ID"].ToString() + ", " + detailRow["CampaignRuleID"].ToString() + ", " + (object)productId + ", " + multipliedQuantity.ToString("0.00").Replace(',', '.') + ", " + detailRow["OrGroupID"].ToString() + ");";
+                            sqlCommonCommand.CommandText = "INSERT INTO tmpCampaignReservedQuantity (CampaignRuleDetailID, CampaignRuleID, ProductID, Quantity, OrGroupID) VALUES (" + detailRow["ID"].ToString() + ", " + detailRow["CampaignRuleID"].ToString() + ", " + productId + ", " + multipliedQuantity.ToString("0.00").Replace(',', '.') + ", " + detailRow["OrGroupID"].ToString() + ");";
                             sqlCommonCommand.ExecuteNonQuery();
                         }
                     }
-                    string str10 = "";
                     // Ratio is computed only when the realized amount is within QuantityLimit and,
                     // if CheckFactor is 1, is an exact multiple of Quantity. Other details keep
                     // the -1 from the reset. For example, with Quantity 10: a realized amount of
                     // 30 gives ratio 3. A realized amount of 25 gives 2.5 with CheckFactor 0, but
                     // stays -1 with CheckFactor 1 because 25 % 10 = 5. The int conversion drops
                     // fractions before the modulo test.
-                    string ratioSql = str10 + "UPDATE tblCampaignRuleDetail SET Ratio = QuantityRealized / Quantity WHERE Quantity > 0 " + "AND Passive = -1 " + "AND (QuantityLimit IS NULL OR QuantityLimit = 0 OR (QuantityLimit > 0 AND QuantityRealized <= QuantityLimit)) " + "AND (CheckFactor IS NULL OR CheckFactor = 0 OR (CheckFactor = 1 AND (CONVERT(int,QuantityRealized) % CONVERT(int,Quantity) = 0)))";
+                    string ratioSql = "UPDATE tblCampaignRuleDetail SET Ratio = QuantityRealized / Quantity WHERE Quantity > 0 " + "AND Passive = -1 " + "AND (QuantityLimit IS NULL OR QuantityLimit = 0 OR (QuantityLimit > 0 AND QuantityRealized <= QuantityLimit)) " + "AND (CheckFactor IS NULL OR CheckFactor = 0 OR (CheckFactor = 1 AND (CONVERT(int,QuantityRealized) % CONVERT(int,Quantity) = 0)))";
                     if (activeCampaignRuleDetailIDs.Length > 0)
                         ratioSql = ratioSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
                     sqlCommonCommand.CommandText = ratioSql;
@@ -136,7 +132,7 @@ namespace bravaNia.DB
                         // The cart is saved to the database first so the custom queries can read
                         // the current cart.
                         this.SaveDataTable(dtCart);
-                        foreach (DataRow dataRow in (InternalDataCollectionBase)queryDetails.Rows)
+                        foreach (DataRow dataRow in queryDetails.Rows)
                         {
                             double ratio = 0.0;
                             sqlCommonCommand.CommandText = dataRow["QUERY"].ToString();
@@ -146,8 +142,8 @@ namespace bravaNia.DB
                             if (this.NotNull(queryResult))
                                 ratio = Common.ParseDouble(queryResult.ToString());
                             sqlCommonCommand.CommandText = "UPDATE tblCampaignRuleDetail SET Ratio = ? WHERE ID = ?;";
-                            sqlCommonCommand.Parameters.Add(new SqlCommonParameter("ratio", SqlDbType.Decimal)).Value = (object)ratio;
-                            sqlCommonCommand.Parameters.Add(new SqlCommonParameter("id", SqlDbType.Int)).Value = (object)(int)dataRow["ID"];
+                            sqlCommonCommand.Parameters.Add(new SqlCommonParameter("ratio", SqlDbType.Decimal)).Value = ratio;
+                            sqlCommonCommand.Parameters.Add(new SqlCommonParameter("id", SqlDbType.Int)).Value = (int)dataRow["ID"];
                             sqlCommonCommand.ExecuteNonQuery();
                             sqlCommonCommand.Parameters.Clear();
                         }
@@ -155,25 +151,24 @@ namespace bravaNia.DB
                     // The final ratios are copied into the reservations only after every override
                     // has run, so ItemRatio holds the final value.
                     DataTable activeDetails = this.getDataTable("SELECT * FROM tblCampaignRuleDetail WHERE Passive = -1 " + (activeCampaignRuleDetailIDs.Length > 0 ? "AND ID IN (" + activeCampaignRuleDetailIDs + ")" : ""));
-                    foreach (DataRow dataRow in (InternalDataCollectionBase)activeDetails.Rows)
+                    foreach (DataRow dataRow in activeDetails.Rows)
                     {
                         sqlCommonCommand.CommandText = "UPDATE tmpCampaignReservedQuantity SET ItemRatio = ? WHERE CampaignRuleDetailID = ?;";
                         // A Ratio of -1 is copied as well, so reservations for details that did
                         // not qualify carry -1.
                         sqlCommonCommand.Parameters.Add(new SqlCommonParameter("Ratio", SqlDbType.Decimal)).Value = dataRow["Ratio"];
-                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("CampaignRuleDetailID", SqlDbType.Int)).Value = (object)(int)dataRow["ID"];
+                        sqlCommonCommand.Parameters.Add(new SqlCommonParameter("CampaignRuleDetailID", SqlDbType.Int)).Value = (int)dataRow["ID"];
                         sqlCommonCommand.ExecuteNonQuery();
                         sqlCommonCommand.Parameters.Clear();
                     }
                     // The command is disposed here. Everything after this point uses a separate
                     // data adapter.
                     sqlCommonCommand.Dispose();
-                    string str12 = "";
                     // Details in the same OR group are alternatives, so the group takes its best,
                     // MAX, ratio. Details without a group must all be met, so each rule takes the
                     // worst, MIN, ratio over them. For example, ungrouped ratios 3 and 1 give the
                     // rule 1.
-                    string orGroupMaxSql = str12 + "(SELECT CampaignRuleId, OrGroupId, MAX(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NOT NULL ";
+                    string orGroupMaxSql = "(SELECT CampaignRuleId, OrGroupId, MAX(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NOT NULL ";
                     if (activeCampaignRuleDetailIDs.Length > 0)
                         orGroupMaxSql = orGroupMaxSql + " AND ID IN (" + activeCampaignRuleDetailIDs + ")";
                     string ruleMinSql = orGroupMaxSql + "GROUP BY CampaignRuleId, OrGroupId) " + "UNION " + "(SELECT CampaignRuleId, OrGroupId, MIN(Ratio) AS Ratio  " + "FROM tblCampaignRuleDetail  " + "WHERE Passive = -1 AND OrGroupId IS NULL ";
@@ -185,11 +180,10 @@ namespace bravaNia.DB
                     SqlCommonDataAdapter ratioAdapter = new SqlCommonDataAdapter(ruleRatioSql, this.sqlConnection);
                     DataSet ratioDataSet = new DataSet();
                     ratioAdapter.Fill(ratioDataSet, "tblCampaignRuleDetail");
-                    DataTable dataTable3 = ratioDataSet.Tables["tblCampaignRuleDetail"];
-                    return dataTable3;
+                    return ratioDataSet.Tables["tblCampaignRuleDetail"];
                 }
             }
-            return (DataTable)null;
+            return null;
         }
 
         /// <summary>
@@ -205,17 +199,17 @@ namespace bravaNia.DB
             stringBuilder.Append("WHERE Passive = -1 ");
             // Each In/Out column uses the pipe-delimited "|id|" list format. A NULL In or Out
             // column means that filter does not apply.
-            stringBuilder.Append("AND (CP.RegionIn IS NULL OR CP.RegionIn LIKE '%|" + (object)customer.ShipAddress.RegionID + "|%') ");
-            stringBuilder.Append("AND (CP.RegionOut IS NULL OR CP.RegionOut NOT LIKE '%|" + (object)customer.ShipAddress.RegionID + "|%') ");
-            stringBuilder.Append("AND (CP.CityIn IS NULL OR CP.CityIn LIKE '%|" + (object)customer.ShipAddress.CityID + "|%') ");
-            stringBuilder.Append("AND (CP.CityOut IS NULL OR CP.CityOut NOT LIKE '%|" + (object)customer.ShipAddress.CityID + "|%') ");
+            stringBuilder.Append("AND (CP.RegionIn IS NULL OR CP.RegionIn LIKE '%|" + customer.ShipAddress.RegionID + "|%') ");
+            stringBuilder.Append("AND (CP.RegionOut IS NULL OR CP.RegionOut NOT LIKE '%|" + customer.ShipAddress.RegionID + "|%') ");
+            stringBuilder.Append("AND (CP.CityIn IS NULL OR CP.CityIn LIKE '%|" + customer.ShipAddress.CityID + "|%') ");
+            stringBuilder.Append("AND (CP.CityOut IS NULL OR CP.CityOut NOT LIKE '%|" + customer.ShipAddress.CityID + "|%') ");
             // The customer passes the group In filter if any one of its groups is listed. With no
             // GroupIDs, only a NULL list passes.
             stringBuilder.Append("AND (CP.CustomerGroupIn IS NULL");
             if (customer.GroupIDs != null)
             {
                 foreach (int objGroup in customer.GroupIDs)
-                    stringBuilder.Append(" OR CP.CustomerGroupIn LIKE '%|" + (object)objGroup + "|%' ");
+                    stringBuilder.Append(" OR CP.CustomerGroupIn LIKE '%|" + objGroup + "|%' ");
             }
             stringBuilder.Append(") ");
             // Every one of the customer's groups must be absent from the Out list. The 1=1 keeps
@@ -224,21 +218,21 @@ namespace bravaNia.DB
             if (customer.GroupIDs != null)
             {
                 foreach (int objGroup in customer.GroupIDs)
-                    stringBuilder.Append(" AND CP.CustomerGroupOut NOT LIKE '%|" + (object)objGroup + "|%' ");
+                    stringBuilder.Append(" AND CP.CustomerGroupOut NOT LIKE '%|" + objGroup + "|%' ");
             }
             stringBuilder.Append("))");
-            stringBuilder.Append("AND (CP.CustomerIn IS NULL OR CP.CustomerIn LIKE '%|" + (object)customer.MainID + "|%') ");
-            stringBuilder.Append("AND (CP.CustomerOut IS NULL OR CP.CustomerOut NOT LIKE '%|" + (object)customer.MainID + "|%') ");
+            stringBuilder.Append("AND (CP.CustomerIn IS NULL OR CP.CustomerIn LIKE '%|" + customer.MainID + "|%') ");
+            stringBuilder.Append("AND (CP.CustomerOut IS NULL OR CP.CustomerOut NOT LIKE '%|" + customer.MainID + "|%') ");
             // A customer without a parent is tested against the parent lists using its own MainID.
             if (customer.ParentCustomerID > 0)
             {
-                stringBuilder.Append("AND (ParentCustomerIn IS NULL OR ParentCustomerIn LIKE '%|" + (object)customer.ParentCustomerID + "|%') ");
-                stringBuilder.Append("AND (ParentCustomerOut IS NULL OR ParentCustomerOut NOT LIKE '%|" + (object)customer.ParentCustomerID + "|%') ");
+                stringBuilder.Append("AND (ParentCustomerIn IS NULL OR ParentCustomerIn LIKE '%|" + customer.ParentCustomerID + "|%') ");
+                stringBuilder.Append("AND (ParentCustomerOut IS NULL OR ParentCustomerOut NOT LIKE '%|" + customer.ParentCustomerID + "|%') ");
             }
             else
             {
-                stringBuilder.Append("AND (ParentCustomerIn IS NULL OR ParentCustomerIn LIKE '%|" + (object)customer.MainID + "|%') ");
-                stringBuilder.Append("AND (ParentCustomerOut IS NULL OR ParentCustomerOut NOT LIKE '%|" + (object)customer.MainID + "|%') ");
+                stringBuilder.Append("AND (ParentCustomerIn IS NULL OR ParentCustomerIn LIKE '%|" + customer.MainID + "|%') ");
+                stringBuilder.Append("AND (ParentCustomerOut IS NULL OR ParentCustomerOut NOT LIKE '%|" + customer.MainID + "|%') ");
             }
             // A pattern of '%' is accepted outright, without comparing. The three ? placeholders
             // bind positionally to p1, p2 and p3 below.
@@ -249,25 +243,25 @@ namespace bravaNia.DB
             // Group codes of 0 or less are skipped. If none is positive, only a NULL
             // CustomerGroupCodeDetailIn passes.
             if (customer.GroupCode1 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode1 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode1 + "|%'  ");
             if (customer.GroupCode2 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode2 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode2 + "|%'  ");
             if (customer.GroupCode3 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode3 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode3 + "|%'  ");
             if (customer.GroupCode4 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode4 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode4 + "|%'  ");
             if (customer.GroupCode5 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode5 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode5 + "|%'  ");
             if (customer.GroupCode6 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode6 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode6 + "|%'  ");
             if (customer.GroupCode7 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode7 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode7 + "|%'  ");
             if (customer.GroupCode8 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode8 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode8 + "|%'  ");
             if (customer.GroupCode9 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode9 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode9 + "|%'  ");
             if (customer.GroupCode10 > 0)
-                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + (object)customer.GroupCode10 + "|%'  ");
+                stringBuilder.Append(" OR CP.CustomerGroupCodeDetailIn LIKE '%|" + customer.GroupCode10 + "|%'  ");
             stringBuilder.Append(")");
             // The selected campaign's priority orders rows first, then the promotion's own
             // priority.
@@ -276,9 +270,9 @@ namespace bravaNia.DB
             SqlCommonDataAdapter sqlCommonDataAdapter = new SqlCommonDataAdapter(stringBuilder.ToString(), this.sqlConnection);
             // Null customer codes are sent as empty strings, so a pattern such as '%' or '' still
             // compares against a value.
-            sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("p1", SqlDbType.VarChar)).Value = (object)(customer.ExtCode != null ? customer.ExtCode : "");
-            sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("p2", SqlDbType.VarChar)).Value = (object)(customer.SpeCode != null ? customer.SpeCode : "");
-            sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("p3", SqlDbType.VarChar)).Value = (object)(customer.CyphCode != null ? customer.CyphCode : "");
+            sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("p1", SqlDbType.VarChar)).Value = (customer.ExtCode != null ? customer.ExtCode : "");
+            sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("p2", SqlDbType.VarChar)).Value = (customer.SpeCode != null ? customer.SpeCode : "");
+            sqlCommonDataAdapter.AddParameter(new SqlCommonParameter("p3", SqlDbType.VarChar)).Value = (customer.CyphCode != null ? customer.CyphCode : "");
             DataSet dataSet = new DataSet();
             sqlCommonDataAdapter.Fill(dataSet, "tblCampaignPromotion");
             DataTable dataTable = dataSet.Tables["tblCampaignPromotion"];
@@ -302,7 +296,7 @@ namespace bravaNia.DB
                     clsPaymentTypes.id = sqlCommonDataReader.GetInt32(0);
                 if (!sqlCommonDataReader.IsDBNull(1))
                     clsPaymentTypes.name = sqlCommonDataReader.GetString(1);
-                arrayList.Add((object)clsPaymentTypes);
+                arrayList.Add(clsPaymentTypes);
             }
             sqlCommonDataReader.Close();
             sqlCommonCommand.Dispose();
@@ -336,7 +330,7 @@ namespace bravaNia.DB
             ArrayList arrayList = new ArrayList();
             SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
             sqlCommonCommand.CommandType = CommandType.Text;
-            sqlCommonCommand.CommandText = "select PD.ID,PD.PaymentDate,PD.Amount,PD.VisitID,PD.PaymentTypeID,PD.DocumentBeginNo,PD.Cancel from tblPaymentDetail PD INNER JOIN tblVisit V ON PD.VisitId = V.ID WHERE PD.Passive = -1 and PD.Cancel = " + (object)cancel + " and CONVERT(nvarchar(10),V.FinishTime, 20 ) = '";
+            sqlCommonCommand.CommandText = "select PD.ID,PD.PaymentDate,PD.Amount,PD.VisitID,PD.PaymentTypeID,PD.DocumentBeginNo,PD.Cancel from tblPaymentDetail PD INNER JOIN tblVisit V ON PD.VisitId = V.ID WHERE PD.Passive = -1 and PD.Cancel = " + cancel + " and CONVERT(nvarchar(10),V.FinishTime, 20 ) = '";
             // In HotSell mode, the working day is the daily operation begin date instead of the
             // device date.
             if (Settings.HotSell)
@@ -361,7 +355,7 @@ namespace bravaNia.DB
                     clsPaymentDetail.DocumenBeginNo = sqlCommonDataReader.GetString(5);
                 if (!sqlCommonDataReader.IsDBNull(6))
                     clsPaymentDetail.cancel = sqlCommonDataReader.GetInt32(6);
-                arrayList.Add((object)clsPaymentDetail);
+                arrayList.Add(clsPaymentDetail);
             }
             sqlCommonDataReader.Close();
             sqlCommonCommand.Dispose();
@@ -377,7 +371,7 @@ namespace bravaNia.DB
             int customerId = 0;
             SqlCommonCommand sqlCommonCommand = this.sqlConnection.CreateCommand();
             sqlCommonCommand.CommandType = CommandType.Text;
-            sqlCommonCommand.CommandText = "select CustomerID from tblVisit where ID = " + (object)Id + ";";
+            sqlCommonCommand.CommandText = "select CustomerID from tblVisit where ID = " + Id + ";";
             SqlCommonDataReader sqlCommonDataReader = sqlCommonCommand.ExecuteReader();
             if (sqlCommonDataReader.Read() && !sqlCommonDataReader.IsDBNull(0))
                 customerId = sqlCommonDataReader.GetInt32(0);
@@ -464,7 +458,7 @@ namespace bravaNia.DB
                 // The order ID in column 0 is read without a null check. getOrderDetails runs
                 // while this reader is still open.
                 clsOrderList.order = this.getOrderDetails(sqlCommonDataReader.GetInt32(0));
-                arrayList.Add((object)clsOrderList);
+                arrayList.Add(clsOrderList);
             }
             sqlCommonDataReader.Close();
             sqlCommonCommand.Dispose();
