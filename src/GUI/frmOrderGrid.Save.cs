@@ -1019,7 +1019,7 @@ namespace bravaNia.GUI
             Common.PopCursor();
             if (chosenIds != null)
             {
-                string text = "(";
+                string selectedIds = "(";
                 string[] campaignIdTexts = chosenIds.ToString().TrimEnd(new char[1] { ',' }).Split(',');
 
                 for (i = 0; i < campaignIdTexts.Length; i++)
@@ -1028,17 +1028,16 @@ namespace bravaNia.GUI
                     DataTable relatedCampaignIdsTable = DB.getRelatedCampaignIdsTable(campaignId);
                     foreach (DataRow row2 in relatedCampaignIdsTable.Rows)
                     {
-                        text = text + (row2[0]).ToString() + ",";
+                        selectedIds = selectedIds + (row2[0]).ToString() + ",";
                     }
 
-                    text = text + campaignId + ",";
+                    selectedIds = selectedIds + campaignId + ",";
                     // After the loop, SelectedCampaignId holds the last chosen campaign.
                     SelectedCampaignId = campaignId;
                 }
 
-                text = text.TrimEnd(new char[1] { ',' });
-                text += ")";
-                string selectedIds = text;
+                selectedIds = selectedIds.TrimEnd(new char[1] { ',' });
+                selectedIds += ")";
                 // These are campaigns applied through relations of TYPE 1 and TYPE 2 campaigns, so
                 // they survive the filter below.
                 DataTable dataTable = DB.getDataTable(
@@ -1068,10 +1067,9 @@ namespace bravaNia.GUI
                         i < ((DataTable)(frmSelection.dataGrid1.DataSource)).Rows.Count;
                         i++)
                     {
-                        DataRow[] array = campaignDataTable.Select(
+                        DataRow[] rows = campaignDataTable.Select(
                             "ID = " + (frmSelection.dataGrid1[i, 2]).ToString());
-                        DataRow[] array2 = array;
-                        foreach (DataRow row3 in array2)
+                        foreach (DataRow row3 in rows)
                         {
                             campaignDataTable.Rows.Remove(row3);
                         }
