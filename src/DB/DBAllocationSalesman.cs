@@ -150,7 +150,7 @@ namespace bravaNia.DB
 				select.Append(WhereClause());
 				sqlCommand.CommandText = select.ToString();
 
-				object result = (object)sqlCommand.ExecuteScalar(); 
+				object result = sqlCommand.ExecuteScalar(); 
 				// The count command is released before _Update or _Insert opens its own. Nulling
 				// it keeps the finally block from disposing it a second time.
 				sqlCommand.Dispose();
