@@ -507,7 +507,7 @@ namespace bravaNia.DB
 			SqlCommonCommand c = sqlConnection.CreateCommand();
 			c.CommandType = CommandType.Text;
 			c.CommandText = "SELECT MIN(CompanyID) FROM tblProduct;";
-			object iObj = (object)c.ExecuteScalar();
+			object iObj = c.ExecuteScalar();
 			int parentCompanyId = 0;
 			// With an empty tblProduct, MIN returns DBNull, and parentCompanyId stays 0.
 			if (iObj != null && iObj != System.DBNull.Value)
@@ -555,7 +555,7 @@ namespace bravaNia.DB
             SqlCommonCommand c = sqlConnection.CreateCommand();
             c.CommandType = CommandType.Text;
             c.CommandText = "SELECT MIN(CompanyID) FROM tblProduct;";
-            object iObj = (object)c.ExecuteScalar();
+            object iObj = c.ExecuteScalar();
             int parentCompanyId = 0;
             if (iObj != null && iObj != System.DBNull.Value)
                 parentCompanyId = Convert.ToInt32(iObj);
@@ -593,7 +593,7 @@ namespace bravaNia.DB
             SqlCommonCommand c = sqlConnection.CreateCommand();
             c.CommandType = CommandType.Text;
             c.CommandText = "SELECT MIN(CompanyID) FROM tblProduct;";
-            object iObj = (object)c.ExecuteScalar();
+            object iObj = c.ExecuteScalar();
             int parentCompanyId = 0;
             if (iObj != null && iObj != System.DBNull.Value)
                 parentCompanyId = Convert.ToInt32(iObj);
