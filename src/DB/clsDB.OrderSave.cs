@@ -71,15 +71,15 @@ namespace bravaNia.DB
 				if(whichordertype==OrderType.ColdSale)
 				{
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
-					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
+					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= idtable.Rows[0][0].ToString();
 				}
 				else if(whichordertype==OrderType.Invoice)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
-					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();
+					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = idtable.Rows[0][0].ToString();
 				}
 
-				cmd.Parameters.Add( new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = ((object)row["UNIQUE_ID"]).ToString();
+				cmd.Parameters.Add( new SqlCommonParameter("UniqueId", SqlDbType.NVarChar)).Value = row["UNIQUE_ID"].ToString();
 				cmd.Parameters.Add( new SqlCommonParameter("ShipCompanyId", SqlDbType.Int)).Value = row.IsNull("SHIP_COMPANY_ID") ? DBNull.Value : row["SHIP_COMPANY_ID"];
 				cmd.Parameters.Add( new SqlCommonParameter("ShipSubCompanyId", SqlDbType.Int)).Value = row.IsNull("SHIP_SUB_COMPANY_ID") ? DBNull.Value : row["SHIP_SUB_COMPANY_ID"];
 				cmd.Parameters.Add( new SqlCommonParameter("ShipType", SqlDbType.Int)).Value = row.IsNull("SHIP_TYPE_ID") ? DBNull.Value : row["SHIP_TYPE_ID"];
@@ -282,12 +282,12 @@ namespace bravaNia.DB
 				if(whichordertype==OrderType.ColdSale)
 				{
 					DataTable idtable=getDataTable("select ID from tblOrderType WHERE Name='Sipariş'");
-					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= ((object)idtable.Rows[0][0]).ToString();
+					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value= idtable.Rows[0][0].ToString();
 				}
 				else if(whichordertype==OrderType.Invoice)
 				{
 					DataTable idtable=getDataTable("select ID from tblInvoiceType WHERE Name='Toptan satış faturası'");
-					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = ((object)idtable.Rows[0][0]).ToString();
+					cmd.Parameters.Add( new SqlCommonParameter("OrderTypeId", SqlDbType.Int)).Value = idtable.Rows[0][0].ToString();
 				}
 
 				cmd.Parameters.Add( new SqlCommonParameter("RCostBeforeDiscounts", SqlDbType.Float)).Value = form.roundedCostBeforeDiscounts;
@@ -309,7 +309,7 @@ namespace bravaNia.DB
                 cmd.Parameters.Add(new SqlCommonParameter("EndDocumentPostfix", SqlDbType.NVarChar)).Value = "" + form.EndDocumentPostfix;
                 cmd.Parameters.Add(new SqlCommonParameter("CustomerDocumentBeginNo", SqlDbType.NVarChar)).Value = "" + form.GetCustomerDocumentBeginNo();
                 if (form.ReturnSentWait == 0)
-                    cmd.Parameters.Add(new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = ((object)form.lbDocNo.Text).ToString();
+                    cmd.Parameters.Add(new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = form.lbDocNo.Text.ToString();
 
                 cmd.ExecuteNonQuery();
                 #endregion
@@ -438,7 +438,7 @@ namespace bravaNia.DB
                 cmd.Parameters.Add(new SqlCommonParameter("PrintCount", SqlDbType.Int)).Value = form.printCount;
 
                 if (form.ReturnSentWait == 0) 
-                    cmd.Parameters.Add( new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = ((object)form.docNo).ToString();
+                    cmd.Parameters.Add( new SqlCommonParameter("DocumentBeginNo", SqlDbType.NVarChar)).Value = form.docNo.ToString();
 
                 cmd.ExecuteNonQuery();
                 Common.ProgressForm.SetValues(progressMsgFirst + " " + progressMsgSecond, "...", 25);
