@@ -2352,8 +2352,8 @@ namespace bravaNia.GUI
                         else if (line.Trim().StartsWith("UniqueCancelDispatch"))
                         {
                             string[] parts = line.Trim().Split("^".ToCharArray());
-                            string DispatchCode = ((object)parts[1]).ToString();
-                            string ActionType = ((object)parts[2]).ToString();
+                            string DispatchCode = parts[1].ToString();
+                            string ActionType = parts[2].ToString();
 
                             if (ActionType == "0" || ActionType == "1")
                                 DB.cancelDispatch(DispatchCode, bravaNia.DB.clsDB.ActionType.Dispatch, sqlCommand);
@@ -2507,8 +2507,8 @@ namespace bravaNia.GUI
                         {
                             string[] parts = line.Trim().Split("^".ToCharArray());
 
-                            string OrderID = ((object)parts[1]).ToString();
-                            string AcType = ((object)parts[2]).ToString();
+                            string OrderID = parts[1].ToString();
+                            string AcType = parts[2].ToString();
 
                             if (AcType == "0" || AcType == "1")
                                 DB.cancelInvoice(OrderID, bravaNia.DB.clsDB.ActionType.Invoice, sqlCommand);
@@ -2541,7 +2541,7 @@ namespace bravaNia.GUI
                         else if (line.Trim().StartsWith("UniqueCancelPayment"))
                         {
                             string[] parts = line.Trim().Split("^".ToCharArray());
-                            string PaymentID = ((object)parts[1]).ToString();
+                            string PaymentID = parts[1].ToString();
                             DB.CancelPayment(PaymentID, bravaNia.DB.clsDB.ActionType.Order);
                         }
                         else if (line.Trim().ToLower().StartsWith("openday"))
