@@ -107,7 +107,7 @@ namespace bravaNia.DB
             {
                 BeforeInsert();
             }
-            StringBuilder builder = new StringBuilder(0x3e8);
+            StringBuilder builder = new StringBuilder(1000);
             SqlCommonCommand command = null;
             try
             {
@@ -122,7 +122,7 @@ namespace bravaNia.DB
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID,");
-                    if (ID == 0x7fffffff)
+                    if (ID == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -148,7 +148,7 @@ namespace bravaNia.DB
                 if (Passive != int.MinValue)
                 {
                     builder.Append(" Passive,");
-                    if (Passive == 0x7fffffff)
+                    if (Passive == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -202,7 +202,7 @@ namespace bravaNia.DB
             {
                 BeforeUpdate();
             }
-            StringBuilder builder = new StringBuilder(0x3e8);
+            StringBuilder builder = new StringBuilder(1000);
             SqlCommonCommand command = null;
             try
             {
@@ -215,7 +215,7 @@ namespace bravaNia.DB
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID = ?,");
-                    if (ID == 0x7fffffff)
+                    if (ID == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -241,7 +241,7 @@ namespace bravaNia.DB
                 if (Passive != int.MinValue)
                 {
                     builder.Append(" Passive = ?,");
-                    if (Passive == 0x7fffffff)
+                    if (Passive == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = DBNull.Value;
                     }
