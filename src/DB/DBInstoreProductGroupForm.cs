@@ -108,7 +108,7 @@ namespace bravaNia.DB
             {
                 BeforeInsert();
             }
-            StringBuilder builder = new StringBuilder(0x3e8);
+            StringBuilder builder = new StringBuilder(1000);
             SqlCommonCommand command = null;
             try
             {
@@ -123,7 +123,7 @@ namespace bravaNia.DB
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID,");
-                    if (ID == 0x7fffffff)
+                    if (ID == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -136,7 +136,7 @@ namespace bravaNia.DB
                 if (InstoreFormId != int.MinValue)
                 {
                     builder.Append(" InstoreFormId,");
-                    if (InstoreFormId == 0x7fffffff)
+                    if (InstoreFormId == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@InstoreFormId", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -149,7 +149,7 @@ namespace bravaNia.DB
                 if (ProductGroupID != int.MinValue)
                 {
                     builder.Append(" ProductGroupID,");
-                    if (ProductGroupID == 0x7fffffff)
+                    if (ProductGroupID == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ProductGroupID", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -162,7 +162,7 @@ namespace bravaNia.DB
                 if (DisplayOrder != int.MinValue)
                 {
                     builder.Append(" DisplayOrder,");
-                    if (DisplayOrder == 0x7fffffff)
+                    if (DisplayOrder == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@DisplayOrder", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -175,7 +175,7 @@ namespace bravaNia.DB
                 if (Passive != int.MinValue)
                 {
                     builder.Append(" Passive,");
-                    if (Passive == 0x7fffffff)
+                    if (Passive == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -227,7 +227,7 @@ namespace bravaNia.DB
             {
                 BeforeUpdate();
             }
-            StringBuilder builder = new StringBuilder(0x3e8);
+            StringBuilder builder = new StringBuilder(1000);
             SqlCommonCommand command = null;
             try
             {
@@ -242,7 +242,7 @@ namespace bravaNia.DB
                 if (ID != int.MinValue)
                 {
                     builder.Append(" ID = ?,");
-                    if (ID == 0x7fffffff)
+                    if (ID == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ID", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -255,7 +255,7 @@ namespace bravaNia.DB
                 if (InstoreFormId != int.MinValue)
                 {
                     builder.Append(" InstoreFormId = ?,");
-                    if (InstoreFormId == 0x7fffffff)
+                    if (InstoreFormId == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@InstoreFormId", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -268,7 +268,7 @@ namespace bravaNia.DB
                 if (ProductGroupID != int.MinValue)
                 {
                     builder.Append(" ProductGroupID = ?,");
-                    if (ProductGroupID == 0x7fffffff)
+                    if (ProductGroupID == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@ProductGroupID", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -281,7 +281,7 @@ namespace bravaNia.DB
                 if (DisplayOrder != int.MinValue)
                 {
                     builder.Append(" DisplayOrder = ?,");
-                    if (DisplayOrder == 0x7fffffff)
+                    if (DisplayOrder == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@DisplayOrder", SqlDbType.Int)).Value = DBNull.Value;
                     }
@@ -294,7 +294,7 @@ namespace bravaNia.DB
                 if (Passive != int.MinValue)
                 {
                     builder.Append(" Passive = ?,");
-                    if (Passive == 0x7fffffff)
+                    if (Passive == int.MaxValue)
                     {
                         command.Parameters.Add(new SqlCommonParameter("@Passive", SqlDbType.Int)).Value = DBNull.Value;
                     }
