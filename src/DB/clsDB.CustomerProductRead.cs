@@ -67,6 +67,19 @@ namespace bravaNia.DB
             cmd.Dispose();
         }
         /// <summary>
+        /// The stored order's case count, the one its save added to the counters (Amount and
+        /// SelectedUnitX are both stored times 100). It is read on the caller's command before the
+        /// order's details are deleted, since the form's totalCount already holds the edited cart's.
+        /// </summary>
+        private int getStoredOrderCase(int orderListId, SqlCommonCommand cmd)
+        {
+            cmd.CommandText = "SELECT SUM(Amount * SelectedUnitX) FROM tblOrderDetails WHERE OrderListID = ? AND OrderDetailType = 1";
+            cmd.Parameters.Add(new SqlCommonParameter("OrderListID", SqlDbType.Int)).Value = orderListId;
+            object storedCount = cmd.ExecuteScalar();
+            cmd.Parameters.Clear();
+            return (int)(storedCount == DBNull.Value ? 0 : Convert.ToDouble(storedCount) / 10000);
+        }
+        /// <summary>
         /// Reverses updateSalesmanIncrementOrder by taking one visit and totalCase cases off both
         /// counter pairs. It does not look at dates, so a decrement after a rollover lowers the new
         /// period's counters. When the caller passes a command, that command and its connection and

@@ -291,13 +291,7 @@ namespace bravaNia.DB
                 // header, so child rows never point at a missing header.
                 if (importedOrderId > 0)
                 {
-                    // The counter goes down by the stored order's count (Amount and SelectedUnitX
-                    // are both stored times 100), read before the details are deleted: Compute
-                    // above has already set totalCount to the edited cart's.
-                    sqlCommand.CommandText = "SELECT SUM(Amount * SelectedUnitX) FROM tblOrderDetails WHERE OrderListID = ? AND OrderDetailType = 1";
-                    sqlCommand.Parameters.Add(new SqlCommonParameter("OrderListID", SqlDbType.Int)).Value = importedOrderId;
-                    object storedCount = sqlCommand.ExecuteScalar();
-                    sqlCommand.Parameters.Clear();
+                    int storedCase = getStoredOrderCase(importedOrderId, sqlCommand);
 
                     sqlCommand.CommandText = "DELETE FROM tblOrderDetailDiscount WHERE OrderListID = " + importedOrderId.ToString();
                     sqlCommand.ExecuteNonQuery();
@@ -311,7 +305,7 @@ namespace bravaNia.DB
                     // the one record is counted once.
                     if (form.ReturnSentWait != -1)
                     {
-                        updateSalesmanDecrementOrder((int)(storedCount == DBNull.Value ? 0 : Convert.ToDouble(storedCount) / 10000), sqlCommand);
+                        updateSalesmanDecrementOrder(storedCase, sqlCommand);
                     }
                 }
                 ProgressForm.SetValues(saveOrPost + " " + savingOrPosting, "...", 20);

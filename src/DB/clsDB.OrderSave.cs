@@ -173,13 +173,7 @@ namespace bravaNia.DB
                 // the order row. The same order applies on re-insert, header first, then details.
                 if (tmpid > 0) // Modify an existing order
                 {
-                    // The counter goes down by the stored order's count (Amount and SelectedUnitX
-                    // are both stored times 100), read before the details are deleted: the
-                    // form's totalCount already holds the edited cart's.
-                    cmd.CommandText = "SELECT SUM(Amount * SelectedUnitX) FROM tblOrderDetails WHERE OrderListID = ? AND OrderDetailType = 1";
-                    cmd.Parameters.Add(new SqlCommonParameter("OrderListID", SqlDbType.Int)).Value = tmpid;
-                    object storedCount = cmd.ExecuteScalar();
-                    cmd.Parameters.Clear();
+                    int storedCase = getStoredOrderCase(tmpid, cmd);
 
                     // Delete PaymentList entries concerning this order
                     cmd.CommandText = "DELETE FROM tblPaymentList WHERE OrderID = " + tmpid.ToString();
@@ -202,7 +196,7 @@ namespace bravaNia.DB
 
                     // When form is not sent, or cancelled
                     if (form.ReturnSentWait != -1)
-                        updateSalesmanDecrementOrder((int)(storedCount == DBNull.Value ? 0 : Convert.ToDouble(storedCount) / 10000), cmd);
+                        updateSalesmanDecrementOrder(storedCase, cmd);
                 }
 
                 #endregion
