@@ -20,24 +20,14 @@ namespace bravaNia.Tests
                 sent[i] = (byte)(i % 3 == 0 ? random.Next(256) : 'a' + i % 11);
             }
 
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-
-            clsPacker client = new clsPacker();
-            ManualResetEvent connected = new ManualResetEvent(false);
-            client.OnConnect = delegate(Socket s) { connected.Set(); };
-            Assert.True(client.Connect("127.0.0.1", port));
-
-            clsPacker server = new clsPacker(listener.AcceptSocket());
-            listener.Stop();
+            clsPacker server;
+            clsPacker client = Connect(out server);
             byte[] received = new byte[8192];
             int size = -1;
             ManualResetEvent arrived = new ManualResetEvent(false);
             server.OnReceive = delegate(Socket s) { size = server.GetPacketCompressed(received); arrived.Set(); };
             server.SetupReceive(server.socket);
 
-            Assert.True(connected.WaitOne(5000));
             client.SendPacketCompressed(sent, sent.Length);
             Assert.True(arrived.WaitOne(5000));
             client.Disconnect();
@@ -61,17 +51,8 @@ namespace bravaNia.Tests
                 }
             }
 
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-
-            clsPacker client = new clsPacker();
-            ManualResetEvent connected = new ManualResetEvent(false);
-            client.OnConnect = delegate(Socket s) { connected.Set(); };
-            Assert.True(client.Connect("127.0.0.1", port));
-
-            clsPacker server = new clsPacker(listener.AcceptSocket());
-            listener.Stop();
+            clsPacker server;
+            clsPacker client = Connect(out server);
             List<byte[]> received = new List<byte[]>();
             ManualResetEvent arrived = new ManualResetEvent(false);
             server.OnReceive = delegate(Socket s)
@@ -83,7 +64,6 @@ namespace bravaNia.Tests
                 if (received.Count >= sent.Length) arrived.Set();
             };
 
-            Assert.True(connected.WaitOne(5000));
             Thread sender = new Thread(delegate() { foreach (byte[] packet in sent) client.SendPacket(packet); });
             sender.Start();
             Thread.Sleep(500);
@@ -97,6 +77,24 @@ namespace bravaNia.Tests
             {
                 Assert.Equal(sent[k], received[k]);
             }
+        }
+
+        /// <summary>A client packer connected over loopback to a server packer on the accepted socket.</summary>
+        private static clsPacker Connect(out clsPacker server)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+
+            clsPacker client = new clsPacker();
+            ManualResetEvent connected = new ManualResetEvent(false);
+            client.OnConnect = delegate(Socket s) { connected.Set(); };
+            Assert.True(client.Connect("127.0.0.1", port));
+
+            server = new clsPacker(listener.AcceptSocket());
+            listener.Stop();
+            Assert.True(connected.WaitOne(5000));
+            return client;
         }
     }
 }
