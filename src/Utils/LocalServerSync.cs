@@ -522,7 +522,7 @@ namespace bravaNia.src.Utils
                 QueryStringUniqueCode = QueryStringUniqueCode.Remove(QueryStringUniqueCode.Length - 1, 1);
                 // Unique codes go in as parameters, one per document, to find which documents the
                 // server already has and whether each is cancelled.
-                DataTable dt = GetDataTable("SELECT UNIQUE_CODE, IS_CANCELLED FROM INVOICE_LIST WHERE UNIQUE_CODE IN (" + QueryStringUniqueCode + ")", UniqueCodeParameters);
+                DataTable dt = GetDataTable("SELECT UNIQUE_CODE, IS_CANCELLED FROM INVOICE_LIST WHERE UNIQUE_CODE IN (" + QueryStringUniqueCode + ") UNION ALL SELECT UNIQUE_CODE, IS_CANCELLED FROM ORDER_LIST WHERE UNIQUE_CODE IN (" + QueryStringUniqueCode + ")", UniqueCodeParameters);
 
                 // ** Focus.Engine'da iptal olan belgeler yeniden aktarılmaya çalışılırsa, belgeleri FE iptal etmeli. ** //
 
