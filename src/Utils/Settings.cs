@@ -229,7 +229,7 @@ namespace bravaNia.Utils
                     PermissionsTable.Add(21, exit);
                 }
             }
-            catch (EndOfStreamException ee)
+            catch (System.Data.SqlServerCe.SqlCeException ee)
             {
                 MessageBox.Show("Hata: " + ee);
             }
