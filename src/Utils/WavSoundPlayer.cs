@@ -66,6 +66,12 @@ namespace bravaNia.Utils
         private static extern int WCE_PlaySound(string szSound,
                 IntPtr hMod, int flags);
         /// <summary>
+        /// The buffer of the last sound played from memory, pinned until the next one has started:
+        /// PlaySound with SND_ASYNC reads it after the call returns.
+        /// </summary>
+        private static GCHandle playing;
+
+        /// <summary>
         /// Play Media from Stream.
         /// </summary>
         /// <param name="SoundMediaStream"></param>
@@ -82,8 +88,11 @@ namespace bravaNia.Utils
             SoundMediaStream.Read(k, 0, (int)SoundMediaStream.Length);
 
             // SND_MEMORY tells PlaySound the buffer holds a complete wav image; for async playback
-            // the buffer has to stay alive until playing ends.
+            // the buffer has to stay alive until playing ends, so it stays pinned in playing.
+            GCHandle last = playing;
+            playing = GCHandle.Alloc(k, GCHandleType.Pinned);
             WCE_PlaySoundBytes(k, IntPtr.Zero, (int)f | (int)Flags.SND_MEMORY);
+            if (last.IsAllocated) last.Free();
 
         }
 
@@ -104,7 +113,10 @@ namespace bravaNia.Utils
             byte[] k = SoundMediaByte;
             // The caller's array is passed directly, not copied, so it must not change while an
             // async sound plays.
+            GCHandle last = playing;
+            playing = GCHandle.Alloc(k, GCHandleType.Pinned);
             WCE_PlaySoundBytes(k, IntPtr.Zero, (int)f | (int)Flags.SND_MEMORY);
+            if (last.IsAllocated) last.Free();
 
         }
 
