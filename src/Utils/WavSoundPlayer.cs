@@ -200,7 +200,10 @@ namespace bravaNia.Utils
             }
             else
             {
+                GCHandle last = playing;
+                playing = GCHandle.Alloc(iData, GCHandleType.Pinned);
                 WCE_PlaySoundBytes(iData, IntPtr.Zero, (int)f | (int)Flags.SND_MEMORY);
+                if (last.IsAllocated) last.Free();
                 return;
             }
         }
