@@ -43,7 +43,8 @@ namespace bravaNia.Tests
                 "CREATE TABLE tblCity (ID int NOT NULL PRIMARY KEY, Name nvarchar(255), CountryID int, Passive int, RegionId int)",
                 "CREATE TABLE tblOrderList (ID int NOT NULL PRIMARY KEY, CustomerID int, PayTermID int)",
                 "CREATE TABLE tblSurvey (ID int NOT NULL PRIMARY KEY, BeginDate datetime, EndDate datetime, Passive int)",
-                "CREATE TABLE tblSurveyDetails (ID int NOT NULL PRIMARY KEY, SurveyID int, Passive int)" })
+                "CREATE TABLE tblSurveyDetails (ID int NOT NULL PRIMARY KEY, SurveyID int, Passive int)",
+                "CREATE TABLE tblMessages (ID int IDENTITY(1,1) NOT NULL PRIMARY KEY, FromID int, ToID int, Message nvarchar(4000), MessageDate datetime, isSent int, Passive int)" })
                 Scalar(sql);
 
             db = (clsDB)FormatterServices.GetUninitializedObject(typeof(clsDB));
@@ -149,6 +150,18 @@ namespace bravaNia.Tests
 
             Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblSurvey WHERE ID = 12 AND Passive = -1 AND BeginDate = '2026-12-01'"));
             Assert.Equal(-1, Scalar("SELECT Passive FROM tblSurveyDetails WHERE SurveyID = 12"));
+        }
+
+        // 471 changes the one message its first field names.
+        [Fact]
+        public void SalesmanMessageUpdateChangesOnlyThatMessage()
+        {
+            Run("470;1^2^Birinci^2026-12-17^-1");
+            Run("470;1^2^İkinci^2026-12-17^-1");
+            Run("471;2^^^Okundu");
+
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblMessages WHERE ID = 1 AND FromID = 1 AND Message = 'Birinci'"));
+            Assert.Equal("Okundu", Scalar("SELECT Message FROM tblMessages WHERE ID = 2"));
         }
     }
 }

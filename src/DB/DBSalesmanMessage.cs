@@ -227,6 +227,8 @@ namespace bravaNia.DB
 			int fieldno = 0;
 
 			StrTokenizer str = new StrTokenizer(parseString, new char[] {'^'});
+			// The first field is the message ID, as in delete; a non-numeric ID throws.
+			int Id = int.Parse((str.getNext()));
 
 			try
 			{
@@ -292,9 +294,10 @@ namespace bravaNia.DB
 				}
 
 				strQry = strQry.Substring(0,strQry.Length-1);
+				strQry += " WHERE ID = ?";
+				command.Parameters.Add(new SqlCommonParameter("@Id", SqlDbType.Int)).Value=Id;
 
-				// Returns 1 when nothing was given to change, 0 after an update. The update has no
-				// WHERE, so it applies to every row of tblMessages.
+				// Returns 1 when nothing was given to change, 0 after an update of that message.
 				if(fieldno == 0)
 				{
 					return 1;
