@@ -44,7 +44,8 @@ namespace bravaNia.Tests
                 "CREATE TABLE tblOrderList (ID int NOT NULL PRIMARY KEY, CustomerID int, PayTermID int)",
                 "CREATE TABLE tblSurvey (ID int NOT NULL PRIMARY KEY, BeginDate datetime, EndDate datetime, Passive int)",
                 "CREATE TABLE tblSurveyDetails (ID int NOT NULL PRIMARY KEY, SurveyID int, Passive int)",
-                "CREATE TABLE tblMessages (ID int IDENTITY(1,1) NOT NULL PRIMARY KEY, FromID int, ToID int, Message nvarchar(4000), MessageDate datetime, isSent int, Passive int)" })
+                "CREATE TABLE tblMessages (ID int IDENTITY(1,1) NOT NULL PRIMARY KEY, FromID int, ToID int, Message nvarchar(4000), MessageDate datetime, isSent int, Passive int)",
+                "CREATE TABLE tblRouteCalendar (RouteID int, RouteDay datetime, Passive int)" })
                 Scalar(sql);
 
             db = (clsDB)FormatterServices.GetUninitializedObject(typeof(clsDB));
@@ -162,6 +163,32 @@ namespace bravaNia.Tests
 
             Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblMessages WHERE ID = 1 AND FromID = 1 AND Message = 'Birinci'"));
             Assert.Equal("Okundu", Scalar("SELECT Message FROM tblMessages WHERE ID = 2"));
+        }
+
+        // Without the override clsDB sets, a 160 line names one day of a route: updating or
+        // deleting that day leaves the route's other days alone.
+        [Fact]
+        public void RouteCalendarLineChangesOnlyItsDay()
+        {
+            FieldInfo whereOverride = typeof(Commands).Assembly.GetType("bravaNia.DB.DBSalesmanRouteCalendar").GetField("WhereClauseOverride");
+            object saved = whereOverride.GetValue(null);
+            whereOverride.SetValue(null, null);
+            try
+            {
+                Run("160;1001^2026-12-17^-1");
+                Run("160;1001^2026-12-18^-1");
+                Run("160;1001^2026-12-19^-1");
+                Run("161;1001^2026-12-18^0");
+                Run("162;1001^2026-12-19");
+            }
+            finally
+            {
+                whereOverride.SetValue(null, saved);
+            }
+
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblRouteCalendar WHERE RouteID = 1001 AND RouteDay = '2026-12-17' AND Passive = -1"));
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblRouteCalendar WHERE RouteID = 1001 AND RouteDay = '2026-12-18' AND Passive = 0"));
+            Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblRouteCalendar"));
         }
     }
 }

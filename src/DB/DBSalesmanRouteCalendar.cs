@@ -73,8 +73,7 @@ namespace bravaNia.DB
 				StringBuilder sb = new StringBuilder(500);
 
 				sb.Append("DELETE FROM "); sb.Append(TableName);
-				// The default filter matches on RouteID alone, so this removes every calendar day
-				// for the route, not just RouteDay.
+				// The default filter matches RouteID and RouteDay, so this removes that one day.
 				sb.Append(WhereClause());
 
 				cmd.CommandText = sb.ToString();
@@ -237,8 +236,8 @@ namespace bravaNia.DB
 		}
 
 		/// <summary>
-		/// WhereClauseOverride, when set, replaces the filter entirely. The default matches only
-		/// RouteID, so an update rewrites every row of that route.
+		/// WhereClauseOverride, when set, replaces the filter entirely. The default matches the
+		/// route's one day, RouteID and RouteDay.
 		/// </summary>
 		public static string WhereClause()
 		{
@@ -246,6 +245,7 @@ namespace bravaNia.DB
 
 			string s = " WHERE 1 = 1";
 			s = s + " AND RouteID = " + RouteID.ToString();
+			s = s + " AND RouteDay = '" + RouteDay.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "'";
 			return s;
 		}
 	}
