@@ -451,6 +451,39 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void LoadingFromTheCenterTakesARowBeforeTheFirst8192Bytes()
+        {
+            clsCustomer customer = Seed();
+            // The server's last data of customer 100: product 2's stock first, then more rows than
+            // one 8192-byte read holds.
+            string data = Path.Combine(dir, "center");
+            Directory.CreateDirectory(Path.Combine(data, "instore"));
+            File.WriteAllText(Path.Combine(Path.Combine(data, "instore"), "100.ins"), "2|7;" + new System.Text.StringBuilder().Insert(0, "3|1;", 3000));
+            var server = new bravaNia.Stubs.SyncServer.SyncServer(data, Path.Combine(dir, "store"));
+            server.Start(0, 0);
+            string url = Settings.MobileUrl;
+            Settings.SetXmlSettings("MobileUrl", "http://127.0.0.1:" + server.HttpPort + "/");
+            frmMain previousMain = frmMain.self;
+            new frmMain();
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmInstore form = OpenInstore(customer, null);
+                Call(form, "miLoadFromCenter_Click", null, EventArgs.Empty);
+                DataRow row = form.dtProducts.Rows[0][1].ToString() == "2" ? form.dtProducts.Rows[0] : form.dtProducts.Rows[1];
+                Assert.Equal("7", row[form.staticColumnCount].ToString());
+                form.Dispose();
+            }
+            finally
+            {
+                frmMain.self.Dispose();
+                frmMain.self = previousMain;
+                Settings.SetXmlSettings("MobileUrl", url);
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void InvoiceTakesVanStockAndWritesThePaymentTransaction()
         {
             clsCustomer customer = Seed();

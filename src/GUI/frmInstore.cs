@@ -2697,7 +2697,6 @@ namespace bravaNia.GUI
 
         private void miLoadFromCenter_Click(object sender, EventArgs e)
         {
-            byte[] buffer = new byte[8192];
             ArrayList overAllList = new ArrayList();
             DialogResult dialogResult = DialogResult.Yes;
 
@@ -2714,29 +2713,18 @@ namespace bravaNia.GUI
 
 					HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                     Stream streamResponse = httpWebResponse.GetResponseStream();
-                    string XMLData = null;
-                    int count = 0;
-                    do
+                    // The whole reply is read before it is split into rows.
+                    string XMLData = new StreamReader(streamResponse, Encoding.ASCII).ReadToEnd();
+                    string[] sXMlObj = XMLData.Split(";".ToCharArray());
+                    ArrayList lstRows = new ArrayList();
+                    for (int i = 0; i < sXMlObj.Length; i++)
                     {
-                        count = streamResponse.Read(buffer, 0, buffer.Length);
-                        if (count != 0)
-                        {
-                            // Each buffer read is split into its own row list, and only the last
-                            // list is applied below.
-                            XMLData = Encoding.ASCII.GetString(buffer, 0, count);
-                            string[] sXMlObj = XMLData.Split(";".ToCharArray());
-                            ArrayList lstRows = new ArrayList();
-                            for (int i = 0; i < sXMlObj.Length; i++)
-                            {
-                                if (sXMlObj[i].Length == 0)
-                                    continue;
-                                String[] sRow = sXMlObj[i].Split("|".ToCharArray());
-                                lstRows.Add(sRow);
-                            }
-                            overAllList.Add(lstRows);
-                        }
+                        if (sXMlObj[i].Length == 0)
+                            continue;
+                        String[] sRow = sXMlObj[i].Split("|".ToCharArray());
+                        lstRows.Add(sRow);
                     }
-                    while (count > 0); // any more data to read?
+                    overAllList.Add(lstRows);
                     ArrayList lstProducts = (ArrayList)overAllList[overAllList.Count - 1];
                     try
                     {
