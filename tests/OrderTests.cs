@@ -484,6 +484,30 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void LoadingFromTheCenterWithNoServerKeepsTheShelfAuditOpen()
+        {
+            clsCustomer customer = Seed();
+            string url = Settings.MobileUrl;
+            Settings.SetXmlSettings("MobileUrl", "http://127.0.0.1:1/");
+            frmMain previousMain = frmMain.self;
+            new frmMain();
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmInstore form = OpenInstore(customer, null);
+                Call(form, "miLoadFromCenter_Click", null, EventArgs.Empty);
+                Assert.Equal("", form.dtProducts.Rows[0][form.staticColumnCount].ToString());
+                form.Dispose();
+            }
+            finally
+            {
+                frmMain.self.Dispose();
+                frmMain.self = previousMain;
+                Settings.SetXmlSettings("MobileUrl", url);
+            }
+        }
+
+        [Fact]
         public void InvoiceTakesVanStockAndWritesThePaymentTransaction()
         {
             clsCustomer customer = Seed();

@@ -2711,10 +2711,18 @@ namespace bravaNia.GUI
 					// first, in the same layout as the local past data.
 					HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(Settings.MobileUrl + "/instore.do?cid=" + customer.MainID);
 
-					HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                    Stream streamResponse = httpWebResponse.GetResponseStream();
-                    // The whole reply is read before it is split into rows.
-                    string XMLData = new StreamReader(streamResponse, Encoding.ASCII).ReadToEnd();
+                    // A network error loads nothing.
+                    string XMLData = "";
+                    try
+                    {
+                        using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                        using (Stream streamResponse = httpWebResponse.GetResponseStream())
+                        {
+                            // The whole reply is read before it is split into rows.
+                            XMLData = new StreamReader(streamResponse, Encoding.ASCII).ReadToEnd();
+                        }
+                    }
+                    catch { }
                     string[] sXMlObj = XMLData.Split(";".ToCharArray());
                     ArrayList lstRows = new ArrayList();
                     for (int i = 0; i < sXMlObj.Length; i++)
