@@ -611,5 +611,15 @@ namespace bravaNia.Tests
                 Settings.OrderState = 1;
             }
         }
+
+        [Fact]
+        public void AVisitThatCannotBeWrittenForAReissuedOrderIsReportedToTheCaller()
+        {
+            Seed();
+            // the visit table refuses the row, as a full or locked database would
+            Exec("CREATE TRIGGER RefuseVisit BEFORE INSERT ON tblVisit BEGIN SELECT RAISE(ABORT, 'refused'); END");
+
+            Assert.ThrowsAny<Exception>(() => DB.InsertVisit(5, 6, false, null));
+        }
     }
 }

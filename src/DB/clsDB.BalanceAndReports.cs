@@ -80,15 +80,15 @@ namespace bravaNia.DB
             }
             catch
             {
-                // When the command carries a transaction, it is rolled back, the user is warned,
-                // and the error is rethrown. Without a transaction, the exception ends here and
-                // the caller returns normally.
+                // When the command carries a transaction, it is rolled back and the user is
+                // warned. With or without one, the error is rethrown.
                 if (mySqlQuery._base.Transaction != null)
                 {
                     mySqlQuery._base.Transaction.Rollback();
                     MessageBox.Show(Util.Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     throw;
                 }
+                throw;
             }
             finally
             {
