@@ -297,5 +297,14 @@ namespace bravaNia.Tests
             Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblVanStockTransaction WHERE Factor = 1 AND Type = 8 AND WarehouseTypeId = 1"));
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 15")));
         }
+
+        [Fact]
+        public void ABalanceMovementThatCannotBeWrittenIsReportedToTheCaller()
+        {
+            // the movement table refuses the row, as a full or locked database would
+            Exec("CREATE TRIGGER RefuseMovement BEFORE INSERT ON tblPaymentTransaction BEGIN SELECT RAISE(ABORT, 'refused'); END");
+
+            Assert.ThrowsAny<Exception>(() => db.insertPaymentTransactionTable(1, 500, 100, -1, 400, 1, 2, "T1", 1, null, clsDB.DocumentTypesForPaymentTransaction.PaymentTake));
+        }
     }
 }

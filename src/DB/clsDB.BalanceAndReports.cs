@@ -132,8 +132,8 @@ namespace bravaNia.DB
 
         /// <summary>
         /// Writes one balance movement row stamped with the current time. DocumentType is stored as
-        /// its integer value. Error handling matches the other transactional methods: rollback,
-        /// warn and rethrow only when a transaction is attached.
+        /// its integer value. Error handling matches the other transactional methods: rollback
+        /// and warn only when a transaction is attached, rethrow with or without one.
         /// </summary>
         public void insertPaymentTransactionTable(int customerID, double CurrentBalance, double Amount, int factor, double NewBalance, int Ref1, int type, string Ref2, int VisitID, SqlCommonCommand sqlCommonCommand, clsDB.DocumentTypesForPaymentTransaction DocumentType)
         {
@@ -173,6 +173,7 @@ namespace bravaNia.DB
                     MessageBox.Show(Util.Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     throw;
                 }
+                throw;
             }
             finally
             {
@@ -215,6 +216,7 @@ namespace bravaNia.DB
                     MessageBox.Show(Util.Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     throw;
                 }
+                throw;
             }
 
             finally
