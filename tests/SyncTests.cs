@@ -266,5 +266,16 @@ namespace bravaNia.Tests
             }
             Assert.Equal("Ahmet Bey", Scalar("SELECT Name FROM tblSalesMan WHERE ID = 1"));
         }
+
+        [Fact]
+        public void ACampaignDeleteThatFailsHalfWayIsReportedToTheCaller()
+        {
+            Scalar("INSERT INTO tblCampaign (ID, Name, EndDate, Passive) VALUES (2, 'Yaz', '" + DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd") + "', -1)");
+            Scalar("INSERT INTO tblCampaignConflict (ID, CampaignID, Passive) VALUES (1, 2, -1)");
+            // the last step is refused, as a full or locked database would
+            Scalar("CREATE TRIGGER RefuseConflictDelete BEFORE DELETE ON tblCampaignConflict BEGIN SELECT RAISE(ABORT, 'refused'); END");
+
+            Assert.ThrowsAny<Exception>(() => db.deleteCampaign(2, null));
+        }
     }
 }

@@ -549,14 +549,14 @@ namespace bravaNia.DB
             }
             catch
             {
-                // The error is rethrown only when the command runs under a transaction, after
-                // rolling it back. Without a transaction it is swallowed, and the steps already
-                // executed stay applied.
+                // Under a transaction it is rolled back first. With or without one, the error is
+                // rethrown; without one, the steps already executed stay applied.
                 if (command._base.Transaction != null)
                 {
                     command._base.Transaction.Rollback();
                     throw;
                 }
+                throw;
             }
             finally
             {
@@ -634,13 +634,14 @@ namespace bravaNia.DB
             {
 
                 // Under a transaction, the user sees the transactionfailed message after the
-                // rollback and the exception is rethrown. Otherwise the error is swallowed.
+                // rollback. With or without one, the exception is rethrown.
                 if (command._base.Transaction != null)
                 {
                     command._base.Transaction.Rollback();
                     System.Windows.Forms.MessageBox.Show(Resource.Get("transactionfailed"), "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                     throw;
                 }
+                throw;
             }
             finally 
             {
