@@ -277,5 +277,20 @@ namespace bravaNia.Tests
 
             Assert.ThrowsAny<Exception>(() => db.deleteCampaign(2, null));
         }
+
+        [Fact]
+        public void UnsynchronizedInvoiceCarriesTheCustomersShipAddress()
+        {
+            Scalar("INSERT INTO tblAddress (ID, MainID, Address1, Passive) VALUES (1, 21, 'Fatura Sk. 1', -1)");
+            Scalar("INSERT INTO tblAddress (ID, MainID, Address1, Passive) VALUES (2, 22, 'Depo Sk. 2', -1)");
+            Scalar("INSERT INTO tblCustomer (ID, MainID, Name, BillAddressID, ShipAddressID, Passive) VALUES (1, 11, 'Bakkal', 1, 2, -1)");
+            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, OrderState, ReturnSentWait, LocalServerTransferState) VALUES (1, 'F-8', '2026-01-05 10:00:00', 2, 0, 2)");
+
+            DataTable orders = db.GetUnSynchronizedOrderInvoiceTable(2);
+
+            Assert.Equal(1, orders.Rows.Count);
+            Assert.Equal(21, Convert.ToInt32(orders.Rows[0]["BillAddressMainId"]));
+            Assert.Equal(22, Convert.ToInt32(orders.Rows[0]["ShipAddressMainId"]));
+        }
     }
 }

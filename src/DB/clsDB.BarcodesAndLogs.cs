@@ -745,7 +745,7 @@ namespace bravaNia.DB
             "OL.Cancel, OL.CancelDate, OL.WarehouseType, OL.RCostBeforeDiscounts, OL.RCostAfterOverItemDiscounts, OL.RCostAfterOverAllDiscounts, OL.RVatAfterOverAllDiscounts, " +
             "OL.OrderNote, OL.OrderState, OL.OrderTypeId, OL.LocalServerTransferState, BILL_AD.MainID AS BillAddressMainId, SHIP_AD.MainID AS ShipAddressMainId " +
             "FROM tblOrderList AS OL INNER JOIN tblCustomer AS C ON OL.CustomerID = C.ID " +
-            "INNER JOIN tblAddress AS BILL_AD ON C.BillAddressId = BILL_AD.ID INNER JOIN tblAddress AS SHIP_AD ON C.BillAddressId = SHIP_AD.ID " +
+            "INNER JOIN tblAddress AS BILL_AD ON C.BillAddressId = BILL_AD.ID INNER JOIN tblAddress AS SHIP_AD ON C.ShipAddressId = SHIP_AD.ID " +
             "WHERE OL.LocalServerTransferState > 1 AND OL.ReturnSentWait = 0 ";
             if (OrderState == 2)
             {
