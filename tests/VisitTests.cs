@@ -483,5 +483,16 @@ namespace bravaNia.Tests
                 server.Stop();
             }
         }
+
+        [Fact]
+        public void RequiredTasksOfAVisitTakeOnlyTheTaskFilesOfThatVisit()
+        {
+            // task photos of visits 1, 11 and 21, named salesman_visit_tN as the visit saves them
+            Sql("INSERT INTO tblInstoreFile (InstoreTaskResultId, FileName, Reason, Passive) VALUES (3, '\\pictures\\7_1_t5.jpg', '', -1)");
+            Sql("INSERT INTO tblInstoreFile (InstoreTaskResultId, FileName, Reason, Passive) VALUES (4, '\\pictures\\7_11_t6.jpg', '', -1)");
+            Sql("INSERT INTO tblInstoreFile (InstoreTaskResultId, FileName, Reason, Passive) VALUES (5, '\\pictures\\7_21_t7.jpg', '', -1)");
+
+            Assert.Equal(new object[] { 3 }, db.getRequiredTasks(1).ToArray());
+        }
     }
 }

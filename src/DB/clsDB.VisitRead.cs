@@ -451,15 +451,16 @@ namespace bravaNia.DB
         public ArrayList getRequiredTasks(int visitID)
         {
             ArrayList RequiredTasks = new ArrayList();
-            string visitSt = visitID + "_t";
+            string visitSt = "[_]" + visitID + "[_]t";
             SqlCommonParameter param = new SqlCommonParameter("@VisitID", visitID);
             param.SqlDbType = System.Data.SqlDbType.Int;
             param.Size = 4;
 
             SqlCommonCommand dbCommand = this.sqlConnection.CreateCommand();
             dbCommand.CommandType = System.Data.CommandType.Text;
-            // Task files are found by the text visitID + "_t" inside the file name. The match is a
-            // substring, so visit 1 also matches names holding 11_t or 21_t.
+            // Task files are found by the text "_" + visitID + "_t" inside the file name
+            // (salesman_visit_tN). Each underscore is bracketed, as LIKE reads a bare one as any
+            // character, so visit 1 does not match names holding 11_t or 21_t.
             dbCommand.CommandText = "select InstoreTaskResultId from tblInstoreFile where FileName LIKE '%" + visitSt + "%';";
             SqlCommonDataReader dbdr = dbCommand.ExecuteReader();
 
