@@ -590,6 +590,24 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void RemovingTheLastProductClearsTheRoundedTotals()
+        {
+            clsCustomer customer = Seed();
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 3);
+            Assert.True(form.roundedCostAfterOverallDiscounts > 0, string.Join(" | ", dialogs.Messages));
+
+            Call(form, "selectCartRow", 0);
+            Call(form, "miRemoveLine_Click", null, EventArgs.Empty);
+
+            Assert.Equal(0, form.dtCart.Rows.Count);
+            Assert.Equal(0M, form.roundedCostAfterOverallDiscounts);
+            Assert.Equal(0M, form.roundedVatAfterOverallDiscounts);
+            form.Hide();
+        }
+
+        [Fact]
         public void InvoiceRefusesTwoLinesOfAProductThatTogetherExceedTheVanStock()
         {
             clsCustomer customer = Seed();

@@ -16,24 +16,6 @@ namespace bravaNia.GUI
     {
         public void calculateRoundedValues()
         {
-    	    // An empty cart leaves every rounded total at the value it had before this call,
-    	    // because the reset below is never reached.
-    	    if (dtCart.Rows.Count == 0)
-            {
-                return;
-    	    }
-            // Discount rows cannot stand alone. If no product row (TYPE=1) is left, the remaining
-            // discount rows are cleared and the totals are not recalculated.
-            DataRow[] rows = dtCart.Select("TYPE=1");
-    	    if (rows == null || rows.Length == 0) 
-            {
-                dtCart.Clear();
-                return;
-            }
-
-            Stack<DataRow> discountItem = new Stack<DataRow>();
-            List<DataRow> discountDocument = new List<DataRow>();
-
             roundedCostBeforeDiscounts = 0.0M;
 			roundedVatBeforeDiscounts = 0.0M;
 
@@ -47,6 +29,23 @@ namespace bravaNia.GUI
 			roundedVatAfterOveritemDiscounts = 0.0M;
 			roundedCostAfterOveritemDiscounts = 0.0M;
 			roundedGrandTotal = 0.0M;
+
+    	    // An empty cart leaves every rounded total at zero.
+    	    if (dtCart.Rows.Count == 0)
+            {
+                return;
+    	    }
+            // Discount rows cannot stand alone. If no product row (TYPE=1) is left, the remaining
+            // discount rows are cleared and the totals stay at zero.
+            DataRow[] rows = dtCart.Select("TYPE=1");
+    	    if (rows == null || rows.Length == 0) 
+            {
+                dtCart.Clear();
+                return;
+            }
+
+            Stack<DataRow> discountItem = new Stack<DataRow>();
+            List<DataRow> discountDocument = new List<DataRow>();
 
             decimal tcostbeforediscount = 0.0M;
             decimal overitemdiscount = 0.0M;
