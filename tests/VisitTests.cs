@@ -345,6 +345,28 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void CancelledReturnIsNoLongerInTheVisitsWorkDone()
+        {
+            Sql("INSERT INTO tblBackOrderReason (ID, Name, BackOrderTypeId, Passive) VALUES (1, 'Hasarlı', 1, -1)");
+            string done = null;
+            OpenCustomerList(db, FinishNonSale(new Driver()
+                .On<frmCustList>(f => StartVisit(f, 0))
+                .On<frmVisit>(f =>
+                {
+                    // A return taken earlier in this visit marks both visits (OK in the return form) ...
+                    ((clsVisit)Field(f, "visitbackorder")).boolHasBorder = true;
+                    ((clsVisit)Field(f, "visit")).boolHasBorder = true;
+                    Click(f, "miBackOrder_Click");
+                    // ... the return form opened again and left with Cancel deletes it.
+                    f.GetType().GetMethod("RefreshItems", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
+                    done = ((Label)Field(f, "lblDone")).Text;
+                })
+                .On<bravaNia.src.GUI.frmBackOrder>(f => f.DialogResult = DialogResult.Cancel)));
+
+            Assert.Equal(Resource.Get("frmVisit.none"), done);
+        }
+
+        [Fact]
         public void DecliningTheSignatureAndTheNonSaleVisitKeepsTheVisitOpen()
         {
             Settings.PermissionsTable[87] = "http://127.0.0.1:1/msign/";

@@ -1003,6 +1003,7 @@ namespace bravaNia.GUI
                 else
                 {
                     visitbackorder.boolHasBorder = false;
+                    visit.boolHasBorder = false;
                     DB.deleteOrder(frmBackOrder.OrderListId, true);
                 }
                 visitbackorder.Reason = frmBackOrder.GetNote();
