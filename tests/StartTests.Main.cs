@@ -166,6 +166,31 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AnsweringNoToTheSendQuestionClosesTheMessageAsCancelled()
+        {
+            clsDB db = NewDB();
+            AddSalesmen(db);
+            DialogResult result = DialogResult.None;
+            Ui(() =>
+            {
+                NewMain(db);
+                using (new Driver { No = true }.Start()
+                    .On<frmMessageSend>(f =>
+                    {
+                        ((ComboBox)Field(f, "cbSalesMan")).SelectedIndex = 0;
+                        Click(f, "btnAdd_Click");
+                        ((TextBox)Field(f, "txtMessage")).Text = "Merhaba";
+                        Click(f, "menuItem2_Click");
+                    }))
+                {
+                    result = Common.ShowDialog(new frmMessageSend(db));
+                }
+            });
+            Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM tblMessages")));
+            Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
         public void DateTimeLogsTheNewDate()
         {
             clsDB db = NewDB();

@@ -336,8 +336,8 @@ namespace bravaNia.GUI
 					this.DB.saveMessage(0, int.Parse(this.listSalesMan.Items[i].Text), txtMessage.Text, 1);
 				}
 			}
-			// The form returns OK even when the user answered No.
-			DialogResult = DialogResult.OK;
+			// The form returns OK when the message was saved, and Cancel when the user answered No.
+			DialogResult = _dr == DialogResult.Yes ? DialogResult.OK : DialogResult.Cancel;
 			
 		}
 	}
