@@ -72,6 +72,18 @@ namespace bravaNia.Utils
         private static GCHandle playing;
 
         /// <summary>
+        /// Plays a wav image from memory, pinning it in playing and only then releasing the
+        /// previous sound's buffer.
+        /// </summary>
+        private static void PlayPinned(byte[] data, int flags)
+        {
+            GCHandle last = playing;
+            playing = GCHandle.Alloc(data, GCHandleType.Pinned);
+            WCE_PlaySoundBytes(data, IntPtr.Zero, flags);
+            if (last.IsAllocated) last.Free();
+        }
+
+        /// <summary>
         /// Play Media from Stream.
         /// </summary>
         /// <param name="SoundMediaStream"></param>
@@ -89,10 +101,7 @@ namespace bravaNia.Utils
 
             // SND_MEMORY tells PlaySound the buffer holds a complete wav image; for async playback
             // the buffer has to stay alive until playing ends, so it stays pinned in playing.
-            GCHandle last = playing;
-            playing = GCHandle.Alloc(k, GCHandleType.Pinned);
-            WCE_PlaySoundBytes(k, IntPtr.Zero, (int)f | (int)Flags.SND_MEMORY);
-            if (last.IsAllocated) last.Free();
+            PlayPinned(k, (int)f | (int)Flags.SND_MEMORY);
 
         }
 
@@ -113,10 +122,7 @@ namespace bravaNia.Utils
             byte[] k = SoundMediaByte;
             // The caller's array is passed directly, not copied, so it must not change while an
             // async sound plays.
-            GCHandle last = playing;
-            playing = GCHandle.Alloc(k, GCHandleType.Pinned);
-            WCE_PlaySoundBytes(k, IntPtr.Zero, (int)f | (int)Flags.SND_MEMORY);
-            if (last.IsAllocated) last.Free();
+            PlayPinned(k, (int)f | (int)Flags.SND_MEMORY);
 
         }
 
@@ -200,10 +206,7 @@ namespace bravaNia.Utils
             }
             else
             {
-                GCHandle last = playing;
-                playing = GCHandle.Alloc(iData, GCHandleType.Pinned);
-                WCE_PlaySoundBytes(iData, IntPtr.Zero, (int)f | (int)Flags.SND_MEMORY);
-                if (last.IsAllocated) last.Free();
+                PlayPinned(iData, (int)f | (int)Flags.SND_MEMORY);
                 return;
             }
         }
