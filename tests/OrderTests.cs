@@ -461,24 +461,15 @@ namespace bravaNia.Tests
             File.WriteAllText(Path.Combine(Path.Combine(data, "instore"), "100.ins"), "2|7;" + new System.Text.StringBuilder().Insert(0, "3|1;", 3000));
             var server = new bravaNia.Stubs.SyncServer.SyncServer(data, Path.Combine(dir, "store"));
             server.Start(0, 0);
-            string url = Settings.MobileUrl;
-            Settings.SetXmlSettings("MobileUrl", "http://127.0.0.1:" + server.HttpPort + "/");
-            frmMain previousMain = frmMain.self;
-            new frmMain();
             try
             {
-                using Dialogs dialogs = new Dialogs();
-                frmInstore form = OpenInstore(customer, null);
-                Call(form, "miLoadFromCenter_Click", null, EventArgs.Empty);
+                frmInstore form = LoadFromCenter(customer, "http://127.0.0.1:" + server.HttpPort + "/");
                 DataRow row = form.dtProducts.Rows[0][1].ToString() == "2" ? form.dtProducts.Rows[0] : form.dtProducts.Rows[1];
                 Assert.Equal("7", row[form.staticColumnCount].ToString());
                 form.Dispose();
             }
             finally
             {
-                frmMain.self.Dispose();
-                frmMain.self = previousMain;
-                Settings.SetXmlSettings("MobileUrl", url);
                 server.Stop();
             }
         }
@@ -487,8 +478,17 @@ namespace bravaNia.Tests
         public void LoadingFromTheCenterWithNoServerKeepsTheShelfAuditOpen()
         {
             clsCustomer customer = Seed();
+            frmInstore form = LoadFromCenter(customer, "http://127.0.0.1:1/");
+            Assert.Equal("", form.dtProducts.Rows[0][form.staticColumnCount].ToString());
+            form.Dispose();
+        }
+
+        // The shelf audit's "load from the center" with MobileUrl pointed at mobileUrl, under a main
+        // form as in the program; MobileUrl and the main form are put back afterwards.
+        private frmInstore LoadFromCenter(clsCustomer customer, string mobileUrl)
+        {
             string url = Settings.MobileUrl;
-            Settings.SetXmlSettings("MobileUrl", "http://127.0.0.1:1/");
+            Settings.SetXmlSettings("MobileUrl", mobileUrl);
             frmMain previousMain = frmMain.self;
             new frmMain();
             try
@@ -496,8 +496,7 @@ namespace bravaNia.Tests
                 using Dialogs dialogs = new Dialogs();
                 frmInstore form = OpenInstore(customer, null);
                 Call(form, "miLoadFromCenter_Click", null, EventArgs.Empty);
-                Assert.Equal("", form.dtProducts.Rows[0][form.staticColumnCount].ToString());
-                form.Dispose();
+                return form;
             }
             finally
             {
