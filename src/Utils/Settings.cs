@@ -3138,13 +3138,13 @@ namespace bravaNia.Utils
 
                 return r;
             }
-            // Stores a bool in the table. GetPermission then returns "True" or "False", which is
-            // never "1", so the getter reads false after any assignment.
+            // Stores "1" or "0", as the permission rows hold it, so the getter reads back the value
+            // that was set.
             set
             {
                 try
                 {
-                    PermissionsTable[108] = value;
+                    PermissionsTable[108] = value ? "1" : "0";
                 }
                 catch
                 {
