@@ -19,6 +19,25 @@ namespace bravaNia.Tests
                 return new string[] { Settings.serverName, Settings.serverPort, Settings.Language, Settings.DisableExit.ToString() };
             }
 
+            /// <summary>
+            /// Sets the server name, writes Settings.xml and reads the settings in a new domain, as
+            /// the program's next start would.
+            /// </summary>
+            public string[] UpdateAndRestart(string serverName)
+            {
+                Settings.SetXmlSettings("ServerName", serverName);
+                Settings.Update();
+                AppDomain domain = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
+                try
+                {
+                    return ((SettingsProbe)domain.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName)).Read();
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
+            }
+
             public string[] EndOrderTexts()
             {
                 Resource.LoadTexts("bravaNia", "text.resources.txt", Settings.Language);
@@ -109,6 +128,15 @@ namespace bravaNia.Tests
 
             Assert.Equal("xmlhost", values[0]);
             Assert.Equal("4444", values[1]);
+        }
+
+        [Fact]
+        public void SettingWrittenWithAnAmpersandIsReadBackAtTheNextStart()
+        {
+            string[] values = RunProgram("<add key=\"ServerName\" value=\"xmlhost\"/>", new object[0][], probe => probe.UpdateAndRestart("satis&depo"));
+
+            Assert.Equal("satis&depo", values[0]);
+            Assert.Equal("3333", values[1]);
         }
 
         [Fact]

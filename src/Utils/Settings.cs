@@ -254,7 +254,8 @@ namespace bravaNia.Utils
 
         /// <summary>
         /// Rewrites the whole file from m_settings in the configuration/appSettings/add layout that
-        /// the constructor reads. Keys and values are written raw, without XML escaping.
+        /// the constructor reads. Keys and values are written XML-escaped, so the constructor reads
+        /// them back as they were set.
         /// </summary>
         public static void Update()
         {
@@ -270,10 +271,10 @@ namespace bravaNia.Utils
             {
                 xmlTextWriter.WriteStartElement("add");
                 xmlTextWriter.WriteStartAttribute("key", string.Empty);
-                xmlTextWriter.WriteRaw(m_settings.GetKey(i));
+                xmlTextWriter.WriteString(m_settings.GetKey(i));
                 xmlTextWriter.WriteEndAttribute();
                 xmlTextWriter.WriteStartAttribute("value", string.Empty);
-                xmlTextWriter.WriteRaw(m_settings.Get(i));
+                xmlTextWriter.WriteString(m_settings.Get(i));
                 xmlTextWriter.WriteEndAttribute();
                 xmlTextWriter.WriteEndElement();
             }
