@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using bravaNia.DB;
@@ -58,6 +59,19 @@ namespace bravaNia.Tests
             Assert.Equal(visitUniqueId, Path.GetFileName(files[0]).Split('_')[3]);
             Assert.Contains(orderUniqueId, File.ReadAllText(files[0]));
             Assert.Equal(-1, Convert.ToInt32(Scalar("SELECT isSent FROM tblVisit WHERE UniqueId = ?", visitUniqueId)));
+        }
+
+        [Fact]
+        public void AdapterFillsOnlyTheRequestedRows()
+        {
+            foreach (int customer in new[] { 1, 2, 3 })
+                Scalar("INSERT INTO tblVisit (CustomerID) VALUES (?)", customer);
+            DataSet set = new DataSet();
+
+            new SqlCommonDataAdapter("SELECT CustomerID FROM tblVisit ORDER BY CustomerID", db.sqlConnection).Fill(set, 1, 1, "tblVisit");
+
+            Assert.Single(set.Tables["tblVisit"].Rows);
+            Assert.Equal(2, Convert.ToInt32(set.Tables["tblVisit"].Rows[0][0]));
         }
 
         [Fact]

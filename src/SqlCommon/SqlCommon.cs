@@ -356,11 +356,11 @@ namespace bravaNia.SqlCommon
 		}
 
 		/// <summary>
-		/// This overload always fills rows 0 to 29 and does not use startRecord or maxRecord.
+		/// Fills at most maxRecord rows, from row startRecord on.
 		/// </summary>
 		public void Fill(DataSet d, int startRecord, int maxRecord, string s)
 		{
-			this._base.Fill(d, 0, 30, s);
+			this._base.Fill(d, startRecord, maxRecord, s);
 		}
 
 		public System.Data.SqlServerCe.SqlCeParameter AddParameter(SqlCommonParameter parameter)
