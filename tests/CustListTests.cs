@@ -134,6 +134,33 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void ListThatFailedToOpenIsFinalizedWithoutError()
+        {
+            // permission 134 waits for the products' warm-up thread, which was never started
+            Settings.PermissionsTable[134] = "1";
+            System.Threading.Thread job = clsDB.MainThreadJob;
+            clsDB.MainThreadJob = null;
+            Exception error = null;
+            try
+            {
+                Ui(() =>
+                {
+                    // the constructor run on an object kept aside, so its finalizer can be run here
+                    frmCustList list = (frmCustList)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(frmCustList));
+                    Assert.ThrowsAny<Exception>(() => typeof(frmCustList).GetConstructor(new[] { typeof(clsDB) }).Invoke(list, new object[] { db }));
+                    error = Record.Exception(() => typeof(frmCustList).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, null));
+                    GC.SuppressFinalize(list);
+                });
+            }
+            finally
+            {
+                clsDB.MainThreadJob = job;
+            }
+
+            Assert.Null(error);
+        }
+
+        [Fact]
         public void PastPaymentsListTheCustomersPayment()
         {
             Exec("INSERT INTO tblVisit (ID, CustomerID, StartTime, FinishTime) VALUES (5, 1, '2026-12-01 10:00:00', '2026-12-01 10:10:00')");

@@ -86,7 +86,9 @@ namespace bravaNia.GUI {
 		private System.ComponentModel.IContainer components;
 
 		~frmCustList() {
-			DB.Destructor();
+			// DB is null when the constructor failed before it was assigned.
+			if(DB != null)
+				DB.Destructor();
 			this.Dispose();
 		}
 
@@ -588,7 +590,8 @@ namespace bravaNia.GUI {
 
 		#region Windows Form Designer generated code
 		protected override void Dispose( bool disposing ) {
-			this.inputPanel.EnabledChanged -= new System.EventHandler(this.inputPanel_EnabledChanged);
+			if(this.inputPanel != null)
+				this.inputPanel.EnabledChanged -= new System.EventHandler(this.inputPanel_EnabledChanged);
 			if( disposing ) {
 				if(components != null) {
 					components.Dispose();
