@@ -133,6 +133,41 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void PaymentWhoseReceiptCannotBePrintedStillUsesOneNumber()
+        {
+            // permission 96 prints the receipt after the payment; its design file is missing
+            object oldPermission96 = Settings.PermissionsTable[96];
+            Settings.PermissionsTable[96] = "1";
+            string design = Common.GetPaymentDesignFile();
+            File.Move(design, design + ".off");
+            try
+            {
+                Ui(() =>
+                {
+                    clsVisit visit;
+                    frmVisit visitForm = Visit(out visit);
+                    using (Driver driver = new Driver().Start())
+                    {
+                        driver.On<frmPaymentGrid>(grid =>
+                        {
+                            AddLine(driver, grid, 1, "100");
+                            Click(grid, "miSaveExit_Click");
+                        });
+                        Click(visitForm, "miPayment_Click");
+                    }
+                    visitForm.Dispose();
+                });
+            }
+            finally
+            {
+                File.Move(design + ".off", design);
+                Settings.PermissionsTable[96] = oldPermission96;
+            }
+
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT CurrentDocumentNo FROM tblDocumentSettings WHERE ID = 2")));
+        }
+
+        [Fact]
         public void PaymentLeftWithBackWaitsForTheEndOfTheVisit()
         {
             frmPaymentGrid grid = null;

@@ -1321,6 +1321,8 @@ namespace bravaNia.GUI {
 										printer.Print_ForPocketPc(Settings.PaymentPort, true);
 									}
 									catch { }
+									// A receipt that could not be prepared has no pages and still uses one number.
+									if(printer.PageCount == 0) printer.PageCount = 1;
 
 									long lastNumber = DB.GetDocumentCurrentNo(2) + printer.PageCount -1;
 									DB.UpdateDocumentEndNo("tblPaymentDetail", "VisitID", DB.GetDocumentPrePostFix(2, "Prefix").ToString() + lastNumber.ToString() + DB.GetDocumentPrePostFix(2, "Postfix").ToString(), clsVisit.ID, DB.GetDocumentPrePostFix(2, "Prefix").ToString(), DB.GetDocumentPrePostFix(2, "Postfix").ToString());

@@ -1125,6 +1125,9 @@ namespace bravaNia.GUI
                         pp.Print_ForPocketPc(Settings.PaymentPort, true);
                     }
                     catch { }
+                    // A receipt that could not be prepared has no pages and still uses one
+                    // number, as the order and dispatch prints do.
+                    if (pp.PageCount == 0) pp.PageCount = 1;
 
                     // The last used receipt number is the current number plus the printed page
                     // count minus one. Example: current number 100 and 2 pages make the range end
