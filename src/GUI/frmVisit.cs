@@ -1375,14 +1375,9 @@ namespace bravaNia.GUI
                                         if ((int)ruleRow["CheckDateDuration"] == 0) // 0'a esitse
                                         {
                                             // CheckDateType 2 with duration 0 steps back to this
-                                            // week's Monday and keeps the time of day. On Sunday
-                                            // (DayOfWeek 0) and on Monday the date is not moved,
-                                            // and the check date stays MaxValue, so the rule is
-                                            // skipped on those days.
-                                            if ((int)System.DateTime.Now.DayOfWeek > 1) // 1 pazartesi
-                                            {
-                                                CheckDateValue = System.DateTime.Now.AddDays(-((int)System.DateTime.Now.DayOfWeek - 1));
-                                            }
+                                            // week's Monday and keeps the time of day. Monday stays
+                                            // today, and Sunday (DayOfWeek 0) goes back six days.
+                                            CheckDateValue = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
                                         }
                                         else
                                         {
@@ -1821,10 +1816,7 @@ namespace bravaNia.GUI
                                 {
                                     if ((int)ruleRow["CheckDateDuration"] == 0) // 0'a esitse
                                     {
-                                        if ((int)System.DateTime.Now.DayOfWeek > 1) // 1 pazartesi
-                                        {
-                                            CheckDateValue = System.DateTime.Now.AddDays(-((int)System.DateTime.Now.DayOfWeek - 1));
-                                        }
+                                        CheckDateValue = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
                                     }
                                     else
                                     {
@@ -2130,10 +2122,7 @@ namespace bravaNia.GUI
                         {
                             if ((int)ruleRow["CheckDateDuration"] == 0) // 0'a esitse
                             {
-                                if ((int)System.DateTime.Now.DayOfWeek > 1) // 1 pazartesi
-                                {
-                                    CheckDateValue = System.DateTime.Now.AddDays(-((int)System.DateTime.Now.DayOfWeek - 1));
-                                }
+                                CheckDateValue = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
                             }
                             else
                             {
