@@ -531,6 +531,16 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AVanStockChangeThatCannotBeWrittenIsReportedToTheCaller()
+        {
+            Seed();
+            // the product table refuses the change, as a full or locked database would
+            Exec("CREATE TRIGGER RefuseStock BEFORE UPDATE ON tblProduct BEGIN SELECT RAISE(ABORT, 'refused'); END");
+
+            Assert.ThrowsAny<Exception>(() => DB.decrementStock(1, 4, "-", null));
+        }
+
+        [Fact]
         public void ACampaignThatAppliesAddsItsDiscountRow()
         {
             clsCustomer customer = Seed();

@@ -534,15 +534,15 @@ namespace bravaNia.DB
             }
             catch
             {
-                // With a transaction the whole transaction is rolled back, the user is told and
-                // the error goes up; without one the error is dropped and the method returns
-                // normally.
+                // With a transaction the whole transaction is rolled back and the user is told.
+                // With or without one, the error goes up.
                 if (sqlCommand._base.Transaction != null)
                 {
                     sqlCommand._base.Transaction.Rollback();
                     MessageBox.Show(Resource.Get("transactionfailed"), "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     throw;
                 }
+                throw;
             }
             finally
             {
