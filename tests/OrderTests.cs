@@ -483,6 +483,12 @@ namespace bravaNia.Tests
             form.Dispose();
         }
 
+        [Fact]
+        public void TheManagersRouteListIsEmptyWhenNoRoutePatternIsLoaded()
+        {
+            Assert.Empty(DB.getRouteSampleTable2().Rows);
+        }
+
         // The shelf audit's "load from the center" with MobileUrl pointed at mobileUrl, under a main
         // form as in the program; MobileUrl and the main form are put back afterwards.
         private frmInstore LoadFromCenter(clsCustomer customer, string mobileUrl)

@@ -315,7 +315,7 @@ namespace bravaNia.DB
             sqlQuery.CommandText = "SELECT MAX(RoutePatternID) FROM tblRoutePattern";
             Object objRoutePattern = sqlQuery.ExecuteScalar();
 
-            if (objRoutePattern != null)
+            if (objRoutePattern != null && (Object)DBNull.Value != objRoutePattern)
             {
                 routePatternID = Int32.Parse(objRoutePattern.ToString());
             }
