@@ -120,6 +120,26 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void TheLastInvoiceShownBeforeAVisitLeavesTheDatabaseFreeForOtherWriters()
+        {
+            Sql("INSERT INTO tblOrderList (ID, CustomerId, Cancel) VALUES (5, 1, -1)");
+            Sql("INSERT INTO tblPaymentTransaction (CustomerId, Amount, Factor, Type, Ref1, TimeStamp) VALUES (1, 250.0, 1, 1, 5, ?)", DateTime.Today);
+            Assert.StartsWith("SON FATURA TUTARI : 250", db.getLastInvoiceNetCostDate(1, 0));
+
+            // the photo screen writes on a connection of its own, then the visit on the program's
+            SqlCommonConnection other = new SqlCommonConnection(Settings.ConnectionString);
+            other.Open();
+            SqlCommonCommand cmd = other.CreateCommand();
+            cmd.CommandText = "UPDATE tblCustomer SET Balance = 10 WHERE ID = 1";
+            cmd.ExecuteNonQuery();
+            cmd.Dispose();
+            other.Close();
+            Sql("UPDATE tblCustomer SET Balance = 20 WHERE ID = 1");
+
+            Assert.Equal(20.0, Convert.ToDouble(Sql("SELECT Balance FROM tblCustomer WHERE ID = 1")));
+        }
+
+        [Fact]
         public void VisitPhotoFromTheCameraIsSavedWithTheVisit()
         {
             OpenCustomerList(db, FinishNonSale(new Driver()

@@ -488,6 +488,7 @@ namespace bravaNia.DB
                 if (!dr.IsDBNull(1))
                     date = ((DateTime)dr["TimeStamp"]).ToString("yyyy-MM-dd");
             }
+            dr.Close();
             sqlQuery.Dispose();
 
             // Produces display text. Amount is 0 and the date is empty when no such transaction
