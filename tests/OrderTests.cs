@@ -451,6 +451,18 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void TheLatestPriceTakenForTheShelfAuditLeavesNoReaderOpen()
+        {
+            Seed();
+            // product 1's only price is tied to a pattern, so the most recently added price is taken
+            Exec("UPDATE tblPriceList SET Pattern1 = 'X' WHERE ProductID = 1");
+            int open = SqlCommon.SqlCommon.readerTraceTable.Count;
+
+            Assert.Equal(10000000.0, DB.getPrice(1));
+            Assert.Equal(open, SqlCommon.SqlCommon.readerTraceTable.Count);
+        }
+
+        [Fact]
         public void LoadingFromTheCenterTakesARowBeforeTheFirst8192Bytes()
         {
             clsCustomer customer = Seed();

@@ -404,6 +404,8 @@ namespace bravaNia.DB
             else
             {
                 //Şartlara uyacak hiçbir fiyat yoksa son eklenen fiyat uygulanır
+                dr.Close();
+                sqlQuery.Dispose();
                 sqlQuery = sqlConnection.CreateCommand();
                 // This runs only when nothing matched above. It drops the pattern and company
                 // filters but keeps the active-date window, and takes the most recently added
