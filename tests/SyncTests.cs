@@ -176,6 +176,27 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void CancelInvoiceLineReversesAFractionalQuantityAsTheInvoiceMovedIt()
+        {
+            Sync();
+            int customerId = Convert.ToInt32(Scalar("SELECT ID FROM tblCustomer WHERE MainID = 1"));
+            // a sales invoice of 2.5 pieces of product 1, whose save moved 2 pieces out of the van
+            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, Passive, Cancel, LocalServerTransferState, Warehousetype) VALUES (" + customerId + ", 'F-8', '2026-01-05 10:00:00', -1, -1, 1, 1)");
+            int orderId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblOrderList"));
+            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID, Amount, SelectedUnitX, OrderDetailType) VALUES (" + orderId + ", 1, 250, 100, 1)");
+            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (" + orderId + ", " + customerId + ", -1, 'v8')");
+            int visitId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblVisit"));
+            db.decrementStock(1, 2, "-", null);
+            db.insertStockTransactionTable(1, 2, -1, orderId, 3, "F-8", DateTime.Now, 1, visitId, null);
+            File.WriteAllText(Path.Combine(store, "commands.txt"), "CancelInvoice^" + visitId + "^F-8^1\n");
+
+            Sync();
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT Cancel FROM tblOrderList WHERE ID = " + orderId)));
+            Assert.Equal(120, Convert.ToInt32(Scalar("SELECT VanStock FROM tblProduct WHERE ID = 1")));
+        }
+
+        [Fact]
         public void OpendayLineOpensTheDayOnItsDate()
         {
             File.WriteAllText(Path.Combine(store, "commands.txt"), "openday " + DateTime.Today.ToString("yyyy-MM-dd") + "\n");

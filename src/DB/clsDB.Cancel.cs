@@ -592,16 +592,15 @@ namespace bravaNia.DB
 								{
 									// Amount and SelectedUnitX are both in hundredths; Amount 500
 									// with unit 1200 gives 5 × 12 = 60 base units.
-									double baseQuantity = (double)clsOrderDetail.Amount * 0.01 * ((double)clsOrderDetail.SelectedUnitX * 0.01);
+									int baseQuantity = (int)Convert.ToDecimal((double)clsOrderDetail.Amount * 0.01 * ((double)clsOrderDetail.SelectedUnitX * 0.01));
 									// For returns, warehouse type 1 takes stock back out of the
 									// vehicle. Types 12 and 11 only log the movement. Types 22 and
 									// 21 add to vehicle stock and log an out-movement from 12 or
 									// 11 plus an in-movement to 1.
 									if (orderList2.Warehousetype == 1)
 									{
-										// int.Parse of the double's text fails on a fractional
-										// result such as 2.5; the exception then reaches the
-										// catch.
+										// A fractional result such as 2.5 was cut to 2 when the
+										// document moved the stock, so 2 units are reversed here.
 										this.decrementStock(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), "-", sqlCommonCommand2);
 										this.insertStockTransactionTable(clsOrderDetail.ProductID, int.Parse(baseQuantity.ToString()), -1, orderList2.ID, 6, orderList2.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 									}
@@ -638,7 +637,7 @@ namespace bravaNia.DB
 							{
 								if (clsOrderDetail2.OrderDetailType == 1 || clsOrderDetail2.OrderDetailType == 20 || clsOrderDetail2.OrderDetailType == 21)
 								{
-									double baseQuantity = (double)clsOrderDetail2.Amount * 0.01 * ((double)clsOrderDetail2.SelectedUnitX * 0.01);
+									int baseQuantity = (int)Convert.ToDecimal((double)clsOrderDetail2.Amount * 0.01 * ((double)clsOrderDetail2.SelectedUnitX * 0.01));
 									// For a sales invoice, the sold quantity goes back into
 									// vehicle stock (warehouse 1) with a +1 movement of type 4.
 									this.decrementStock(clsOrderDetail2.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
@@ -757,7 +756,7 @@ namespace bravaNia.DB
 							{
 								// Quantity is a whole count, not hundredths; only the unit factor
 								// is scaled. Quantity 3 with unit 1200 gives 36.
-								double baseQuantity = (double)clsDispatchDetail.Quantity * ((double)clsDispatchDetail.SelectedUnitX * 0.01);
+								int baseQuantity = (int)Convert.ToDecimal((double)clsDispatchDetail.Quantity * ((double)clsDispatchDetail.SelectedUnitX * 0.01));
 								if (dispatchList.Warehousetype == 1)
 								{
 									this.decrementStock(clsDispatchDetail.ProductID, int.Parse(baseQuantity.ToString()), "-", sqlCommonCommand2);
@@ -793,7 +792,7 @@ namespace bravaNia.DB
 							clsDispatchDetail clsDispatchDetail2 = (clsDispatchDetail)dispatchList.dispatch[j];
 							if (clsDispatchDetail2.ProductID != 0 && clsDispatchDetail2.DispatchDetailType == 1)
 							{
-								double baseQuantity = clsDispatchDetail2.Quantity * ((double)clsDispatchDetail2.SelectedUnitX * 0.01);
+								int baseQuantity = (int)Convert.ToDecimal(clsDispatchDetail2.Quantity * ((double)clsDispatchDetail2.SelectedUnitX * 0.01));
 								this.decrementStock(clsDispatchDetail2.ProductID, int.Parse(baseQuantity.ToString()), "+", sqlCommonCommand2);
 								this.insertStockTransactionTable(clsDispatchDetail2.ProductID, int.Parse(baseQuantity.ToString()), 1, dispatchList.ID, 7, dispatchList.DocumentBeginNo, now, 1, visitId, sqlCommonCommand2);
 							}
