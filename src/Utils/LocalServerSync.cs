@@ -1881,7 +1881,9 @@ namespace bravaNia.src.Utils
                         }
                     }
 
-                    DataTable dtCustomers = GetDataTable("SELECT ID, MAIN_ID FROM CUSTOMER WHERE MAIN_ID IN (" + QueryStringCustomerId.Substring(0, QueryStringCustomerId.Length - 1) + ")");
+                    DataTable dtCustomers = new DataTable();
+                    if (QueryStringCustomerId.Length > 0)
+                        dtCustomers = GetDataTable("SELECT ID, MAIN_ID FROM CUSTOMER WHERE MAIN_ID IN (" + QueryStringCustomerId.Substring(0, QueryStringCustomerId.Length - 1) + ")");
                     #endregion
 
                     #region <<     Warehouse     >>
