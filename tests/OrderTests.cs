@@ -239,6 +239,25 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AnOrderWhoseCommitFailsIsNotReportedAsSent()
+        {
+            clsCustomer customer = Seed();
+            // the order's header leaves a row that breaks a deferred key, so the commit is refused
+            Exec("CREATE TABLE tstParent (ID int PRIMARY KEY)",
+                 "CREATE TABLE tstChild (ParentID int REFERENCES tstParent (ID) DEFERRABLE INITIALLY DEFERRED)",
+                 "CREATE TRIGGER OrphanRow AFTER INSERT ON tblOrderList BEGIN INSERT INTO tstChild VALUES (1); END");
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 3);
+            // run on the save's own connection before its transaction begins
+            Field<System.Collections.Generic.List<string>>(form, "leftApplyQueries").Add("PRAGMA foreign_keys = ON");
+
+            Assert.False((bool)Call(form, "saveOrder", true));
+            Assert.Contains(Resource.Get("transactionfailed"), string.Join(" | ", dialogs.Messages));
+            form.Hide();
+        }
+
+        [Fact]
         public void KoliChosenOnTheAddPanelIsTheLinesUnit()
         {
             clsCustomer customer = Seed();

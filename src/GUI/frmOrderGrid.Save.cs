@@ -462,7 +462,7 @@ namespace bravaNia.GUI
                 else if (Settings.OrderState == 1 && isSent)
                 {
                     // A sent order is committed the same way as an invoice, but nothing is
-                    // printed. Any error during commit or reconnect is ignored.
+                    // printed. An error during commit or reconnect is reported and the save fails.
                     try
                     {
                         Application.DoEvents();
@@ -492,6 +492,11 @@ namespace bravaNia.GUI
                     }
                     catch
                     {
+                        MessageBox.Show(Resource.Get("transactionfailed"));
+                        ReturnSentWait = 1;
+                        Enabled = true;
+                        Common.ProgressForm.Hide();
+                        return false;
                     }
 
                     try
