@@ -258,6 +258,32 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AnOrderOfStateTwoWhoseCommitFailsIsNotReportedAsSaved()
+        {
+            clsCustomer customer = Seed();
+            Exec("CREATE TABLE tstParent (ID int PRIMARY KEY)",
+                 "CREATE TABLE tstChild (ParentID int REFERENCES tstParent (ID) DEFERRABLE INITIALLY DEFERRED)",
+                 "CREATE TRIGGER OrphanRow AFTER INSERT ON tblOrderList BEGIN INSERT INTO tstChild VALUES (1); END");
+            // a sent document of state 2 is committed in the branch a draft takes
+            Settings.OrderState = 2;
+            try
+            {
+                using Dialogs dialogs = new Dialogs();
+                frmOrderGrid form = OpenOrder(customer, new clsVisit());
+                AddToCart(form, 1, 3);
+                Field<System.Collections.Generic.List<string>>(form, "leftApplyQueries").Add("PRAGMA foreign_keys = ON");
+
+                Assert.False((bool)Call(form, "saveOrder", true));
+                Assert.Contains(Resource.Get("transactionfailed"), string.Join(" | ", dialogs.Messages));
+                form.Hide();
+            }
+            finally
+            {
+                Settings.OrderState = 1;
+            }
+        }
+
+        [Fact]
         public void KoliChosenOnTheAddPanelIsTheLinesUnit()
         {
             clsCustomer customer = Seed();

@@ -549,6 +549,10 @@ namespace bravaNia.GUI
                     }
                     catch
                     {
+                        MessageBox.Show(Resource.Get("transactionfailed"));
+                        Enabled = true;
+                        Common.ProgressForm.Hide();
+                        return false;
                     }
                 }
 
