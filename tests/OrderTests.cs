@@ -14,7 +14,8 @@ namespace bravaNia.Tests
 {
     /// <summary>
     /// Answers the message boxes and the end-of-order dialog the screens open while a test drives
-    /// them: a message box gets Yes/OK, frmEndOrder gets the choice given. The texts are kept.
+    /// them: a message box gets Yes/OK, frmEndOrder gets the choice given, the free goods chooser
+    /// is cancelled. The texts are kept.
     /// </summary>
     internal sealed class Dialogs : IDisposable
     {
@@ -49,6 +50,11 @@ namespace bravaNia.Tests
                 {
                     // The first choice.
                     f.DialogResult = DialogResult.OK;
+                    return;
+                }
+                else if (f is frmChoosePromotion)
+                {
+                    f.DialogResult = DialogResult.Cancel;
                     return;
                 }
                 else if (f is frmInstoreActivity)
@@ -622,6 +628,23 @@ namespace bravaNia.Tests
             Assert.Equal(1.0, (double)rows[0]["COST"], 6);
             Assert.Equal(23.0, form.totalCost, 6);
             Assert.True(form.CampaignApplied);
+            form.Hide();
+        }
+
+        [Fact]
+        public void CancellingTheFreeGoodsChooserKeepsThePromotionsApplicationsLeft()
+        {
+            clsCustomer customer = Seed();
+            // one of the two products free, at most twice more
+            Exec("INSERT INTO tblCampaignPromotion (ID, CampaignID, Product, ProductQuantity, SelectedUnit, Passive, MaxApply, LeftApply) VALUES (1, 1, '1#2#', '1', '1', -1, 2, 2)");
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 1);
+            Call(form, "processPromotion", DB.getDataTable("SELECT * FROM tblCampaignPromotion").Rows[0], 1);
+            Assert.Empty(form.dtCart.Select("TYPE = 21"));
+
+            Assert.True((bool)Call(form, "saveOrder", true), string.Join(" | ", dialogs.Messages));
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT LeftApply FROM tblCampaignPromotion")));
             form.Hide();
         }
 

@@ -807,6 +807,7 @@ namespace bravaNia.GUI {
             object productGroupQuantity = row["ProductGroupQuantity"];
             object selectedUnit = row["SelectedUnit"];
             char[] splitter = "|".ToCharArray();
+            int cartRowCount = dtCart.Rows.Count;
 
             if (DB.NotNull(row["MaxApply"])) {
                 if (DB.NotNull(row["LeftApply"])) {
@@ -970,6 +971,12 @@ namespace bravaNia.GUI {
 
                 choosePromotionGUI.Dispose();
                 choosePromotionGUI = null;
+            }
+
+            // When no goods were added (every chooser cancelled), the applications are given back.
+            if (DB.NotNull(row["MaxApply"]) && dtCart.Rows.Count == cartRowCount) {
+                row["LeftApply"] = (int)row["LeftApply"] + factor;
+                leftApplyQueries.Add("UPDATE tblCampaignPromotion SET LeftApply = " + row["LeftApply"] + " WHERE ID = " + id);
             }
         }
         #endregion
