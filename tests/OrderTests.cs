@@ -703,6 +703,32 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void RemovingALineKeepsTheCustomerGroupsPaytermForTheProductsLeft()
+        {
+            clsCustomer customer = Seed();
+            // group 5 takes pay term 4 from the customer group, group 6 (product 3) has it by default
+            Exec("INSERT INTO tblPayTerms (ID, Name, TermEffectPer, Passive, PaytermGroupID, DueDay) VALUES (4, 'Vade', 0, -1, 1, 30)",
+                 "INSERT INTO tblPayTermCustomerGroup (ID, CustomerGroupID, PaytermID, Passive) VALUES (2, 10, 4, -1)",
+                 "INSERT INTO tblCustomerGroupProductInfo (Id, CustomerGroupId, Passive, DefaultPaytermId, ProductGroupId) VALUES (1, 10, -1, 4, 5)",
+                 "INSERT INTO tblProductGroup (ID, Name, Passive, DefaultPaytermId) VALUES (6, 'Icecek', -1, 4)",
+                 "INSERT INTO tblProduct (ID, ExtCode, Name, GroupID, VatID, UnitID, Unit2X, Unit3X, Passive, ProductTypeId, VanStock, FirmStock, DisplayOrder, IsOrder, IsForeign, CompanyId, IsHighlight, StockAlert, Quota) VALUES (3, 'P3', 'Urun 3', 6, 1, 1, 1200, 500, -1, 1, 10, 10, 3, 1, 0, 0, 0, 0, -1)",
+                 "INSERT INTO tblCustomerGroupProduct (ID, CustomerGroupID, ProductID, Passive, IsOrder, Status, ProductGroupID, ProductName, DisplayOrder, IsForeign, IsHighlight, StockAlert) VALUES (3, 10, 3, -1, 1, 1, 6, 'Urun 3', 3, 0, 0, 0)",
+                 "INSERT INTO tblPriceList (ID, ProductID, Price, Passive, CurrencyId, VatIncluded, BeginDate, EndDate) VALUES (3, 3, '2000000', -1, 1, 0, '2020-01-01', '2099-01-01')");
+            using Dialogs dialogs = new Dialogs();
+            frmOrderGrid form = OpenOrder(customer, new clsVisit());
+            AddToCart(form, 1, 1);
+            AddToCart(form, 2, 1);
+            Call(form, "selectCartRow", 1);
+            Call(form, "miRemoveLine_Click", null, EventArgs.Empty);
+
+            // both groups of pay term 4 may still be added
+            AddToCart(form, 3, 1);
+            AddToCart(form, 2, 1);
+            Assert.True(3 == form.dtCart.Rows.Count, string.Join(" | ", dialogs.Messages));
+            form.Hide();
+        }
+
+        [Fact]
         public void InvoiceRefusesTwoLinesOfAProductThatTogetherExceedTheVanStock()
         {
             clsCustomer customer = Seed();

@@ -683,10 +683,16 @@ namespace bravaNia.GUI
                     // the combo is unlocked and reset to the customer's terms.
                     if (aggregatedProductGroupPaytermId > 0 && eligibleProductGroupId > 0)
                     {
+                        // the remaining group stays eligible, as when it was the first one added
+                        customerProductInfoEligibleGroupIds.Add(eligibleProductGroupId);
                         // recursive defaultPaytermId fetch, overrides defaultPaytermIds
                         if (getCustomerProductInfoDefaultPaytermId(eligibleProductGroupId) > 0)
                         {
                             aggregatedProductGroupPaytermId = getCustomerProductInfoDefaultPaytermId(eligibleProductGroupId);
+                        }
+                        else if (getCustomerGroupProductInfoDefaultPaytermId(eligibleProductGroupId) > 0)
+                        {
+                            aggregatedProductGroupPaytermId = getCustomerGroupProductInfoDefaultPaytermId(eligibleProductGroupId);
                         }
                         else
                         {
@@ -818,10 +824,16 @@ namespace bravaNia.GUI
                 customerProductInfoEligibleGroupIds.Clear();
                 if (aggregatedProductGroupPaytermId > 0 && eligibleProductGroupId > 0)
                 {
+                    // the remaining group stays eligible, as when it was the first one added
+                    customerProductInfoEligibleGroupIds.Add(eligibleProductGroupId);
                     // recursive defaultPaytermId fetch, overrides defaultPaytermIds
                     if (getCustomerProductInfoDefaultPaytermId(eligibleProductGroupId) > 0)
                     {
                         aggregatedProductGroupPaytermId = getCustomerProductInfoDefaultPaytermId(eligibleProductGroupId);
+                    }
+                    else if (getCustomerGroupProductInfoDefaultPaytermId(eligibleProductGroupId) > 0)
+                    {
+                        aggregatedProductGroupPaytermId = getCustomerGroupProductInfoDefaultPaytermId(eligibleProductGroupId);
                     }
                     else
                     {
