@@ -973,10 +973,11 @@ namespace bravaNia.GUI {
                 choosePromotionGUI = null;
             }
 
-            // When no goods were added (every chooser cancelled), the applications are given back.
+            // When no goods were added (every chooser cancelled), the applications are given back
+            // and this promotion's queued update, the last one queued, is dropped.
             if (DB.NotNull(row["MaxApply"]) && dtCart.Rows.Count == cartRowCount) {
                 row["LeftApply"] = (int)row["LeftApply"] + factor;
-                leftApplyQueries.Add("UPDATE tblCampaignPromotion SET LeftApply = " + row["LeftApply"] + " WHERE ID = " + id);
+                leftApplyQueries.RemoveAt(leftApplyQueries.Count - 1);
             }
         }
         #endregion

@@ -550,6 +550,7 @@ namespace bravaNia.GUI
                     catch
                     {
                         MessageBox.Show(Resource.Get("transactionfailed"));
+                        ReturnSentWait = 1;
                         Enabled = true;
                         Common.ProgressForm.Hide();
                         return false;
