@@ -459,6 +459,26 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void AValueForEveryRowAlsoReachesTheRowsTheFilterHides()
+        {
+            clsCustomer customer = Seed();
+            // Product 2 is foreign, so the local products' list (the default) hides it; heading 4,
+            // inserted first (grid column 2), takes one value for every row.
+            Exec("UPDATE tblCustomerGroupProduct SET IsForeign = 1 WHERE ProductID = 2",
+                 "INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (4, 'Raf', 100, -1, 0, 0, 0, 0)");
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, null);
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            System.Drawing.Rectangle cell = grid.GetCellBounds(0, 2);
+            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+            Field<TextBox>(form, "numText").Text = "3";
+            Call(form, "num10_Click", null, EventArgs.Empty);
+            Assert.Equal(1, form.dtProducts.DefaultView.Count);
+            Assert.Equal("3|3", form.dtProducts.Rows[0]["C4"] + "|" + form.dtProducts.Rows[1]["C4"]);
+            form.Dispose();
+        }
+
+        [Fact]
         public void LeftFromTheFirstHeadingGoesToTheLastColumnOfTheRowAbove()
         {
             clsCustomer customer = Seed();

@@ -1518,7 +1518,7 @@ namespace bravaNia.GUI
 			            {
 				            for (int i = 0; i < dtProducts.DefaultView.Table.Rows.Count; i++)
 				            {
-					            dataGrid[i, dataGrid.CurrentCell.ColumnNumber] = val;
+					            dtProducts.Rows[i][dataGrid.CurrentCell.ColumnNumber - 2 + staticColumnCount] = val;
 				            }
 			            }
 			            else
@@ -2539,7 +2539,7 @@ namespace bravaNia.GUI
 					{
 						for (int i = 0; i < dtProducts.DefaultView.Table.Rows.Count; i++)
 						{
-							dataGrid[i, dataGrid.CurrentCell.ColumnNumber] = val;
+							dtProducts.Rows[i][dataGrid.CurrentCell.ColumnNumber - 2 + staticColumnCount] = val;
 						}
 					}
 					else
@@ -2628,7 +2628,7 @@ namespace bravaNia.GUI
                     {
                         for (int i = 0; i < dtProducts.DefaultView.Table.Rows.Count; i++)
                         {
-                            dataGrid[i, dataGrid.CurrentCell.ColumnNumber] = DBNull.Value;
+                            dtProducts.Rows[i][dataGrid.CurrentCell.ColumnNumber - 2 + staticColumnCount] = DBNull.Value;
                         }
                     }
                     else
