@@ -479,6 +479,21 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void ClearingAllAlsoClearsTheRowsTheFilterHides()
+        {
+            clsCustomer customer = Seed();
+            // Product 2 is foreign, so the local products' list (the default) hides it.
+            Exec("UPDATE tblCustomerGroupProduct SET IsForeign = 1 WHERE ProductID = 2");
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, null);
+            form.dtProducts.Rows[0]["C1"] = 4;
+            form.dtProducts.Rows[1]["C1"] = 5;
+            Call(form, "miDeleteGroup_Click", null, EventArgs.Empty);
+            Assert.Equal("|", form.dtProducts.Rows[0]["C1"] + "|" + form.dtProducts.Rows[1]["C1"]);
+            form.Dispose();
+        }
+
+        [Fact]
         public void LeftFromTheFirstHeadingGoesToTheLastColumnOfTheRowAbove()
         {
             clsCustomer customer = Seed();

@@ -2199,7 +2199,7 @@ namespace bravaNia.GUI
                     // column 2 on. Name and code are kept.
                     for (int j = 2; j < dataGrid.TableStyles[0].GridColumnStyles.Count; j++)
                     {
-                        dataGrid[i, j] = DBNull.Value;
+                        dtProducts.Rows[i][j - 2 + staticColumnCount] = DBNull.Value;
                     }
                 }
             }
