@@ -459,6 +459,21 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void TappingAHeadingWhoseNameStartsWithOUmlautOpensNoPad()
+        {
+            clsCustomer customer = Seed();
+            // Heading 4, inserted first, is grid column 2; a heading named with "Ö" is not edited.
+            Exec("INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (4, 'Önceki Stok', 0, -1, 0, 0, 0, 0)");
+            using Dialogs dialogs = new Dialogs();
+            frmInstore form = OpenInstore(customer, null);
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            System.Drawing.Rectangle cell = grid.GetCellBounds(0, 2);
+            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+            Assert.False(form.pnlInput.Visible);
+            form.Dispose();
+        }
+
+        [Fact]
         public void AValueForEveryRowAlsoReachesTheRowsTheFilterHides()
         {
             clsCustomer customer = Seed();

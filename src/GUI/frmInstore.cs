@@ -1085,7 +1085,7 @@ namespace bravaNia.GUI
                         return;
 
                     // Clicks on columns whose caption starts with "Ö" are ignored.
-                    if (dtProducts.Columns[hitTestInfo.Column].Caption.StartsWith("Ö"))
+                    if (dtProducts.Columns[hitTestInfo.Column - 2 + staticColumnCount].Caption.StartsWith("Ö"))
                         return;
 
                     // hitInfo is kept so the navigation buttons can call this handler with a null
