@@ -1791,11 +1791,14 @@ namespace bravaNia.GUI
                                 if ((int)drRules["CheckDateDuration"] == 0)
                                 {
                                     // Weekly rule with duration 0: go back to this week's Monday.
-                                    // On a Monday or Sunday the value stays DateTime.MaxValue, and
-                                    // the rule is then skipped by the check further down.
+                                    // A Monday stays, and a Sunday goes back six days.
                                     if ((int)DateTime.Now.DayOfWeek > 1)
                                     {
                                         checkDateFirstFilter = DateTime.Now.AddDays(-((int)DateTime.Now.DayOfWeek - 1));
+                                    }
+                                    else
+                                    {
+                                        checkDateFirstFilter = DateTime.Now.AddDays((int)DateTime.Now.DayOfWeek == 0 ? -6 : 0);
                                     }
                                 }
                                 else
