@@ -1375,9 +1375,16 @@ namespace bravaNia.GUI
                                         if ((int)ruleRow["CheckDateDuration"] == 0) // 0'a esitse
                                         {
                                             // CheckDateType 2 with duration 0 steps back to this
-                                            // week's Monday and keeps the time of day. Monday stays
-                                            // today, and Sunday (DayOfWeek 0) goes back six days.
-                                            CheckDateValue = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
+                                            // week's Monday and keeps the time of day. A Monday
+                                            // stays, and a Sunday (DayOfWeek 0) goes back six days.
+                                            if ((int)System.DateTime.Now.DayOfWeek > 1) // 1 pazartesi
+                                            {
+                                                CheckDateValue = System.DateTime.Now.AddDays(-((int)System.DateTime.Now.DayOfWeek - 1));
+                                            }
+                                            else
+                                            {
+                                                CheckDateValue = System.DateTime.Now.AddDays((int)System.DateTime.Now.DayOfWeek == 0 ? -6 : 0);
+                                            }
                                         }
                                         else
                                         {
@@ -1816,7 +1823,14 @@ namespace bravaNia.GUI
                                 {
                                     if ((int)ruleRow["CheckDateDuration"] == 0) // 0'a esitse
                                     {
-                                        CheckDateValue = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
+                                        if ((int)System.DateTime.Now.DayOfWeek > 1) // 1 pazartesi
+                                        {
+                                            CheckDateValue = System.DateTime.Now.AddDays(-((int)System.DateTime.Now.DayOfWeek - 1));
+                                        }
+                                        else
+                                        {
+                                            CheckDateValue = System.DateTime.Now.AddDays((int)System.DateTime.Now.DayOfWeek == 0 ? -6 : 0);
+                                        }
                                     }
                                     else
                                     {
@@ -2122,7 +2136,14 @@ namespace bravaNia.GUI
                         {
                             if ((int)ruleRow["CheckDateDuration"] == 0) // 0'a esitse
                             {
-                                CheckDateValue = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
+                                if ((int)System.DateTime.Now.DayOfWeek > 1) // 1 pazartesi
+                                {
+                                    CheckDateValue = System.DateTime.Now.AddDays(-((int)System.DateTime.Now.DayOfWeek - 1));
+                                }
+                                else
+                                {
+                                    CheckDateValue = System.DateTime.Now.AddDays((int)System.DateTime.Now.DayOfWeek == 0 ? -6 : 0);
+                                }
                             }
                             else
                             {
