@@ -442,6 +442,14 @@ namespace bravaNia.Tests
             return form;
         }
 
+        /// <summary>A tap on a cell of the first product's row of the shelf audit's grid.</summary>
+        private static void TapFirstRow(frmInstore form, int column)
+        {
+            DataGrid grid = Field<DataGrid>(form, "dataGrid");
+            System.Drawing.Rectangle cell = grid.GetCellBounds(0, column);
+            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+        }
+
         [Fact]
         public void TappingAYesNoHeadingOpensItsOwnActivity()
         {
@@ -451,8 +459,7 @@ namespace bravaNia.Tests
             frmInstore form = OpenInstore(customer, visitForm);
             DataGrid grid = Field<DataGrid>(form, "dataGrid");
             grid.Width = 900; // the whole row in view
-            System.Drawing.Rectangle cell = grid.GetCellBounds(0, 3);
-            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+            TapFirstRow(form, 3);
             Assert.NotNull(visitForm.activityForm);
             Assert.Equal(9, visitForm.activityForm.cbType.SelectedValue);
             form.Dispose();
@@ -466,9 +473,7 @@ namespace bravaNia.Tests
             Exec("INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (4, 'Önceki Stok', 0, -1, 0, 0, 0, 0)");
             using Dialogs dialogs = new Dialogs();
             frmInstore form = OpenInstore(customer, null);
-            DataGrid grid = Field<DataGrid>(form, "dataGrid");
-            System.Drawing.Rectangle cell = grid.GetCellBounds(0, 2);
-            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+            TapFirstRow(form, 2);
             Assert.False(form.pnlInput.Visible);
             form.Dispose();
         }
@@ -483,9 +488,7 @@ namespace bravaNia.Tests
                  "INSERT INTO tblInstoreHeading (ID, Name, DataType, Passive, ActivityTypeId, ActivityTypeDetailId, ProblemId, InstoreDataFieldId) VALUES (4, 'Raf', 100, -1, 0, 0, 0, 0)");
             using Dialogs dialogs = new Dialogs();
             frmInstore form = OpenInstore(customer, null);
-            DataGrid grid = Field<DataGrid>(form, "dataGrid");
-            System.Drawing.Rectangle cell = grid.GetCellBounds(0, 2);
-            Call(form, "dataGrid_MouseUp", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+            TapFirstRow(form, 2);
             Field<TextBox>(form, "numText").Text = "3";
             Call(form, "num10_Click", null, EventArgs.Empty);
             Assert.Equal(1, form.dtProducts.DefaultView.Count);

@@ -103,8 +103,8 @@ namespace bravaNia.Tests
             Click(grid, "miAdd_Click");
         }
 
-        [Fact]
-        public void CashAndChequeSavedWithTheVisitLowerTheBalanceByTheirSum()
+        /// <summary>The visit's payment screen: the lines entered, then Kaydet ve Çık.</summary>
+        private void SavePayment(Action<Driver, frmPaymentGrid> addLines)
         {
             Ui(() =>
             {
@@ -114,13 +114,22 @@ namespace bravaNia.Tests
                 {
                     driver.On<frmPaymentGrid>(grid =>
                     {
-                        AddLine(driver, grid, 1, "100");
-                        AddLine(driver, grid, 2, "50.5");
+                        addLines(driver, grid);
                         Click(grid, "miSaveExit_Click");
                     });
                     Click(visitForm, "miPayment_Click");
                 }
                 visitForm.Dispose();
+            });
+        }
+
+        [Fact]
+        public void CashAndChequeSavedWithTheVisitLowerTheBalanceByTheirSum()
+        {
+            SavePayment((driver, grid) =>
+            {
+                AddLine(driver, grid, 1, "100");
+                AddLine(driver, grid, 2, "50.5");
             });
 
             Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblPaymentDetail"));
@@ -142,21 +151,7 @@ namespace bravaNia.Tests
             File.Move(design, design + ".off");
             try
             {
-                Ui(() =>
-                {
-                    clsVisit visit;
-                    frmVisit visitForm = Visit(out visit);
-                    using (Driver driver = new Driver().Start())
-                    {
-                        driver.On<frmPaymentGrid>(grid =>
-                        {
-                            AddLine(driver, grid, 1, "100");
-                            Click(grid, "miSaveExit_Click");
-                        });
-                        Click(visitForm, "miPayment_Click");
-                    }
-                    visitForm.Dispose();
-                });
+                SavePayment((driver, grid) => AddLine(driver, grid, 1, "100"));
             }
             finally
             {

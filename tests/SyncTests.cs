@@ -148,21 +148,32 @@ namespace bravaNia.Tests
             Assert.Empty(Directory.GetFiles(Path.Combine(dir, "toBeSend")));
         }
 
+        /// <summary>
+        /// A sales invoice of product 1 (amount in hundredths) as a visit saved it, its pieces moved
+        /// out of the van, and the server's one-time command that cancels it. Returns its list id.
+        /// </summary>
+        private int InvoiceToCancel(string documentNo, int amount, int pieces, out int customerId, out int visitId)
+        {
+            customerId = Convert.ToInt32(Scalar("SELECT ID FROM tblCustomer WHERE MainID = 1"));
+            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, Passive, Cancel, LocalServerTransferState, Warehousetype) VALUES (" + customerId + ", '" + documentNo + "', '2026-01-05 10:00:00', -1, -1, 1, 1)");
+            int orderId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblOrderList"));
+            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID, Amount, SelectedUnitX, OrderDetailType) VALUES (" + orderId + ", 1, " + amount + ", 100, 1)");
+            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (" + orderId + ", " + customerId + ", -1, '" + documentNo + "')");
+            visitId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblVisit"));
+            db.decrementStock(1, pieces, "-", null);
+            db.insertStockTransactionTable(1, pieces, -1, orderId, 3, documentNo, DateTime.Now, 1, visitId, null);
+            File.WriteAllText(Path.Combine(store, "commands.txt"), "CancelInvoice^" + visitId + "^" + documentNo + "^1\n");
+            return orderId;
+        }
+
         [Fact]
         public void CancelInvoiceLineReversesTheInvoicesStockAndBalance()
         {
             Sync();
-            int customerId = Convert.ToInt32(Scalar("SELECT ID FROM tblCustomer WHERE MainID = 1"));
+            int customerId, visitId;
             // a sales invoice of 10 pieces of product 1 for 125.00, as the visit saved it
-            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, Passive, Cancel, LocalServerTransferState, Warehousetype) VALUES (" + customerId + ", 'F-7', '2026-01-05 10:00:00', -1, -1, 1, 1)");
-            int orderId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblOrderList"));
-            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID, Amount, SelectedUnitX, OrderDetailType) VALUES (" + orderId + ", 1, 1000, 100, 1)");
-            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (" + orderId + ", " + customerId + ", -1, 'v7')");
-            int visitId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblVisit"));
-            db.decrementStock(1, 10, "-", null);
-            db.insertStockTransactionTable(1, 10, -1, orderId, 3, "F-7", DateTime.Now, 1, visitId, null);
+            int orderId = InvoiceToCancel("F-7", 1000, 10, out customerId, out visitId);
             db.insertPaymentTransactionTable(customerId, 0, 125, 1, 125, orderId, 1, "F-7", visitId, null, clsDB.DocumentTypesForPaymentTransaction.InvoiceSellGoods);
-            File.WriteAllText(Path.Combine(store, "commands.txt"), "CancelInvoice^" + visitId + "^F-7^1\n");
 
             Sync();
 
@@ -179,16 +190,9 @@ namespace bravaNia.Tests
         public void CancelInvoiceLineReversesAFractionalQuantityAsTheInvoiceMovedIt()
         {
             Sync();
-            int customerId = Convert.ToInt32(Scalar("SELECT ID FROM tblCustomer WHERE MainID = 1"));
+            int customerId, visitId;
             // a sales invoice of 2.5 pieces of product 1, whose save moved 2 pieces out of the van
-            Scalar("INSERT INTO tblOrderList (CustomerID, DocumentBeginNo, OrderDate, Passive, Cancel, LocalServerTransferState, Warehousetype) VALUES (" + customerId + ", 'F-8', '2026-01-05 10:00:00', -1, -1, 1, 1)");
-            int orderId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblOrderList"));
-            Scalar("INSERT INTO tblOrderDetails (OrderListID, ProductID, Amount, SelectedUnitX, OrderDetailType) VALUES (" + orderId + ", 1, 250, 100, 1)");
-            Scalar("INSERT INTO tblVisit (OrderListID, CustomerID, isSent, UniqueId) VALUES (" + orderId + ", " + customerId + ", -1, 'v8')");
-            int visitId = Convert.ToInt32(Scalar("SELECT MAX(ID) FROM tblVisit"));
-            db.decrementStock(1, 2, "-", null);
-            db.insertStockTransactionTable(1, 2, -1, orderId, 3, "F-8", DateTime.Now, 1, visitId, null);
-            File.WriteAllText(Path.Combine(store, "commands.txt"), "CancelInvoice^" + visitId + "^F-8^1\n");
+            int orderId = InvoiceToCancel("F-8", 250, 2, out customerId, out visitId);
 
             Sync();
 
