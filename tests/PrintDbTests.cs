@@ -170,6 +170,26 @@ namespace bravaNia.Tests
         }
 
         [Fact]
+        public void PaymentReportListsThePaymentsOfItsLastDay()
+        {
+            string file = PortFile(Settings.PaymentPort);
+            DateTime day = new DateTime(2026, 3, 5);
+            clsDB.SalesmanLogged = db.getActiveSalesMan();
+            Exec("INSERT INTO tblPaymentTypes (ID, Name, Passive) VALUES (?, ?, ?)", 1, "Nakit", -1);
+            Exec("INSERT INTO tblVisit (CustomerID, StartTime) VALUES (?, ?)", 1, day.AddHours(10));
+            Exec("INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, PaymentDate, Amount, DocumentBeginNo, Cancel, Passive) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 1, day.AddHours(10), 12050L, "T100", -1, -1);
+            // a cheque due the next day
+            Exec("INSERT INTO tblPaymentDetail (VisitID, PaymentTypeID, PaymentDate, Amount, DocumentBeginNo, Cancel, Passive) VALUES (?, ?, ?, ?, ?, ?, ?)", 1, 1, day.AddDays(1), 50000L, "C200", -1, -1);
+
+            // the visit reports' payment report, printed for that one day
+            new VisitReportPrinting(db, 2, VisitReportPrinting.oOutputType.PrintOut, day, day.AddDays(1).AddTicks(-1L));
+
+            string text = File.ReadAllText(file);
+            Assert.Contains("C001 BAKKAL AHMET", text);
+            Assert.Matches(@"GENEL TOPLAM += +120[.,]5 TL", text);
+        }
+
+        [Fact]
         public void PaymentReceiptPrintsPaymentsAndTheirTotal()
         {
             string file = PortFile(Settings.PaymentPort);

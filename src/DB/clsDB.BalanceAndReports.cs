@@ -747,7 +747,7 @@ namespace bravaNia.DB
             mySqlQuery.CommandText = "select PD.PaymentDate,SUM(PD.Amount) AS Amount,PD.VisitID,PD.PaymentTypeID,PD.DocumentBeginNo,PD.Cancel ";
             mySqlQuery.CommandText += "from tblPaymentDetail PD INNER JOIN tblVisit V ON PD.VisitId = V.ID ";
             mySqlQuery.CommandText += "WHERE PD.Passive = -1 and PD.Cancel = -1 and ";
-            mySqlQuery.CommandText += "PD.Paymentdate BETWEEN '" + from.Year + "-" + from.Month + "-" + from.Day + "' AND '" + to.Year + "-" + to.Month + "-" + to.Day + "' ";
+            mySqlQuery.CommandText += "PD.Paymentdate BETWEEN '" + from.Year + "-" + from.Month + "-" + from.Day + "' AND '" + to.ToString("yyyy-MM-dd HH:mm:ss") + "' ";
             mySqlQuery.CommandText += "GROUP BY PD.PaymentTypeId,PD.PaymentDate,PD.VisitID,PD.DocumentBeginNo,PD.Cancel Order BY PD.VisitID ";
             SqlCommonDataReader dr = mySqlQuery.ExecuteReader();
             while (dr.Read())
